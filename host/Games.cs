@@ -1,0 +1,38 @@
+// The scene and prefab tables of the two games: what the editor-made scenes hold that the code
+// finds by name, with the inspector fields the code never assigns. Only what the code looks up.
+using System;
+using UnityEngine;
+
+namespace Host
+{
+	public static class Games
+	{
+		public static Runner Start(string game, string dataDir = null)
+		{
+			var r = new Runner(game, dataDir);
+			switch (game)
+			{
+				case "catjump": CatJump(); break;
+				case "park": throw new ArgumentException("park: not yet in the build (see README)");
+				default: throw new ArgumentException("unknown game: " + game + " (catjump or park)");
+			}
+			return r;
+		}
+
+		static GameObject MainCamera()
+		{
+			var cam = new GameObject("Main Camera", typeof(Camera));
+			cam.tag = "MainCamera";
+			cam.transform.position = new Vector3(0, 0, -10);
+			cam.AddComponent<CameraManager>().BaseScreenWidth = 640;
+			return cam;
+		}
+
+		// The cat-jump game starts at its Boot scene.
+		static void CatJump()
+		{
+			EngineHost.Scenes["Boot"] = () => MainCamera();
+			EngineHost.LoadSceneNow("Boot");
+		}
+	}
+}

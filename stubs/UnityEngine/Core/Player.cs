@@ -1,0 +1,145 @@
+// Unity engine stand-in: time, input, screen, application, debug log, resources and scene loading.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		public const float Step = 1f / 60f;
+		public static int frameCount { get; private set; }
+		public static float time { get; private set; }
+		public static float timeScale { get; set; } = 1f;
+		public static float deltaTime { get { return Step * timeScale; } }
+		public static float fixedDeltaTime { get { return Step * timeScale; } }
+		public static float unscaledTime { get { return frameCount * Step; } }
+		public static float realtimeSinceStartup { get { return frameCount * Step; } }
+		internal static void Advance() { frameCount++; time += deltaTime; }
+		internal static void Reset() { frameCount = 0; time = 0; timeScale = 1f; }
+	}
+
+	public static class Screen
+	{
+		public static int width { get; set; } = 640;
+		public static int height { get; set; } = 1136;
+	}
+
+	// Fed by the host before each frame: mouse (screen pixels, y up), touches and keys.
+	public static class Input
+	{
+		static readonly HashSet<KeyCode> held_ = new HashSet<KeyCode>(), down_ = new HashSet<KeyCode>(), up_ = new HashSet<KeyCode>();
+		static readonly bool[] button_ = new bool[3], buttonDown_ = new bool[3], buttonUp_ = new bool[3];
+		static readonly List<Touch> touches_ = new List<Touch>();
+		public static Vector3 mousePosition { get; set; }
+
+		public static bool GetMouseButton(int b) { return button_[b]; }
+		public static bool GetMouseButtonDown(int b) { return buttonDown_[b]; }
+		public static bool GetMouseButtonUp(int b) { return buttonUp_[b]; }
+		public static bool GetKey(KeyCode k) { return held_.Contains(k); }
+		public static bool GetKeyDown(KeyCode k) { return down_.Contains(k); }
+		public static bool GetKeyUp(KeyCode k) { return up_.Contains(k); }
+		public static int touchCount { get { return touches_.Count; } }
+		public static Touch[] touches { get { return touches_.ToArray(); } }
+		public static Touch GetTouch(int i) { return touches_[i]; }
+
+		public static void PressMouse(Vector3 pos) { mousePosition = pos; button_[0] = buttonDown_[0] = true; SetTouch(pos, TouchPhase.Began); }
+		public static void MoveMouse(Vector3 pos)
+		{
+			Vector3 last = mousePosition;
+			mousePosition = pos;
+			if (button_[0]) SetTouch(pos, TouchPhase.Moved, (Vector2)(pos - last));
+		}
+		public static void ReleaseMouse(Vector3 pos) { mousePosition = pos; button_[0] = false; buttonUp_[0] = true; SetTouch(pos, TouchPhase.Ended); }
+		public static void PressKey(KeyCode k) { held_.Add(k); down_.Add(k); }
+		public static void ReleaseKey(KeyCode k) { if (held_.Remove(k)) up_.Add(k); }
+
+		static void SetTouch(Vector3 pos, TouchPhase phase, Vector2 delta = default(Vector2))
+		{
+			touches_.Clear();
+			Touch t = new Touch();
+			t.position = pos; t.phase = phase; t.deltaPosition = delta; t.fingerId = 0; t.tapCount = 1;
+			touches_.Add(t);
+		}
+
+		internal static void EndFrame()
+		{
+			down_.Clear(); up_.Clear();
+			for (int i = 0; i < 3; i++) buttonDown_[i] = buttonUp_[i] = false;
+			if (touches_.Count > 0)
+			{
+				Touch t = touches_[0];
+				if (t.phase == TouchPhase.Ended) touches_.Clear();
+				else { t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; touches_[0] = t; }
+			}
+		}
+		internal static void Reset() { EndFrame(); held_.Clear(); touches_.Clear(); button_[0] = button_[1] = button_[2] = false; }
+	}
+
+	public static class Application
+	{
+		public static int targetFrameRate { get; set; } = -1;
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+		public static string persistentDataPath { get { Directory.CreateDirectory(EngineHost.DataPath); return EngineHost.DataPath; } }
+		public static void OpenURL(string url) { EngineHost.OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
+		public static void Quit() { EngineHost.QuitRequested = true; Debug.Log("Application.Quit"); }
+		public static void CaptureScreenshot(string filename) { Debug.Log("CaptureScreenshot " + filename); }
+		public static void LoadLevel(string name) { EngineHost.LoadScene(name); }
+		public static string loadedLevelName { get { return EngineHost.ActiveScene; } }
+	}
+
+	public static class Debug
+	{
+		public static void Log(object message) { EngineHost.LogSink("" + message); }
+		public static void Log(object message, Object context) { Log(message); }
+		public static void LogWarning(object message) { EngineHost.LogSink("[warning] " + message); }
+		public static void LogError(object message) { EngineHost.LogSink("[error] " + message); }
+	}
+
+	// Text assets come from files under EngineHost.ResourcesRoot, prefabs from the host's table;
+	// images and sounds are missing art: blank placeholders named after their path.
+	public static class Resources
+	{
+		static readonly string[] TextExt = { ".txt", ".bytes", ".csv", ".json", ".xml", "" };
+
+		public static Object Load(string path) { return Load(path, null); }
+		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+		public static Object Load(string path, Type type)
+		{
+			Object o = EngineHost.LoadAsset(path);
+			if (o != null) return o;
+			if (type == null || type == typeof(TextAsset))
+				foreach (string ext in TextExt)
+				{
+					string f = Path.Combine(EngineHost.ResourcesRoot, path + ext);
+					if (File.Exists(f)) return new TextAsset(Path.GetFileName(path), File.ReadAllBytes(f));
+				}
+			if (type == typeof(TextAsset) || type == typeof(GameObject)) return null;
+			return Placeholder(type ?? typeof(Texture2D), Path.GetFileName(path));
+		}
+
+		// A folder of art (a sliced sheet) is shipped as a list of the names the code picks: <path>.list.
+		public static T[] LoadAll<T>(string path) where T : Object
+		{
+			string f = Path.Combine(EngineHost.ResourcesRoot, path + ".list");
+			if (!File.Exists(f)) return new T[0];
+			return File.ReadAllLines(f).Select(l => l.Trim()).Where(l => l.Length > 0).Select(n => (T)Placeholder(typeof(T), n)).ToArray();
+		}
+
+		static Object Placeholder(Type type, string name)
+		{
+			Object o = type == typeof(AudioClip) ? new AudioClip(name, 1f) : (Object)Activator.CreateInstance(type, true);
+			o.name = name;
+			return o;
+		}
+	}
+}
+
+namespace UnityEngine.SceneManagement
+{
+	public static class SceneManager
+	{
+		public static void LoadScene(string sceneName) { EngineHost.LoadScene(sceneName); }
+	}
+}

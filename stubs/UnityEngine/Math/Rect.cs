@@ -1,0 +1,21 @@
+// Part of the Unity engine stand-in: UnityEngine.Rect, only the members src/ uses.
+using System;
+
+namespace UnityEngine
+{
+    public struct Rect
+    {
+        public float x;
+        public float y;
+        public float width;
+        public float height;
+
+        public Rect(float x, float y, float width, float height)
+        {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
+        }
+    }
+}
