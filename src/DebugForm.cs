@@ -171,21 +171,21 @@ public class DebugForm : MyFormBase2 {
 
 	public void proc_method5(){
 
-		SubForm2 SubForm2 = SubForm2._Instantiate( SubForm2.WINID_ADVICE );
+		SubForm2 subForm = SubForm2._Instantiate( SubForm2.WINID_ADVICE );
 
 		// value1_ indexes adviceData_ directly and must be within its length.
-		SubForm2.adviceData_ = apdat_.adviceData_[ value1_ ];
-		SubForm2.createWindow();
-		SubForm2.push( SubForm2.gameObject, gameObject );
+		subForm.adviceData_ = apdat_.adviceData_[ value1_ ];
+		subForm.createWindow();
+		SubForm2.push( subForm.gameObject, gameObject );
 
 	}
 
 	public void proc_method6(){
 
-		SubForm2 SubForm2 = SubForm2._Instantiate( SubForm2.WINID_BUYLIST );
+		SubForm2 subForm = SubForm2._Instantiate( SubForm2.WINID_BUYLIST );
 
-		SubForm2.createWindow();
-		SubForm2.push( SubForm2.gameObject, gameObject );
+		subForm.createWindow();
+		SubForm2.push( subForm.gameObject, gameObject );
 
 	}
 

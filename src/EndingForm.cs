@@ -60,10 +60,10 @@ public class EndingForm : MyFormBase2 {
 		}
 
 		
-		SubForm2 SubForm2 = SubForm2._Instantiate( SubForm2.WINID_ADVICE );
-		SubForm2.adviceData_ = adviceData;
-		SubForm2.createWindow();
-		SubForm2.push( SubForm2.gameObject, gameObject );
+		SubForm2 subForm = SubForm2._Instantiate( SubForm2.WINID_ADVICE );
+		subForm.adviceData_ = adviceData;
+		subForm.createWindow();
+		SubForm2.push( subForm.gameObject, gameObject );
 		
 
 	}

@@ -25,6 +25,11 @@ public class GameManager : MonoBehaviour
 		public const int STATE_GAMECLEAR_P02_DISPTEXT = 15;
 		public const int STATE_GAMECLEAR_P03_INPUTFINISH = 16;
 		public const int STATE_GAMECLEAR_P04_NON_PROC = 17;
+		/// <summary>
+		/// GameCamera's state names, ints because they are compared with state_. The clear camera
+		/// move is P005 and its wait P01; PAUSE, END and CLEAR match no state here.
+		/// </summary>
+		public static class STATE { public const int MAIN = STATE_MAIN, CLEAR_EFFECT_INIT = STATE_GAMECLEAR_P005_CAMERAMOVE, CLEAR_EFFECT_WAIT_METALMON = STATE_GAMECLEAR_P005_CAMERAMOVE, CLEAR_EFFECT_WAIT = STATE_GAMECLEAR_P01_WAIT, PAUSE = -1, END = -1, CLEAR = -1; }
 		
 		/// <summary>
 		/// Indexes into gameValueF_. GAMEVALUEF_MAX must stay one past the last index, because init

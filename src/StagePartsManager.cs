@@ -1,5 +1,4 @@
 using UnityEngine;
-using mGame;
 using System.Collections.Generic; //リストを使用するため
 using UnityEngine.UI;
 
