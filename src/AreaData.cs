@@ -23,6 +23,8 @@ public class AreaData {
     //状態
     public const int STATE_UNFINDED	= 0;	//未発見
     public const int STATE_FINDED	= 1;	//発見
+    public const int AREASTATE_CLOSE = STATE_UNFINDED;
+    public const int AREASTATE_OPEN = STATE_FINDED;
 
     // コンストラクタ
     public AreaData()

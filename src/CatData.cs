@@ -5,6 +5,8 @@ public class CatData
 {
         public const int STATE_UNFINDED = 0;
         public const int STATE_FINDED = 1;
+        public const int CATSTATE_HAVE = STATE_FINDED;
+        public const int STATE_SOLD = STATE_FINDED;
 
         [HideInInspector]
         public AppData2 apdat_;

@@ -15,6 +15,10 @@ public class ItemData
 	public const int STATE_UNFINDED = 0;
 	public const int STATE_FINDED = 1;
 	public const int STATE_BUY = 2;
+	public const int STATE_ENABLE = STATE_FINDED;
+	public const int ICON_CAT = 100;
+	public const int ICON_DRESSUP = 200;
+	public const int TAG_CAT = 0;
 
 
 	[HideInInspector]

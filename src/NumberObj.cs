@@ -461,6 +461,8 @@ public class NumberObj : MonoBehaviour
 	public const int SPRITEID_NUMBER_01		= 2;	// 数字1
 	public const int SPRITEID_NUMBER_02		= 3;	// 数字2
 	public const int SPRITEID_NUMBER_03		= 4;	// 数字3
+	public const int NUM_SPRITE_BLUE		= SPRITEID_NUMBER_01;
+	public const int NUM_SPRITE_BLACK		= SPRITEID_NUMBER_00;
 
 	// アンカー
 	public const int ANCHOR_LEFT	= 0;	// 左

@@ -18,6 +18,13 @@ public class SoundManager2 : SingletonMonoBehaviour<SoundManager2>
 		public const int BGM_AUDIO = 0;
 		public const int BGM2_AUDIO = 1;
 		public const int SE_AUDIO= 2;
+		//サウンドID (AppData2.resSound_.sound の添字)
+		public const int BGM_TITLE = 0;
+		public const int BGM_TUTORIAL = BGM_TITLE;
+		public const int BGM_SHOP = 2;
+		public const int SE_DECIDE = 56;
+		public const int SE_DECIDE_01 = 57;
+		public const int SE_ENDING = 82;
 		//BGMの初期音量
 		public const float VOL_INIT_BGM=0.5f;
 		public const float VOL_INIT_BGM2 = 0.07f;

@@ -35,6 +35,16 @@ public class SubForm2 : MyFormBase2
 	public const int TYPE_BILLING_RETURN = 25;
 	public const int TYPE_BILLING_PURCHASEHISTORY = 26;
 	public const int TYPE_NODISP_SCREENSHOTWINDOW = 27;
+	// 呼び出し側での名前
+	public const int CMD_CONFIG_15 = TYPE_CONFIG;
+	public const int CMD_MANUAL_16 = TYPE_MANUAL;
+	public const int CMD_FORMHOLD = TYPE_SEND_SAVEDATA;
+	public const int WINID_AREATUTORIAL = TYPE_CAT_SELECT;
+	public const int WINID_ADVICE = TYPE_ADVICE;
+	public const int WINID_BUYLIST = TYPE_BILLING_PURCHASEHISTORY;
+	public const int ID_SHOPBUY = TYPE_SHOP_CONFIRM;
+	public const int ID_SOLD_OUT = TYPE_DIALOG;
+	public enum ID { APPEAR_ADVICE = TYPE_ADVICE, APPEAR_PURCHASE_LIMIT = TYPE_BILLING_RETURN };
 	
 	public const int PROCID_NONE = 0;							// 何も無し
 	public const int PROCID_RECOVERHEART = 97;					// ハートを回復
@@ -83,6 +93,8 @@ public class SubForm2 : MyFormBase2
 	public const int TEXTCOLORID_DARK_GREEN = 6;
 	public const int TEXTCOLORID_BROWN = 7;
 	public const int TEXTCOLORID_GRAY = 8;
+	public const int TEXT_BLACK = TEXTCOLORID_DEFAULT;
+	public const int COLOR_TYPE_SRC = TEXTCOLORID_DEFAULT;
 	public static Color[] TEXTCOLOR = {
 		new Color(0x42 / 255.0f, 0x2B / 255.0f, 0x19 / 255.0f),
 		new Color(0x2E / 255.0f, 0x60 / 255.0f, 0xFF / 255.0f),

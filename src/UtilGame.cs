@@ -17,7 +17,7 @@ public class UtilGame : MonoBehaviour
 	/// ch_limit, x beyond either end snaps to c2min or c2max. Example: x=128 over 0..255 onto 0..1
 	/// gives about 0.502.
 	/// </summary>
-	public static float rateConvert( float x , float c1min , float c1max , float c2min , float c2max , bool ch_limit )
+	public static float rateConvert( float x , float c1min , float c1max , float c2min , float c2max , bool ch_limit = false )
 	{
 		if( ch_limit ){
 			if( ( x < c1min && c1min < c1max ) || ( x > c1min && c1min > c1max ) ){
