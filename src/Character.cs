@@ -657,8 +657,8 @@ public class Character : MonoBehaviour {
 
 	/// <summary>
 	/// The steps of GameManager's round that wait on the player cat: the clear goes on to the
-	/// camera move, and the fall game over goes on to the wait once the cat has landed or left the
-	/// bottom of the view (or after 120 frames).
+	/// camera move, and the fall game over goes on to the wait once the cat, which no longer lands
+	/// on anything, has left the bottom of the view (or after 120 frames).
 	/// </summary>
 	private void update_gameState(GameManager gm)
 	{
@@ -677,7 +677,7 @@ public class Character : MonoBehaviour {
 				endPull();
 			}
 			float vpy = Camera.main.WorldToViewportPoint(transform.position).y;
-			if((isGround_ && gm.stateCnt_ > 1) || vpy < 0 || gm.stateCnt_ >= 120)
+			if(vpy < 0 || gm.stateCnt_ >= 120)
 			{
 				gm.changeState(GameManager.STATE_GAMEOVER_P02_WAIT);
 			}
@@ -849,6 +849,9 @@ public class Character : MonoBehaviour {
 
 		bool isRise = v.y > 0.01f;
 		float footY = transform.position.y - imgH_ / 2;
+		// 落下でゲームオーバーになったら、何にも乗らずに落ちていく
+		bool isFallOut = gameValue_[GAMEVALUE_GAMEOVER] == 1;
+		bool isInBlock = false;
 
 		//===========================================================
 		// スタート地点の床と屋上
@@ -886,8 +889,8 @@ public class Character : MonoBehaviour {
 				}
 				if(state_ == STATE_ONIGIRI_DASH)
 				{
-					// ダッシュ中はブロックを壊す
-					if(chRectHitRect(transform.position, imgW_, imgH_, block.transform.position, block.imgW_, block.imgH_))
+					// ダッシュ中は足より上のブロックを壊す
+					if(block.transform.position.y > footY && chRectHitRect(transform.position, imgW_, imgH_, block.transform.position, block.imgW_, block.imgH_))
 					{
 						blockMana.setBreakBlock(block, this);
 						block.delete();
@@ -899,8 +902,16 @@ public class Character : MonoBehaviour {
 					}
 					continue;
 				}
+				if(isFallOut)
+				{
+					continue;
+				}
 				float top = block.transform.position.y + block.imgH_ / 2;
 				footY = transform.position.y - imgH_ / 2;
+				if(footY < top - LAND_DEPTH && chRectHitRect(transform.position, imgW_, imgH_, block.transform.position, block.imgW_, block.imgH_))
+				{
+					isInBlock = true;
+				}
 				// 速く落ちてきて1フレームで上面を通り過ぎた場合も、前のフレームで上にいたなら着地
 				if(!isRise && footY <= top + LAND_MARGIN && (footY >= top - LAND_DEPTH || oldPy_ - imgH_ / 2 >= top - LAND_MARGIN))
 				{
@@ -908,6 +919,12 @@ public class Character : MonoBehaviour {
 					block.rideChara(this);
 				}
 			}
+		}
+
+		// 上昇中とブロックに重なっている間はすり抜ける（物理で上に押し出されないように）
+		if(collider2D != null)
+		{
+			collider2D.enabled = !isRise && !isFallOut && !isInBlock;
 		}
 
 		//===========================================================
@@ -939,6 +956,9 @@ public class Character : MonoBehaviour {
 					{
 						addScore(SCORE_ENEMY);
 					}
+				}
+				else if(isFallOut)
+				{
 				}
 				else if(!isRise && footY >= top - LAND_DEPTH)
 				{

@@ -28,7 +28,7 @@ public class GameForm2 : MyFormBase2 {
 	}
 
 	public void init() {
-		setFormId(1);
+		setFormId(AppData2.FORMID_GAME);
 		apdat_ = AppData2.getInstance();
 		apdat_.chExistSoundManager();
 		apdat_.push_touchForm(this);
