@@ -609,8 +609,13 @@ public class Character : MonoBehaviour {
 		{
 			onigiri_[1]--;
 			rigidbody2D.velocity = new Vector2(0, ONIGIRI_DASH_VY);
-			if(onigiri_[1] <= 0)
+			// クリアなどで通常プレイが終わったらダッシュも終わる
+			if(onigiri_[1] <= 0 || gm.state_ != GameManager.STATE_MAIN)
 			{
+				if(gm.state_ != GameManager.STATE_MAIN)
+				{
+					rigidbody2D.velocity = Vector2.zero;
+				}
 				onigiri_[1] = 0;
 				changeState(STATE_NORMAL);
 			}
@@ -856,7 +861,7 @@ public class Character : MonoBehaviour {
 		//===========================================================
 		// スタート地点の床と屋上
 		//===========================================================
-		if(isInitPos_ && transform.position.y <= firstPos_.y && !isRise)
+		if(isInitPos_ && transform.position.y <= firstPos_.y && !isRise && !isFallOut)
 		{
 			landing(firstPos_.y - imgH_ / 2);
 		}
