@@ -712,7 +712,8 @@ public class Character : MonoBehaviour {
 
 	private void endPull()
 	{
-		changeState(STATE_NORMAL);
+		// ジャンプせずにやめたら、まだ一度もジャンプしていなければ待機に戻る
+		changeState(gameValue_[GAMEVALUE_PLAYING] == 1 ? STATE_NORMAL : STATE_WAIT);
 		if(isUserCat())
 		{
 			dispPullTouch(false);
@@ -724,7 +725,7 @@ public class Character : MonoBehaviour {
 	/// the cat's mass, so light cats go faster; the cat's speed scales the sideways part. With a
 	/// full onigiri meter the jump becomes an onigiri dash instead.
 	/// </summary>
-	public void jamp(float dx, float dy)
+	private void jamp(float dx, float dy)
 	{
 		GameManager gm = GameManager.getInstance();
 		bool isAir = !isGround_;
