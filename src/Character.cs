@@ -975,6 +975,8 @@ public class Character : MonoBehaviour {
 				else if(damageCnt_ == 0)
 				{
 					damage(enemy);
+					v = rigidbody2D.velocity;
+					isRise = v.y > 0.01f;
 				}
 			}
 		}
