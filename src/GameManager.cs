@@ -25,10 +25,7 @@ public class GameManager : MonoBehaviour
 		public const int STATE_GAMECLEAR_P02_DISPTEXT = 15;
 		public const int STATE_GAMECLEAR_P03_INPUTFINISH = 16;
 		public const int STATE_GAMECLEAR_P04_NON_PROC = 17;
-		/// <summary>
-		/// GameCamera's state names, ints because they are compared with state_. The clear camera
-		/// move is P005 and its wait P01; PAUSE, END and CLEAR match no state here.
-		/// </summary>
+		// GameCamera's names, ints as state_ is: the clear camera move is P005, its wait P01; PAUSE, END, CLEAR match no state
 		public static class STATE { public const int MAIN = STATE_MAIN, CLEAR_EFFECT_INIT = STATE_GAMECLEAR_P005_CAMERAMOVE, CLEAR_EFFECT_WAIT_METALMON = STATE_GAMECLEAR_P005_CAMERAMOVE, CLEAR_EFFECT_WAIT = STATE_GAMECLEAR_P01_WAIT, PAUSE = -1, END = -1, CLEAR = -1; }
 		
 		/// <summary>
