@@ -1100,9 +1100,9 @@ namespace form
 		/// </summary>
 		private void addCommand2(int id, string str)
 		{
-			byte[] saveData = form.AppData2.getInstance().getSaveData();
+			byte[] saveData = AppData2.getInstance().getSaveData();
 			string name = "user_name";
-			string money = string.Empty + form.AppData2.getInstance().getMoney();
+			string money = string.Empty + AppData2.getInstance().getMoney();
 			string size = string.Empty + saveData.GetLength(0);
 			this.commands_.Add(new string[] { id + string.Empty, str, size + string.Empty, name, this.date_, money });
 		}
@@ -1121,17 +1121,17 @@ namespace form
 			{
 				if (this.succeed_)
 				{
-					form.SubForm2 pushForm = form.SubForm2._Instantiate(3);
+					SubForm2 pushForm = SubForm2._Instantiate(3);
 					pushForm.text_ = "送信を完了しました。\nご協力ありがとうございます";
 					pushForm.createWindow();
-					form.SubForm2.push(pushForm.gameObject, AppData2.getInstance().getTopForm().gameObject);
+					SubForm2.push(pushForm.gameObject, AppData2.getInstance().getTopForm().gameObject);
 				}
 				else
 				{
-					form.SubForm2 pushForm = form.SubForm2._Instantiate(3);
+					SubForm2 pushForm = SubForm2._Instantiate(3);
 					pushForm.text_ = "エラーが発生しました";
 					pushForm.createWindow();
-					form.SubForm2.push(pushForm.gameObject, AppData2.getInstance().getTopForm().gameObject);
+					SubForm2.push(pushForm.gameObject, AppData2.getInstance().getTopForm().gameObject);
 				}
 			}
 			else if (this.state_ == STATE_RECV)
@@ -1151,17 +1151,17 @@ namespace form
 							if (recordId >= 0)
 							{
 								byte[] write = StreamUtil.read(bais, true);
-								form.AppData2.getInstance().setSaveData(write);
-								form.AppData2.getInstance().loadGame();
-								form.AppData2 appData = form.AppData2.getInstance();
+								AppData2.getInstance().setSaveData(write);
+								AppData2.getInstance().loadGame();
+								AppData2 appData = AppData2.getInstance();
 								// The restored save is marked as not belonging to any slot and
 								// given resume point 6 before it is saved again.
-								appData.save_.ints[(int)form.AppData2.Save.DATA_ID] = -1;
-								appData.save_.ints[(int)form.AppData2.Save.LAST_POINT] = 6;
-								form.AppData2.getInstance().saveGame();
+								appData.save_.ints[(int)AppData2.Save.DATA_ID] = -1;
+								appData.save_.ints[(int)AppData2.Save.LAST_POINT] = 6;
+								AppData2.getInstance().saveGame();
 								AppData2.Log("SpForm.cs update_sendSaveData() ch1 write.GetLength(0) = " + write.GetLength(0));
 								AppData2.Log("SpForm.cs update_sendSaveData() ch2 money = " + appData.getMoney());
-								AppData2.Log("SpForm.cs update_sendSaveData() ch3 errorLine = " + appData.save_.ints[(int)form.AppData2.Save.DEBUG_3]);
+								AppData2.Log("SpForm.cs update_sendSaveData() ch3 errorLine = " + appData.save_.ints[(int)AppData2.Save.DEBUG_3]);
 							}
 							bais.close();
 						}
@@ -1269,7 +1269,7 @@ namespace form
 		/// <param name="isSend">true == 送信, false == 受信</param>
 		public void proc_sendSaveData(bool isSend)
 		{
-			this.saveData_ = form.AppData2.getInstance().getSaveData();
+			this.saveData_ = AppData2.getInstance().getSaveData();
 			AppData2.Log("SpForm.cs proc_sendSaveData() saveData_.GetLength(0) = " + this.saveData_.GetLength(0));
 			this.wwwManager_ = mySystem.io.WWWManager.getInstance();
 			// The only row in this variant is entry 0, whose id 0 selects the SAVE path in
@@ -1529,13 +1529,13 @@ namespace form
 		/// <param name="subFormProcId">「DlgForm SubForm2.onClick」の switch文で使用</param>
 		private void pushDialog(string msg, int subFormProcId)
 		{
-			form.SubForm2 pushForm = form.SubForm2._Instantiate(3);
+			SubForm2 pushForm = SubForm2._Instantiate(3);
 			pushForm.text_ = msg;
 			pushForm.createWindow();
 			// Set after createWindow and before push so SubForm2.onClick sees the id when the
 			// dialog is closed.
 			pushForm.procId_ = subFormProcId;
-			form.SubForm2.push(pushForm.gameObject, AppData2.getInstance().getTopForm().gameObject);
+			SubForm2.push(pushForm.gameObject, AppData2.getInstance().getTopForm().gameObject);
 		}
 	}
 }
