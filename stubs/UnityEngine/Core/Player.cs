@@ -116,21 +116,29 @@ namespace UnityEngine
 					if (File.Exists(f)) return new TextAsset(Path.GetFileName(path), File.ReadAllBytes(f));
 				}
 			if (type == typeof(TextAsset) || type == typeof(GameObject)) return null;
-			return Placeholder(type ?? typeof(Texture2D), Path.GetFileName(path));
+			string name = Path.GetFileName(path);
+			string[] entry = List(Path.GetDirectoryName(path)).FirstOrDefault(e => e[0] == name);
+			return Placeholder(type ?? (entry != null && entry.Length > 1 ? typeof(AudioClip) : typeof(Texture2D)), entry ?? new[] { name });
 		}
 
-		// A folder of art (a sliced sheet) is shipped as a list of the names the code picks: <path>.list.
+		// A folder of art (a sliced sheet) or sound is shipped as a list of the names the code picks:
+		// <path>.list, one name a line; a sound's line adds its length in seconds after a tab.
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
-			string f = Path.Combine(EngineHost.ResourcesRoot, path + ".list");
-			if (!File.Exists(f)) return new T[0];
-			return File.ReadAllLines(f).Select(l => l.Trim()).Where(l => l.Length > 0).Select(n => (T)Placeholder(typeof(T), n)).ToArray();
+			return List(path).Select(e => (T)Placeholder(typeof(T), e)).ToArray();
 		}
 
-		static Object Placeholder(Type type, string name)
+		static IEnumerable<string[]> List(string path)
 		{
-			Object o = type == typeof(AudioClip) ? new AudioClip(name, 1f) : (Object)Activator.CreateInstance(type, true);
-			o.name = name;
+			string f = Path.Combine(EngineHost.ResourcesRoot, (path ?? "") + ".list");
+			if (!File.Exists(f)) return new string[0][];
+			return File.ReadAllLines(f).Where(l => l.Trim().Length > 0).Select(l => l.Trim().Split('\t'));
+		}
+
+		static Object Placeholder(Type type, string[] entry)
+		{
+			Object o = type == typeof(AudioClip) ? new AudioClip(entry[0], entry.Length > 1 ? float.Parse(entry[1], System.Globalization.CultureInfo.InvariantCulture) : 1f) : (Object)Activator.CreateInstance(type, true);
+			o.name = entry[0];
 			return o;
 		}
 	}
