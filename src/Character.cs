@@ -104,7 +104,7 @@ public class Character : MonoBehaviour {
 	public const int DAMAGE_COIN_THROW = 30;		// GameManager.chCoinThrow のとき落とすコイン
 
 	//===========================================================
-	// animation (offsets in a cat's block of 40 images of resCat_; the rival uses block 160)
+	// animation (offsets in a cat's block of 40 images of resCat_; the rival has only 160 and 161)
 	//===========================================================
 	public const int ANIME_STAND = 0;		// 0,1 を交互
 	public const int ANIME_PULL = 2;
@@ -1112,12 +1112,12 @@ public class Character : MonoBehaviour {
 			anime = rigidbody2D.velocity.y > 0 ? ANIME_JUMP : ANIME_FALL;
 		}
 
-		int baseImg = ANIME_RIVAL_IMG;
+		int img = ANIME_RIVAL_IMG + (stateCnt_ % 40) / 20;
 		if(isUserCat())
 		{
-			baseImg = ANIME_CAT_IMG * (catData_ != null ? catData_.imgIndex_ : 0);
+			img = ANIME_CAT_IMG * (catData_ != null ? catData_.imgIndex_ : 0) + anime;
 		}
-		GetComponent<SpriteRenderer>().sprite = apdat_.resCat_.img[baseImg + anime];
+		GetComponent<SpriteRenderer>().sprite = apdat_.resCat_.img[img];
 		transform.localScale = new Vector3(direct_ == 1 ? -1 : 1, 1, 1);
 	}
 
