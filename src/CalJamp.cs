@@ -4,7 +4,7 @@ using UnityEngine;
 /// Works out the flight of a jump and puts the CallJampBall dots on it.
 /// </summary>
 public class CalJamp {
-	public const float BALL_TIME = 0.08f;	// 点と点の間の時間（秒）
+	private const float BALL_TIME = 0.08f;	// 点と点の間の時間（秒）
 
 	/// <summary>
 	/// Called once the player's cat exists: no jump is being aimed yet, so the dots are hidden.

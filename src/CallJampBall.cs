@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// makes them once; CalJamp places them.
 /// </summary>
 public class CallJampBall {
-	public const int BALL_MAX = 12;		// 点の数
+	private const int BALL_MAX = 12;		// 点の数
 
 	public static List<GameObject> callJampBallList_;
 

@@ -11,10 +11,10 @@ public class Character : MonoBehaviour {
 	//===========================================================
 	// state_ ids, as GameManager, AI and UI compare them
 	//===========================================================
-	public const int STATE_WAIT = 0;			// スタート地点で待機（まだジャンプしていない）
-	public const int STATE_NORMAL = 1;			// 通常（着地中・ジャンプ中）
-	public const int STATE_PULL = 2;			// 引っ張り中
-	public const int STATE_ONIGIRI_DASH = 3;	// おにぎりダッシュ（オーラ）中
+	private const int STATE_WAIT = 0;			// スタート地点で待機（まだジャンプしていない）
+	private const int STATE_NORMAL = 1;			// 通常（着地中・ジャンプ中）
+	private const int STATE_PULL = 2;			// 引っ張り中
+	private const int STATE_ONIGIRI_DASH = 3;	// おにぎりダッシュ（オーラ）中
 
 	/// <summary>
 	/// State names of the GameCamera version. There is no balloon in this game, so RIDE_BALLOON
@@ -25,26 +25,26 @@ public class Character : MonoBehaviour {
 		public const int JUMP = STATE_NORMAL;
 	}
 
-	public const int USERCAT_ID = 0;
+	private const int USERCAT_ID = 0;
 
 	//===========================================================
 	// gameValue_ indexes
 	//===========================================================
-	public const int GAMEVALUE_JAMPNUM = 0;			// ジャンプ回数
-	public const int GAMEVALUE_COMBO = 3;			// 空中ジャンプの連続数（Effect.init_combo が表示）
-	public const int GAMEVALUE_COMBO_MAX = 4;		// 最大コンボ
-	public const int GAMEVALUE_PLAYING = 5;			// 1:一度ジャンプした（AIの記録、Blockの接触カウントが使う）
-	public const int GAMEVALUE_BLOCKSTAY = 6;		// ブロックと接触していたフレーム数（Block が数える）
-	public const int GAMEVALUE_GAMEOVER = 10;		// 1:ゲームオーバー中（GameManager が立てる）
-	public const int GAMEVALUE_COIN = 11;			// 取ったコイン
-	public const int GAMEVALUE_GROUNDCNT = 12;		// 着地しているフレーム数
-	public const int GAMEVALUE_LEFTSIDE = 14;		// 1:スタート時プレイヤーより左（GameManager が立てる）
-	public const int GAMEVALUE_GAMEOVERNUM = 15;	// ゲームオーバーで終えた回数（GameManager が数える）
-	public const int GAMEVALUE_MAX = 16;
+	private const int GAMEVALUE_JAMPNUM = 0;			// ジャンプ回数
+	private const int GAMEVALUE_COMBO = 3;			// 空中ジャンプの連続数（Effect.init_combo が表示）
+	private const int GAMEVALUE_COMBO_MAX = 4;		// 最大コンボ
+	private const int GAMEVALUE_PLAYING = 5;			// 1:一度ジャンプした（AIの記録、Blockの接触カウントが使う）
+	private const int GAMEVALUE_BLOCKSTAY = 6;		// ブロックと接触していたフレーム数（Block が数える）
+	private const int GAMEVALUE_GAMEOVER = 10;		// 1:ゲームオーバー中（GameManager が立てる）
+	private const int GAMEVALUE_COIN = 11;			// 取ったコイン
+	private const int GAMEVALUE_GROUNDCNT = 12;		// 着地しているフレーム数
+	private const int GAMEVALUE_LEFTSIDE = 14;		// 1:スタート時プレイヤーより左（GameManager が立てる）
+	private const int GAMEVALUE_GAMEOVERNUM = 15;	// ゲームオーバーで終えた回数（GameManager が数える）
+	private const int GAMEVALUE_MAX = 16;
 
-	public const int GAMEVALUEF_FALLBASE_PY = 0;	// 落下ゲームオーバーの基準の高さ（最後に着地した高さ）
-	public const int GAMEVALUEF_JAMPSTART_PY = 1;	// ジャンプを始めた高さ
-	public const int GAMEVALUEF_MAX = 2;
+	private const int GAMEVALUEF_FALLBASE_PY = 0;	// 落下ゲームオーバーの基準の高さ（最後に着地した高さ）
+	private const int GAMEVALUEF_JAMPSTART_PY = 1;	// ジャンプを始めた高さ
+	private const int GAMEVALUEF_MAX = 2;
 
 	//===========================================================
 	// speech bubbles (fukidashi ids 1:game over, 2:hit by an enemy, 3:combo, 4:revive, 5:start,
@@ -75,52 +75,52 @@ public class Character : MonoBehaviour {
 	//===========================================================
 	// jump
 	//===========================================================
-	public const float PULL_MAX_LEN = 0.8f;		// 引っ張りの最大長さ（ワールド座標）。これで1になる
-	public const float PULL_MIN_RATE = 0.1f;		// これより短い引っ張りはジャンプしない
-	public const float PULL_TOUCH_CAT_R = 0.4f;	// 猫を引っ張る操作のとき、タッチを猫とみなす距離
-	public static float[] JAMP_POWER = new float[]{1.9f, 2.1f};	// 0:通常 1:GameManager.chCharacterJamp2
-	public const float PULLTERM_VY = 0.5f;		// 空中で引っ張れる縦速度の幅（chCharacterPullTermVy が 0 のとき）
-	public const int PULL_AIR_TIME = 45;			// 空中で引っ張り続けられるフレーム数
-	public const float LAND_DEPTH = 0.08f;		// 足がブロックの上面からこれだけ沈んでいても着地とする
-	public const float LAND_MARGIN = 0.02f;		// 足がブロックの上面からこれだけ浮いていても着地とする
-	public const float SANDCLOUDS_VY = 1.5f;		// この速さ以上で落ちて着地したら砂煙
+	private const float PULL_MAX_LEN = 0.8f;		// 引っ張りの最大長さ（ワールド座標）。これで1になる
+	private const float PULL_MIN_RATE = 0.1f;		// これより短い引っ張りはジャンプしない
+	private const float PULL_TOUCH_CAT_R = 0.4f;	// 猫を引っ張る操作のとき、タッチを猫とみなす距離
+	private static float[] JAMP_POWER = new float[]{1.9f, 2.1f};	// 0:通常 1:GameManager.chCharacterJamp2
+	private const float PULLTERM_VY = 0.5f;		// 空中で引っ張れる縦速度の幅（chCharacterPullTermVy が 0 のとき）
+	private const int PULL_AIR_TIME = 45;			// 空中で引っ張り続けられるフレーム数
+	private const float LAND_DEPTH = 0.08f;		// 足がブロックの上面からこれだけ沈んでいても着地とする
+	private const float LAND_MARGIN = 0.02f;		// 足がブロックの上面からこれだけ浮いていても着地とする
+	private const float SANDCLOUDS_VY = 1.5f;		// この速さ以上で落ちて着地したら砂煙
 
 	//===========================================================
 	// onigiri
 	//===========================================================
-	public const int ONIGIRI_METER_MAX = 1000;	// おにぎりメーターの満タン
-	public const int ONIGIRI_DASH_TIME = 90;		// おにぎりダッシュのフレーム数
-	public const float ONIGIRI_DASH_VY = 4.0f;	// おにぎりダッシュの上昇速度
-	public const int SCORE_ENEMY = 500;			// ダッシュで敵を飛ばした得点
+	private const int ONIGIRI_METER_MAX = 1000;	// おにぎりメーターの満タン
+	private const int ONIGIRI_DASH_TIME = 90;		// おにぎりダッシュのフレーム数
+	private const float ONIGIRI_DASH_VY = 4.0f;	// おにぎりダッシュの上昇速度
+	private const int SCORE_ENEMY = 500;			// ダッシュで敵を飛ばした得点
 
 	//===========================================================
 	// score, enemies
 	//===========================================================
-	public const int SCORE_HEIGHT = 100;			// 1段（ADDRESS_H）登るごとの得点
-	public const int SCORE_COMBO = 500;			// コンボ1つあたりの得点
-	public const int SCORE_MAX = 99999999;		// 表示8桁
-	public const int DAMAGE_TIME = 60;			// 敵に当たった後の無敵フレーム
-	public const int DAMAGE_COIN = 3;				// 敵に当たったとき落とすコイン
-	public const int DAMAGE_COIN_THROW = 30;		// GameManager.chCoinThrow のとき落とすコイン
+	private const int SCORE_HEIGHT = 100;			// 1段（ADDRESS_H）登るごとの得点
+	private const int SCORE_COMBO = 500;			// コンボ1つあたりの得点
+	private const int SCORE_MAX = 99999999;		// 表示8桁
+	private const int DAMAGE_TIME = 60;			// 敵に当たった後の無敵フレーム
+	private const int DAMAGE_COIN = 3;				// 敵に当たったとき落とすコイン
+	private const int DAMAGE_COIN_THROW = 30;		// GameManager.chCoinThrow のとき落とすコイン
 
 	//===========================================================
 	// animation (offsets in a cat's block of 40 images of resCat_; the rival has only 160 and 161)
 	//===========================================================
-	public const int ANIME_STAND = 0;		// 0,1 を交互
-	public const int ANIME_PULL = 2;
-	public const int ANIME_JUMP = 3;
-	public const int ANIME_FALL = 4;
-	public const int ANIME_DASH = 5;
-	public const int ANIME_DAMAGE = 6;
-	public const int ANIME_RIVAL_IMG = 160;
-	public const int ANIME_CAT_IMG = 40;
-	public const int ANIME_ROTATE_DEG = 12;	// jampComboAndJampRotate の回転量（度/フレーム）
+	private const int ANIME_STAND = 0;		// 0,1 を交互
+	private const int ANIME_PULL = 2;
+	private const int ANIME_JUMP = 3;
+	private const int ANIME_FALL = 4;
+	private const int ANIME_DASH = 5;
+	private const int ANIME_DAMAGE = 6;
+	private const int ANIME_RIVAL_IMG = 160;
+	private const int ANIME_CAT_IMG = 40;
+	private const int ANIME_ROTATE_DEG = 12;	// jampComboAndJampRotate の回転量（度/フレーム）
 
-	[HideInInspector] public AppData2 apdat_;
+	private AppData2 apdat_;
 
 	public int id_;
 	public int state_;
-	[HideInInspector] public int stateCnt_;
+	private int stateCnt_;
 
 	[HideInInspector] public int[] address_;
 	[HideInInspector] public Vector3 firstPos_;
@@ -145,7 +145,7 @@ public class Character : MonoBehaviour {
 	[HideInInspector] public GameObject obj_pullTouchLine_;
 	[HideInInspector] public GameObject obj_pullTouchLine2_;
 
-	[HideInInspector] public int[] fukidashi_;	// 0:表示中か, 1:吹き出しの種類, 2:スプライト番号, 3:カウンタ
+	private int[] fukidashi_;	// 0:表示中か, 1:吹き出しの種類, 2:スプライト番号, 3:カウンタ
 
 	private CatData catData_;
 	private float mass_;
@@ -1138,7 +1138,7 @@ public class Character : MonoBehaviour {
 		obj_fukidashi_.transform.position = new Vector3(transform.position.x, transform.position.y + 0.288f, transform.position.z - 0.1f);
 	}
 
-	public void update_fukidashi()
+	private void update_fukidashi()
 	{
 		if(fukidashi_[0] == 0)
 		{
