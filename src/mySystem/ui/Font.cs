@@ -6,6 +6,45 @@ namespace mySystem.ui
 	{
 		private int size_ = 12;
 
+		public Font()
+		{
+		}
+
+		public Font(Font font)
+		{
+			copy(font);
+		}
+
+		public void copy(Font font)
+		{
+			size_ = font.size_;
+		}
+
+		public int getSize()
+		{
+			return size_;
+		}
+
+		public void setSize(int size)
+		{
+			size_ = size;
+		}
+
+		/// <summary>Line height in unscaled pixels: the size.</summary>
+		public int getHeight()
+		{
+			return size_;
+		}
+
+		/// <summary>
+		/// Fits the font to the drawing scale (percent). Graphics scales text itself when it draws
+		/// (screen size = height * scale / 100), so the size and metrics stay unscaled and nothing
+		/// changes here.
+		/// </summary>
+		public void adjustFontSize(int scale)
+		{
+		}
+
 		public float stringWidthF(string str)
 		{
 			float w = 0;

@@ -13,6 +13,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
+		None = 0,
 		Return = 13,
 		Escape = 27,
 		A = 97,

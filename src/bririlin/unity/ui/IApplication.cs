@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 
-using android.content;
-using Bounds = mySystem.ui.Graphics.Bounds;
 namespace bririlin.unity.ui {
 /// <summary>
 /// Singleton base for the app: init stores the one current instance, and Start sets the frame rate,
