@@ -123,10 +123,10 @@ namespace appli.resource
 										// The x offset of 40 and the net y offset of 3 aim at the
 										// tile's centre, and the factor 4096 matches the
 										// fixed-point scale used by curDrawPos_.
-										this.useCardNearPos_.x = (double)this.arrayPos_.x * MapChip2.STEP_X - (double)this.arrayPos_.y * MapChip2.STEP_X;
-										this.useCardNearPos_.y = (double)this.arrayPos_.y * MapChip2.STEP_Y + (double)this.arrayPos_.x * MapChip2.STEP_Y;
-										this.useCardNearPos_.x = (this.useCardNearPos_.x + (double)(34 + 6)) * 4096.0;
-										this.useCardNearPos_.y = (this.useCardNearPos_.y - 6.0 + 6.0 + 1.0 + 2.0) * 4096.0;
+										this.useCardNearPos_.x = (int)((double)this.arrayPos_.x * MapChip2.STEP_X - (double)this.arrayPos_.y * MapChip2.STEP_X);
+										this.useCardNearPos_.y = (int)((double)this.arrayPos_.y * MapChip2.STEP_Y + (double)this.arrayPos_.x * MapChip2.STEP_Y);
+										this.useCardNearPos_.x = (int)((this.useCardNearPos_.x + (double)(34 + 6)) * 4096.0);
+										this.useCardNearPos_.y = (int)((this.useCardNearPos_.y - 6.0 + 6.0 + 1.0 + 2.0) * 4096.0);
 										this.useCardExeNum_ = FieldMapManager.USE_CARD_NEAR_PANEL;
 									}
 									else
@@ -151,10 +151,10 @@ namespace appli.resource
 										if (list2.Count < 4)
 										{
 											this.useCardArrayPos_ = new Vector2D((double)this.arrayPos_.x, (double)this.arrayPos_.y);
-											this.useCardNearPos_.x = (double)this.arrayPos_.x * MapChip2.STEP_X - (double)this.arrayPos_.y * MapChip2.STEP_X;
-											this.useCardNearPos_.y = (double)this.arrayPos_.y * MapChip2.STEP_Y + (double)this.arrayPos_.x * MapChip2.STEP_Y;
-											this.useCardNearPos_.x = (this.useCardNearPos_.x + (double)(34 + 6)) * 4096.0;
-											this.useCardNearPos_.y = (this.useCardNearPos_.y - 6.0 + 6.0 + 1.0 + 2.0) * 4096.0;
+											this.useCardNearPos_.x = (int)((double)this.arrayPos_.x * MapChip2.STEP_X - (double)this.arrayPos_.y * MapChip2.STEP_X);
+											this.useCardNearPos_.y = (int)((double)this.arrayPos_.y * MapChip2.STEP_Y + (double)this.arrayPos_.x * MapChip2.STEP_Y);
+											this.useCardNearPos_.x = (int)((this.useCardNearPos_.x + (double)(34 + 6)) * 4096.0);
+											this.useCardNearPos_.y = (int)((this.useCardNearPos_.y - 6.0 + 6.0 + 1.0 + 2.0) * 4096.0);
 											this.useCardConnectPos_ = new Vector2D();
 											this.useCardConnectPos_.x = this.useCardNearPos_.x;
 											this.useCardConnectPos_.y = this.useCardNearPos_.y;
@@ -255,10 +255,10 @@ namespace appli.resource
 										}
 										if (list3.Count + num7 <= 4)
 										{
-											this.useCardNearPos_.x = (double)this.arrayPos_.x * MapChip2.STEP_X - (double)this.arrayPos_.y * MapChip2.STEP_X;
-											this.useCardNearPos_.y = (double)this.arrayPos_.y * MapChip2.STEP_Y + (double)this.arrayPos_.x * MapChip2.STEP_Y;
-											this.useCardNearPos_.x = (this.useCardNearPos_.x + (double)(34 + 6)) * 4096.0;
-											this.useCardNearPos_.y = (this.useCardNearPos_.y - 6.0 + 6.0 + 1.0 + 2.0) * 4096.0;
+											this.useCardNearPos_.x = (int)((double)this.arrayPos_.x * MapChip2.STEP_X - (double)this.arrayPos_.y * MapChip2.STEP_X);
+											this.useCardNearPos_.y = (int)((double)this.arrayPos_.y * MapChip2.STEP_Y + (double)this.arrayPos_.x * MapChip2.STEP_Y);
+											this.useCardNearPos_.x = (int)((this.useCardNearPos_.x + (double)(34 + 6)) * 4096.0);
+											this.useCardNearPos_.y = (int)((this.useCardNearPos_.y - 6.0 + 6.0 + 1.0 + 2.0) * 4096.0);
 											this.useCardExeNum_ = FieldMapManager.USE_CARD_NEAR_PANEL;
 										}
 										else
@@ -277,8 +277,8 @@ namespace appli.resource
 					// The camera eases a third of the remaining distance each frame, then snaps to
 					// the target after four frames.
 					this.useCardAnimeCount_++;
-					this.curDrawPos_.x += (this.useCardNearPos_.x - this.curDrawPos_.x) / 3.0;
-					this.curDrawPos_.y += (this.useCardNearPos_.y - this.curDrawPos_.y) / 3.0;
+					this.curDrawPos_.x += (int)((this.useCardNearPos_.x - this.curDrawPos_.x) / 3.0);
+					this.curDrawPos_.y += (int)((this.useCardNearPos_.y - this.curDrawPos_.y) / 3.0);
 					if (3 < this.useCardAnimeCount_)
 					{
 						this.curDrawPos_.setPos(this.useCardNearPos_.x, this.useCardNearPos_.y);

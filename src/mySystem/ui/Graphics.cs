@@ -206,8 +206,8 @@ namespace mySystem.ui
 
         public static readonly int OP_REPL = 0;
 
-        protected Font font_;
-        protected Font backupFont_;
+        protected Font font_ = new Font();
+        protected Font backupFont_ = new Font();
         protected int[] clipRect_ = new int[4];
         protected int scale_ = 100;
         protected int clipScale_ = 100;

@@ -110,17 +110,11 @@ namespace mySystem.ui
 			held_.Remove(key);
 		}
 
-		/// <summary>key: KEY_SOFT_1 (left) or KEY_SOFT_2 (right).</summary>
-		public void setSoftLabel(int key, string label)
+		/// <summary>The labels of the left (KEY_SOFT_1) and right (KEY_SOFT_2) soft keys; null for none.</summary>
+		public void setSoftLabel(string left, string right)
 		{
-			if (key == KEY_SOFT_1)
-			{
-				softLabelL_ = label;
-			}
-			else if (key == KEY_SOFT_2)
-			{
-				softLabelR_ = label;
-			}
+			softLabelL_ = left;
+			softLabelR_ = right;
 		}
 
 		/// <summary>The left label, or null before one is set.</summary>
