@@ -3,38 +3,31 @@ using UnityEngine;
 
 namespace mySystem.resource
 {
-	// BGM and sound effects by id: ids index the file lists given at creation (one list for BGM,
-	// one for SE; a file is a Resources/Sounds clip, see SoundMP3). One engine object holds an
-	// AudioSource for each kind, so one BGM and one SE play at a time.
+	// BGM and sound effects by id: an id indexes the file list given at creation (a file is a
+	// Resources/Sounds clip, see SoundMP3). One engine object holds an AudioSource for each kind,
+	// so one BGM and one SE play at a time.
 	public class SoundManager
 	{
 		public const int SOUND_BGM = 0;
 		public const int SOUND_SE = 1;
 
-		private AudioClip[][] clips_ = new AudioClip[2][];
+		private AudioClip[] clips_;
 		private AudioSource[] sources_ = new AudioSource[2];
 		// The id last played of each kind, for replay; -1 before any.
 		private int[] lastId_ = { -1, -1 };
 		private bool[] lastLoop_ = new bool[2];
 
-		public SoundManager(string[] bgmFiles, string[] seFiles)
+		public SoundManager(string[] files)
 		{
-			clips_[SOUND_BGM] = load(bgmFiles);
-			clips_[SOUND_SE] = load(seFiles);
+			clips_ = new AudioClip[files.Length];
+			for (int i = 0; i < clips_.Length; i++)
+			{
+				clips_[i] = new SoundMP3(files[i]).getSound() as AudioClip;
+			}
 			GameObject go = new GameObject("SoundManager");
 			Object.DontDestroyOnLoad(go);
 			sources_[SOUND_BGM] = go.AddComponent<AudioSource>();
 			sources_[SOUND_SE] = go.AddComponent<AudioSource>();
-		}
-
-		private static AudioClip[] load(string[] files)
-		{
-			AudioClip[] clips = new AudioClip[files == null ? 0 : files.Length];
-			for (int i = 0; i < clips.Length; i++)
-			{
-				clips[i] = new SoundMP3(files[i]).getSound() as AudioClip;
-			}
-			return clips;
 		}
 
 		/// <summary>Volume 0-100 for a settings step 0-5.</summary>
@@ -49,7 +42,7 @@ namespace mySystem.resource
 			sources_[type].volume = vol / 100f;
 		}
 
-		/// <summary>Starts BGM id; asking for the BGM already playing changes nothing.</summary>
+		/// <summary>Starts BGM id, looped or once; asking for the BGM already playing changes nothing.</summary>
 		public void playBgm(int id, bool loop)
 		{
 			AudioSource src = sources_[SOUND_BGM];
@@ -70,7 +63,7 @@ namespace mySystem.resource
 			playSe(id, false);
 		}
 
-		/// <summary>Starts effect id, cutting the one playing.</summary>
+		/// <summary>Starts effect id, looped or once, cutting the effect playing.</summary>
 		public void playSe(int id, bool loop)
 		{
 			play(SOUND_SE, id, loop);
@@ -92,7 +85,7 @@ namespace mySystem.resource
 			lastId_[type] = id;
 			lastLoop_[type] = loop;
 			src.Stop();
-			src.clip = clips_[type][id];
+			src.clip = clips_[id];
 			src.loop = loop;
 			src.Play();
 		}
