@@ -13,7 +13,7 @@ namespace Prime31
 	public static class GoogleIAB
 	{
 		// The store's response code for "billing unavailable".
-		public const int BILLING_RESPONSE_RESULT_BILLING_UNAVAILABLE = 3;
+		const int BillingUnavailable = 3;
 		const string NotSupported = "billing is not supported on this device (response: 3:Billing Unavailable)";
 
 		static bool logging_;
@@ -49,7 +49,7 @@ namespace Prime31
 		public static void purchaseProduct(string sku, string developerPayload = "")
 		{
 			log("purchaseProduct " + sku);
-			GoogleIABManager.raisePurchaseFailed("purchase of " + sku + " failed: " + NotSupported, BILLING_RESPONSE_RESULT_BILLING_UNAVAILABLE);
+			GoogleIABManager.raisePurchaseFailed("purchase of " + sku + " failed: " + NotSupported, BillingUnavailable);
 		}
 
 		public static void consumeProduct(string sku)
