@@ -58,6 +58,7 @@ public class ShopForm : MyFormBase2 {
 	private float[] aryF_;
 	private List<int[]> script_;
     public const int SCRIPT_UPDATE_SELLLIST = 0;
+    public enum ACT { _UPTATE_VALUE = SCRIPT_UPDATE_SELLLIST };
 
 	public static List<ItemData>[] itemList_;
 	private GameObject[] obj_;
