@@ -116,9 +116,12 @@ namespace UnityEngine
 					if (File.Exists(f)) return new TextAsset(Path.GetFileName(path), File.ReadAllBytes(f));
 				}
 			if (type == typeof(TextAsset) || type == typeof(GameObject)) return null;
+			// Art asked for by type is a blank placeholder; an untyped load finds only what its
+			// folder's list names (a sound if the line gives a length), else nothing, as in Unity.
 			string name = Path.GetFileName(path);
 			string[] entry = List(Path.GetDirectoryName(path)).FirstOrDefault(e => e[0] == name);
-			return Placeholder(type ?? (entry != null && entry.Length > 1 ? typeof(AudioClip) : typeof(Texture2D)), entry ?? new[] { name });
+			if (type == null && entry == null) return null;
+			return Placeholder(type ?? (entry.Length > 1 ? typeof(AudioClip) : typeof(Texture2D)), entry ?? new[] { name });
 		}
 
 		// A folder of art (a sliced sheet) or sound is shipped as a list of the names the code picks:
