@@ -30,6 +30,10 @@ namespace form
 		public AppData apdat_;
 		public MyCanvas gc_;
 		public FormManager formMan_;
+		/// <summary>The canvas again, under the name the forms use for key input.</summary>
+		public MyCanvas canvas_;
+		/// <summary>The game view the form draws on and registers its touch areas with.</summary>
+		public appli.surface.GameView view_;
 
 		/// <summary>The dialog pushed by push(text, buttons); its result_ is read once it is closed.</summary>
 		public SubForm cw;
@@ -40,6 +44,8 @@ namespace form
 			this.apdat_ = AppData.getInstance();
 			this.gc_ = MyCanvas.getInstance();
 			this.formMan_ = FormManager.getInstance();
+			this.canvas_ = this.gc_;
+			this.view_ = appli.surface.GameView.getInstance();
 		}
 
 		public override bool init()
@@ -73,6 +79,33 @@ namespace form
 
 		public override void setTouchValue(int type, int value)
 		{
+		}
+
+		/// <summary>
+		/// Hears every touch of the game view's areas while this form is on top, before the
+		/// view applies the area's value. Returns whether the form took notice.
+		/// </summary>
+		public virtual bool onTouchEvent(mySystem.surface.TouchEvent e)
+		{
+			return false;
+		}
+
+		/// <summary>This form's id: what a form's main() returns to stay current.</summary>
+		public int getMyNum()
+		{
+			return this.id_;
+		}
+
+		/// <summary>Whether this form is the top one, the one that gets the input.</summary>
+		public bool active()
+		{
+			return this.formMan_.getTopForm() == this;
+		}
+
+		/// <summary>Whether the texts are Japanese.</summary>
+		public static bool jp()
+		{
+			return mySystem.util.Language.japanese();
 		}
 
 		/// <summary>

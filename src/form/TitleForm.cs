@@ -6,7 +6,6 @@ using appli.resource;
 using appli.surface;
 using bririlin.unity.form;
 using mySystem.common;
-using mySystem.entry;
 using mySystem.graph;
 using mySystem.resource;
 using mySystem.surface;

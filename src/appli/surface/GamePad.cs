@@ -10,6 +10,7 @@ using mySystem.surface;
 
 using appli.resource;
 using form;
+using FormManager = form.FormManager;
 
 namespace appli.surface
 {

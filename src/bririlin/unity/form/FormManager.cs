@@ -4,7 +4,6 @@ using System.Linq;
 using mySystem.common;
 using mySystem.ui;
 using mySystem.util;
-using mySystem.xml;
 using mySystem.surface;
 using java.lang;
 
