@@ -93,7 +93,6 @@ namespace mySystem.surface
 				}
 			}
 			TouchComponent c = new TouchComponent(id, x, y, w, h, value, option);
-			c.order = touchComponents_.Count;
 			touchComponents_.Add(c);
 			if (capture_ != null && c.getKey() == captureKey_)
 			{
@@ -105,11 +104,6 @@ namespace mySystem.surface
 		public void clearTouchComponent()
 		{
 			touchComponents_.Clear();
-		}
-
-		public List<TouchComponent> getTouchComponents()
-		{
-			return touchComponents_;
 		}
 
 		/// <summary>Shows every area's range: buttons filled, list rows underlined, others framed.</summary>

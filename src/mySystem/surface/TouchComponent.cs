@@ -22,8 +22,6 @@ namespace mySystem.surface
 		/// <summary>Where the button was painted; int.MaxValue until setPaint is called.</summary>
 		public int paintX = int.MaxValue;
 		public int paintY = int.MaxValue;
-		/// <summary>Order of registration in its surface; later ones lie on top.</summary>
-		public int order;
 
 		public TouchComponent(int id, int x, int y, int w, int h, int value, TouchOption option)
 		{
