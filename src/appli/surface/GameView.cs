@@ -57,18 +57,33 @@ namespace appli.surface
 			return getHeight() * 100 / getScaleRatio();
 		}
 
+		/// <summary>Height of the pad's soft-key frames (GamePad's TEX_SOFT1_FRAME), in the pad's units.</summary>
+		private const int SOFT_BAR_HEIGHT = 34;
+
 		/// <summary>
-		/// Game units at the bottom of the view covered by the pad's soft-key bar (34 pad units),
-		/// when the pad lies over the view.
+		/// Game units at the bottom of the view covered by the pad's soft-key bar: the bar lies
+		/// along the bottom of the pad, the surface over the view that shows no form.
 		/// </summary>
 		public int getSideSoftHeight()
 		{
-			GamePad pad = GamePad.getInstance();
-			if (pad.getMode() != GamePad.MODE_OVERLAP)
+			SurfaceManagerBase sm = MyCanvas.getInstance().getSurfaceManager();
+			if (sm == null)
 			{
 				return 0;
 			}
-			return 34 * pad.getScaleRatio() / getScaleRatio();
+			List<SurfaceBase> list = sm.getSurfaceList();
+			for (int i = 0; i < list.Count; i++)
+			{
+				SurfaceBase s = list[i];
+				if (s.isGameSurface())
+				{
+					continue;
+				}
+				int barTop = s.getY() + s.getHeight() - SOFT_BAR_HEIGHT * s.getScaleRatio() / 100;
+				int covered = getY() + getHeight() - barTop;
+				return covered > 0 ? covered * 100 / getScaleRatio() : 0;
+			}
+			return 0;
 		}
 
 		/// <summary>
