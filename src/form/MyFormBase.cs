@@ -81,15 +81,6 @@ namespace form
 		{
 		}
 
-		/// <summary>
-		/// Hears every touch of the game view's areas while this form is on top, before the
-		/// view applies the area's value. Returns whether the form took notice.
-		/// </summary>
-		public virtual bool onTouchEvent(mySystem.surface.TouchEvent e)
-		{
-			return false;
-		}
-
 		/// <summary>This form's id: what a form's main() returns to stay current.</summary>
 		public int getMyNum()
 		{

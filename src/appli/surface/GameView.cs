@@ -174,11 +174,7 @@ namespace appli.surface
 			{
 				return;
 			}
-			form.MyFormBase mf = top as form.MyFormBase;
-			if (mf != null)
-			{
-				mf.onTouchEvent(ev);
-			}
+			top.onTouchEvent(ev);
 			TouchComponent c = ev.component;
 			TouchOption o = c.option;
 			if (o != null && (o.dragRange_ != null || o.scroll_ != null))
@@ -211,7 +207,7 @@ namespace appli.surface
 		/// setTouchValue(value, low bits). A select or menu focus that stays the same (the
 		/// item was already chosen) then clicks the select key too, when confirm is set.
 		/// </summary>
-		private void touchValue(TouchValueAccessor form, int value, bool confirm)
+		private void touchValue(TouchValueAccessor owner, int value, bool confirm)
 		{
 			MyCanvas canvas = MyCanvas.getInstance();
 			int kind = value & ~0xffff;
@@ -226,9 +222,9 @@ namespace appli.surface
 				canvas.keyClick(value == 0 ? MyCanvas.KEY_SELECT : value);
 				return;
 			}
-			int before = form.getTouchValue(value, low);
-			form.setTouchValue(value, low);
-			if (confirm && (kind == VALUE_SELECT || kind == VALUE_MENU) && before != -1 && before == form.getTouchValue(value, low))
+			int before = owner.getTouchValue(value, low);
+			owner.setTouchValue(value, low);
+			if (confirm && (kind == VALUE_SELECT || kind == VALUE_MENU) && before != -1 && before == owner.getTouchValue(value, low))
 			{
 				canvas.keyClick(MyCanvas.KEY_SELECT);
 			}
@@ -239,7 +235,7 @@ namespace appli.surface
 		/// first line of the page centred on the finger. On the press the extended values (the
 		/// row's focus) are set as well.
 		/// </summary>
-		private void touchDrag(TouchValueAccessor form, TouchComponent c, TouchEvent ev)
+		private void touchDrag(TouchValueAccessor owner, TouchComponent c, TouchEvent ev)
 		{
 			TouchOption o = c.option;
 			int v;
@@ -259,10 +255,10 @@ namespace appli.surface
 			{
 				for (int i = 0; i < o.extendValues_.Length; i++)
 				{
-					touchValue(form, o.extendValues_[i], false);
+					touchValue(owner, o.extendValues_[i], false);
 				}
 			}
-			form.setTouchValue(c.value, v);
+			owner.setTouchValue(c.value, v);
 		}
 
 		private static int step(int pos, int length, int steps)

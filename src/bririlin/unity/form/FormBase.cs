@@ -36,6 +36,14 @@ namespace bririlin.unity.form
 		
 		public void suspend(){}
 
+		/// <summary>
+		/// Hears every touch of the game view's areas while this form is on top, before the
+		/// view applies the area's value. Returns whether the form took notice.
+		/// </summary>
+		public virtual bool onTouchEvent(TouchEvent e){
+			return false;
+		}
+
 		/**
 		 * ソフトキーを表示する場合はここでセットすること
 		 * @param left ソフトキーの左に表示する文字列。不要な場合はnull
