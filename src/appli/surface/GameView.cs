@@ -100,7 +100,17 @@ namespace appli.surface
 			}
 			int[] m = (opt != null) ? opt.margin_ : new int[4];
 			touches_.Add(new int[] { type, g.getOriginX() + x - m[0], g.getOriginY() + y - m[1], w + m[0] + m[2], h + m[1] + m[3], id });
-			getInstance().addTouchComponent(type, g.getOriginX() + x, g.getOriginY() + y, w, h, id, opt);
+			getInstance().add(type, g.getOriginX() + x, g.getOriginY() + y, w, h, id, opt);
+		}
+
+		/// <summary>Registers an area for the form being drawn now, the one its touches go to.</summary>
+		private void add(int type, int x, int y, int w, int h, int value, TouchOption opt)
+		{
+			TouchComponent c = addTouchComponent(type, x, y, w, h, value, opt);
+			if (c != null)
+			{
+				c.owner = form.FormManager.getInstance().getCurrentForm();
+			}
 		}
 
 		public static void addTouch(Graphics g, int type, int x, int y, int w, int h, int value)
@@ -112,7 +122,7 @@ namespace appli.surface
 		public static void addTouch(int type, int value, TouchOption opt)
 		{
 			GameView v = getInstance();
-			v.addTouchComponent(type, 0, 0, v.getGameWidth(), v.getGameHeight(), value, opt);
+			v.add(type, 0, 0, v.getGameWidth(), v.getGameHeight(), value, opt);
 		}
 
 		public static void addTouch(int type, TouchOption opt)
@@ -166,16 +176,29 @@ namespace appli.surface
 			g.fillRect(x + inset, ty, w - inset * 2, th);
 		}
 
-		/// <summary>The top form hears of every touch first, then the area's value is applied.</summary>
+		/// <summary>
+		/// Touches go to the top form only (areas drawn by the forms under it do nothing, but
+		/// their form hears that a touch was cancelled): it hears of every touch first, then the
+		/// area's value is applied.
+		/// </summary>
 		protected override void onTouchEvent(TouchEvent ev)
 		{
 			bririlin.unity.form.FormBase top = form.FormManager.getInstance().getTopForm();
+			TouchComponent c = ev.component;
+			if (c.owner != null && c.owner != top)
+			{
+				bririlin.unity.form.FormBase owner = c.owner as bririlin.unity.form.FormBase;
+				if (ev.type == TouchEvent.TYPE_TOUCH_CANCEL && owner != null)
+				{
+					owner.onTouchEvent(ev);
+				}
+				return;
+			}
 			if (top == null)
 			{
 				return;
 			}
 			top.onTouchEvent(ev);
-			TouchComponent c = ev.component;
 			TouchOption o = c.option;
 			if (o != null && (o.dragRange_ != null || o.scroll_ != null))
 			{

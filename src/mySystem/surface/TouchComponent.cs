@@ -19,6 +19,8 @@ namespace mySystem.surface
 		public int w;
 		public int h;
 		public TouchOption option;
+		/// <summary>Who registered the area and hears of its touches (a form); null for the surface itself.</summary>
+		public TouchValueAccessor owner;
 		/// <summary>Where the button was painted; int.MaxValue until setPaint is called.</summary>
 		public int paintX = int.MaxValue;
 		public int paintY = int.MaxValue;
