@@ -121,7 +121,7 @@ namespace UnityEngine
 		static void Each(string message)
 		{
 			foreach (MonoBehaviour b in Running())
-				if (!b.destroyed_ && b.enabled && b.gameObject.activeInHierarchy) Call(b, message);
+				if (b.started_ && !b.destroyed_ && b.enabled && b.gameObject.activeInHierarchy) Call(b, message);
 		}
 
 		// One frame of the player loop.
