@@ -32,6 +32,7 @@ public class AppData2 {
 	public const int SCENENO_SHOP = FORMID_SHOP;
 	public const int TUTORIAL_AREA = 1 << 0;
 	public enum Save { DEBUG_3 = 15, LAST_POINT = 16, DATA_ID = 17 };
+	public enum eINT { LEADER_ID = 21 };		// ゴールした(先頭の)キャラのID
 
 	public const long COIN_MAX = 99999999;
 	public const int MONEYFIGURE = 8;
@@ -100,6 +101,10 @@ public class AppData2 {
 	public ResourceManager2 resGUI_ = new ResourceManager2();
 	public ResourceManager2 resUI_ = new ResourceManager2();
 	public ResourceManager2 resSound_ = new ResourceManager2();
+	public ResourceManager2 resEffect_ = new ResourceManager2();
+	public Sprite[] numberSprite00_;		// 数字0〜9 (resCom_ の数字画像)
+
+	public bool isFading_;					// 画面切り替えのフェード中
 
 	// タッチ操作を持つフォーム(最後が一番上)
 	private List<MyFormBase2> touchForms_ = new List<MyFormBase2>();
@@ -147,6 +152,9 @@ public class AppData2 {
 		resGUI_.load( "GUI/" );
 		resUI_.load( "UI/" );
 		resSound_.load( "Sound/" );
+		resEffect_.load( "Effect/" );
+		numberSprite00_ = new Sprite[ 10 ];
+		Array.Copy( resCom_.img, NumberObj.SPRITE_IMGID[ NumberObj.SPRITEID_NUMBER_00 ], numberSprite00_, 0, 10 );
 
 		newGame();
 	}
@@ -437,12 +445,27 @@ public class AppData2 {
 		return pos;
 	}
 
+	// プレイ画面の左下(ビューポート座標): 広告バナーの上
+	public Vector2 getLeftBtmViewPoint() {
+		Vector3 btm = Camera.main.ViewportToWorldPoint( Vector3.zero ) + new Vector3( 0, getAdmobH(), 0 );
+		Vector3 view = Camera.main.WorldToViewportPoint( btm );
+		return new Vector2( view.x, view.y );
+	}
+
 	//-------------------------------------------
 	// 広告
 	//-------------------------------------------
 	public void createAdmobBanner() {
 		banner_ = new BannerView( ADMOB_BANNER_ID );
 		banner_.LoadAd();
+	}
+
+	// バナーの高さ(ワールド座標)
+	public float getAdmobH() {
+		if( banner_ == null ){
+			return 0;
+		}
+		return banner_.GetHeightInPixels() * 2 * Camera.main.orthographicSize / Screen.height;
 	}
 
 	public void createAdmobInterstitial() {

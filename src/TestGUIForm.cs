@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using form;											// FormMain
 using mySystem;										// myException
 using mySystem.common;								// Config
-using mySystem.game;								// NetObject
 
 
 /// <summary>

@@ -7,6 +7,7 @@ namespace GoogleMobileAds.Api
 		public readonly string adUnitId;
 		public BannerView(string adUnitId) { this.adUnitId = adUnitId; }
 		public void LoadAd() { }
+		public float GetHeightInPixels() { return 0; }
 	}
 
 	public class InterstitialAd
