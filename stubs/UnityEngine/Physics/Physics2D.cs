@@ -17,13 +17,16 @@ namespace UnityEngine
 		// The first enabled collider on an active object whose box holds the point.
 		public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers)
 		{
+			// Of overlapping colliders, the one nearest the camera (smallest z) answers.
+			Collider2D hit = null;
 			foreach (Collider2D c in AllColliders())
 			{
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				c.GetBox(out Vector2 min, out Vector2 max);
-				if (point.x >= min.x && point.x <= max.x && point.y >= min.y && point.y <= max.y) return c;
+				if (point.x >= min.x && point.x <= max.x && point.y >= min.y && point.y <= max.y
+					&& (hit == null || c.transform.position.z < hit.transform.position.z)) hit = c;
 			}
-			return null;
+			return hit;
 		}
 
 		static List<Collider2D> AllColliders()
