@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Host
 {
-	public static class Games
+	public static partial class Games
 	{
 		public static Runner Start(string game, string dataDir = null)
 		{
@@ -24,7 +24,7 @@ namespace Host
 			var cam = new GameObject("Main Camera", typeof(Camera));
 			cam.tag = "MainCamera";
 			cam.transform.position = new Vector3(0, 0, -10);
-			cam.AddComponent<CameraManager>().BaseScreenWidth = 640;
+			cam.AddComponent<CameraManager>().BaseScreenWidth = 320;
 			return cam;
 		}
 

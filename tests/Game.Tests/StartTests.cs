@@ -12,7 +12,8 @@ namespace Game.Tests
 			Runner r = Games.Start("catjump");
 			r.Frames(1);
 			Camera cam = Camera.main;
-			Assert.Equal(1136f / 100 / 2, cam.orthographicSize, 3);
+			// The layout is 320 wide: 640x1136 shows 568 layout pixels of height, 100 to a unit.
+			Assert.Equal(568f / 100 / 2, cam.orthographicSize, 3);
 			Assert.Same(cam.GetComponent<CameraManager>(), CameraManager.getInstance());
 		}
 

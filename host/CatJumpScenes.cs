@@ -1,0 +1,49 @@
+// The cat-jump menu scenes and the prefabs their forms instantiate. Left out of the build with the
+// cat-jump group (README, "Not yet in the build"); Games.CatJump calls CatJumpMenus once it builds.
+using System;
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class Games
+	{
+		// A menu scene: the camera, FormManager2, and the form it starts, found by name.
+		static void MenuScene(string scene, string formName, Type form)
+		{
+			EngineHost.Scenes[scene] = () =>
+			{
+				MainCamera();
+				new GameObject("FormManager", typeof(FormManager2));
+				new GameObject(formName, form);
+			};
+		}
+
+		static GameObject Button(string name)
+		{
+			return new GameObject(name, typeof(SpriteRenderer), typeof(SpriteButton), typeof(BoxCollider2D));
+		}
+
+		static void CatJumpMenus()
+		{
+			EngineHost.Prefabs["Prefabs/DrawObj/DrawObj"] = () => new GameObject("DrawObj", typeof(SubForm2));
+			EngineHost.Prefabs["Prefabs/DrawObj/DrawObjSprite"] = () => new GameObject("DrawObjSprite", typeof(SpriteRenderer));
+			EngineHost.Prefabs["Prefabs/DrawObj/DrawObjText"] = () => new GameObject("DrawObjText", typeof(GUIText));
+			EngineHost.Prefabs["Prefabs/DrawObj/NumberObj"] = () => new GameObject("NumberObj", typeof(NumberObj));
+			EngineHost.Prefabs["Prefabs/DrawObj/NumberObj2"] = () => new GameObject("NumberObj2", typeof(SpriteRenderer));
+			foreach (string path in SubForm2.SPRITEBUTTON_PREFABS_PATH)
+				EngineHost.Prefabs[path] = () => Button(path.Substring(path.LastIndexOf('/') + 1));
+			MenuScene("Title", "TitleForm", typeof(TitleForm2));
+			MenuScene("Area", "AreaForm", typeof(AreaForm));
+			MenuScene("Stage", "StageForm", typeof(StageForm));
+			MenuScene("Shop", "ShopForm", typeof(ShopForm));
+			// The launch form (BootForm2) is not in the build yet (see README): the start does its
+			// hub calls, without the server checks, and opens the title.
+			AppData2 apdat = AppData2.getInstance();
+			apdat.init();
+			apdat.chExistSoundManager();
+			apdat.loadGame();
+			apdat.moveScene(AppData2.FORMID_TITLE);
+			EngineHost.Step();
+		}
+	}
+}
