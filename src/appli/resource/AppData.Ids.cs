@@ -24,6 +24,9 @@ namespace appli.resource
 		public const int SOFT_MODORU = 1;
 		public static readonly string[] softLabels_ = new string[] { string.Empty, "戻る" };
 
+		/// <summary>The off-screen drawing (map bars); FormManager clears it at the start of each frame.</summary>
+		public static mySystem.ui.Graphics offScreenGra;
+
 		private static AppData instance_;
 
 		public static AppData getInstance()
