@@ -18,7 +18,7 @@ using appli.resource.ChipDefine;
 
 namespace appli.resource
 {
-    public class FieldMapManager
+    public partial class FieldMapManager
     {
         private int proSelectMapChip()
         {
