@@ -9,7 +9,7 @@ namespace Host
 	{
 		public static Runner Start(string game, string dataDir = null)
 		{
-			var r = new Runner(game, dataDir);
+			var r = new Runner(dataDir);
 			switch (game)
 			{
 				case "catjump": CatJump(); break;

@@ -14,15 +14,13 @@ namespace Host
 	{
 		public readonly List<string> Log = new List<string>();
 		public Action<string> Output = Console.WriteLine;
-		public string Game { get; private set; }
 
-		public Runner(string game = null, string dataDir = null)
+		public Runner(string dataDir = null)
 		{
 			EngineHost.Reset();
 			EngineHost.LogSink = line => { Log.Add(line); Output?.Invoke(line); };
 			EngineHost.DataPath = dataDir ?? Environment.GetEnvironmentVariable("GAME_DATA_DIR") ?? Path.Combine(Path.GetTempPath(), "game-data");
 			Screen.width = 640; Screen.height = 1136;
-			Game = game;
 		}
 
 		public void Frames(int n) { for (int i = 0; i < n && !EngineHost.QuitRequested; i++) EngineHost.Step(); }

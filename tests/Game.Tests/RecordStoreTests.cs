@@ -14,7 +14,7 @@ namespace Game.Tests
 		public void RecordsKeepTheirIdsAcrossOpensAndAMissingRecordThrows()
 		{
 			string dir = Path.Combine(Path.GetTempPath(), "rs-" + Guid.NewGuid());
-			new Runner(null, dir);
+			new Runner(dir);
 			RecordStore.writeRecord("system", 2, new byte[] { 7, 8 });
 			RecordStore rs = RecordStore.openRecordStore("system");
 			Assert.Equal(3, rs.getNumRecords());

@@ -5,7 +5,7 @@ namespace mySystem.io
 	// Java-style growable byte buffer: write() keeps the low 8 bits of an int.
 	public class ByteArrayOutputStream
 	{
-		private List<byte> buf_ = new List<byte>();
+		protected List<byte> buf_ = new List<byte>();
 
 		public void write(int b)
 		{

@@ -28,12 +28,11 @@ namespace UnityEngine
 		public static string DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "unity-standin");
 		public static string ActiveScene { get; private set; }
 		public static bool QuitRequested { get; internal set; }
-		public static readonly List<string> OpenedUrls = new List<string>();
 		public static Action<string> LogSink = Console.WriteLine;
 
 		public static void Reset()
 		{
-			objects_.Clear(); destroyQueue_.Clear(); assets_.Clear(); GuiLog.Clear(); OpenedUrls.Clear();
+			objects_.Clear(); destroyQueue_.Clear(); assets_.Clear(); GuiLog.Clear();
 			Scenes.Clear(); Prefabs.Clear();
 			pendingScene_ = null; ActiveScene = null; QuitRequested = false;
 			Time.Reset(); Input.Reset();

@@ -82,7 +82,7 @@ namespace UnityEngine
 		public static int targetFrameRate { get; set; } = -1;
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static string persistentDataPath { get { Directory.CreateDirectory(EngineHost.DataPath); return EngineHost.DataPath; } }
-		public static void OpenURL(string url) { EngineHost.OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
+		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 		public static void Quit() { EngineHost.QuitRequested = true; Debug.Log("Application.Quit"); }
 		public static void CaptureScreenshot(string filename) { Debug.Log("CaptureScreenshot " + filename); }
 		public static void LoadLevel(string name) { EngineHost.LoadScene(name); }
