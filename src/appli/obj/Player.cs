@@ -1,13 +1,10 @@
 namespace appli.obj
 {
 	using mySystem.ui;
-	using MFGLib;
 	using appli.resource;
 	using mySystem.io;
 	using appli.script;
-	using mySystem.sound;
 	using appli.objectBase;
-	using appli.tool;
 	using mySystem;
 
 #pragma warning disable

@@ -3,10 +3,7 @@ namespace appli.resource
     using appli.obj;
     using appli.surface;
     using bririlin.unity.ui;
-    using mySystem.graph3d;
     using mySystem.lib.graphics;
-    using mySystem.lib.process;
-    using mySystem.lib.storage;
     using mySystem.surface;
     using mySystem.ui;
     using mySystem.util;

@@ -1,13 +1,10 @@
 using UnityEngine;
-using UnityEngine.Networking;
 
 using bririlin.unity.form;
 using System;
 using form;
 using UnityEngine.UI;
-using myDotNet;
 using mySystem.ui;
-using solnobex;
 
 namespace appli.resource
 {

@@ -1,18 +1,11 @@
 using System.Collections.Generic;
-using composition;
-using mySystem.gui;
 using mySystem.lib.graphics;
-using mySystem.lib.media;
-using mySystem.lib.utils;
 using mySystem.resource;
-using mySystem.net;
 using mySystem.ui;
-using appli.equip;
 using appli.obj;
 using appli.objectBase;
 using appli.script;
-using appli.work;
-using NetRank;
+using static NetRank;
 
 // ==================================================
 // [内容] 

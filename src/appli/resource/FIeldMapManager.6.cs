@@ -1,26 +1,13 @@
 using System.Collections.Generic;
 
 using mySystem.lib.counter;
-using mySystem.lib.text;
-using mySystem.lib.assign;
-using mySystem.lib.file;
-using mySystem.lib.parts;
-using mySystem.lib.screen;
-using mySystem.lib.updateAnime3D;
-using mySystem.lib.useImage;
 using mySystem.lib.geom;
-using mySystem.lib.util;
 
-using mySystem.io.keyInput;
 
-using mySystem.ui.Gesture.GestureParts;
 using mySystem.ui;
 
-using appli.additionalManager;
-using appli.itemManager;
 using appli.objectBase;
 
-using appli.network;
 
 namespace appli.resource
 {

@@ -4,7 +4,6 @@ namespace appli.resource
     using System;
     using System.Collections.Generic;
     using mySystem.ui;
-    using appli.dialog;
     using appli.script;
     using appli.obj;
 

@@ -6,7 +6,6 @@ namespace appli.resource
     using mySystem.ui;
     using mySystem.lib;
     using mySystem.lib.geom;
-    using mySystem.lib.filter;
     using mySystem.surface;
     using mySystem.io;
 

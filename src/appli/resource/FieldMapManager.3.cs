@@ -1,17 +1,12 @@
 using UnityEngine;
 using mySystem;
 using mySystem.ui;
-using mySystem.game;
 using mySystem.lib.geom;
 using mySystem.io;
 using System.Collections.Generic;
 using appli;
 using appli.obj;
-using appli.link;
 using appli.objectBase;
-using appli.message;
-using appli.win;
-using appli.gimmick;
 using appli.script;
 using appli.surface;
 

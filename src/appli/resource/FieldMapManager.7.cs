@@ -1,20 +1,10 @@
 using System;
 using System.Collections.Generic;
 using mySystem.lib.geom;
-using mySystem.mem;
 using mySystem.ui;
-using mySystem.ui.form;
 using appli.obj;
-using appli.common.etc;
-using appli.common.udp;
-using appli.common.udp.manager;
-using appli.common.udp.request;
-using appli.common.udp.response;
-using appli.ui;
-using appli.imgres;
 using appli.objectBase;
 using appli.resource;
-using appli.resource.ChipDefine;
 
 namespace appli.resource
 {

@@ -1,11 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using appli.data;
-using appli.map;
-using appli.monster;
-using appli.dungeon;
-using appli.model;
-using appli.control;
 
 namespace appli.resource
 {
