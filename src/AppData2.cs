@@ -34,6 +34,11 @@ public class AppData2 {
 	public enum Save { DEBUG_3 = 15, LAST_POINT = 16, DATA_ID = 17 };
 	public enum eINT { LEADER_ID = 21 };		// ゴールした(先頭の)キャラのID
 
+	public const int DEBUG_CATID = 0;			// デバッグのリザルト画面で表示するネコ
+	public const int CAT_NO_MIN = 1;			// ネコの表示番号は1から
+	public const int ADVICE_MARK = AdviceData.FLAG_ENDING1;	// エンディングで表示するアドバイス
+	public const int STAR_SCORE_STEP = 1000;	// 星半分ごとの得点 (starDifficult_ + 1 倍)
+
 	public const long COIN_MAX = 99999999;
 	public const int MONEYFIGURE = 8;
 	public const int STAMINA_MAX = 5;
@@ -295,6 +300,43 @@ public class AppData2 {
 			}
 		}
 		return true;
+	}
+
+	//-------------------------------------------
+	// リザルト
+	//-------------------------------------------
+	public bool resultClear_;
+	public int resultScore_, resultCoin_, resultRank_, resultCombo_, resultTime_;
+
+	// ゲーム終了時: プレイヤーのネコの成績を記録する
+	public void setResultData( bool clear ) {
+		Character cat = Character.getUserCat();
+		setResultScore( clear, cat.score_[ 0 ], cat.gameValue_[ Character.GAMEVALUE_COIN ], clear ? 1 : 0, cat.gameValue_[ Character.GAMEVALUE_COMBO_MAX ], save_.ints[ 19 ] );
+	}
+
+	// 成績を記録: ステージの最高記録と星、クリアで次のステージを開く、プレイ記録 (ints[26..28])、獲得コイン
+	public void setResultScore( bool clear, int score, int coin, int rank, int combo, int time ) {
+		resultClear_ = clear; resultScore_ = score; resultCoin_ = coin; resultRank_ = rank; resultCombo_ = combo; resultTime_ = time;
+		StageData stage = getSelectStageData();
+		stage.highScore_ = Math.Max( stage.highScore_, score );
+		stage.maxComboNum_ = Math.Max( stage.maxComboNum_, combo );
+		stage.getCoinNumMax_ = Math.Max( stage.getCoinNumMax_, coin );
+		if( clear ){
+			stage.starNum_ = Math.Max( stage.starNum_, getStarNumFromScore() );
+			stage.isClear_ = true;
+			stage.changeState( StageData.STAGESTATE_CLEAR );
+			StageData next = getStageData( stage.getAreaData().areaNo_, stage.stageNo_ + 1 );
+			if( next != null && next.state_ == StageData.STATE_UNFINDED ) next.changeState( StageData.STATE_FINDED );
+		}
+		save_.ints[ 26 ] = Math.Max( save_.ints[ 26 ], score );
+		save_.ints[ 27 ] = Math.Max( save_.ints[ 27 ], combo );
+		save_.ints[ 28 ] += coin;
+		addMoney( coin );
+	}
+
+	// 星の数 (半分単位, 0..6)
+	public int getStarNumFromScore() {
+		return Math.Min( 6, resultScore_ / ( STAR_SCORE_STEP * ( getSelectStageData().starDifficult_ + 1 ) ) );
 	}
 
 	//-------------------------------------------

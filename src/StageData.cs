@@ -14,6 +14,7 @@ public class StageData {
 	public const int	STATE_UNFINDED	= 0;
 	public const int	STATE_FINDED	= 1;
 	public const int	STATE_PLAY		= 2;
+	public const int	STAGESTATE_CLEAR	= STATE_PLAY;
 
 	public const int	WEATHERTYPE_RAIN	= 0;
 	public const int	WEATHERTYPE_SNOW	= 1;
