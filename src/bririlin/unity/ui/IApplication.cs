@@ -50,6 +50,7 @@ public abstract class IApplication : MonoBehaviour {
 	
   void Update () {
     mySystem.ui.MyCanvas canvas = mySystem.ui.MyCanvas.getInstance();
+    main();
   }
 
   //------
