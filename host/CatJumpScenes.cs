@@ -1,5 +1,4 @@
-// The cat-jump menu scenes and the prefabs their forms instantiate. Left out of the build with the
-// cat-jump group (README, "Not yet in the build"); Games.CatJump calls CatJumpMenus once it builds.
+// The cat-jump menu scenes and the prefabs their forms instantiate.
 using System;
 using UnityEngine;
 
@@ -36,14 +35,6 @@ namespace Host
 			MenuScene("Area", "AreaForm", typeof(AreaForm));
 			MenuScene("Stage", "StageForm", typeof(StageForm));
 			MenuScene("Shop", "ShopForm", typeof(ShopForm));
-			// The launch form (BootForm2) is not in the build yet (see README): the start does its
-			// hub calls, without the server checks, and opens the title.
-			AppData2 apdat = AppData2.getInstance();
-			apdat.init();
-			apdat.chExistSoundManager();
-			apdat.loadGame();
-			apdat.moveScene(AppData2.FORMID_TITLE);
-			EngineHost.Step();
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace Host
 			switch (game)
 			{
 				case "catjump": CatJump(); break;
-				case "park": throw new ArgumentException("park: not yet in the build (see README)");
+				case "park": Park(); break;
 				default: throw new ArgumentException("unknown game: " + game + " (catjump or park)");
 			}
 			return r;
@@ -28,11 +28,19 @@ namespace Host
 			return cam;
 		}
 
-		// The cat-jump game starts at its Boot scene.
+		// The cat-jump game starts at its Boot scene, whose BootForm runs the launch.
 		static void CatJump()
 		{
-			EngineHost.Scenes["Boot"] = () => MainCamera();
+			CatJumpMenus();
+			EngineHost.Scenes["Boot"] = () => { MainCamera(); new GameObject("BootForm", typeof(BootForm2)); };
 			EngineHost.LoadSceneNow("Boot");
+		}
+
+		// The park game's scene holds its application object.
+		static void Park()
+		{
+			EngineHost.Scenes["Park"] = () => new GameObject("FormMain", typeof(form.FormMain));
+			EngineHost.LoadSceneNow("Park");
 		}
 	}
 }
