@@ -7,6 +7,12 @@ namespace mySystem.io
 	// string's items being its UTF-8 bytes.
 	public class MyConnection
 	{
+		/// <summary>Sends data to url (POST when post is set) and returns the reply: Http.connect.</summary>
+		public static byte[] connect(string url, byte[] data, bool post)
+		{
+			return Http.connect(url, data, post);
+		}
+
 		public static void writeIntToSp(DataOutputStream output, int v)
 		{
 			output.writeInt(v);

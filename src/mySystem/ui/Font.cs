@@ -45,6 +45,12 @@ namespace mySystem.ui
 		{
 		}
 
+		/// <summary>Width of str in whole pixels (stringWidthF rounded down).</summary>
+		public int stringWidth(string str)
+		{
+			return (int)stringWidthF(str);
+		}
+
 		public float stringWidthF(string str)
 		{
 			float w = 0;

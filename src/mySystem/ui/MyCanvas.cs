@@ -7,7 +7,7 @@ namespace mySystem.ui
 	// The framework's canvas singleton: its key input (DoJa key codes, read from the engine's
 	// Input or pressed by keyDown/keyUp/keyClick), the IME box, the soft labels, the surface
 	// manager and the one Graphics that draws each frame.
-	public class MyCanvas
+	public partial class MyCanvas
 	{
 		public const int KEY_0 = 0x00;
 		public const int KEY_4 = 0x04;
@@ -142,13 +142,17 @@ namespace mySystem.ui
 
 		public void keyUp(int key)
 		{
-			held_.Remove(key);
+			if (held_.Remove(key))
+			{
+				release(key);
+			}
 		}
 
 		/// <summary>Presses and releases key from outside the keyboard: one press for checkKeyPulse.</summary>
 		public void keyClick(int key)
 		{
 			pressed_.Add(key);
+			release(key);
 		}
 
 		/// <summary>True while the key is held now, on the keyboard or by keyDown.</summary>
@@ -192,7 +196,22 @@ namespace mySystem.ui
 			pulseFrame_.Clear();
 			downFrame_.Clear();
 			state_.Clear();
+			released_.Clear();
+			releaseFrame_.Clear();
 			clearFrame_ = Time.frameCount;
+		}
+
+		/// <summary>The label of one soft key: Frame.SOFT_KEY_1 (left) or Frame.SOFT_KEY_2 (right).</summary>
+		public void setSoftLabel(int key, string label)
+		{
+			if (key == Frame.SOFT_KEY_1)
+			{
+				softLabelL_ = label;
+			}
+			else
+			{
+				softLabelR_ = label;
+			}
 		}
 
 		/// <summary>The labels of the left (KEY_SOFT_1) and right (KEY_SOFT_2) soft keys; null for none.</summary>
