@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using bririlin.unity.form;
 using mySystem.lib.geom;
+using mySystem.lib.graphics;
 using mySystem.util;
 
 namespace mySystem.ui
@@ -59,6 +60,9 @@ namespace mySystem.ui
 
 		private Random random_ = new Random();
 
+		// setUseVib: whether VibStart may vibrate.
+		private bool useVib_;
+
 		// While set (stopUpDataKey), the game's key queries see no key.
 		private bool keyStopped_;
 
@@ -111,6 +115,30 @@ namespace mySystem.ui
 		}
 
 		/// <summary>
+		/// Draws str with its baseline at y, placed by anchor against x: ANCHOR_WIDTH_CENTER centred
+		/// on x, ANCHOR_RIGHT ending at x, else starting at x (-1: centred).
+		/// </summary>
+		public void drawString(Graphics g, string str, int x, int y, int anchor)
+		{
+			int w = g.getFont().stringWidth(str);
+			if ((anchor & ANCHOR_WIDTH_CENTER) != 0)
+			{
+				x -= w / 2;
+			}
+			else if ((anchor & ANCHOR_RIGHT) != 0)
+			{
+				x -= w;
+			}
+			drawString(g, str, x, y);
+		}
+
+		/// <summary>Draws str placed by Graphics' anchor flags (Graphics.ANCHOR_LEFT/CENTER/RIGHT, TOP/MIDDLE/BOTTOM; y the top by default).</summary>
+		public void drawStringAnchor(Graphics g, string str, int x, int y, int anchor)
+		{
+			g.drawString(str, toX(x), toY(y), anchor);
+		}
+
+		/// <summary>
 		/// Draws str placed by anchor in the area w by h at (x, y). The baseline is y, or, when the
 		/// height is centred, the bottom of the centred text.
 		/// </summary>
@@ -155,6 +183,12 @@ namespace mySystem.ui
 			g.drawImage(image, toX(x), toY(y), sx, sy, w, h);
 		}
 
+		/// <summary>Draws sprite (its u, v, w, h cut of image) at (x, y) moved by the sprite's x, y.</summary>
+		public void drawImage(Graphics g, Image image, MySprite sprite, int x, int y)
+		{
+			drawImage(g, image, x + sprite.x, y + sprite.y, sprite.u, sprite.v, sprite.w, sprite.h);
+		}
+
 		public void fillRect(Graphics g, int x, int y, int w, int h)
 		{
 			g.fillRect(toX(x), toY(y), w, h);
@@ -168,6 +202,19 @@ namespace mySystem.ui
 		public void drawLine(Graphics g, int x1, int y1, int x2, int y2)
 		{
 			g.drawLine(toX(x1), toY(y1), toX(x2), toY(y2));
+		}
+
+		/// <summary>The outline of the w by h rectangle at (x, y) with its corners cut off by r pixels.</summary>
+		public void drawArcRect(Graphics g, int x, int y, int w, int h, int r)
+		{
+			drawLine(g, x + r, y, x + w - r, y);
+			drawLine(g, x + r, y + h, x + w - r, y + h);
+			drawLine(g, x, y + r, x, y + h - r);
+			drawLine(g, x + w, y + r, x + w, y + h - r);
+			drawLine(g, x, y + r, x + r, y);
+			drawLine(g, x + w - r, y, x + w, y + r);
+			drawLine(g, x, y + h - r, x + r, y + h);
+			drawLine(g, x + w - r, y + h, x + w, y + h - r);
 		}
 
 		/// <summary>Clips later drawing to the rectangle (replacing the clip).</summary>
@@ -319,6 +366,33 @@ namespace mySystem.ui
 		private void release(int key)
 		{
 			released_.Add(key);
+		}
+
+		//------------------------------------------------------------
+		// 端末
+		//------------------------------------------------------------
+
+		/// <summary>Turns vibration (VibStart) on or off.</summary>
+		public void setUseVib(bool use)
+		{
+			useVib_ = use;
+		}
+
+		/// <summary>
+		/// Vibrates for time (tenths of a second) when vibration is on (setUseVib). The engine
+		/// stand-in has no vibrator, so there is nothing to do.
+		/// </summary>
+		public void VibStart(int time)
+		{
+		}
+
+		/// <summary>Set: the player chose to quit, and the application ends (IApplication.terminate).</summary>
+		public void setAppliTerminateFlag(bool flag)
+		{
+			if (flag)
+			{
+				bririlin.unity.ui.IApplication.getCurrentApp().terminate();
+			}
 		}
 
 		//------------------------------------------------------------
