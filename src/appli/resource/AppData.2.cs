@@ -13,7 +13,7 @@ namespace appli.resource
 		//************ここから名前こうした(このドローメニュー)で使われる関数**************
 		//ここから
 		//カーソルを押すタイプのドローメニュー
-		public static void drawLRMoveArrow(Graphics g, int imgType, int type, int x, int y, int w, bool move ) {
+		public static void smallLRMoveArrow(Graphics g, int imgType, int type, int x, int y, int w, int[] posTable, bool move ) {
 			// With move false the arrow keeps its current offset, which freezes the bob animation.
 			if( move ){ 
 				 smallLRMoveArrowCount_++;

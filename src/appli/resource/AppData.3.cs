@@ -9,6 +9,7 @@ namespace appli.resource
     using mySystem.util;
     using System;
     using System.Runtime.CompilerServices;
+    using static form.SubForm;
 
     public partial class AppData
     {
@@ -26,7 +27,7 @@ namespace appli.resource
                 String[] strArray4 = MyCanvas.split(STRTBL[STR_SETTEING_VIB], ",");
                 int width = 210;
                 int height = 0xaf;
-                int[] numArray = this.drawWindow(g, WINDOW_TYPE_NORMAL, STRTBL[STR_SETTEI], width, height, 2, null);
+                int[] numArray = drawWindow(g, WINDOW_TYPE_NORMAL, STRTBL[STR_SETTEI], width, height, 2, null);
                 int x = (numArray[0] + 10) + 3;
                 int y = (numArray[1] + 10) + 0x19;
                 int num5 = x + 0x41;
@@ -34,7 +35,7 @@ namespace appli.resource
                 // The vertical offset is set relative to the first row. The window offset is
                 // restored before the explanation text and reset to zero at the end, so later
                 // drawing is not shifted.
-                this.gc_.setOffsetPos(MyCanvas.drawOffsetPos_x, (y + 0x41) - 0x6b);
+                gc_.setOffsetPos(MyCanvas.drawOffsetPos_x, (y + 0x41) - 0x6b);
                 int num7 = 0x57;
                 int index = 0;
                 while (index < CONFIG_NAMES.Length)
@@ -149,42 +150,42 @@ namespace appli.resource
                         }
                         // The left and right arrows bob outward by 0–3 pixels over a 20-frame
                         // loop: (loopCounter_ % 20) / 5.
-                        g.drawImage(this.ap_.getCommonImg(COMMON_IMG_COMMON), (float)((num5 - 7) - (((this.loopCounter_ % 20) / 5))), (float)(y + 2), (float)0x80, (float)0x32, (float)4f, (float)8f);
-                        g.drawImage(this.ap_.getCommonImg(COMMON_IMG_COMMON), (float)(num6 + (((this.loopCounter_ % 20) / 5))), (float)(y + 2), (float)0x7c, (float)0x32, (float)4f, (float)8f);
+                        g.drawImage(ap_.getCommonImg(COMMON_IMG_COMMON), (float)((num5 - 7) - (((this.loopCounter_ % 20) / 5))), (float)(y + 2), (float)0x80, (float)0x32, (float)4f, (float)8f);
+                        g.drawImage(ap_.getCommonImg(COMMON_IMG_COMMON), (float)(num6 + (((this.loopCounter_ % 20) / 5))), (float)(y + 2), (float)0x7c, (float)0x32, (float)4f, (float)8f);
                     }
                     index++;
                     y += 0x18;
                 }
-                this.gc_.setOffsetPos(numArray[0], numArray[1]);
+                gc_.setOffsetPos(numArray[0], numArray[1]);
                 num7 = 0x95;
                 if (this.inProFocus_ == SETTING_SPEED)
                 {
-                    this.gc_.drawString(g, STRTBL[STR_SETTING_GAMESPEED_EXPL1], 0x12, num7);
+                    gc_.drawString(g, STRTBL[STR_SETTING_GAMESPEED_EXPL1], 0x12, num7);
                     g.setColor(Graphics.getColorOfRGB(200, 0, 0));
                     // The second speed explanation line is shown only until the ending has been
                     // reached, matching the locked first speed choice.
                     if (this.systemSettingInfo_[SYSTEM_ENDING_ALREADY] == 0)
                     {
-                        this.gc_.drawString(g, STRTBL[STR_SETTING_GAMESPEED_EXPL2], 0x12, num7 + 0x12);
+                        gc_.drawString(g, STRTBL[STR_SETTING_GAMESPEED_EXPL2], 0x12, num7 + 0x12);
                     }
                 }
                 else if (this.inProFocus_ == SETTING_VIB)
                 {
-                    this.gc_.drawString(g, STRTBL[STR_SETTING_VIB_EXPL1], 0x12, num7);
-                    this.gc_.drawString(g, STRTBL[STR_SETTING_VIB_EXPL2], 0x12, num7 + 0x12);
+                    gc_.drawString(g, STRTBL[STR_SETTING_VIB_EXPL1], 0x12, num7);
+                    gc_.drawString(g, STRTBL[STR_SETTING_VIB_EXPL2], 0x12, num7 + 0x12);
                 }
                 else
                 {
-                    this.gc_.drawString(g, STRTBL[STR_SETTING_VOL_EXPL1], 0x12, num7);
-                    this.gc_.drawString(g, STRTBL[STR_SETTING_VOL_EXPL2], 0x12, num7 + 0x12);
+                    gc_.drawString(g, STRTBL[STR_SETTING_VOL_EXPL1], 0x12, num7);
+                    gc_.drawString(g, STRTBL[STR_SETTING_VOL_EXPL2], 0x12, num7 + 0x12);
                 }
-                this.gc_.setOffsetPos(0, 0);
+                gc_.setOffsetPos(0, 0);
             }
         }
         private bool menuSystemHelp()
         {
             int manualPage_ = this.manualPage_;
-            if (this.gc_.getKeyDtoA(MyCanvas.KEY_LEFT))
+            if (gc_.getKeyDtoA(MyCanvas.KEY_LEFT))
             {
                 // Adding the length before the modulo keeps the index non-negative, so LEFT on
                 // page 0 wraps to the last page. An empty manualList would divide by zero here.
@@ -192,7 +193,7 @@ namespace appli.resource
             }
             // SELECT also turns the page forward, so repeated SELECT cycles through all pages and
             // wraps back to the first.
-            if (this.gc_.getKeyDtoA(MyCanvas.KEY_RIGHT) || this.gc_.getKeyD(MyCanvas.KEY_SELECT))
+            if (gc_.getKeyDtoA(MyCanvas.KEY_RIGHT) || gc_.getKeyD(MyCanvas.KEY_SELECT))
             {
                 this.manualPage_ = (this.manualPage_ + 1) % this.manualList.Length;
             }
@@ -210,60 +211,60 @@ namespace appli.resource
             {
                 return false;
             }
-            this.gc_.setSoftLabel(string.Empty, STRTBL[STR_MODORU]);
-            return this.gc_.getKeyD(MyCanvas.KEY_SOFT_2);
+            gc_.setSoftLabel(string.Empty, STRTBL[STR_MODORU]);
+            return gc_.getKeyD(MyCanvas.KEY_SOFT_2);
         }
 
         private void drawMenuHelp(Graphics g)
         {
             if (this.inProExeNum_ == 0)
             {
-                int[] numArray = this.drawWindow(g, STRTBL[STR_ASOBIKATA] + (this.manualPage_ + 1) + "/" + this.manualList.Length, 180, 180);
-                this.smallLRMoveArrow(g, ARROW_TYPE_M, MOVE_LR_ARROW_LR, 60, numArray[1] + 6, 120, true);
-                this.gc_.setOffsetPos(numArray[0], numArray[1]);
-                this.gc_.setColor(g, MyCanvas.DEFAULT_COLOR_BLACK);
+                int[] numArray = drawWindow(g, STRTBL[STR_ASOBIKATA] + (this.manualPage_ + 1) + "/" + this.manualList.Length, 180, 180);
+                smallLRMoveArrow(g, ARROW_TYPE_M, MOVE_LR_ARROW_LR, 60, numArray[1] + 6, 120, true);
+                gc_.setOffsetPos(numArray[0], numArray[1]);
+                gc_.setColor(g, MyCanvas.DEFAULT_COLOR_BLACK);
                 // The last manual page is the about page. It is drawn from sprites and fixed
                 // strings instead of manualText_, so the text built for that page is never shown.
                 if (this.manualPage_ == (this.manualList.Length - 1))
                 {
-                    this.gc_.setOffsetPos(0, numArray[1]);
+                    gc_.setOffsetPos(0, numArray[1]);
                     g.setColor(Graphics.getColorOfRGB(0, 0, 0));
                     MySprite[][] spriteArray = null;
                     int index = 0;
                     // The first phase covers fishManAnime[5].Length * 6 * 5 frames, so each sprite
                     // is held 5 frames and the set repeats 6 times before the second animation
                     // takes over.
-                    if (this.aboutFrame_ < ((this.fishManAnime[5].Length * 6) * 5))
+                    if (this.aboutFrame_ < ((fishManAnime[5].Length * 6) * 5))
                     {
-                        spriteArray = this.fishManAnime[5];
+                        spriteArray = fishManAnime[5];
                         index = (this.aboutFrame_ / 5) % spriteArray.Length;
                     }
                     else
                     {
-                        spriteArray = this.fishManAnime[6];
+                        spriteArray = fishManAnime[6];
                         // The second phase counts from the end of the first and advances every 2
                         // frames, so it plays faster than the first.
-                        index = ((this.aboutFrame_ - ((this.fishManAnime[5].Length * 6) * 5)) / 2) % spriteArray.Length;
+                        index = ((this.aboutFrame_ - ((fishManAnime[5].Length * 6) * 5)) / 2) % spriteArray.Length;
                     }
-                    mySystem.ui.Image[] imageArray = this.ap_.getCommonImg();
+                    mySystem.ui.Image[] imageArray = ap_.getCommonImg();
                     for (int i = 0; i < spriteArray[index].Length; i++)
                     {
-                        this.gc_.drawImage(g, imageArray[spriteArray[index][i].imageID], spriteArray[index][i], 100, 90);
+                        gc_.drawImage(g, imageArray[spriteArray[index][i].imageID], spriteArray[index][i], 100, 90);
                     }
                     // The cycle length equals the frame count of both phases: fishManAnime[5]
                     // plays 6 loops at 5 frames per sprite, fishManAnime[6] plays 6 loops at 2
                     // frames per sprite. With 4 and 3 sprites that is 120 + 36 = 156 frames before
                     // the about animation restarts.
-                    this.aboutFrame_ = (this.aboutFrame_ + 1) % ((this.fishManAnime[5].Length * 5) * 6 + this.fishManAnime[6].Length * 2 * 6);
-                    this.gc_.drawString(g, STRTBL[STR_ABOUT1], 0x42, 50);
-                    this.gc_.drawString(g, STRTBL[STR_ABOUT2], 0x48, 140);
-                    this.gc_.drawStringAnchor(g, STRTBL[STR_ABOUT3], 120, 0x9e, Graphics.ANCHOR_CENTER);
+                    this.aboutFrame_ = (this.aboutFrame_ + 1) % ((fishManAnime[5].Length * 5) * 6 + fishManAnime[6].Length * 2 * 6);
+                    gc_.drawString(g, STRTBL[STR_ABOUT1], 0x42, 50);
+                    gc_.drawString(g, STRTBL[STR_ABOUT2], 0x48, 140);
+                    gc_.drawStringAnchor(g, STRTBL[STR_ABOUT3], 120, 0x9e, Graphics.ANCHOR_CENTER);
                 }
                 else
                 {
                     this.manualText_.drawString(g, 0x13, 50);
                 }
-                this.gc_.setOffsetPos(0, 0);
+                gc_.setOffsetPos(0, 0);
                 GameView.addTouch(2, TouchOption.create(TouchOption.FLAG_MIN_PRIORITY));
             }
         }
@@ -291,7 +292,7 @@ namespace appli.resource
                         this.inProExeNum_ = IN_PROCESS_END;
                     }
                 }
-                else if (this.gc_.getKeyD(MyCanvas.KEY_SELECT) || this.gc_.getKeyD(MyCanvas.KEY_SOFT_2))
+                else if (gc_.getKeyD(MyCanvas.KEY_SELECT) || gc_.getKeyD(MyCanvas.KEY_SOFT_2))
                 {
                     this.netRank_.errState = NetRank.RankSample.ERR_STATE_NONE;
                 }
@@ -333,10 +334,10 @@ namespace appli.resource
             }
             else if (this.inProExeNum_ == GAME_END_PRO_RUN)
             {
-                this.gc_.setSoftLabel(string.Empty, string.Empty);
+                gc_.setSoftLabel(string.Empty, string.Empty);
                 // LEFT and RIGHT toggle between YES and NO instead of moving the focus, since
                 // there are only two buttons.
-                if (this.gc_.getKeyD(MyCanvas.KEY_LEFT) || this.gc_.getKeyD(MyCanvas.KEY_RIGHT))
+                if (gc_.getKeyD(MyCanvas.KEY_LEFT) || gc_.getKeyD(MyCanvas.KEY_RIGHT))
                 {
                     if (this.inProFocus_ == YES)
                     {
@@ -347,11 +348,11 @@ namespace appli.resource
                         this.inProFocus_ = YES;
                     }
                 }
-                if (this.gc_.getKeyD(MyCanvas.KEY_SELECT))
+                if (gc_.getKeyD(MyCanvas.KEY_SELECT))
                 {
                     if (this.inProFocus_ == YES)
                     {
-                        this.gc_.setAppliTerminateFlag(true);
+                        gc_.setAppliTerminateFlag(true);
                     }
                     if (this.inProFocus_ == NO)
                     {
@@ -384,8 +385,8 @@ namespace appli.resource
             }
             if (this.inProExeNum_ == GO_SITE_SLECT)
             {
-                this.gc_.setSoftLabel(string.Empty, string.Empty);
-                if (this.gc_.getKeyDtoA(MyCanvas.KEY_LEFT) || this.gc_.getKeyDtoA(MyCanvas.KEY_RIGHT))
+                gc_.setSoftLabel(string.Empty, string.Empty);
+                if (gc_.getKeyDtoA(MyCanvas.KEY_LEFT) || gc_.getKeyDtoA(MyCanvas.KEY_RIGHT))
                 {
                     if (this.inProFocus_ == YES)
                     {
@@ -396,7 +397,7 @@ namespace appli.resource
                         this.inProFocus_ = YES;
                     }
                 }
-                if (this.gc_.getKeyD(MyCanvas.KEY_SELECT))
+                if (gc_.getKeyD(MyCanvas.KEY_SELECT))
                 {
                     if (this.inProFocus_ == YES)
                     {
@@ -452,7 +453,7 @@ namespace appli.resource
                 // each menuExeList entry. menuExeList must already be filled, because menuClose
                 // sets it to null.
                 this.subMenuOpenTime_ = 0;
-                this.ap_.player.reflectionItemPow();
+                ap_.player.reflectionItemPow();
                 this.menuMainList = new string[this.menuExeList.Count];
                 for (int i = 0; i < this.menuMainList.Length; i++)
                 {
@@ -468,23 +469,23 @@ namespace appli.resource
                 {
                     if (this.subMenuList == null)
                     {
-                        this.gc_.setSoftLabel(string.Empty, STRTBL[STR_MODORU]);
+                        gc_.setSoftLabel(string.Empty, STRTBL[STR_MODORU]);
                         // With no sub-menu open, SOFT_2 or LEFT closes the menu. The state change
                         // is checked only after the key handling, so this frame still runs the
                         // rest of it.
-                        if (this.gc_.getKeyD(MyCanvas.KEY_SOFT_2) || this.gc_.getKeyD(MyCanvas.KEY_LEFT))
+                        if (gc_.getKeyD(MyCanvas.KEY_SOFT_2) || gc_.getKeyD(MyCanvas.KEY_LEFT))
                         {
                             this.menuExeNum_ = MENU_WINDOW_CLOSE;
                         }
-                        if (this.gc_.getKeyDtoA(MyCanvas.KEY_UP))
+                        if (gc_.getKeyDtoA(MyCanvas.KEY_UP))
                         {
                             this.menuMainFocus_ = ((this.menuMainFocus_ - 1) + this.menuMainList.Length) % this.menuMainList.Length;
                         }
-                        if (this.gc_.getKeyDtoA(MyCanvas.KEY_DOWN))
+                        if (gc_.getKeyDtoA(MyCanvas.KEY_DOWN))
                         {
                             this.menuMainFocus_ = (this.menuMainFocus_ + 1) % this.menuMainList.Length;
                         }
-                        if (this.gc_.getKeyD(MyCanvas.KEY_SELECT) || this.gc_.getKeyD(MyCanvas.KEY_RIGHT))
+                        if (gc_.getKeyD(MyCanvas.KEY_SELECT) || gc_.getKeyD(MyCanvas.KEY_RIGHT))
                         {
                             int[][] numArray2 = (int[][])this.menuExeList[this.menuMainFocus_];
                             this.subMenuFocus_ = 0;
@@ -497,11 +498,11 @@ namespace appli.resource
                                 {
                                     // The first-use tutorial event runs once, before the card
                                     // window is queued.
-                                    if (this.ap_.checkExeEvent(EVENT_FIRST_CARD))
+                                    if (ap_.checkExeEvent(EVENT_FIRST_CARD))
                                     {
-                                        this.ap_.exeFixedEvent(EVENT_FIRST_CARD);
+                                        ap_.exeFixedEvent(EVENT_FIRST_CARD);
                                     }
-                                    this.ap_.subEvent.Add(EventWindow.crerateUseCardWindow(FieldMapManager.PRO_USE_CARD_MODE));
+                                    ap_.subEvent.Add(EventWindow.crerateUseCardWindow(FieldMapManager.PRO_USE_CARD_MODE));
                                     this.menuClose();
                                     return MENU_RETURN_STATE_CLOSE;
                                 }
@@ -511,7 +512,7 @@ namespace appli.resource
                                 }
                                 if (numArray2[0][0] == CALL_MENU_ACTION_TITLE)
                                 {
-                                    this.ap_.subEvent.Add(EventWindow.createTitleWindow(-1));
+                                    ap_.subEvent.Add(EventWindow.createTitleWindow(-1));
                                     this.menuClose();
                                     return MENU_RETURN_STATE_CLOSE;
                                 }
@@ -521,17 +522,17 @@ namespace appli.resource
                                 }
                                 if (numArray2[0][0] == CALL_MENU_RESEARCH)
                                 {
-                                    if (this.ap_.checkExeEvent(EVENT_FIRST_RESEARCH_SELECT))
+                                    if (ap_.checkExeEvent(EVENT_FIRST_RESEARCH_SELECT))
                                     {
-                                        this.ap_.exeFixedEvent(EVENT_FIRST_RESEARCH_SELECT);
+                                        ap_.exeFixedEvent(EVENT_FIRST_RESEARCH_SELECT);
                                     }
-                                    this.ap_.subEvent.Add(EventWindow.createResearchWindow(-1));
+                                    ap_.subEvent.Add(EventWindow.createResearchWindow(-1));
                                     this.menuClose();
                                     return MENU_RETURN_STATE_CLOSE;
                                 }
                                 if (numArray2[0][0] == CALL_MENU_INFO_HARVEST)
                                 {
-                                    this.ap_.subEvent.Add(EventWindow.createHarvestWindow(-1));
+                                    ap_.subEvent.Add(EventWindow.createHarvestWindow(-1));
                                     this.menuClose();
                                     return MENU_RETURN_STATE_CLOSE;
                                 }
@@ -555,36 +556,36 @@ namespace appli.resource
                         {
                             // In the system sub-menu, SOFT_1 opens the site dialog directly. The
                             // offscreen map flag asks the field map to be redrawn under it.
-                            this.gc_.setSoftLabel("ｻｲﾄ", STRTBL[STR_MODORU]);
-                            if (this.gc_.getKeyD(MyCanvas.KEY_SOFT_1))
+                            gc_.setSoftLabel("ｻｲﾄ", STRTBL[STR_MODORU]);
+                            if (gc_.getKeyD(MyCanvas.KEY_SOFT_1))
                             {
-                                this.ap_.setSystemMenuExeNum(SYSTEM_MENU_GO_SITE);
+                                ap_.setSystemMenuExeNum(SYSTEM_MENU_GO_SITE);
                                 this.menuExeNum_ = MENU_SYSTEM_EXE;
-                                this.ap_.fieldMapMana.updateOffscreenMapFlag = true;
+                                ap_.fieldMapMana.updateOffscreenMapFlag = true;
                                 return MENU_RETURN_STATE_THIS;
                             }
                         }
                         else
                         {
-                            this.gc_.setSoftLabel(string.Empty, STRTBL[STR_MODORU]);
+                            gc_.setSoftLabel(string.Empty, STRTBL[STR_MODORU]);
                         }
-                        if (this.gc_.getKeyDtoA(MyCanvas.KEY_UP))
+                        if (gc_.getKeyDtoA(MyCanvas.KEY_UP))
                         {
                             this.subMenuFocus_ = ((this.subMenuFocus_ - 1) + this.subMenuList.Length) % this.subMenuList.Length;
                         }
-                        if (this.gc_.getKeyDtoA(MyCanvas.KEY_DOWN))
+                        if (gc_.getKeyDtoA(MyCanvas.KEY_DOWN))
                         {
                             this.subMenuFocus_ = (this.subMenuFocus_ + 1) % this.subMenuList.Length;
                         }
                         // LEFT or SOFT_2 closes only the sub-list and returns to the main list,
                         // keeping the main focus.
-                        if (this.gc_.getKeyD(MyCanvas.KEY_LEFT) || this.gc_.getKeyD(MyCanvas.KEY_SOFT_2))
+                        if (gc_.getKeyD(MyCanvas.KEY_LEFT) || gc_.getKeyD(MyCanvas.KEY_SOFT_2))
                         {
                             this.subMenuFocus_ = 0;
                             this.subMenuOpenTime_ = 0;
                             this.subMenuList = null;
                         }
-                        if (this.gc_.getKeyD(MyCanvas.KEY_SELECT))
+                        if (gc_.getKeyD(MyCanvas.KEY_SELECT))
                         {
                             int[][] numArray4 = (int[][])this.menuExeList[this.menuMainFocus_];
                             if (numArray4[1][this.subMenuFocus_] == CALL_MENU_GO_MAP)
@@ -601,31 +602,31 @@ namespace appli.resource
                             }
                             if (numArray4[1][this.subMenuFocus_] == CALL_MENU_ACTION_TITLE)
                             {
-                                this.ap_.subEvent.Add(EventWindow.createTitleWindow(-1));
+                                ap_.subEvent.Add(EventWindow.createTitleWindow(-1));
                                 this.menuClose();
                                 return MENU_RETURN_STATE_CLOSE;
                             }
                             if (numArray4[1][this.subMenuFocus_] == CALL_MENU_INFO_RANKING)
                             {
-                                this.ap_.subEvent.Add(EventWindow.createRankingWindow(-1));
+                                ap_.subEvent.Add(EventWindow.createRankingWindow(-1));
                                 this.menuClose();
                                 return MENU_RETURN_STATE_CLOSE;
                             }
                             if (numArray4[1][this.subMenuFocus_] == CALL_MENU_INFO_FAN)
                             {
-                                this.ap_.subEvent.Add(EventWindow.createFunListWindow(-1, EventWindow.FUN_LIST_MODE_LOCK, this.ap_.fieldMapMana.funList_, null));
+                                ap_.subEvent.Add(EventWindow.createFunListWindow(-1, EventWindow.FUN_LIST_MODE_LOCK, ap_.fieldMapMana.funList_, null));
                                 this.menuClose();
                                 return MENU_RETURN_STATE_CLOSE;
                             }
                             if (numArray4[1][this.subMenuFocus_] == CALL_MENU_INFO_MONEY)
                             {
-                                this.ap_.subEvent.Add(EventWindow.createMoneyTable(-1));
+                                ap_.subEvent.Add(EventWindow.createMoneyTable(-1));
                                 this.menuClose();
                                 return MENU_RETURN_STATE_CLOSE;
                             }
                             if (numArray4[1][this.subMenuFocus_] == CALL_MENU_FISH_CHANGE_ITEM)
                             {
-                                this.ap_.subEvent.Add(EventWindow.createChangeItem(-1));
+                                ap_.subEvent.Add(EventWindow.createChangeItem(-1));
                                 this.menuClose();
                                 return MENU_RETURN_STATE_CLOSE;
                             }
@@ -642,9 +643,9 @@ namespace appli.resource
                                 // catches the book is null, and SELECT then closes it.
                                 int length = 0;
                                 int index = 0;
-                                while (index < this.ap_.player.fishPictureBook.Length)
+                                while (index < ap_.player.fishPictureBook.Length)
                                 {
-                                    if (this.ap_.player.fishPictureBook[index][Player.FISHING_NUM] != 0)
+                                    if (ap_.player.fishPictureBook[index][Player.FISHING_NUM] != 0)
                                     {
                                         length++;
                                     }
@@ -660,12 +661,12 @@ namespace appli.resource
                                         num10++;
                                     }
                                     int num11 = 0;
-                                    for (int k = 0; k < this.ap_.player.fishPictureBook.Length; k++)
+                                    for (int k = 0; k < ap_.player.fishPictureBook.Length; k++)
                                     {
-                                        if (this.ap_.player.fishPictureBook[k][Player.FISHING_NUM] != 0)
+                                        if (ap_.player.fishPictureBook[k][Player.FISHING_NUM] != 0)
                                         {
-                                            this.fishPictureBook_[num11][Player.FISHING_NUM] = this.ap_.player.fishPictureBook[k][Player.FISHING_NUM];
-                                            this.fishPictureBook_[num11][Player.FISHING_MAX_SIZE] = this.ap_.player.fishPictureBook[k][Player.FISHING_MAX_SIZE];
+                                            this.fishPictureBook_[num11][Player.FISHING_NUM] = ap_.player.fishPictureBook[k][Player.FISHING_NUM];
+                                            this.fishPictureBook_[num11][Player.FISHING_MAX_SIZE] = ap_.player.fishPictureBook[k][Player.FISHING_MAX_SIZE];
                                             this.fishPictureBook_[num11][2] = k;
                                             num11++;
                                         }
@@ -680,12 +681,12 @@ namespace appli.resource
                             if (numArray4[1][this.subMenuFocus_] == CALL_MENU_SYSTEM_SAVE)
                             {
                                 this.menuExeNum_ = MENU_SYSTEM_EXE;
-                                this.ap_.setSystemMenuExeNum(SYSTEM_MENU_SAVE);
+                                ap_.setSystemMenuExeNum(SYSTEM_MENU_SAVE);
                             }
                             if (numArray4[1][this.subMenuFocus_] == CALL_MENU_SYSTEM_SETTING)
                             {
                                 this.menuExeNum_ = MENU_SYSTEM_EXE;
-                                this.ap_.setSystemMenuExeNum(SYSTEM_MENU_SETTING);
+                                ap_.setSystemMenuExeNum(SYSTEM_MENU_SETTING);
                             }
                             if (numArray4[1][this.subMenuFocus_] == CALL_MENU_SYSTEM_HELP)
                             {
@@ -694,17 +695,17 @@ namespace appli.resource
                                 // rebuilds it on its first frame.
                                 this.manualPage_ = 0;
                                 this.manualText_ = null;
-                                this.ap_.setSystemMenuExeNum(SYSTEM_MENU_HELP);
+                                ap_.setSystemMenuExeNum(SYSTEM_MENU_HELP);
                             }
                             if (numArray4[1][this.subMenuFocus_] == CALL_MENU_NETRANK)
                             {
                                 this.menuExeNum_ = MENU_SYSTEM_EXE;
-                                this.ap_.setSystemMenuExeNum(SYSTEM_MENU_NETRANK);
+                                ap_.setSystemMenuExeNum(SYSTEM_MENU_NETRANK);
                             }
                             if (numArray4[1][this.subMenuFocus_] == CALL_MENU_APPLI_END)
                             {
                                 this.menuExeNum_ = MENU_SYSTEM_EXE;
-                                this.ap_.setSystemMenuExeNum(SYSTEM_MENU_GAMEEND);
+                                ap_.setSystemMenuExeNum(SYSTEM_MENU_GAMEEND);
                             }
                         }
                     }
@@ -715,8 +716,8 @@ namespace appli.resource
                 }
                 if (this.menuExeNum_ == MENU_INFO_FISHING_HISTORY)
                 {
-                    this.gc_.setSoftLabel(string.Empty, STRTBL[STR_MODORU]);
-                    if (this.gc_.getKeyD(MyCanvas.KEY_SOFT_2))
+                    gc_.setSoftLabel(string.Empty, STRTBL[STR_MODORU]);
+                    if (gc_.getKeyD(MyCanvas.KEY_SOFT_2))
                     {
                         this.menuExeNum_ = MENU_WINDOW_CLOSE;
                     }
@@ -724,9 +725,9 @@ namespace appli.resource
                     // not the slot positions.
                     int num6 = 0;
                     int num7 = 0;
-                    while (num7 < this.ap_.player.fishHistory.Length)
+                    while (num7 < ap_.player.fishHistory.Length)
                     {
-                        if (this.ap_.player.fishHistory[num7] != null)
+                        if (ap_.player.fishHistory[num7] != null)
                         {
                             num6++;
                         }
@@ -734,7 +735,7 @@ namespace appli.resource
                     }
                     if (0 < num6)
                     {
-                        if (this.gc_.getKeyDtoA(MyCanvas.KEY_UP))
+                        if (gc_.getKeyDtoA(MyCanvas.KEY_UP))
                         {
                             // fishHistoryWorkFocus_ is the first of 3 visible rows. Moving up
                             // scrolls the window when the focus goes above it. Wrapping to the
@@ -757,7 +758,7 @@ namespace appli.resource
                                 this.fishHistoryWorkFocus_ = 0;
                             }
                         }
-                        if (this.gc_.getKeyDtoA(MyCanvas.KEY_DOWN))
+                        if (gc_.getKeyDtoA(MyCanvas.KEY_DOWN))
                         {
                             this.fishHistoryFocus_ = (this.fishHistoryFocus_ + 1) % num6;
                             // Moving down scrolls once the focus passes the last visible row
@@ -775,8 +776,8 @@ namespace appli.resource
                 }
                 else if (this.menuExeNum_ == MENU_INFO_PICTURE_BOOK)
                 {
-                    this.gc_.setSoftLabel(string.Empty, STRTBL[STR_MODORU]);
-                    if (this.gc_.getKeyD(MyCanvas.KEY_SOFT_2))
+                    gc_.setSoftLabel(string.Empty, STRTBL[STR_MODORU]);
+                    if (gc_.getKeyD(MyCanvas.KEY_SOFT_2))
                     {
                         this.menuExeNum_ = MENU_WINDOW_CLOSE;
                     }
@@ -790,27 +791,27 @@ namespace appli.resource
                         {
                             num8++;
                         }
-                        if (this.gc_.getKeyDtoA(MyCanvas.KEY_UP))
+                        if (gc_.getKeyDtoA(MyCanvas.KEY_UP))
                         {
                             this.pictureBookFocus_ = ((this.pictureBookFocus_ - 1) + 6) % 6;
                         }
-                        if (this.gc_.getKeyDtoA(MyCanvas.KEY_DOWN))
+                        if (gc_.getKeyDtoA(MyCanvas.KEY_DOWN))
                         {
                             this.pictureBookFocus_ = (this.pictureBookFocus_ + 1) % 6;
                         }
                         if (0 < num8)
                         {
-                            if (this.gc_.getKeyDtoA(MyCanvas.KEY_LEFT))
+                            if (gc_.getKeyDtoA(MyCanvas.KEY_LEFT))
                             {
                                 this.pictureBookPageFocus_ = ((this.pictureBookPageFocus_ - 1) + num8) % num8;
                             }
-                            if (this.gc_.getKeyDtoA(MyCanvas.KEY_RIGHT))
+                            if (gc_.getKeyDtoA(MyCanvas.KEY_RIGHT))
                             {
                                 this.pictureBookPageFocus_ = (this.pictureBookPageFocus_ + 1) % num8;
                             }
                         }
                     }
-                    else if (this.gc_.getKeyD(MyCanvas.KEY_SELECT))
+                    else if (gc_.getKeyD(MyCanvas.KEY_SELECT))
                     {
                         this.menuExeNum_ = MENU_WINDOW_CLOSE;
                     }
@@ -825,7 +826,7 @@ namespace appli.resource
                 {
                     // The system sub-process runs each frame until it reports done, then the menu
                     // closes.
-                    if (this.ap_.systemMenuPro())
+                    if (ap_.systemMenuPro())
                     {
                         this.menuExeNum_ = MENU_WINDOW_CLOSE;
                     }

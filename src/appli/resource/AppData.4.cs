@@ -235,7 +235,7 @@ namespace appli.resource
             }
         }
 
-        public static int[] getCellLocation(int x, int y, int[] result)
+        public static int[] getCellLocation(int x, int y, int[] result = null)
         {
             if (result == null)
             {

@@ -3,6 +3,7 @@ using UnityEngine;
 using bririlin.unity.form;
 using System;
 using form;
+using FormManager = form.FormManager;
 using UnityEngine.UI;
 using mySystem.ui;
 

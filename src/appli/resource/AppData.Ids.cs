@@ -22,7 +22,7 @@ namespace appli.resource
 		/// <summary>Soft-key labels, indexed by SOFT_*.</summary>
 		public const int SOFT_NONE = 0;
 		public const int SOFT_MODORU = 1;
-		public static readonly string[] softLabels_ = new string[] { string.Empty, "戻る" };
+		public static readonly string[] softLabels_ = new string[] { string.Empty, "戻る", "ｾｰﾌﾞ", "ｻｲﾄ" };
 
 		/// <summary>The off-screen drawing (map bars); FormManager clears it at the start of each frame.</summary>
 		public static mySystem.ui.Graphics offScreenGra;
