@@ -136,7 +136,7 @@ namespace appli.resource
 		public const int CALL_MENU_NETRANK = 19;
 		public const int CALL_MENU_APPLI_END = 20;
 
-		public static readonly string[] menuStrlist = {
+		public string[] menuStrlist = {
 			"行動", "情報", "釣り", "ｼｽﾃﾑ", "ｶｰﾄﾞ", "研究", "作業", "称号", "移動", "収穫",
 			"ﾗﾝｷﾝｸﾞ", "ﾌｧﾝ", "収支", "道具", "釣り記録", "図鑑", "ｾｰﾌﾞ", "設定", "遊び方", "ﾈｯﾄﾗﾝｷﾝｸﾞ", "終了",
 		};
