@@ -652,7 +652,6 @@ namespace appli.resource
 			for (int i = 0; i < img.Length; i++) {
 				if (img[i] != null) {
 					img[i].dispose();
-					img[i] = null;
 				}
 			}
 		}
@@ -691,10 +690,10 @@ namespace appli.resource
 		public static void smallLRMoveArrow(Graphics g, int imgType, int type, int x, int y, int w, bool move, TouchOption leftOpt, TouchOption rightOpt) {
 			smallLRMoveArrow(g, imgType, type, x, y, w, move);
 			if ((type == MOVE_LR_ARROW_LEFT) || (type == MOVE_LR_ARROW_LR)) {
-				GameView.addTouch(g, 0x15, x - 8, y, 8, 8, 0x10000 | GameView.KEYID_LEFT, leftOpt);
+				GameView.addTouch(g, 0x15, x - 8 + MyCanvas.drawOffsetPos_x, y + MyCanvas.drawOffsetPos_y, 8, 8, 0x10000 | GameView.KEYID_LEFT, leftOpt);
 			}
 			if ((type == MOVE_LR_ARROW_RIGHT) || (type == MOVE_LR_ARROW_LR)) {
-				GameView.addTouch(g, 20, x + w, y, 8, 8, 0x10000 | GameView.KEYID_RIGHT, rightOpt);
+				GameView.addTouch(g, 20, x + w + MyCanvas.drawOffsetPos_x, y + MyCanvas.drawOffsetPos_y, 8, 8, 0x10000 | GameView.KEYID_RIGHT, rightOpt);
 			}
 		}
 
