@@ -145,7 +145,7 @@ namespace appli.resource {
 							}
 							this.gc_.drawAnchorString(
 							   g,
-							   this.selectMapCommandList_[this.selectMapCommand_[j][0]],
+							   selectMapCommandList_[this.selectMapCommand_[j][0]],
 							   4, 56 + ( j * 19 ), 86, 0,
 							   MyCanvas.ANCHOR_WIDTH_CENTER
 							);
