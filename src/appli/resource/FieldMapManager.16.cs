@@ -286,6 +286,8 @@ namespace appli.resource
 		/// </summary>
 		private void moveCursor(int dx, int dy, int cursorMode)
 		{
+			// ロードしたマップでは initCamera がまだなので、ここで箱を求める
+			colMapBBox();
 			int x = AppData.clamp(curDrawPos_.x / 4096 + dx, mapBBox.x, mapBBox.x + mapBBox.w);
 			int y = AppData.clamp(curDrawPos_.y / 4096 + dy, mapBBox.y, mapBBox.y + mapBBox.h);
 			curDrawPos_.setPos(x * 4096, y * 4096);
