@@ -78,8 +78,6 @@ namespace appli.resource
 		private const int FISHING_AREA_CARD_MAX = 3;
 		private const int NEW_FISH_MAX = 3;
 
-		/// <summary>Map image of a tile not yet opened.</summary>
-		private const int IMG_LOCK = 48;
 		/// <summary>Frames of the opening effect; the tile opens at its end.</summary>
 		private const int OPEN_EFFECT_TIME = 32;
 
@@ -417,15 +415,13 @@ namespace appli.resource
 		/// <summary>Draws the tile with its image's top left at x, y (tile top left).</summary>
 		public void draw(Graphics g, int x, int y)
 		{
-			AppData ap = AppData.getInstance();
-			MyCanvas gc = MyCanvas.getInstance();
+			// まだ開放されていない土地は見えない (開放の演出からあらわれる)
 			if (unLockState != UNLOCK_STATE_OFF && panelOpenEffectFlag != AppData.YES)
 			{
-				gc.drawImage(g, ap.getMapImg(IMG_LOCK), x, y, 0, 0, CHIP_SIZE_W, CHIP_SIZE_H);
 				return;
 			}
 			Rect info = drawInfo[chipType];
-			gc.drawImage(g, ap.getMapImg(chipType), x + info.x, y + CHIP_SIZE_H - info.h + info.y, 0, 0, info.w, info.h);
+			MyCanvas.getInstance().drawImage(g, AppData.getInstance().getMapImg(chipType), x + info.x, y + CHIP_SIZE_H - info.h + info.y, 0, 0, info.w, info.h);
 		}
 
 		/// <summary>Highlights the tile as part of the group under the cursor.</summary>
