@@ -194,7 +194,7 @@ namespace appli.resource
 		}
 
 		/// <summary>
-		/// One frame of the map cursor: the arrow keys step it a cell (onto chips only), a touch
+		/// One frame of the map cursor: the arrow keys step it a cell (onto open chips only), a touch
 		/// fling carries it on, and when no finger holds it it eases to the centre of its cell.
 		/// The camera follows it. cursorInvisibleCount_ counts the frames since it last moved.
 		/// </summary>
@@ -219,7 +219,7 @@ namespace appli.resource
 			{
 				dx = 1;
 			}
-			if ((dx != 0 || dy != 0) && getMapChip(arrayPos_.x + dx, arrayPos_.y + dy) != null)
+			if ((dx != 0 || dy != 0) && mapArrayRangeCheck(arrayPos_.x + dx, arrayPos_.y + dy))
 			{
 				arrayPos_.setPos(arrayPos_.x + dx, arrayPos_.y + dy);
 				cursorInvisibleCount_ = 0;
@@ -269,11 +269,11 @@ namespace appli.resource
 					MyCanvas.DISPLAY_AREA_HEIGHT, 100, 1);
 		}
 
-		/// <summary>Puts the cursor on the chip at map pixel (x, y), if there is one.</summary>
+		/// <summary>Puts the cursor on the chip at map pixel (x, y), if there is an open one.</summary>
 		private void setCursor(int x, int y, int cursorMode)
 		{
 			int[] cell = AppData.getCellLocation(x, y, null);
-			if (getMapChip(cell[0], cell[1]) != null)
+			if (mapArrayRangeCheck(cell[0], cell[1]))
 			{
 				arrayPos_.setPos(cell[0], cell[1]);
 				cursorInvisibleCount_ = 0;
@@ -282,7 +282,7 @@ namespace appli.resource
 
 		/// <summary>
 		/// Moves the cursor dx, dy map pixels within the map's box; it stands on the chip under
-		/// it when there is one.
+		/// it when that one is open.
 		/// </summary>
 		private void moveCursor(int dx, int dy, int cursorMode)
 		{
@@ -293,7 +293,7 @@ namespace appli.resource
 			curDrawPos_.setPos(x * 4096, y * 4096);
 			// curDrawPos_ はチップの (STEP_X, STEP_Y) にあるので、チップの中心にずらしてマスを求める
 			int[] cell = AppData.getCellLocation(x - MapChip2.STEP_X + MapChip2.CHIP_SIZE_W / 2, y - MapChip2.STEP_Y + MapChip2.CHIP_SIZE_H / 2, null);
-			if (getMapChip(cell[0], cell[1]) != null)
+			if (mapArrayRangeCheck(cell[0], cell[1]))
 			{
 				arrayPos_.setPos(cell[0], cell[1]);
 			}
