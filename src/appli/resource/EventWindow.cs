@@ -691,13 +691,13 @@ namespace appli.resource
 		private void drawText(Graphics g)
 		{
 			int w = 220;
-			int h = 110;
+			int h = 120;
 			int type = AppData.WINDOW_TYPE_TALK;
 			string title = title_;
 			if (winType_ == WIN_NEWS)
 			{
 				w = 188;
-				h = 180;
+				h = 190;
 				type = AppData.WINDOW_TYPE_NEWS;
 			}
 			if (winType_ == WIN_EVENT)
@@ -705,20 +705,21 @@ namespace appli.resource
 				title = (title_.Length == 0) ? eventTitle[subType_] : title_;
 				if (0 <= eventOpenPanelType)
 				{
-					h = 170;
+					h = 180;
 				}
 			}
 			int[] pos = AppData.drawWindow(g, type, title, w, h, 0, null);
 			gc_.setOffsetPos(pos[0], pos[1]);
-			int y = 40;
+			// 1行目のベースライン. 枠の中身の箱の上端から少し下.
+			int y = 48;
 			if (winType_ == WIN_NEWS)
 			{
-				y = 58;
+				y = 72;
 			}
 			if (winType_ == WIN_EVENT && 0 <= eventOpenPanelType)
 			{
-				gc_.drawImage(g, ap_.getMapImg(eventOpenPanelType), w / 2 - 32, 30);
-				y = 100;
+				gc_.drawImage(g, ap_.getMapImg(eventOpenPanelType), w / 2 - 32, 36);
+				y = 112;
 			}
 			gc_.setColor(g, MyCanvas.DEFAULT_COLOR_BLACK);
 			string[] lines = pages_[page_];
@@ -738,13 +739,13 @@ namespace appli.resource
 		private void drawList(Graphics g, string title, List<string[]> rows, string foot)
 		{
 			int w = 221;
-			int h = 171;
 			bool cursor = (winType_ == WIN_TITLE || winType_ == WIN_RESEARCH || winType_ == WIN_CARD_SHOP || winType_ == WIN_USE_CARD || winType_ == WIN_CHANGE_ITEM);
 			// ファン・お金・ランキングは全部を1画面に出す.
 			bool all = (winType_ == WIN_FUN_LIST || winType_ == WIN_MONEY || winType_ == WIN_RANKING || winType_ == WIN_CHANGE_ITEM);
 			int pitch = all ? 13 : 16;
 			int first = all ? 0 : top_;
 			int count = all ? rows.Count : System.Math.Min(LIST_ROWS, rows.Count - top_);
+			int h = 30 + (all ? rows.Count : LIST_ROWS) * pitch + 26;
 			int[] pos = AppData.drawWindow(g, AppData.WINDOW_TYPE_NORMAL, title, w, h, 0, null);
 			gc_.setOffsetPos(pos[0], pos[1]);
 			if (winType_ == WIN_MONEY || winType_ == WIN_RANKING)
@@ -772,6 +773,11 @@ namespace appli.resource
 				gc_.drawAnchorString(g, foot, 0, h - 10, w, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
 			}
 			gc_.setOffsetPos(0, 0);
+			// 見るだけの一覧はどこを触っても閉じる. 選ぶ一覧はパッドのキーで.
+			if (!cursor || winType_ == WIN_TITLE)
+			{
+				GameView.addTouch(2);
+			}
 		}
 
 		/// <summary>
@@ -783,15 +789,15 @@ namespace appli.resource
 		{
 			MyCanvas gc = MyCanvas.getInstance();
 			int w = 200;
-			int h = 50 + lines.Length * 16 + ((type == DIALOG_TYPE_OK && focus < 0) ? 0 : 22);
+			int h = 56 + lines.Length * 16 + ((type == DIALOG_TYPE_OK && focus < 0) ? 0 : 24);
 			int[] pos = AppData.drawWindow(g, AppData.WINDOW_TYPE_TALK, string.Empty, w, h, 0, null);
 			gc.setOffsetPos(pos[0], pos[1]);
 			gc.setColor(g, MyCanvas.DEFAULT_COLOR_BLACK);
 			for (int i = 0; i < lines.Length; i++)
 			{
-				gc.drawAnchorString(g, lines[i], 0, 40 + i * 16, w, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
+				gc.drawAnchorString(g, lines[i], 0, 48 + i * 16, w, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
 			}
-			int by = 30 + lines.Length * 16;
+			int by = 40 + lines.Length * 16;
 			if (type == DIALOG_TYPE_YES_NO)
 			{
 				string[] label = new string[2];
