@@ -140,7 +140,8 @@ namespace appli.resource
 		{
 			EventWindow ew = new EventWindow(after, WIN_EVENT);
 			ew.subType_ = EVENT_TYPE_MESSAGE;
-			ew.setText(AppData.getInstance().evMsgList[num].msgList, replace);
+			// メッセージの行は1つのウィンドウの行.
+			ew.setText(new string[] { string.Join("\n", AppData.getInstance().evMsgList[num].msgList) }, replace);
 			return ew;
 		}
 
@@ -315,6 +316,10 @@ namespace appli.resource
 						pages_.Add(page);
 					}
 				}
+			}
+			if (pages_.Count == 0)
+			{
+				pages_.Add(new string[0]);
 			}
 		}
 
