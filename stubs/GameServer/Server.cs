@@ -1,5 +1,6 @@
 // Stand-in for the game's server, not rebuilt: answers what form.SpForm sends (version,
-// maintenance, save upload in chunks and download), keeping uploads in memory.
+// maintenance, save upload in chunks and download) and what NetRank sends (scores), keeping
+// uploads and scores in memory.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,6 +16,8 @@ namespace GameServer
 	/// (POST file=info|save, index, date) and serves them back (load=&lt;code&gt;.bin with size=1,
 	/// or pos and len; delete=&lt;code&gt;.bin). An upload's code is its date without the
 	/// brackets, and the latest upload is also "save". Missing data answers "NG\n-200\n...".
+	/// /rank keeps each name's best score (name and score sent) and answers "OK\n&lt;rank of the
+	/// name sent, 0 for none&gt;\n" then the top RankRows as "&lt;name&gt;\t&lt;score&gt;" lines.
 	/// </summary>
 	public class Server
 	{
@@ -25,12 +28,16 @@ namespace GameServer
 		public int Version = EnvInt("GAME_SERVER_VERSION", 102);
 		public bool Maintenance = EnvInt("GAME_SERVER_MAINTENANCE", 0) != 0;
 		public string MaintenanceMessage = "メンテナンス中です";
+		/// <summary>Rows of the ranking list answered.</summary>
+		public const int RankRows = 10;
 
 		// Uploads by code: the chunks as sent, and the info text.
 		private readonly Dictionary<string, SortedDictionary<int, byte[]>> chunks_ = new Dictionary<string, SortedDictionary<int, byte[]>>();
 		private readonly Dictionary<string, string> info_ = new Dictionary<string, string>();
 		// Downloadable saves by code: the chunks 0..n received so far, joined.
 		private readonly Dictionary<string, byte[]> files_ = new Dictionary<string, byte[]>();
+		// The ranking: each name's best score.
+		private readonly Dictionary<string, long> scores_ = new Dictionary<string, long>();
 		private readonly object lock_ = new object();
 		private HttpListener listener_;
 		private Thread thread_;
@@ -120,6 +127,11 @@ namespace GameServer
 					return Maintenance ? Text("NG\n-1\n" + MaintenanceMessage) : Text("OK");
 				case "/sp":
 					break;
+				case "/rank":
+					lock (lock_)
+					{
+						return Text(Rank(q["name"], q["score"]));
+					}
 				default:
 					return null;
 			}
@@ -160,6 +172,40 @@ namespace GameServer
 				}
 			}
 			return null;
+		}
+
+		/// <summary>Stores score for name when both are sent (a name keeps its best), then lists the ranking.</summary>
+		private string Rank(string name, string score)
+		{
+			if (name != null)
+			{
+				name = name.Replace("\t", " ").Replace("\n", " ");
+			}
+			if (name != null && score != null)
+			{
+				long value = long.Parse(score);
+				long best;
+				if (!scores_.TryGetValue(name, out best) || best < value)
+				{
+					scores_[name] = value;
+				}
+			}
+			List<KeyValuePair<string, long>> list = new List<KeyValuePair<string, long>>(scores_);
+			list.Sort((a, b) => b.Value != a.Value ? b.Value.CompareTo(a.Value) : string.CompareOrdinal(a.Key, b.Key));
+			int mine = 0;
+			StringBuilder rows = new StringBuilder();
+			for (int i = 0; i < list.Count; i++)
+			{
+				if (list[i].Key == name)
+				{
+					mine = i + 1;
+				}
+				if (i < RankRows)
+				{
+					rows.Append(list[i].Key).Append('\t').Append(list[i].Value).Append('\n');
+				}
+			}
+			return "OK\n" + mine + "\n" + rows;
 		}
 
 		/// <summary>"2026.12.13_11.40.41.bin" gives "2026.12.13_11.40.41".</summary>

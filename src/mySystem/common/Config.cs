@@ -26,6 +26,7 @@ namespace mySystem.common
 		public static string URL_SP = SERVER + "/sp?app=" + APPLI_TYPE;
 		public static string URL_VERSIONUP = SERVER + "/versionup?app=" + APPLI_TYPE;
 		public static string URL_MAINTENANCE = SERVER + "/maintenance?app=" + APPLI_TYPE;
+		public static string URL_RANK = SERVER + "/rank?app=" + APPLI_TYPE;
 		public static string URL_SITE = SERVER + "/site/";
 		public static string URL_TERMSOFUSE = SERVER + "/site/terms";
 
