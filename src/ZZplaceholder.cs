@@ -2,5 +2,4 @@
 namespace appli.objectBase { public class ObjectBase {} }
 namespace appli.resource { public class MapChip2 {} }
 namespace appli.resource { public class EventWindow {} }
-namespace appli.resource { public class FishAreaManager {} }
 namespace appli.obj { public class Human {} }
