@@ -604,8 +604,7 @@ namespace appli.resource
 			for (int i = 0; i < chips.Length; i++) {
 				chips[i] = new MapChip2[mapDataAllList[i].Length];
 				for (int j = 0; j < chips[i].Length; j++) {
-					chips[i][j] = new MapChip2();
-					chips[i][j].chipType = mapDataAllList[i][j];
+					chips[i][j] = new MapChip2(mapDataAllList[i][j], j, i);
 				}
 			}
 			fieldMapMana = new FieldMapManager(chips);
