@@ -2,7 +2,6 @@
 namespace appli.resource { public class MapChip2 {} }
 namespace appli.resource { public class EventWindow {} }
 namespace appli.resource { public class FishAreaManager {} }
-namespace appli.obj { public class Human {} }
 namespace appli.panel { public class NameInputPanel {} }
 namespace form { public class RankForm {} }
 public class NetRank { public class RankSample {} }
