@@ -314,15 +314,11 @@ namespace appli.objectBase
 			{
 				bool next = BOTTOM_WINDOW_PAGE_WAIT <= bottomWindowWait_;
 				bool end = bottomWindowInfoMyStr == null || bottomWindowInfoMyStr.process(true, false, next);
-				bottomWindowWait_++;
-				if (next)
-				{
-					bottomWindowWait_ = 0;
-				}
-				if (end && BOTTOM_WINDOW_PAGE_WAIT <= bottomWindowWait_)
+				if (end && next)
 				{
 					bottomWindowState_ = BOTTOM_WINDOW_CLOSE;
 				}
+				bottomWindowWait_ = next ? 0 : bottomWindowWait_ + 1;
 			}
 			else
 			{
