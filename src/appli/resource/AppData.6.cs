@@ -532,6 +532,7 @@ namespace appli.resource
 		private const int COMMON_IMG_NUM = 14;
 		private const int MAP_IMG_NUM = 51;
 		private const int VEHICLE_IMG_NUM = 9;
+		private const int HUMAN_IMG_NUM = 4;
 
 		//初期化
 		private void _init() {
@@ -545,6 +546,7 @@ namespace appli.resource
 			commonImgMana_ = loadImages("common", COMMON_IMG_NUM);
 			mapImgMana_ = loadImages("map", MAP_IMG_NUM);
 			vehicleImgMana_ = loadImages("vehicle", VEHICLE_IMG_NUM);
+			humanImgMana_ = loadImages("human", HUMAN_IMG_NUM);
 
 			// 音
 			sndManager = new SoundManager(soundFiles_);
@@ -677,6 +679,10 @@ namespace appli.resource
 
 		public Image getVehicleImg(int id) {
 			return vehicleImgMana_[id];
+		}
+
+		public Image getHumanImg(int id) {
+			return humanImgMana_[id];
 		}
 
 		// 左右の矢印 (動きは drawLRMoveArrow と同じ表).
