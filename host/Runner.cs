@@ -23,7 +23,12 @@ namespace Host
 			Screen.width = 640; Screen.height = 1136;
 		}
 
-		public void Frames(int n) { for (int i = 0; i < n && !EngineHost.QuitRequested; i++) EngineHost.Step(); }
+		// A frame takes at least a millisecond, so the game's worker threads (SpForm's server calls)
+		// get wall time to finish in, as they do between a player's frames.
+		public void Frames(int n)
+		{
+			for (int i = 0; i < n && !EngineHost.QuitRequested; i++) { EngineHost.Step(); System.Threading.Thread.Sleep(1); }
+		}
 
 		// Screen pixels as Unity counts them: origin at the bottom left.
 		public void Down(float x, float y) { Input.PressMouse(new Vector3(x, y, 0)); Frames(1); }
