@@ -19,6 +19,7 @@ namespace form
 		{
 			init(this);
 			MyCanvas canvas = MyCanvas.getInstance();
+			canvas.getGraphics();	// 描画先は最初のフレームより前に作る (その Start が済んでいるように)
 			SurfaceManager.setup();
 			AppData ap = AppData.getInstance();
 			ap.loadSettingData();

@@ -540,6 +540,8 @@ namespace appli.resource
 			instance_ = this;
 			ap_ = this;
 			gc_ = MyCanvas.getInstance();
+			// 裏画面 (マップの層を描く画面の大きさの画像)
+			offScreenGra = Image.createImage(MyCanvas.DISPLAY_AREA_WIDTH, MyCanvas.DISPLAY_AREA_HEIGHT).getGraphics();
 
 			// 画像
 			titleImgMana_ = loadImages("title", TITLE_IMG_NUM);

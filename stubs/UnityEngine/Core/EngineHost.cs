@@ -126,8 +126,9 @@ namespace UnityEngine
 		// One frame of the player loop.
 		public static void Step()
 		{
-			foreach (MonoBehaviour b in Running())
-				if (!b.started_) { b.started_ = true; Call(b, "Start"); }
+			// Behaviours added by a Start are started too before any Update.
+			for (MonoBehaviour[] fresh; (fresh = Running().Where(b => !b.started_).ToArray()).Length > 0; )
+				foreach (MonoBehaviour b in fresh) { b.started_ = true; Call(b, "Start"); }
 			Each("FixedUpdate");
 			Physics2D.Simulate(Time.fixedDeltaTime);
 			Each("Update");
