@@ -27,6 +27,7 @@ namespace Game.Tests
 			var outLines = new System.Collections.Generic.List<string>();
 			r.Output = outLines.Add;
 			r.Run(new System.IO.StringReader("wait 2\ndump\n# half a second later\nwait 30\ndump\n"));
+			outLines.RemoveAll(l => !l.StartsWith("== frame"));
 			Assert.Contains("text PressStart \"TAP\"", outLines[0]);
 			Assert.Contains("text PressStart \"\"", outLines[1]);
 		}
