@@ -12,13 +12,7 @@ namespace Game.Tests
 	{
 		static GameServer.Server Start()
 		{
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			int port = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-			GameServer.Server s = new GameServer.Server(port);
-			s.Start();
-			return s;
+			return Play.Server();
 		}
 
 		static string Get(GameServer.Server s, string path)

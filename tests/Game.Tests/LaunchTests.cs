@@ -1,0 +1,56 @@
+using Host;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The cat-jump launch (BootForm2 and SpForm's server checks) and the title's start button.
+	public class LaunchTests
+	{
+		const string ToTitle = "wait 500\ndump\n";
+
+		[Fact]
+		public void LaunchPassesBothChecksReachesTheTitleAndCountsEachLaunch()
+		{
+			GameServer.Server s = Play.Server();
+			string dir = Play.NewDir();
+			string first = Play.Run("catjump", ToTitle, dir, Play.Url(s));
+			string second = Play.Run("catjump", ToTitle, dir, Play.Url(s));
+			s.Stop();
+			Assert.Contains("scene Title", Play.LastDump(first));
+			Assert.Contains("scene Title", Play.LastDump(second));
+			new Runner(dir);
+			AppData2 apdat = AppData2.getInstance();
+			apdat.init();
+			apdat.loadGame();
+			Assert.Equal(2, apdat.save_.ints[0]);
+		}
+
+		// A newer version, maintenance and no server each stop the launch with their dialog.
+		[Fact]
+		public void EachCheckOutcomeStopsTheLaunchWithItsDialog()
+		{
+			GameServer.Server s = Play.Server();
+			s.Version = 103;
+			string newer = Play.LastDump(Play.Run("catjump", ToTitle, Play.NewDir(), Play.Url(s)));
+			s.Version = 102;
+			s.Maintenance = true;
+			string maintenance = Play.LastDump(Play.Run("catjump", ToTitle, Play.NewDir(), Play.Url(s)));
+			s.Stop();
+			string none = Play.LastDump(Play.Run("catjump", ToTitle, Play.NewDir(), Play.Url(s)));
+			Assert.Contains("ｱﾌﾟﾘのﾊﾞｰｼﾞｮﾝｱｯﾌﾟを", newer);
+			Assert.Contains("メンテナンス中です", maintenance);
+			Assert.Contains("通信エラーが発生しました", none);
+			Assert.Contains("scene Boot", none);
+		}
+
+		[Fact]
+		public void TheTitlesStartButtonOpensTheTermsOfUseWindow()
+		{
+			GameServer.Server s = Play.Server();
+			string dump = Play.LastDump(Play.Run("catjump", "wait 500\ntap 20 748\nwait 30\ndump\n", Play.NewDir(), Play.Url(s)));
+			s.Stop();
+			Assert.Contains("利用規約", dump);
+			Assert.Contains("\"遊ぶ\"", dump);
+		}
+	}
+}

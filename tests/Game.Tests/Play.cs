@@ -1,0 +1,60 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+
+namespace Game.Tests
+{
+	// Runs the start program in its own process, as a player starts the game (each game keeps its
+	// state in singletons), with a save folder and the server's address; returns what it printed.
+	public static class Play
+	{
+		public static string Run(string game, string script, string dataDir, string serverUrl)
+		{
+			string file = Path.GetTempFileName();
+			File.WriteAllText(file, script);
+			ProcessStartInfo psi = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
+			psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Host.dll"));
+			psi.ArgumentList.Add(game);
+			psi.ArgumentList.Add(file);
+			psi.Environment["GAME_DATA_DIR"] = dataDir;
+			psi.Environment["GAME_SERVER_URL"] = serverUrl;
+			using (Process p = Process.Start(psi))
+			{
+				var err = p.StandardError.ReadToEndAsync();
+				string output = p.StandardOutput.ReadToEnd();
+				p.WaitForExit();
+				return output + err.Result;
+			}
+		}
+
+		public static string NewDir()
+		{
+			return Path.Combine(Path.GetTempPath(), "play-" + Guid.NewGuid());
+		}
+
+		// The game-server stand-in on a free port of this machine.
+		public static GameServer.Server Server()
+		{
+			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+			l.Start();
+			int port = ((IPEndPoint)l.LocalEndpoint).Port;
+			l.Stop();
+			GameServer.Server s = new GameServer.Server(port);
+			s.Start();
+			return s;
+		}
+
+		public static string Url(GameServer.Server s)
+		{
+			return "http://127.0.0.1:" + s.Port;
+		}
+
+		// The last screen dump of a run.
+		public static string LastDump(string output)
+		{
+			return output.Substring(output.LastIndexOf("== frame", StringComparison.Ordinal));
+		}
+	}
+}
