@@ -6,12 +6,16 @@ namespace Host
 {
 	public static partial class Games
 	{
-		// A menu scene: the camera, FormManager2, and the form it starts, found by name.
+		// A menu scene: the camera (with GameCanvas, whose Update quits on the Escape key; its Start
+		// runs before CameraManager's, which sets the view), FormManager2, and the form it starts.
 		static void MenuScene(string scene, string formName, Type form)
 		{
 			EngineHost.Scenes[scene] = () =>
 			{
-				MainCamera();
+				var cam = new GameObject("Main Camera", typeof(Camera), typeof(GameCanvas));
+				cam.tag = "MainCamera";
+				cam.transform.position = new Vector3(0, 0, -10);
+				cam.AddComponent<CameraManager>().BaseScreenWidth = 320;
 				new GameObject("FormManager", typeof(FormManager2));
 				new GameObject(formName, form);
 			};
@@ -24,7 +28,12 @@ namespace Host
 
 		static void CatJumpMenus()
 		{
-			EngineHost.Prefabs["Prefabs/DrawObj/DrawObj"] = () => new GameObject("DrawObj", typeof(SubForm2));
+			EngineHost.Prefabs["Prefabs/DrawObj/DrawObj"] = () =>
+			{
+				var g = new GameObject("DrawObj", typeof(SubForm2));
+				g.GetComponent<SubForm2>().gui_skin = new GUISkin();		// the inspector's skin for the manual's OnGUI
+				return g;
+			};
 			EngineHost.Prefabs["Prefabs/DrawObj/DrawObjSprite"] = () => new GameObject("DrawObjSprite", typeof(SpriteRenderer));
 			EngineHost.Prefabs["Prefabs/DrawObj/DrawObjText"] = () => new GameObject("DrawObjText", typeof(GUIText));
 			EngineHost.Prefabs["Prefabs/DrawObj/NumberObj"] = () => new GameObject("NumberObj", typeof(NumberObj));

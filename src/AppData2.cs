@@ -205,7 +205,7 @@ public class AppData2 {
 			newGame();
 			return;
 		}
-		setSaveData( File.ReadAllBytes( path ) );
+		readSaveData( File.ReadAllBytes( path ) );
 	}
 
 	public void saveGame() {
@@ -233,7 +233,13 @@ public class AppData2 {
 		}
 	}
 
+	// 受信したセーブデータを保存する (loadGame で読み込む)
 	public void setSaveData( byte[] data ) {
+		Directory.CreateDirectory( Application.persistentDataPath );
+		File.WriteAllBytes( savePath(), data );
+	}
+
+	private void readSaveData( byte[] data ) {
 		newGame();
 		using( BinaryReader br = new BinaryReader( new MemoryStream( data ) ) ){
 			StreamUtil2.readInt( br );
