@@ -8,7 +8,7 @@ namespace Game.Tests
 	// send/receive save. Taps are screen pixels (x = 320 + wx*200, y = 568 + wy*200).
 	public class MenuTests
 	{
-		const string Title = "wait 800\n";										// the launch reaches the title
+		const string Title = "wait 1500\n";										// the launch reaches the title
 		const string ToArea = Title + "tap 20 748\nwait 60\n";					// terms already accepted
 		const string ToStage = ToArea + "tap 44 900\nwait 60\ntap 600 1000\nwait 10\n";	// area 1, close the advice
 
@@ -54,21 +54,23 @@ namespace Game.Tests
 			Assert.Equal(1, Load(dir).save_.ints[33]);
 		}
 
-		// Locked area and stage taps do nothing; area 1 opens its stages with the advice pop-up;
-		// the play record; back to the areas; the shop.
+		// With two cats the areas open with the tutorial (cat choice); locked area and stage taps do
+		// nothing; area 1 opens its stages with the advice pop-up; the play record; back; the shop.
 		[Fact]
 		public void AreasStagesPlayRecordBackAndShop()
 		{
-			string dir = Saved(a => { });
-			string output = Run(ToArea + "tap 324 900\nwait 10\ndump\ntap 44 900\nwait 60\ndump\ntap 600 1000\nwait 10\n"
+			string dir = Saved(a => a.catData_[0].state_ = a.catData_[1].state_ = CatData.CATSTATE_HAVE);
+			string output = Run(ToArea + "dump\ntap 180 378\nwait 10\ntap 324 900\nwait 10\ndump\ntap 44 900\nwait 60\ndump\ntap 600 1000\nwait 10\n"
 				+ "tap 230 900\nwait 10\ntap 380 324\nwait 10\ndump\ntap 200 304\nwait 10\ntap 60 324\nwait 60\ndump\ntap 380 324\nwait 60\n", dir);
 			string[] dumps = output.Split("== frame");
-			Assert.Contains("scene Area", dumps[1]);
-			Assert.Contains("scene Stage", dumps[2]);
-			Assert.Contains("ネコを下に引っぱって", dumps[2]);
-			Assert.Contains("プレイ回数", dumps[3]);
-			Assert.DoesNotContain("ステージ 1-2", dumps[3]);
-			Assert.Contains("scene Area", dumps[4]);
+			Assert.Contains("ネコを選んでください", dumps[1]);
+			Assert.Contains("scene Area", dumps[2]);
+			Assert.DoesNotContain("ネコを選んでください", dumps[2]);
+			Assert.Contains("scene Stage", dumps[3]);
+			Assert.Contains("ネコを下に引っぱって", dumps[3]);
+			Assert.Contains("プレイ回数", dumps[4]);
+			Assert.DoesNotContain("ステージ 1-2", dumps[4]);
+			Assert.Contains("scene Area", dumps[5]);
 			Assert.Contains("ShopForm.cs", output.Substring(output.IndexOf("AreaForm.cs push_Button_51_shop")));
 		}
 
@@ -94,6 +96,8 @@ namespace Game.Tests
 			Assert.Equal(4, header.Split("common_11 ").Length - 1);
 			Assert.Contains("common_13 ", header);
 			Assert.Contains("common_206 (0.41,1.99)", header);		// あと 06:5x
+			Assert.Contains("common_201 (-1.17,2.15)", header);		// 10 coins
+			Assert.Contains("common_200 (-1.02,2.15)", header);
 		}
 
 		// Hearts come back with time; with none the stage screen offers one free refill; with none
@@ -138,16 +142,16 @@ namespace Game.Tests
 			string dir = Saved(a => a.addMoney(1234));
 			long money = Load(dir).getMoney();
 			GameServer.Server s = Play.Server();
-			string sent = Play.LastDump(Play.Run("catjump", Title + "down 20 480\nwait 239\nup 20 480\nwait 10\ntap 140 628\nwait 30\ntap 160 500\nwait 300\ndump\n", dir, Play.Url(s)));
+			string sent = Play.LastDump(Play.Run("catjump", Title + "down 20 480\nwait 239\nup 20 480\nwait 10\ntap 140 628\nwait 30\ntap 160 500\nwait 600\ndump\n", dir, Play.Url(s)));
 			mySystem.common.Config.URL_SP = Play.Url(s) + "/sp?app=1";
 			mySystem.common.Config.URL_VERSIONUP = Play.Url(s) + "/versionup?app=1";
 			mySystem.common.Config.URL_MAINTENANCE = Play.Url(s) + "/maintenance?app=1";
 			string other = Play.NewDir();
 			Runner r = Games.Start("catjump", other);
 			r.Output = null;
-			r.Frames(800);
+			r.Frames(1500);
 			form.SpForm.getInstance().proc_sendSaveData(false);
-			r.Frames(300);
+			r.Frames(600);
 			string received = r.Dump();
 			s.Stop();
 			Assert.Contains("送信を完了しました", sent);
