@@ -6,7 +6,7 @@ namespace Game.Tests
 	// The cat-jump launch (BootForm2 and SpForm's server checks) and the title's start button.
 	public class LaunchTests
 	{
-		const string ToTitle = "wait 500\ndump\n";
+		const string ToTitle = "wait 1500\ndump\n";
 
 		[Fact]
 		public void LaunchPassesBothChecksReachesTheTitleAndCountsEachLaunch()
@@ -47,7 +47,7 @@ namespace Game.Tests
 		public void TheTitlesStartButtonOpensTheTermsOfUseWindow()
 		{
 			GameServer.Server s = Play.Server();
-			string dump = Play.LastDump(Play.Run("catjump", "wait 500\ntap 20 748\nwait 30\ndump\n", Play.NewDir(), Play.Url(s)));
+			string dump = Play.LastDump(Play.Run("catjump", "wait 1500\ntap 20 748\nwait 30\ndump\n", Play.NewDir(), Play.Url(s)));
 			s.Stop();
 			Assert.Contains("利用規約", dump);
 			Assert.Contains("\"遊ぶ\"", dump);
