@@ -61,6 +61,8 @@ namespace Host
 				case "key": Key(w[1]); break;
 				case "wait": Frames(w.Length > 1 ? int.Parse(w[1]) : 1); break;
 				case "dump": Output?.Invoke(Dump()); break;
+				case "type": // the player types into the open keyboard and presses Done
+					TouchScreenKeyboard.Type(line.Trim().Length > 4 ? line.Trim().Substring(5) : ""); Frames(1); break;
 				default: throw new ArgumentException("unknown command: " + line);
 			}
 		}
@@ -80,6 +82,7 @@ namespace Host
 					if (t.enabled) sb.AppendLine("text " + g.name + " \"" + t.text + "\" " + P(g.transform.position));
 			}
 			foreach (string l in EngineHost.GuiLog) sb.AppendLine("gui " + l);
+			if (TouchScreenKeyboard.OpenText != null) sb.AppendLine("keyboard \"" + TouchScreenKeyboard.OpenText + "\"");
 			return sb.ToString();
 		}
 	}

@@ -1,6 +1,7 @@
 namespace form
 {
 	using appli.resource;
+	using mySystem.surface;
 	using mySystem.ui;
 
 	// 公園のマップ画面 (FORMID_GAME, AppData.frmGame_): マップを進めて描く
@@ -26,6 +27,26 @@ namespace form
 		{
 			base.draw(g);
 			apdat_.fieldMapMana.drawMap(g);
+		}
+
+		// マップの範囲 (drawMap が登録する 17) のタッチをカメラへ: 押す, 動かす, はなす, クリック
+		public override bool onTouchEvent(TouchEvent e)
+		{
+			if (e.component.id != 17)
+			{
+				return false;
+			}
+			int type;
+			switch (e.type)
+			{
+				case TouchEvent.TYPE_PRESSED: type = TouchComponent.POINTER_DOWN; break;
+				case TouchEvent.TYPE_DRAGGED: type = TouchComponent.POINTER_DRAG; break;
+				case TouchEvent.TYPE_RELEASED: type = TouchComponent.POINTER_UP; break;
+				case TouchEvent.TYPE_CLICKED: type = TouchComponent.POINTER_CLICK; break;
+				default: return false;
+			}
+			apdat_.fieldMapMana.onTouchCamera(type, e.component.value, e);
+			return true;
 		}
 	}
 }

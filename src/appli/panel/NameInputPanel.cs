@@ -1,19 +1,17 @@
 namespace appli.panel
 {
-	using mySystem.ui;
+	using appli.resource;
+	using UnityEngine;
 
 	/// <summary>
-	/// Name entry: opens the phone's text box (MyCanvas.imeOnBlock) on the current name and gives
-	/// back the name entered.
+	/// Name entry: the phone's keyboard opens on the current name over the screen below, which
+	/// waits (the form pushed here is on top) until the keyboard is closed. Done decides the name
+	/// as typed; a cancelled keyboard keeps the name as it was.
 	/// </summary>
 	public class NameInputPanel
 	{
-		/// <summary>Deciding the player's pen name on a new game.</summary>
+		/// <summary>Deciding the player's pen name (the park's name) on a new game.</summary>
 		public const int PANEL_MODE_DECIDE_PEN_NAME = 0;
-
-		// imeOnBlock's display mode (plain text) and input type (any characters).
-		private const int IME_DISPLAY_ANY = 0;
-		private const int IME_TYPE_ANY = 0;
 
 		private int mode_;
 
@@ -22,12 +20,36 @@ namespace appli.panel
 			mode_ = mode;
 		}
 
-		/// <summary>Opens the text box on name; returns the name entered.</summary>
-		public string panelStart(string name)
+		/// <summary>Opens the keyboard on name; the name decided goes to the player.</summary>
+		public void panelStart(string name)
 		{
-			string text = name;
-			MyCanvas.getInstance().imeOnBlock(text, IME_DISPLAY_ANY, IME_TYPE_ANY);
-			return text;
+			form.FormManager.getInstance().push(new InputForm(TouchScreenKeyboard.Open(name)));
+		}
+
+		// 入力中の画面: キーボードが閉じたら名前を決めて戻る
+		private class InputForm : form.MyFormBase
+		{
+			private TouchScreenKeyboard keyboard_;
+
+			public InputForm(TouchScreenKeyboard keyboard)
+				: base(AppData.FORMID_SUB)
+			{
+				keyboard_ = keyboard;
+			}
+
+			public override bool update()
+			{
+				formMan_.drawAllForms();
+				if (keyboard_.status == TouchScreenKeyboard.Status.Done)
+				{
+					apdat_.player.playerName = keyboard_.text;
+				}
+				if (!keyboard_.active)
+				{
+					return pop();
+				}
+				return true;
+			}
 		}
 	}
 }

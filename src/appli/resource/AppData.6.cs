@@ -78,8 +78,8 @@ namespace appli.resource
 		public const int IN_PROCESS_INIT = 100;
 		public const int IN_PROCESS_END = 101;
 		public const int GAME_SETTING_SCENE_SELECT = 1;
-		public const int SVAE_PRO_SVAE_NOW = 2;
-		public const int SVAE_PRO_SVAE_END = 3;
+		public const int SVAE_PRO_SVAE_NOW = 0;
+		public const int SVAE_PRO_SVAE_END = 1;
 		public const int NET_RANK_PRO_RUN = 4;
 		public const int GAME_END_PRO_RUN = 5;
 		public const int GO_SITE_SLECT = 6;

@@ -74,7 +74,39 @@ namespace UnityEngine
 				else { t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; touches_[0] = t; }
 			}
 		}
-		internal static void Reset() { EndFrame(); held_.Clear(); touches_.Clear(); button_[0] = button_[1] = button_[2] = false; }
+		internal static void Reset() { EndFrame(); TouchScreenKeyboard.Reset(); held_.Clear(); touches_.Clear(); button_[0] = button_[1] = button_[2] = false; }
+	}
+
+	// The phone's on-screen keyboard: Open shows it over the game with the text to edit; the host
+	// types into the open one and presses its Done button (Type).
+	public class TouchScreenKeyboard
+	{
+		public enum Status { Visible, Done, Canceled, LostFocus }
+		static TouchScreenKeyboard open_;
+		public string text { get; set; }
+		public Status status { get; private set; }
+		public bool active { get { return status == Status.Visible; } }
+
+		public static TouchScreenKeyboard Open(string text)
+		{
+			open_ = new TouchScreenKeyboard { text = text ?? "", status = Status.Visible };
+			return open_;
+		}
+
+		// The player types text in place of what the open keyboard holds, and presses Done.
+		public static bool Type(string text)
+		{
+			if (open_ == null || open_.status != Status.Visible) return false;
+			open_.text = text;
+			open_.status = Status.Done;
+			open_ = null;
+			return true;
+		}
+
+		// For the host's screen dump: the text of the open keyboard, or null.
+		public static string OpenText { get { return open_ == null ? null : open_.text; } }
+
+		internal static void Reset() { open_ = null; }
 	}
 
 	public static class Application
