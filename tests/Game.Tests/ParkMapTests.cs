@@ -14,6 +14,9 @@ namespace Game.Tests
 		const string NewGame = "wait 10\nkey Return\ntype 森の公園\nwait 5\nkey Return\nkey Return\n";
 		// Hour 100 of the first week: three ranking windows; the next week: the news.
 		const string ToWeek3 = "wait 105\nkey Return\nkey Return\nkey Return\nwait 115\nkey Return\nwait 215\n";
+		// The cursor starts on the info office: select it, page its warning talk, choose the service
+		// command, add a service, take the first one, and back twice (the right soft key).
+		const string SetService = "wait 5\nkey Return\nwait 5\nkey Return\nwait 3\nkey Return\nwait 3\nkey Return\nwait 3\nkey Return\nwait 3\nkey Return\nwait 3\nkey Return\nwait 3\ntap 575 35\nwait 3\ntap 575 35\n";
 		// The top bar's week digit, cut from the digit row of the menu picture (week 1 at u 0.2, week 3 at 0.3).
 		const string Week = "gui texture (220.8,10.6,26.6,31.9) (256x256 texture) uv=";
 
@@ -37,19 +40,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void MapTimeRunsHoursIntoWeeksWithTheirEvents()
+		public void MapTimeRunsWeeksAndACarBringsVisitorsWhoPay()
 		{
-			string[] d = Dumps(Play.Run("park", NewGame + "dump\nwait 105\ndump\nkey Return\nkey Return\nkey Return\nwait 115\ndump\nkey Return\nwait 215\ndump\n", Play.NewDir(), Url));
+			string[] d = Dumps(Play.Run("park", NewGame + SetService + "dump\nwait 100\ndump\nkey Return\nkey Return\nkey Return\nwait 115\ndump\nkey Return\nwait 250\ndump\n", Play.NewDir(), Url));
 			Assert.Contains(Week + "(0.2,", d[0]);
+			Assert.Contains("\"300,000円\"", d[0]);
 			Assert.Contains("200位以内にﾗﾝｸｲﾝしました", d[1]);
 			Assert.Contains("自然公園が開園しました", d[2]);
 			Assert.Contains(Week + "(0.3,", d[3]);
+			// Four visitors at the service's 3,000 each.
+			Assert.Contains("\"312,000円\"", d[3]);
 		}
 
 		[Fact]
 		public void CursorAndCameraFollowTheKeysAndADrag()
 		{
-			string[] d = Dumps(Play.Run("park", NewGame + "wait 20\ndump\nkey DownArrow\nkey DownArrow\nkey DownArrow\nwait 20\ndump\n"
+			string[] d = Dumps(Play.Run("park", NewGame + "wait 20\ndump\nkey UpArrow\nkey UpArrow\nkey UpArrow\nwait 20\ndump\n"
 				+ "down 200 500\ndrag 210 500\ndrag 260 480\ndrag 300 460\ndrag 340 440\nup 340 440\nwait 20\ndump\n", Play.NewDir(), Url));
 			const string cursor = "170.2,82.5) (256x256 texture) uv=(0,0.9,0.2,0.1)";
 			const string tile = "(64x64 texture)";
