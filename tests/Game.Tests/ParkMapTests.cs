@@ -66,16 +66,21 @@ namespace Game.Tests
 			}
 		}
 
+		// Saved in the third week with visitors on the map and a car at the stop.
 		[Fact]
 		public void SaveFromTheMapsSoftKeyAndContinueAfterARestart()
 		{
 			string dir = Play.NewDir();
-			string saved = Play.LastDump(Play.Run("park", NewGame + ToWeek3 + "tap 60 35\nwait 5\ndump\n", dir, Url));
-			string continued = Play.LastDump(Play.Run("park", "wait 10\nkey Return\nwait 10\ndump\n", dir, Url));
-			Assert.Contains("\"セーブしました\"", saved);
-			Assert.Contains(Week + "(0.3,", continued);
-			Assert.Contains("\"300,000円\"", continued);
-			Assert.Contains("\"ｾｰﾌﾞ\"", continued);
+			string[] saved = Dumps(Play.Run("park", NewGame + SetService + ToWeek3 + "wait 135\ndump\ntap 60 35\nwait 5\ndump\n", dir, Url));
+			string continued = Play.LastDump(Play.Run("park", "wait 10\nkey Return\nwait 3\ndump\n", dir, Url));
+			const string human = "42.6,63.8) (64x64 texture)", car = "79.8,31.9) (64x64 texture)";
+			Func<string, string, int> count = (dump, part) => dump.Split('\n').Count(l => l.Contains(part));
+			Assert.Contains("\"セーブしました\"", saved[1]);
+			Assert.Equal(Line(saved[0], Week), Line(continued, Week));
+			Assert.Equal(Line(saved[0], "円\""), Line(continued, "円\""));
+			Assert.NotEqual(0, count(continued, human));
+			Assert.Equal(count(saved[0], human), count(continued, human));
+			Assert.Equal(count(saved[0], car), count(continued, car));
 			Assert.DoesNotContain("ようこそ", continued);
 		}
 	}
