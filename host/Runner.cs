@@ -35,10 +35,15 @@ namespace Host
 		public void Drag(float x, float y) { Input.MoveMouse(new Vector3(x, y, 0)); Frames(1); }
 		public void Up(float x, float y) { Input.ReleaseMouse(new Vector3(x, y, 0)); Frames(1); }
 		public void Tap(float x, float y) { Down(x, y); Up(x, y); Frames(1); }
-		public void Key(string name)
+		// Held for frames frames. On Android the player hands Escape (the Back key) to the app's key handler too.
+		public void Key(string name, int frames = 1)
 		{
 			KeyCode k = (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
-			Input.PressKey(k); Frames(1); Input.ReleaseKey(k); Frames(1);
+			bririlin.unity.ui.IApplication app = k == KeyCode.Escape ? bririlin.unity.ui.IApplication.getCurrentApp() : null;
+			app?.dispatchKeyEvent(new android.view.KeyEvent(android.view.KeyEvent.ACTION_DOWN, android.view.KeyEvent.KEYCODE_BACK));
+			Input.PressKey(k); Frames(frames);
+			app?.dispatchKeyEvent(new android.view.KeyEvent(android.view.KeyEvent.ACTION_UP, android.view.KeyEvent.KEYCODE_BACK));
+			Input.ReleaseKey(k); Frames(1);
 		}
 
 		public void Run(TextReader script)
@@ -58,7 +63,7 @@ namespace Host
 				case "down": Down(f(1), f(2)); break;
 				case "drag": Drag(f(1), f(2)); break;
 				case "up": Up(f(1), f(2)); break;
-				case "key": Key(w[1]); break;
+				case "key": Key(w[1], w.Length > 2 ? int.Parse(w[2]) : 1); break;
 				case "wait": Frames(w.Length > 1 ? int.Parse(w[1]) : 1); break;
 				case "dump": Output?.Invoke(Dump()); break;
 				default: throw new ArgumentException("unknown command: " + line);

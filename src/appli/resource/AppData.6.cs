@@ -546,6 +546,7 @@ namespace appli.resource
 			// 画像
 			titleImgMana_ = loadImages("title", TITLE_IMG_NUM);
 			commonImgMana_ = loadImages("common", COMMON_IMG_NUM);
+			resCom_ = commonImgMana_;	// 共通画像があれば SpForm の確認はゲーム内のダイアログで出る
 			mapImgMana_ = loadImages("map", MAP_IMG_NUM);
 			vehicleImgMana_ = loadImages("vehicle", VEHICLE_IMG_NUM);
 			humanImgMana_ = loadImages("human", HUMAN_IMG_NUM);

@@ -100,17 +100,23 @@ namespace appli.surface
 			}
 			int[] m = (opt != null) ? opt.margin_ : new int[4];
 			touches_.Add(new int[] { type, g.getOriginX() + x - m[0], g.getOriginY() + y - m[1], w + m[0] + m[2], h + m[1] + m[3], id });
-			getInstance().add(type, g.getOriginX() + x, g.getOriginY() + y, w, h, id, opt);
+			TouchComponent c = getInstance().add(type, g.getOriginX() + x, g.getOriginY() + y, w, h, id, opt);
+			// The button is painted where its area is: a press effect (TitleForm) is placed there.
+			if (c != null)
+			{
+				c.setPaint(g.getOriginX() + x, g.getOriginY() + y);
+			}
 		}
 
 		/// <summary>Registers an area for the form being drawn now, the one its touches go to.</summary>
-		private void add(int type, int x, int y, int w, int h, int value, TouchOption opt)
+		private TouchComponent add(int type, int x, int y, int w, int h, int value, TouchOption opt)
 		{
 			TouchComponent c = addTouchComponent(type, x, y, w, h, value, opt);
 			if (c != null)
 			{
 				c.owner = form.FormManager.getInstance().getCurrentForm();
 			}
+			return c;
 		}
 
 		public static void addTouch(Graphics g, int type, int x, int y, int w, int h, int value)

@@ -77,6 +77,7 @@ namespace mySystem.ui
 				case KEY_0: return KeyCode.Keypad0;
 				case KEY_4: return KeyCode.Keypad4;
 				case KEY_6: return KeyCode.Keypad6;
+				case KEY_SHA: return KeyCode.Hash;
 				case KEY_MENU: return KeyCode.Menu;
 				default: return KeyCode.None;
 			}

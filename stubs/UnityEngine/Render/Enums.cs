@@ -16,6 +16,7 @@ namespace UnityEngine
 		None = 0,
 		Return = 13,
 		Escape = 27,
+		Hash = 35,
 		A = 97,
 		S = 115,
 		Keypad0 = 256,
