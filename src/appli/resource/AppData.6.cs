@@ -77,12 +77,12 @@ namespace appli.resource
 		// システムメニュー各項目の段階 (inProExeNum_). 0 は各項目の実行中.
 		public const int IN_PROCESS_INIT = 100;
 		public const int IN_PROCESS_END = 101;
-		public const int GAME_SETTING_SCENE_SELECT = 1;
+		public const int GAME_SETTING_SCENE_SELECT = 0;
 		public const int SVAE_PRO_SVAE_NOW = 2;
 		public const int SVAE_PRO_SVAE_END = 3;
-		public const int NET_RANK_PRO_RUN = 4;
-		public const int GAME_END_PRO_RUN = 5;
-		public const int GO_SITE_SLECT = 6;
+		public const int NET_RANK_PRO_RUN = 0;
+		public const int GAME_END_PRO_RUN = 0;
+		public const int GO_SITE_SLECT = 0;
 
 		// ゲーム設定の項目 (inProFocus_).
 		public const int SETTING_SPEED = 0;

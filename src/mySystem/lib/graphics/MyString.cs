@@ -71,9 +71,11 @@ namespace mySystem.lib.graphics
 			return shown_ >= len && pageEnd() >= lines_.Length;
 		}
 
-		/// <summary>Draws what is shown of the page, its first line's top left at x,y.</summary>
+		/// <summary>Draws what is shown of the page, its first line's top left at x,y (moved by the canvas's offset, like its draws).</summary>
 		public void drawString(Graphics g, int x, int y)
 		{
+			x += MyCanvas.drawOffsetPos_x;
+			y += MyCanvas.drawOffsetPos_y;
 			int pitch = lineHeight_ > 0 ? lineHeight_ : g.getFont().getHeight();
 			int left = shown_;
 			for (int i = pageFirst(); i < pageEnd() && left > 0; i++)
