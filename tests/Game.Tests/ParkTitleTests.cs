@@ -10,6 +10,10 @@ namespace Game.Tests
 	{
 		// The right button "ｻｲﾄ" at the bottom of the screen, in screen pixels from the bottom left.
 		const string SiteButton = "524 76";
+		// Held for more than 5 s of the clock (frames take at least a millisecond).
+		const string Hold = "down " + SiteButton + "\nwait 6000\nup " + SiteButton + "\nwait 2\n";
+		// The game pad's down key, drawn on the forms over the title.
+		const string PadDown = "tap 114 221\n";
 
 		static string Saved(GameServer.Server s)
 		{
@@ -40,32 +44,39 @@ namespace Game.Tests
 			Assert.Contains("OpenURL http://127.0.0.1:8731/site/", output);
 		}
 
-		// Back asks whether to quit; the dialog has no one to answer yes, so the title goes on.
+		// Back asks whether to quit (no one answers yes, so the title goes on); where a soft key reads
+		// "戻る" (the support screen) Back presses that key instead.
 		[Fact]
-		public void BackAsksToQuitAndTheTitleGoesOn()
+		public void BackAsksToQuitOnTheTitleAndLeavesTheSupportScreen()
 		{
-			string output = Play.Run("park", "wait 100\nkey Escape\nwait 2\ndump\n", Play.NewDir(), "http://127.0.0.1:1");
-			Assert.Contains("[確認] ゲームを終了します", output);
-			Assert.Contains("\"スタート\"", Play.LastDump(output));
+			string output = Play.Run("park", "wait 100\nkey Escape\nwait 2\ndump\n" + Hold + "dump\nkey Escape\nwait 3\ndump\n", Play.NewDir(), "http://127.0.0.1:1");
+			string[] dumps = output.Split("== frame");
+			Assert.Contains("[確認] ゲームを終了します", dumps[0]);
+			Assert.Contains("\"スタート\"", dumps[1]);
+			Assert.Contains("\"お問合せﾃﾞｰﾀの送信\"", dumps[2]);
+			Assert.DoesNotContain("お問合せﾃﾞｰﾀの送信", dumps[3]);
+			Assert.Contains("\"スタート\"", dumps[3]);
 		}
 
-		// Holding the site button 5 s opens the support screen; its "all data" row is sent to the server.
+		// Holding the site button 5 s opens the support screen; the pad's down key picks the "all data"
+		// row, and yes in its dialog sends it to the server.
 		[Fact]
 		public void HoldingTheSiteButtonOpensTheSupportScreenWhichSendsTheData()
 		{
 			GameServer.Server s = Play.Server();
-			string output = Play.Run("park", "wait 100\ndown " + SiteButton + "\nwait 6000\nup " + SiteButton + "\nwait 2\ndump\n"
-				+ "key DownArrow\nkey Return\nwait 2\ndump\nkey Return\nwait 3000\ndump\n", Play.NewDir(), Play.Url(s));
+			string output = Play.Run("park", "wait 100\n" + Hold + "dump\n" + PadDown + "wait 2\ndump\nkey Return\nwait 2\ndump\nkey Return\nwait 3000\ndump\n", Play.NewDir(), Play.Url(s));
 			string saved = Saved(s);
 			s.Stop();
 			string[] dumps = output.Split("== frame");
-			Assert.Contains("\"お問合せﾃﾞｰﾀの送信\"", dumps[1]);
 			Assert.Contains("\"全てのﾃﾞｰﾀを送信\"", dumps[1]);
 			Assert.Contains("\"お問合せコードを入力\"", dumps[1]);
-			Assert.Contains("\"全てのデータを送信します\"", dumps[2]);
+			// The highlight moves from the save row to the "all data" row.
+			Assert.Contains("gui gl quad (53.2,226.1,532,85.6) color=#C8C8FFFF", dumps[1]);
+			Assert.Contains("gui gl quad (53.2,319.2,532,43.1) color=#C8C8FFFF", dumps[2]);
+			Assert.Contains("\"全てのデータを送信します\"", dumps[3]);
 			Assert.Contains("[完了] 送信を完了しました。", output);
 			Assert.StartsWith("save0", saved);
-			Assert.Contains("\"スタート\"", dumps[3]);
+			Assert.Contains("\"スタート\"", dumps[4]);
 		}
 
 		// # held for more than 40 frames, then 0, sends the save slot with the log; select confirms.
