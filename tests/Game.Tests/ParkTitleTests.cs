@@ -15,6 +15,12 @@ namespace Game.Tests
 		// The game pad's down key, drawn on the forms over the title.
 		const string PadDown = "tap 114 221\n";
 
+		// A new park (name entry, the welcome talk), then the map's menu (its right soft key) and its
+		// last row, the system menu: save, settings, help, net ranking, quit.
+		const string SystemMenu = "wait 10\nkey Return\ntype 森の公園\nwait 5\nkey Return\nkey Return\nwait 5\n"
+			+ "tap 590 25\nwait 5\nkey DownArrow\nkey DownArrow\nkey DownArrow\nkey DownArrow\nkey Return\nwait 5\n";
+		const string Settings = SystemMenu + "key DownArrow\nkey Return\nwait 5\n";
+
 		static string Saved(GameServer.Server s)
 		{
 			using (HttpClient c = new HttpClient())
@@ -96,6 +102,54 @@ namespace Game.Tests
 			Assert.Contains("[完了] 送信しました", output);
 			Assert.EndsWith("SAVEDATA", saved);
 			Assert.Contains("\"スタート\"", Play.LastDump(output));
+		}
+
+		// BGM down, SE up, vibration on; leaving saves them, and the next start shows them again.
+		[Fact]
+		public void SettingsAreKeptAcrossRestarts()
+		{
+			string dir = Play.NewDir();
+			string first = Play.LastDump(Play.Run("park", Settings + "dump\nkey DownArrow\nkey LeftArrow\nkey DownArrow\nkey RightArrow\nkey DownArrow\nkey RightArrow\nkey Return\nwait 3\n", dir, "http://127.0.0.1:1"));
+			string again = Play.LastDump(Play.Run("park", Settings + "dump\n", dir, "http://127.0.0.1:1"));
+			Assert.Contains("\"スピード\"", first);
+			Assert.Contains("(199.5,417.6,1,1) \"3\"", first);
+			Assert.Contains("(199.5,481.5,1,1) \"3\"", first);
+			Assert.Contains("(199.5,417.6,1,1) \"2\"", again);
+			Assert.Contains("(199.5,481.5,1,1) \"4\"", again);
+			// The vibration row's choice moves from OFF to ON.
+			Assert.Contains("gui gl quad (407,542.6,143.6,37.7) color=#9FBDFFFF", first);
+			Assert.Contains("gui gl quad (250,542.6,143.6,37.7) color=#9FBDFFFF", again);
+		}
+
+		// Help opens on page 1 inside its window; left wraps to the last page, the about page; Back leaves.
+		[Fact]
+		public void HelpPagesWrapToTheAboutPageAndBackLeaves()
+		{
+			string[] dumps = Play.Run("park", SystemMenu + "key DownArrow\nkey DownArrow\nkey Return\nwait 5\ndump\nkey LeftArrow\nwait 3\ndump\nkey Escape\nwait 5\ndump\n", Play.NewDir(), "http://127.0.0.1:1").Split("== frame");
+			Assert.Contains("\"遊び方 1/3\"", dumps[1]);
+			Assert.Contains("(130.3,388.4,1,1) \"荒地を工事して\"", dumps[1]);
+			Assert.Contains("\"遊び方 3/3\"", dumps[2]);
+			Assert.Contains("\"Ver 1.02\"", dumps[2]);
+			Assert.DoesNotContain("遊び方", dumps[3]);
+			Assert.Contains("\"ﾒﾆｭｰ\"", dumps[3]);
+		}
+
+		// Quit opens on "no"; left picks "yes", and select ends the application.
+		[Fact]
+		public void QuitFromTheSystemMenuEndsTheGame()
+		{
+			string output = Play.Run("park", SystemMenu + "key DownArrow\nkey DownArrow\nkey DownArrow\nkey DownArrow\nkey Return\nwait 3\ndump\nkey LeftArrow\nkey Return\nwait 5\ndump\n", Play.NewDir(), "http://127.0.0.1:1");
+			Assert.Contains("\"終了します\"", Play.LastDump(output));
+			Assert.Contains("Application.Quit", output);
+		}
+
+		// The system menu's left soft key "ｻｲﾄ" asks to connect; yes launches the browser on the site.
+		[Fact]
+		public void SiteFromTheSystemMenuLaunchesTheBrowser()
+		{
+			string output = Play.Run("park", SystemMenu + "tap 50 25\nwait 3\ndump\nkey Return\nwait 5\n", Play.NewDir(), "http://127.0.0.1:8732");
+			Assert.Contains("\"接続しますか？\"", output);
+			Assert.Contains("OpenURL http://127.0.0.1:8732/site/", output);
 		}
 	}
 }
