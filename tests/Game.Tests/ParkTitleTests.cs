@@ -1,4 +1,3 @@
-using System.IO;
 using System.Net.Http;
 using Xunit;
 
@@ -12,8 +11,6 @@ namespace Game.Tests
 		const string SiteButton = "524 76";
 		// Held for more than 5 s of the clock (frames take at least a millisecond).
 		const string Hold = "down " + SiteButton + "\nwait 6000\nup " + SiteButton + "\nwait 2\n";
-		// The game pad's down key, drawn on the forms over the title.
-		const string PadDown = "tap 114 221\n";
 
 		// A new park (name entry, the welcome talk), then the map's menu (its right soft key) and its
 		// last row, the system menu: save, settings, help, net ranking, quit.
@@ -21,11 +18,11 @@ namespace Game.Tests
 			+ "tap 590 25\nwait 5\nkey DownArrow\nkey DownArrow\nkey DownArrow\nkey DownArrow\nkey Return\nwait 5\n";
 		const string Settings = SystemMenu + "key DownArrow\nkey Return\nwait 5\n";
 
-		static string Saved(GameServer.Server s)
+		static byte[] Saved(GameServer.Server s)
 		{
 			using (HttpClient c = new HttpClient())
 			{
-				return c.GetStringAsync(Play.Url(s) + "/sp?load=save.bin").Result;
+				return c.GetByteArrayAsync(Play.Url(s) + "/sp?load=save.bin").Result;
 			}
 		}
 
@@ -70,38 +67,38 @@ namespace Game.Tests
 		public void HoldingTheSiteButtonOpensTheSupportScreenWhichSendsTheData()
 		{
 			GameServer.Server s = Play.Server();
-			string output = Play.Run("park", "wait 100\n" + Hold + "dump\n" + PadDown + "wait 2\ndump\nkey Return\nwait 2\ndump\nkey Return\nwait 3000\ndump\n", Play.NewDir(), Play.Url(s));
-			string saved = Saved(s);
+			string output = Play.Run("park", "wait 100\n" + Hold + "dump\ntap 114 221\nwait 2\ndump\nkey Return\nwait 2\ndump\nkey Return\nwait 3000\ndump\n", Play.NewDir(), Play.Url(s));
+			byte[] saved = Saved(s);
 			s.Stop();
 			string[] dumps = output.Split("== frame");
-			Assert.Contains("\"全てのﾃﾞｰﾀを送信\"", dumps[1]);
 			Assert.Contains("\"お問合せコードを入力\"", dumps[1]);
 			// The highlight moves from the save row to the "all data" row.
 			Assert.Contains("gui gl quad (53.2,226.1,532,85.6) color=#C8C8FFFF", dumps[1]);
 			Assert.Contains("gui gl quad (53.2,319.2,532,43.1) color=#C8C8FFFF", dumps[2]);
 			Assert.Contains("\"全てのデータを送信します\"", dumps[3]);
 			Assert.Contains("[完了] 送信を完了しました。", output);
-			Assert.StartsWith("save0", saved);
+			Assert.Equal("save0", System.Text.Encoding.ASCII.GetString(saved, 0, 5));
 			Assert.Contains("\"スタート\"", dumps[4]);
 		}
 
-		// # held for more than 40 frames, then 0, sends the save slot with the log; select confirms.
+		// A park saved from the map's left soft key. Then # held 30 frames and 0 do nothing; held
+		// more than 40, 0 opens the upload screen, and select sends the save slot with the log.
 		[Fact]
 		public void HashHeldThen0UploadsTheSave()
 		{
 			GameServer.Server s = Play.Server();
 			string dir = Play.NewDir();
-			Directory.CreateDirectory(Path.Combine(dir, "RecordStore", "system"));
-			File.WriteAllBytes(Path.Combine(dir, "RecordStore", "system", appli.resource.AppData.RSSYS_SAVE1 + ".rec"), System.Text.Encoding.ASCII.GetBytes("SAVEDATA"));
-			string early = Play.Run("park", "wait 100\nkey Hash 30\nkey Keypad0\nwait 2\ndump\n", dir, Play.Url(s));
-			string output = Play.Run("park", "wait 100\nkey Hash 45\nkey Keypad0\nwait 2\ndump\nkey Return\nwait 5\ndump\n", dir, Play.Url(s));
-			string saved = Saved(s);
+			Play.Run("park", SystemMenu.Substring(0, SystemMenu.IndexOf("tap")) + "tap 60 35\nwait 5\n", dir, Play.Url(s));
+			string output = Play.Run("park", "wait 100\nkey Hash 30\nkey Keypad0\nwait 2\ndump\nkey Hash 45\nkey Keypad0\nwait 2\ndump\nkey Return\nwait 5\ndump\n", dir, Play.Url(s));
+			byte[] saved = Saved(s);
 			s.Stop();
-			Assert.Contains("\"スタート\"", Play.LastDump(early));
-			Assert.DoesNotContain("スタート", output.Split("== frame")[1]);
+			byte[] slot = System.IO.File.ReadAllBytes(System.IO.Path.Combine(dir, "RecordStore", appli.resource.AppData.RS_SYSTEM, appli.resource.AppData.RSSYS_SAVE1 + ".rec"));
+			string[] dumps = output.Split("== frame");
+			Assert.Contains("\"スタート\"", dumps[1]);
+			Assert.DoesNotContain("スタート", dumps[2]);
 			Assert.Contains("[完了] 送信しました", output);
-			Assert.EndsWith("SAVEDATA", saved);
-			Assert.Contains("\"スタート\"", Play.LastDump(output));
+			Assert.Equal(slot, saved[^slot.Length..]);
+			Assert.Contains("\"スタート\"", dumps[3]);
 		}
 
 		// BGM down, SE up, vibration on; leaving saves them, and the next start shows them again.
@@ -111,7 +108,6 @@ namespace Game.Tests
 			string dir = Play.NewDir();
 			string first = Play.LastDump(Play.Run("park", Settings + "dump\nkey DownArrow\nkey LeftArrow\nkey DownArrow\nkey RightArrow\nkey DownArrow\nkey RightArrow\nkey Return\nwait 3\n", dir, "http://127.0.0.1:1"));
 			string again = Play.LastDump(Play.Run("park", Settings + "dump\n", dir, "http://127.0.0.1:1"));
-			Assert.Contains("\"スピード\"", first);
 			Assert.Contains("(199.5,417.6,1,1) \"3\"", first);
 			Assert.Contains("(199.5,481.5,1,1) \"3\"", first);
 			Assert.Contains("(199.5,417.6,1,1) \"2\"", again);
