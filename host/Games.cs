@@ -28,11 +28,12 @@ namespace Host
 			return cam;
 		}
 
-		// The cat-jump game starts at its Boot scene, whose BootForm runs the launch.
+		// The cat-jump game starts at its Boot scene, whose BootForm runs the launch; the billing
+		// listener, found by name from every scene, lives there and is kept across scenes.
 		static void CatJump()
 		{
 			CatJumpMenus();
-			EngineHost.Scenes["Boot"] = () => { MainCamera(); new GameObject("BootForm", typeof(BootForm2)); };
+			EngineHost.Scenes["Boot"] = () => { MainCamera(); new GameObject("BootForm", typeof(BootForm2)); new GameObject("MyGoogleIABEventListener", typeof(MyGoogleIABEventListener)); };
 			EngineHost.LoadSceneNow("Boot");
 		}
 

@@ -3028,9 +3028,10 @@ public class SubForm2 : MyFormBase2
 	 
 	 private void proc_buy(ItemData itemData, int payType)
 	{
-		Debug.Log( "SubForm2.cs proc_buy() ch1 chBuyTerm( itemData, payType ) = "+chBuyTerm( itemData, payType ) );
+		bool isBuyTerm = chBuyTerm( itemData, payType );
+		Debug.Log( "SubForm2.cs proc_buy() ch1 chBuyTerm( itemData, payType ) = "+isBuyTerm );
 		
-		if( chBuyTerm( itemData, payType ) ){
+		if( isBuyTerm ){
 			
 			
 			if( payType == 0 ){

@@ -10,6 +10,7 @@ namespace Prime31
 	// Every request is answered at once (callers subscribe in OnEnable before they call init in
 	// Start): init with "billing not supported", the rest with their failed event. Only a test's own
 	// call to testPurchaseSucceeds makes a purchase succeed; nothing in the game or the host calls it.
+	// The product it bought is owned until consumed, so its consume succeeds.
 	public static class GoogleIAB
 	{
 		// The store's response code for "billing unavailable".
@@ -18,6 +19,8 @@ namespace Prime31
 
 		static bool logging_;
 		static int testOrders_;
+		// What a test's purchase left owned, until it is consumed.
+		static readonly Dictionary<string, GooglePurchase> owned_ = new Dictionary<string, GooglePurchase>();
 
 		public static void init(string publicKey)
 		{
@@ -55,6 +58,13 @@ namespace Prime31
 		public static void consumeProduct(string sku)
 		{
 			log("consumeProduct " + sku);
+			GooglePurchase purchase;
+			if (owned_.TryGetValue(sku, out purchase))
+			{
+				owned_.Remove(sku);
+				GoogleIABManager.raiseConsumePurchaseSucceeded(purchase);
+				return;
+			}
 			GoogleIABManager.raiseConsumePurchaseFailed("consume of " + sku + " failed: not owned; " + NotSupported);
 		}
 
@@ -76,6 +86,7 @@ namespace Prime31
 			dic["purchaseState"] = (int)GooglePurchase.GooglePurchaseState.Purchased;
 			GooglePurchase purchase = new GooglePurchase(dic);
 			log("test purchase " + purchase);
+			owned_[productId] = purchase;
 			GoogleIABManager.raisePurchaseSucceeded(purchase);
 			return purchase;
 		}
@@ -106,6 +117,7 @@ namespace Prime31
 		internal static void raiseQueryInventoryFailed(string error) { queryInventoryFailedEvent?.Invoke(error); }
 		internal static void raisePurchaseSucceeded(GooglePurchase purchase) { purchaseSucceededEvent?.Invoke(purchase); }
 		internal static void raisePurchaseFailed(string error, int response) { purchaseFailedEvent?.Invoke(error, response); }
+		internal static void raiseConsumePurchaseSucceeded(GooglePurchase purchase) { consumePurchaseSucceededEvent?.Invoke(purchase); }
 		internal static void raiseConsumePurchaseFailed(string error) { consumePurchaseFailedEvent?.Invoke(error); }
 	}
 

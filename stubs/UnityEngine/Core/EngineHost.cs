@@ -32,6 +32,8 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			// The game before ends as when the player quits: its objects get OnDisable and OnDestroy.
+			foreach (GameObject g in objects_.ToArray()) if (g.transform.parent == null) DestroyNow(g);
 			objects_.Clear(); destroyQueue_.Clear(); assets_.Clear(); GuiLog.Clear();
 			Scenes.Clear(); Prefabs.Clear();
 			pendingScene_ = null; ActiveScene = null; QuitRequested = false;

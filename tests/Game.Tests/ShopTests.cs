@@ -1,0 +1,95 @@
+using System.Text.RegularExpressions;
+using Host;
+using Prime31;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The cat-jump shop (area screen → shop button): coins, real money through the billing
+	// stand-in (unpaid), and a purchase reported by a test's own call.
+	public class ShopTests
+	{
+		// Launch, title start, the terms window's play button, the area screen's shop button.
+		const string ToShopFirst = "wait 800\ntap 20 748\nwait 30\ntap 180 500\nwait 60\ntap 326 324\nwait 60\n";
+		// Once the terms were accepted the title's start goes straight to the area screen.
+		const string ToShop = "wait 800\ntap 20 748\nwait 60\ntap 326 324\nwait 60\n";
+		// The first row, then the confirm window's coin button.
+		const string BuyFirstRowWithCoins = "tap 56 820\nwait 30\ntap 40 300\nwait 30\ndump\n";
+
+		static AppData2 Load(string dir)
+		{
+			new Runner(dir);
+			AppData2 apdat = AppData2.getInstance();
+			apdat.init();
+			apdat.loadGame();
+			return apdat;
+		}
+
+		[Fact]
+		public void CoinsBuyACatAndBothSurviveARestart()
+		{
+			GameServer.Server s = Play.Server();
+			string dir = Play.NewDir();
+			Play.Run("catjump", ToShopFirst, dir, Play.Url(s));
+			AppData2 apdat = Load(dir);
+			apdat.addMoney(500);
+			apdat.saveGame();
+			string bought = Play.LastDump(Play.Run("catjump", ToShop + BuyFirstRowWithCoins, dir, Play.Url(s)));
+			string again = Play.LastDump(Play.Run("catjump", ToShop + "dump\n", dir, Play.Url(s)));
+			s.Stop();
+			Assert.Contains("[ミケ]の\n購入が完了しました", bought);
+			Assert.Contains("売り切れました", bought);
+			Assert.Contains("scene Shop", again);
+			Assert.Contains("売り切れました", again);
+			apdat = Load(dir);
+			Assert.Equal(210, apdat.getMoney());
+			Assert.Equal(CatData.STATE_FINDED, apdat.itemData_[1].getCatData().state_);
+		}
+
+		// A cat dearer than the 10 coins of a new game: one refusal window, no coins taken.
+		[Fact]
+		public void AnItemTooDearIsRefusedOnce()
+		{
+			GameServer.Server s = Play.Server();
+			string dir = Play.NewDir();
+			string dump = Play.LastDump(Play.Run("catjump", ToShopFirst + BuyFirstRowWithCoins, dir, Play.Url(s)));
+			s.Stop();
+			Assert.Single(Regex.Matches(dump, "コインが不足しています"));
+			Assert.Equal(10, Load(dir).getMoney());
+		}
+
+		// The heart (row 4 of the item tab) for real money: the parental notice first, then its OK
+		// finds billing unsupported and shows the connection error; nothing is granted.
+		[Fact]
+		public void RealMoneyShowsTheParentalNoticeThenFailsUnpaid()
+		{
+			GameServer.Server s = Play.Server();
+			string dir = Play.NewDir();
+			string output = Play.Run("catjump", ToShopFirst + "tap 320 932\nwait 10\ntap 56 478\nwait 30\ntap 380 440\nwait 30\ndump\ntap 280 560\nwait 30\ndump\n", dir, Play.Url(s));
+			s.Stop();
+			string notice = output.Substring(0, output.LastIndexOf("== frame"));
+			Assert.Contains("保護者の方に", notice.Substring(notice.LastIndexOf("== frame")));
+			Assert.Contains("通信エラーが発生しました", Play.LastDump(output));
+			Assert.Equal(0, Load(dir).itemData_[7].haveNum_);
+		}
+
+		// The store reports a purchase (the test's own call) to the listener of the Boot scene: the
+		// heart is granted with its window, saved, and consumed at the store.
+		[Fact]
+		public void ATestsOwnPurchaseGrantsTheHeartAndConsumesIt()
+		{
+			string dir = Play.NewDir();
+			Runner r = Games.Start("catjump", dir);
+			r.Output = null;
+			r.Frames(3);
+			GoogleIAB.testPurchaseSucceeds("catjump.heart");
+			r.Frames(2);
+			Assert.Contains("ハートが回復しました!", r.Dump());
+			AppData2 apdat = AppData2.getInstance();
+			Assert.Equal(1, apdat.itemData_[7].haveNum_);
+			Assert.False(apdat.billingData_[0].getIsPurchase());
+			Assert.Contains(r.Log, l => l.StartsWith("consumePurchaseSucceededEvent"));
+			Assert.Equal(1, Load(dir).itemData_[7].haveNum_);
+		}
+	}
+}
