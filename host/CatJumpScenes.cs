@@ -24,7 +24,8 @@ namespace Host
 
 		static void CatJumpMenus()
 		{
-			EngineHost.Prefabs["Prefabs/DrawObj/DrawObj"] = () => new GameObject("DrawObj", typeof(SubForm2));
+			// A window draws its scroll lists (manual, purchase history) with the prefab's GUI skin.
+			EngineHost.Prefabs["Prefabs/DrawObj/DrawObj"] = () => { var g = new GameObject("DrawObj", typeof(SubForm2)); g.GetComponent<SubForm2>().gui_skin = new GUISkin(); return g; };
 			EngineHost.Prefabs["Prefabs/DrawObj/DrawObjSprite"] = () => new GameObject("DrawObjSprite", typeof(SpriteRenderer));
 			EngineHost.Prefabs["Prefabs/DrawObj/DrawObjText"] = () => new GameObject("DrawObjText", typeof(GUIText));
 			EngineHost.Prefabs["Prefabs/DrawObj/NumberObj"] = () => new GameObject("NumberObj", typeof(NumberObj));

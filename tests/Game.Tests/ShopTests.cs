@@ -7,6 +7,7 @@ namespace Game.Tests
 {
 	// The cat-jump shop (area screen → shop button): coins, real money through the billing
 	// stand-in (unpaid), and a purchase reported by a test's own call.
+	// Taps avoid the spots where a window's button overlaps a shop button under it.
 	public class ShopTests
 	{
 		// Launch, title start, the terms window's play button, the area screen's shop button.
@@ -35,12 +36,14 @@ namespace Game.Tests
 			apdat.addMoney(500);
 			apdat.saveGame();
 			string bought = Play.LastDump(Play.Run("catjump", ToShop + BuyFirstRowWithCoins, dir, Play.Url(s)));
-			string again = Play.LastDump(Play.Run("catjump", ToShop + "dump\n", dir, Play.Url(s)));
+			string again = Play.Run("catjump", ToShop + "dump\ntap 168 324\nwait 60\ndump\n", dir, Play.Url(s));
 			s.Stop();
+			Assert.Contains("scene Area", Play.LastDump(again));
+			again = again.Substring(0, again.LastIndexOf("== frame"));
 			Assert.Contains("[ミケ]の\n購入が完了しました", bought);
 			Assert.Contains("売り切れました", bought);
-			Assert.Contains("scene Shop", again);
-			Assert.Contains("売り切れました", again);
+			Assert.Contains("scene Shop", Play.LastDump(again));
+			Assert.Contains("売り切れました", Play.LastDump(again));
 			apdat = Load(dir);
 			Assert.Equal(210, apdat.getMoney());
 			Assert.Equal(CatData.STATE_FINDED, apdat.itemData_[1].getCatData().state_);
@@ -89,6 +92,11 @@ namespace Game.Tests
 			Assert.Equal(1, apdat.itemData_[7].haveNum_);
 			Assert.False(apdat.billingData_[0].getIsPurchase());
 			Assert.Contains(r.Log, l => l.StartsWith("consumePurchaseSucceededEvent"));
+			// The purchase history (the debug menu's window) lists what is still owned: nothing.
+			SubForm2 history = SubForm2._Instantiate(SubForm2.WINID_BUYLIST);
+			history.createWindow();
+			r.Frames(1);
+			Assert.Contains("\"購入情報はありません\"", r.Dump());
 			Assert.Equal(1, Load(dir).itemData_[7].haveNum_);
 		}
 	}
