@@ -26,6 +26,8 @@ namespace Game.Tests
 			return apdat;
 		}
 
+		// After the restart the cat shows as sold out, a tap on it gives the sold-out notice, and the
+		// back button returns to the area screen.
 		[Fact]
 		public void CoinsBuyACatAndBothSurviveARestart()
 		{
@@ -36,7 +38,7 @@ namespace Game.Tests
 			apdat.addMoney(500);
 			apdat.saveGame();
 			string bought = Play.LastDump(Play.Run("catjump", ToShop + BuyFirstRowWithCoins, dir, Play.Url(s)));
-			string again = Play.Run("catjump", ToShop + "dump\ntap 168 324\nwait 60\ndump\n", dir, Play.Url(s));
+			string again = Play.Run("catjump", ToShop + "tap 56 820\nwait 30\ndump\ntap 280 560\nwait 30\ntap 168 324\nwait 60\ndump\n", dir, Play.Url(s));
 			s.Stop();
 			Assert.Contains("scene Area", Play.LastDump(again));
 			again = again.Substring(0, again.LastIndexOf("== frame"));
@@ -44,6 +46,7 @@ namespace Game.Tests
 			Assert.Contains("売り切れました", bought);
 			Assert.Contains("scene Shop", Play.LastDump(again));
 			Assert.Contains("売り切れました", Play.LastDump(again));
+			Assert.Contains("\"売り切れです\"", Play.LastDump(again));
 			apdat = Load(dir);
 			Assert.Equal(210, apdat.getMoney());
 			Assert.Equal(CatData.STATE_FINDED, apdat.itemData_[1].getCatData().state_);
