@@ -27,7 +27,7 @@ namespace Host
 			EngineHost.Prefabs["Prefabs/DrawObj/DrawObj"] = () => new GameObject("DrawObj", typeof(SubForm2));
 			EngineHost.Prefabs["Prefabs/DrawObj/DrawObjSprite"] = () => new GameObject("DrawObjSprite", typeof(SpriteRenderer));
 			EngineHost.Prefabs["Prefabs/DrawObj/DrawObjText"] = () => new GameObject("DrawObjText", typeof(GUIText));
-			EngineHost.Prefabs["Prefabs/DrawObj/NumberObj"] = () => new GameObject("NumberObj", typeof(NumberObj));
+			EngineHost.Prefabs["Prefabs/DrawObj/NumberObj"] = () => new GameObject("NumberObj", typeof(SpriteRenderer), typeof(NumberObj));
 			EngineHost.Prefabs["Prefabs/DrawObj/NumberObj2"] = () => new GameObject("NumberObj2", typeof(SpriteRenderer));
 			foreach (string path in SubForm2.SPRITEBUTTON_PREFABS_PATH)
 				EngineHost.Prefabs[path] = () => Button(path.Substring(path.LastIndexOf('/') + 1));
@@ -35,6 +35,7 @@ namespace Host
 			MenuScene("Area", "AreaForm", typeof(AreaForm));
 			MenuScene("Stage", "StageForm", typeof(StageForm));
 			MenuScene("Shop", "ShopForm", typeof(ShopForm));
+			CatJumpGameScenes();
 		}
 	}
 }

@@ -314,24 +314,37 @@ public class AppData2 {
 		setResultScore( clear, cat.score_[ 0 ], cat.gameValue_[ Character.GAMEVALUE_COIN ], clear ? 1 : 0, cat.gameValue_[ Character.GAMEVALUE_COMBO_MAX ], save_.ints[ 19 ] );
 	}
 
-	// 成績を記録: ステージの最高記録と星、クリアで次のステージを開く、プレイ記録 (ints[26..28])、獲得コイン
+	// 成績を覚える (ゲームはクリア時に2回呼ぶので、記録はリザルト画面が recordResult で1回だけ行う)
 	public void setResultScore( bool clear, int score, int coin, int rank, int combo, int time ) {
 		resultClear_ = clear; resultScore_ = score; resultCoin_ = coin; resultRank_ = rank; resultCombo_ = combo; resultTime_ = time;
+	}
+
+	// 成績を記録: ステージの最高記録と星、クリアで次のステージ(エリアの最後なら次のエリア)を開く、プレイ記録 (ints[26..28])、獲得コイン
+	// 戻り値: 最後のステージをクリアした
+	public bool recordResult() {
+		bool last = false;
 		StageData stage = getSelectStageData();
-		stage.highScore_ = Math.Max( stage.highScore_, score );
-		stage.maxComboNum_ = Math.Max( stage.maxComboNum_, combo );
-		stage.getCoinNumMax_ = Math.Max( stage.getCoinNumMax_, coin );
-		if( clear ){
+		stage.highScore_ = Math.Max( stage.highScore_, resultScore_ );
+		stage.maxComboNum_ = Math.Max( stage.maxComboNum_, resultCombo_ );
+		stage.getCoinNumMax_ = Math.Max( stage.getCoinNumMax_, resultCoin_ );
+		if( resultClear_ ){
 			stage.starNum_ = Math.Max( stage.starNum_, getStarNumFromScore() );
 			stage.isClear_ = true;
 			stage.changeState( StageData.STAGESTATE_CLEAR );
-			StageData next = getStageData( stage.getAreaData().areaNo_, stage.stageNo_ + 1 );
+			int areaNo = stage.getAreaData().areaNo_;
+			StageData next = getStageData( areaNo, stage.stageNo_ + 1 );
+			if( next == null && getAreaData( areaNo + 1 ) != null ){
+				getAreaData( areaNo + 1 ).changeState( AreaData.AREASTATE_OPEN );
+				next = getStageData( areaNo + 1, 1 );
+			}
 			if( next != null && next.state_ == StageData.STATE_UNFINDED ) next.changeState( StageData.STATE_FINDED );
+			last = next == null;
 		}
-		save_.ints[ 26 ] = Math.Max( save_.ints[ 26 ], score );
-		save_.ints[ 27 ] = Math.Max( save_.ints[ 27 ], combo );
-		save_.ints[ 28 ] += coin;
-		addMoney( coin );
+		save_.ints[ 26 ] = Math.Max( save_.ints[ 26 ], resultScore_ );
+		save_.ints[ 27 ] = Math.Max( save_.ints[ 27 ], resultCombo_ );
+		save_.ints[ 28 ] += resultCoin_;
+		addMoney( resultCoin_ );
+		return last;
 	}
 
 	// 星の数 (半分単位, 0..6)
