@@ -1,0 +1,96 @@
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using Host;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The cat-jump play stage from the start program: stage 1-1 started from its info window,
+	// pulls and releases, game over, the life, the clear and the result screen.
+	public class PlayTests
+	{
+		// Title → start → accept the terms → area 1 → (advice) → stage 1 → start → (advice) → the start animation.
+		const string ToPlay = "wait 500\ntap 20 748\nwait 30\ntap 180 500\nwait 60\ntap 44 900\nwait 60\ntap 320 568\nwait 30\n"
+			+ "tap 42 900\nwait 30\ntap 180 378\nwait 60\ntap 320 568\nwait 100\n";
+		const string Main = "wait 300\n";
+		// A pull down and to the left: the cat jumps up and right onto the first blocks.
+		const string Jump = "down 320 600\ndrag 300 500\ndrag 280 400\nwait 5\nup 280 400\n";
+		// A full pull straight down, released at the top of the jump before (a combo jump).
+		static string Climb(int n) { return string.Concat(Enumerable.Repeat("down 320 600\ndrag 320 400\nup 320 400\nwait 47\n", n)); }
+
+		static string[] Dumps(string output)
+		{
+			return output.Split("== frame").Skip(1).ToArray();
+		}
+
+		// The player's cat (images below 160; the rivals show 160 and 161).
+		static (float x, float y) Cat(string dump)
+		{
+			Match m = Regex.Matches(dump, @"sprite Character cat_(\d+) \(([-\d.]+),([-\d.]+)\)").First(c => int.Parse(c.Groups[1].Value) < 160);
+			return (float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[3].Value, CultureInfo.InvariantCulture));
+		}
+
+		static AppData2 Save(string dir)
+		{
+			new Runner(dir);
+			AppData2 apdat = AppData2.getInstance();
+			apdat.init();
+			apdat.loadGame();
+			return apdat;
+		}
+
+		[Fact]
+		public void APullAndReleaseJumpsTheCatOntoABlockAndAShortPullDoesNot()
+		{
+			GameServer.Server s = Play.Server();
+			string[] d = Dumps(Play.Run("catjump", ToPlay + "dump\n" + Main + "down 320 600\ndrag 320 590\nup 320 590\nwait 20\ndump\n" + Jump + "wait 15\ndump\nwait 60\ndump\n", Play.NewDir(), Play.Url(s)));
+			s.Stop();
+			Assert.Contains("scene GameMain", d[0]);
+			Assert.Contains("sprite GameStart_season", d[0]);
+			Assert.Equal((0f, 1.28f), Cat(d[1]));
+			Assert.True(Cat(d[2]).y > 1.6f);
+			Assert.Equal((0.44f, 2.41f), Cat(d[3]));
+		}
+
+		[Fact]
+		public void StayingBelowTheViewCostsTheLifeThenEndsTheRoundWithItsResult()
+		{
+			GameServer.Server s = Play.Server();
+			string dir = Play.NewDir();
+			string output = Play.Run("catjump", ToPlay + Main + Jump + "wait 1300\ndump\n", dir, Play.Url(s));
+			s.Stop();
+			Assert.Matches("ゲームオーバー life = 1(.|\n)*ゲームオーバー life = 0", output);
+			string result = Play.LastDump(output);
+			Assert.Contains("scene Result", result);
+			Assert.Contains("ステージ1-1 ゲームオーバー", result);
+			int score = int.Parse(Regex.Match(result, "スコア (\\d+)").Groups[1].Value);
+			Assert.True(score > 0);
+			AppData2 apdat = Save(dir);
+			Assert.Equal(score, apdat.save_.ints[26]);
+			Assert.Equal(0, apdat.save_.ints[20]);
+			Assert.False(apdat.getStageData(1, 1).isClear_);
+			Assert.Equal(StageData.STATE_UNFINDED, apdat.getStageData(1, 2).state_);
+		}
+
+		[Fact]
+		public void ReachingTheGoalClearsTheStageAndItsResultOpensTheNextStage()
+		{
+			GameServer.Server s = Play.Server();
+			string dir = Play.NewDir();
+			string output = Play.Run("catjump", ToPlay + Main + Climb(7) + "dump\nwait 300\ndump\ntap 168 456\nwait 30\ndump\n", dir, Play.Url(s));
+			s.Stop();
+			string[] d = Dumps(output);
+			Assert.Contains("sprite GameClear game_106", d[0]);
+			Assert.Contains("ステージ1-1 クリア", d[1]);
+			Assert.Contains("scene Stage", d[2]);
+			AppData2 apdat = Save(dir);
+			StageData stage = apdat.getStageData(1, 1);
+			Assert.True(stage.isClear_);
+			Assert.Equal(6, stage.starNum_);
+			Assert.Equal(apdat.save_.ints[26], stage.highScore_);
+			Assert.Equal(StageData.STATE_FINDED, apdat.getStageData(1, 2).state_);
+		}
+	}
+}
