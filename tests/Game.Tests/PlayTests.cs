@@ -92,5 +92,21 @@ namespace Game.Tests
 			Assert.Equal(apdat.save_.ints[26], stage.highScore_);
 			Assert.Equal(StageData.STATE_FINDED, apdat.getStageData(1, 2).state_);
 		}
+	
+		// Pause (top right), リトライ, ＯＫ: the round starts again from the start floor, no heart spent.
+		[Fact]
+		public void PauseThenRetryStartsTheRoundAgainWithoutAHeart()
+		{
+			GameServer.Server s = Play.Server();
+			string dir = Play.NewDir();
+			string[] d = Dumps(Play.Run("catjump", ToPlay + Main + Jump + "wait 60\ntap 620 1084\nwait 10\ndump\ntap 372 682\nwait 10\ntap 132 472\nwait 10\ndump\n", dir, Play.Url(s)));
+			s.Stop();
+			Assert.Contains("\"ポーズ\"", d[0]);
+			Assert.Equal(0.44f, Cat(d[0]).x);
+			Assert.DoesNotContain("\"ポーズ\"", d[1]);
+			Assert.Contains("sprite GameStart_season", d[1]);
+			Assert.Equal((0f, 1.28f), Cat(d[1]));
+			Assert.Equal(AppData2.getStaminaMax() - 1, Save(dir).getStamina());
+		}
 	}
 }
