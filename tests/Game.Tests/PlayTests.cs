@@ -108,5 +108,36 @@ namespace Game.Tests
 			Assert.Equal((0f, 1.28f), Cat(d[1]));
 			Assert.Equal(AppData2.getStaminaMax() - 1, Save(dir).getStamina());
 		}
+	
+		// The result of a clear of the last stage (4-9), as the round's end leaves it: 次へ opens the
+		// ending with its advice; a tap after five seconds goes back to stage select.
+		[Fact]
+		public void TheLastStagesResultLeadsToTheEndingAndOnToStageSelect()
+		{
+			string dir = Play.NewDir();
+			Runner r = Games.Start("catjump", dir);
+			var output = new StringBuilder();
+			r.Output = l => output.AppendLine(l);
+			AppData2 apdat = AppData2.getInstance();
+			apdat.init();
+			apdat.newGame();
+			long money = apdat.getMoney();
+			apdat.save_.ints[9] = 3;
+			apdat.save_.ints[10] = 8;
+			apdat.save_.ints[16] = AppData2.FORMID_RESULT;
+			apdat.setResultScore(true, 5000, 12, 1, 3, 100);
+			UnityEngine.EngineHost.LoadSceneNow("Result");
+			r.Run(new System.IO.StringReader("wait 2\ndump\ntap 168 456\nwait 2\ndump\nwait 300\ntap 320 568\nwait 2\ndump\n"));
+			string[] d = Dumps(output.ToString());
+			Assert.Contains("ステージ4-9 クリア", d[0]);
+			Assert.Contains("コイン 12", d[0]);
+			Assert.Contains("scene Ending", d[1]);
+			Assert.Contains("全ステージクリアです", d[1]);
+			Assert.Contains("scene Stage", d[2]);
+			apdat.loadGame();
+			Assert.True(apdat.getStageData(4, 9).isClear_);
+			Assert.Equal(1, apdat.save_.ints[37]);
+			Assert.Equal(money + 12, apdat.getMoney());
+		}
 	}
 }
