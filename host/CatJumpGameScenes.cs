@@ -128,6 +128,15 @@ namespace Host
 			EngineHost.Scenes["Result"] = () => { MainCamera(); new GameObject("ResultForm", typeof(ResultForm)); };
 			EngineHost.Scenes["Ending"] = () => { MainCamera(); new GameObject("EndingForm", typeof(EndingForm)); };
 			EngineHost.Scenes["Debug"] = () => { MainCamera(); new GameObject("DebugForm", typeof(DebugForm)); };
+			// The title's two shown debug buttons, stage select and the debug menu (hidden unless
+			// Config.DEBUG_CMD; button_03 would sit on button_04); the title places them.
+			Action title = EngineHost.Scenes["Title"];
+			EngineHost.Scenes["Title"] = () =>
+			{
+				title();
+				foreach (string n in new[] { "button_00", "button_04" })
+					new GameObject(n, typeof(SpriteRenderer), typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
+			};
 		}
 	}
 }

@@ -139,5 +139,47 @@ namespace Game.Tests
 			Assert.Equal(1, apdat.save_.ints[37]);
 			Assert.Equal(money + 12, apdat.getMoney());
 		}
+	
+		static string Tap(int button) { return "tap 20 " + (878 - 64 * button) + "\nwait 3\n"; }
+
+		// With Config.DEBUG_CMD on, the title's debug button opens the debug menu; its buttons
+		// (stacked 0.32 apart) are tapped just below their centres.
+		[Fact]
+		public void TheDebugMenusCommandsDoWhatTheirLabelsSay()
+		{
+			mySystem.common.Config.DEBUG_CMD = true;
+			try
+			{
+				string dir = Play.NewDir();
+				Runner r = Games.Start("catjump", dir);
+				var output = new StringBuilder();
+				r.Output = l => output.AppendLine(l);
+				AppData2 apdat = AppData2.getInstance();
+				apdat.init();
+				apdat.newGame();
+				apdat.save_.ints[16] = AppData2.FORMID_TITLE;
+				apdat.chExistSoundManager();
+				UnityEngine.EngineHost.LoadSceneNow("Title");
+				long money = apdat.getMoney();
+				r.Run(new System.IO.StringReader("wait 150\ntap 608 341\nwait 5\ndump\n" + Tap(0) + Tap(1) + Tap(7)));
+				Assert.Contains("scene Debug", Dumps(output.ToString())[0]);
+				Assert.Equal(money + 1000000, apdat.getMoney());
+				Assert.Equal(2 * AppData2.getStaminaMax(), apdat.getStamina());
+				Assert.All(apdat.stageData_, st => Assert.Equal(StageData.STAGESTATE_CLEAR, st.state_));
+				r.Run(new System.IO.StringReader(Tap(3)));
+				Assert.Equal(money, apdat.getMoney());
+				Assert.Equal(StageData.STATE_UNFINDED, apdat.getStageData(1, 2).state_);
+				r.Run(new System.IO.StringReader(Tap(5) + "dump\n" + Tap(8) + "wait 2\ndump\n"));
+				string[] d = Dumps(output.ToString());
+				Assert.Contains("ネコを下に引っぱって", d[1]);
+				Assert.Contains("ステージ1-1 クリア", d[2]);
+				Assert.Contains("スコア 8000", d[2]);
+				Assert.Equal(money + 500, apdat.getMoney());
+			}
+			finally
+			{
+				mySystem.common.Config.DEBUG_CMD = false;
+			}
+		}
 	}
 }
