@@ -82,7 +82,7 @@ namespace Host
 				new GameObject(n, typeof(ParticleSystem));
 			gm.obj_backSky_ = new GameObject("back_sky", typeof(SpriteRenderer));
 
-			new GameObject("GameForm", typeof(GameForm2));
+			GameObject form = new GameObject("GameForm", typeof(GameForm2));
 			new GameObject("CharacterManager", typeof(CharacterManager));
 			new GameObject("BlockManager", typeof(BlockManager)).GetComponent<BlockManager>().blockSprite_ = Sprites("Game/block", Block.TYPE_MAX);
 			var im = new GameObject("ItemManager", typeof(ItemManager)).GetComponent<ItemManager>();
@@ -117,8 +117,11 @@ namespace Host
 			pause.transform.localScale = new Vector3(0.3f, 0.3f, 1);
 			pause.GetComponent<SpriteButton>().ExeObject = ui.gameObject;
 			pause.GetComponent<SpriteButton>().ExeMethodName = "pushPauseBotton";
+			// The cat button opens the cat selection through GameForm2.
 			GameObject hand = Button("Cathand");
 			hand.transform.localScale = new Vector3(0.3f, 0.3f, 1);
+			hand.GetComponent<SpriteButton>().ExeObject = form;
+			hand.GetComponent<SpriteButton>().ExeMethodName = "pushCathand";
 		}
 
 		static void CatJumpGameScenes()

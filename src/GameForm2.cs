@@ -12,6 +12,8 @@ public class GameForm2 : MyFormBase2 {
 
 	private static GameForm2 instance_;		// シングルトンインスタンス
 
+	private int catId_ = -1;		// ネコ選択画面を開いたときのネコのID (-1:開いていない)
+
 	// シングルトンインスタンス取得
 	public static GameForm2 getInstance() {
 		if (instance_ == null) {
@@ -36,6 +38,29 @@ public class GameForm2 : MyFormBase2 {
 
 	void Start() {
 		getInstance();
+	}
+
+	// ネコ選択画面で選んだネコは、ゲームにタッチが戻ったときにプレイヤーのネコになる
+	void Update() {
+		if (catId_ >= 0 && isTopForm()) {
+			if (apdat_.getSelectCatData().id_ != catId_) {
+				Character.getUserCat().setCatData(apdat_.getSelectCatData().id_);
+			}
+			catId_ = -1;
+		}
+	}
+
+	/// <summary>
+	/// The Cathand button (its SpriteButton in the scene): the cat selection window over the round.
+	/// </summary>
+	public void pushCathand() {
+		if (!isChangeAbleCatData()) {
+			return;
+		}
+		catId_ = apdat_.getSelectCatData().id_;
+		SubForm2 form = SubForm2._Instantiate(SubForm2.TYPE_CAT_SELECT);
+		form.createWindow();
+		SubForm2.push(form.gameObject, gameObject);
 	}
 
 	/// <summary>

@@ -12,7 +12,7 @@ namespace Game.Tests
 	public class PlayTests
 	{
 		// Title → start → accept the terms → area 1 → (advice) → stage 1 → start → (advice) → the start animation.
-		const string ToPlay = "wait 500\ntap 20 748\nwait 30\ntap 180 500\nwait 60\ntap 44 900\nwait 60\ntap 320 568\nwait 30\n"
+		const string ToPlay = "wait 600\ntap 20 748\nwait 30\ntap 180 500\nwait 60\ntap 44 900\nwait 60\ntap 320 568\nwait 30\n"
 			+ "tap 42 900\nwait 30\ntap 180 378\nwait 60\ntap 320 568\nwait 100\n";
 		const string Main = "wait 300\n";
 		// A pull down and to the left: the cat jumps up and right onto the first blocks.
@@ -20,10 +20,7 @@ namespace Game.Tests
 		// A full pull straight down, released at the top of the jump before (a combo jump).
 		static string Climb(int n) { return string.Concat(Enumerable.Repeat("down 320 600\ndrag 320 400\nup 320 400\nwait 47\n", n)); }
 
-		static string[] Dumps(string output)
-		{
-			return output.Split("== frame").Skip(1).ToArray();
-		}
+		static string[] Dumps(string output) { return output.Split("== frame").Skip(1).ToArray(); }
 
 		// The player's cat (images below 160; the rivals show 160 and 161).
 		static (float x, float y) Cat(string dump)
@@ -39,6 +36,17 @@ namespace Game.Tests
 			apdat.init();
 			apdat.loadGame();
 			return apdat;
+		}
+
+		// The start program in this process, on a new save, with its output kept.
+		static Runner InProcess(StringBuilder output)
+		{
+			Runner r = Games.Start("catjump", Play.NewDir());
+			r.Output = l => output.AppendLine(l);
+			AppData2.getInstance().init();
+			AppData2.getInstance().newGame();
+			AppData2.getInstance().chExistSoundManager();
+			return r;
 		}
 
 		[Fact]
@@ -114,13 +122,9 @@ namespace Game.Tests
 		[Fact]
 		public void TheLastStagesResultLeadsToTheEndingAndOnToStageSelect()
 		{
-			string dir = Play.NewDir();
-			Runner r = Games.Start("catjump", dir);
 			var output = new StringBuilder();
-			r.Output = l => output.AppendLine(l);
+			Runner r = InProcess(output);
 			AppData2 apdat = AppData2.getInstance();
-			apdat.init();
-			apdat.newGame();
 			long money = apdat.getMoney();
 			apdat.save_.ints[9] = 3;
 			apdat.save_.ints[10] = 8;
@@ -150,15 +154,10 @@ namespace Game.Tests
 			mySystem.common.Config.DEBUG_CMD = true;
 			try
 			{
-				string dir = Play.NewDir();
-				Runner r = Games.Start("catjump", dir);
 				var output = new StringBuilder();
-				r.Output = l => output.AppendLine(l);
+				Runner r = InProcess(output);
 				AppData2 apdat = AppData2.getInstance();
-				apdat.init();
-				apdat.newGame();
 				apdat.save_.ints[16] = AppData2.FORMID_TITLE;
-				apdat.chExistSoundManager();
 				UnityEngine.EngineHost.LoadSceneNow("Title");
 				long money = apdat.getMoney();
 				r.Run(new System.IO.StringReader("wait 150\ntap 608 341\nwait 5\ndump\n" + Tap(0) + Tap(1) + Tap(7)));
@@ -180,6 +179,28 @@ namespace Game.Tests
 			{
 				mySystem.common.Config.DEBUG_CMD = false;
 			}
+		}
+	
+		// Pulling the cat itself (ints[25]) leaves the cat button usable: it opens the owned cats,
+		// and the one chosen becomes the player's cat.
+		[Fact]
+		public void TheCatButtonChangesThePlayersCat()
+		{
+			string dir = Play.NewDir();
+			AppData2 apdat = Save(dir);
+			apdat.newGame();
+			apdat.save_.ints[33] = 1;
+			apdat.save_.ints[25] = 1;
+			apdat.catData_[1].changeState(CatData.STATE_FINDED);
+			apdat.saveGame();
+			GameServer.Server s = Play.Server();
+			string output = Play.Run("catjump", "wait 600\ntap 20 748\nwait 60\ntap 44 900\nwait 60\ntap 320 568\nwait 30\ntap 42 900\nwait 30\ntap 180 378\nwait 60\ntap 320 568\nwait 400\ntap 10 1084\nwait 10\ndump\ntap 420 688\nwait 5\ntap 224 470\nwait 5\ndump\n", dir, Play.Url(s));
+			s.Stop();
+			string[] d = Dumps(output);
+			Assert.Contains("ネコを選んでください", d[0]);
+			Assert.Contains("トラ", d[0]);
+			Assert.DoesNotContain("ネコを選んでください", d[1]);
+			Assert.Matches("sprite Character cat_4[0-9] \\(0,1.28\\)", d[1]);
 		}
 	}
 }
