@@ -32,7 +32,7 @@ namespace Host
 			EngineHost.Prefabs["Prefabs/DrawObj/DrawObj"] = () => { var g = new GameObject("DrawObj", typeof(SubForm2)); g.GetComponent<SubForm2>().gui_skin = new GUISkin(); return g; };
 			EngineHost.Prefabs["Prefabs/DrawObj/DrawObjSprite"] = () => new GameObject("DrawObjSprite", typeof(SpriteRenderer));
 			EngineHost.Prefabs["Prefabs/DrawObj/DrawObjText"] = () => new GameObject("DrawObjText", typeof(GUIText));
-			EngineHost.Prefabs["Prefabs/DrawObj/NumberObj"] = () => new GameObject("NumberObj", typeof(NumberObj));
+			EngineHost.Prefabs["Prefabs/DrawObj/NumberObj"] = () => new GameObject("NumberObj", typeof(SpriteRenderer), typeof(NumberObj));
 			EngineHost.Prefabs["Prefabs/DrawObj/NumberObj2"] = () => new GameObject("NumberObj2", typeof(SpriteRenderer));
 			foreach (string path in SubForm2.SPRITEBUTTON_PREFABS_PATH)
 				EngineHost.Prefabs[path] = () => Button(path.Substring(path.LastIndexOf('/') + 1));
@@ -40,6 +40,7 @@ namespace Host
 			MenuScene("Area", "AreaForm", typeof(AreaForm));
 			MenuScene("Stage", "StageForm", typeof(StageForm));
 			MenuScene("Shop", "ShopForm", typeof(ShopForm));
+			CatJumpGameScenes();
 		}
 	}
 }

@@ -1,0 +1,206 @@
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using Host;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The cat-jump play stage from the start program: stage 1-1 started from its info window,
+	// pulls and releases, game over, the life, the clear and the result screen.
+	public class PlayTests
+	{
+		// Title → start → accept the terms → area 1 → (advice) → stage 1 → start → (advice) → the start animation.
+		const string ToPlay = "wait 600\ntap 20 748\nwait 30\ntap 180 500\nwait 60\ntap 44 900\nwait 60\ntap 320 568\nwait 30\n"
+			+ "tap 42 900\nwait 30\ntap 180 378\nwait 60\ntap 320 568\nwait 100\n";
+		const string Main = "wait 300\n";
+		// A pull down and to the left: the cat jumps up and right onto the first blocks.
+		const string Jump = "down 320 600\ndrag 300 500\ndrag 280 400\nwait 5\nup 280 400\n";
+		// A full pull straight down, released at the top of the jump before (a combo jump).
+		static string Climb(int n) { return string.Concat(Enumerable.Repeat("down 320 600\ndrag 320 400\nup 320 400\nwait 47\n", n)); }
+
+		static string[] Dumps(string output) { return output.Split("== frame").Skip(1).ToArray(); }
+
+		// The player's cat (images below 160; the rivals show 160 and 161).
+		static (float x, float y) Cat(string dump)
+		{
+			Match m = Regex.Matches(dump, @"sprite Character cat_(\d+) \(([-\d.]+),([-\d.]+)\)").First(c => int.Parse(c.Groups[1].Value) < 160);
+			return (float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[3].Value, CultureInfo.InvariantCulture));
+		}
+
+		static AppData2 Save(string dir)
+		{
+			new Runner(dir);
+			AppData2 apdat = AppData2.getInstance();
+			apdat.init();
+			apdat.loadGame();
+			return apdat;
+		}
+
+		// The start program in this process, on a new save, with its output kept.
+		static Runner InProcess(StringBuilder output)
+		{
+			Runner r = Games.Start("catjump", Play.NewDir());
+			r.Output = l => output.AppendLine(l);
+			AppData2.getInstance().init();
+			AppData2.getInstance().newGame();
+			AppData2.getInstance().chExistSoundManager();
+			return r;
+		}
+
+		[Fact]
+		public void APullAndReleaseJumpsTheCatOntoABlockAndAShortPullDoesNot()
+		{
+			GameServer.Server s = Play.Server();
+			string[] d = Dumps(Play.Run("catjump", ToPlay + "dump\n" + Main + "down 320 600\ndrag 320 590\nup 320 590\nwait 20\ndump\n" + Jump + "wait 15\ndump\nwait 60\ndump\n", Play.NewDir(), Play.Url(s)));
+			s.Stop();
+			Assert.Contains("scene GameMain", d[0]);
+			Assert.Contains("sprite GameStart_season", d[0]);
+			Assert.Equal((0f, 1.28f), Cat(d[1]));
+			Assert.True(Cat(d[2]).y > 1.6f);
+			Assert.Equal((0.44f, 2.41f), Cat(d[3]));
+		}
+
+		[Fact]
+		public void StayingBelowTheViewCostsTheLifeThenEndsTheRoundWithItsResult()
+		{
+			GameServer.Server s = Play.Server();
+			string dir = Play.NewDir();
+			string output = Play.Run("catjump", ToPlay + Main + Jump + "wait 1300\ndump\n", dir, Play.Url(s));
+			s.Stop();
+			Assert.Matches("ゲームオーバー life = 1(.|\n)*ゲームオーバー life = 0", output);
+			string result = Play.LastDump(output);
+			Assert.Contains("scene Result", result);
+			Assert.Contains("ステージ1-1 ゲームオーバー", result);
+			int score = int.Parse(Regex.Match(result, "スコア (\\d+)").Groups[1].Value);
+			Assert.True(score > 0);
+			AppData2 apdat = Save(dir);
+			Assert.Equal(score, apdat.save_.ints[26]);
+			Assert.Equal(0, apdat.save_.ints[20]);
+			Assert.False(apdat.getStageData(1, 1).isClear_);
+			Assert.Equal(StageData.STATE_UNFINDED, apdat.getStageData(1, 2).state_);
+		}
+
+		[Fact]
+		public void ReachingTheGoalClearsTheStageAndItsResultOpensTheNextStage()
+		{
+			GameServer.Server s = Play.Server();
+			string dir = Play.NewDir();
+			string output = Play.Run("catjump", ToPlay + Main + Climb(7) + "dump\nwait 300\ndump\ntap 168 456\nwait 30\ndump\n", dir, Play.Url(s));
+			s.Stop();
+			string[] d = Dumps(output);
+			Assert.Contains("sprite GameClear game_106", d[0]);
+			Assert.Contains("ステージ1-1 クリア", d[1]);
+			Assert.Contains("scene Stage", d[2]);
+			AppData2 apdat = Save(dir);
+			StageData stage = apdat.getStageData(1, 1);
+			Assert.True(stage.isClear_);
+			Assert.Equal(6, stage.starNum_);
+			Assert.Equal(apdat.save_.ints[26], stage.highScore_);
+			Assert.Equal(StageData.STATE_FINDED, apdat.getStageData(1, 2).state_);
+		}
+	
+		// Pause (top right), リトライ, ＯＫ: the round starts again from the start floor, no heart spent.
+		[Fact]
+		public void PauseThenRetryStartsTheRoundAgainWithoutAHeart()
+		{
+			GameServer.Server s = Play.Server();
+			string dir = Play.NewDir();
+			string[] d = Dumps(Play.Run("catjump", ToPlay + Main + Jump + "wait 60\ntap 620 1084\nwait 10\ndump\ntap 372 682\nwait 10\ntap 132 472\nwait 10\ndump\n", dir, Play.Url(s)));
+			s.Stop();
+			Assert.Contains("\"ポーズ\"", d[0]);
+			Assert.Equal(0.44f, Cat(d[0]).x);
+			Assert.DoesNotContain("\"ポーズ\"", d[1]);
+			Assert.Contains("sprite GameStart_season", d[1]);
+			Assert.Equal((0f, 1.28f), Cat(d[1]));
+			Assert.Equal(AppData2.getStaminaMax() - 1, Save(dir).getStamina());
+		}
+	
+		// The result of a clear of the last stage (4-9), as the round's end leaves it: 次へ opens the
+		// ending with its advice; a tap after five seconds goes back to stage select.
+		[Fact]
+		public void TheLastStagesResultLeadsToTheEndingAndOnToStageSelect()
+		{
+			var output = new StringBuilder();
+			Runner r = InProcess(output);
+			AppData2 apdat = AppData2.getInstance();
+			long money = apdat.getMoney();
+			apdat.save_.ints[9] = 3;
+			apdat.save_.ints[10] = 8;
+			apdat.save_.ints[16] = AppData2.FORMID_RESULT;
+			apdat.setResultScore(true, 5000, 12, 1, 3, 100);
+			UnityEngine.EngineHost.LoadSceneNow("Result");
+			r.Run(new System.IO.StringReader("wait 2\ndump\ntap 168 456\nwait 2\ndump\nwait 300\ntap 320 568\nwait 2\ndump\n"));
+			string[] d = Dumps(output.ToString());
+			Assert.Contains("ステージ4-9 クリア", d[0]);
+			Assert.Contains("コイン 12", d[0]);
+			Assert.Contains("scene Ending", d[1]);
+			Assert.Contains("全ステージクリアです", d[1]);
+			Assert.Contains("scene Stage", d[2]);
+			apdat.loadGame();
+			Assert.True(apdat.getStageData(4, 9).isClear_);
+			Assert.Equal(1, apdat.save_.ints[37]);
+			Assert.Equal(money + 12, apdat.getMoney());
+		}
+	
+		static string Tap(int button) { return "tap 20 " + (878 - 64 * button) + "\nwait 3\n"; }
+
+		// With Config.DEBUG_CMD on, the title's debug button opens the debug menu; its buttons
+		// (stacked 0.32 apart) are tapped just below their centres.
+		[Fact]
+		public void TheDebugMenusCommandsDoWhatTheirLabelsSay()
+		{
+			mySystem.common.Config.DEBUG_CMD = true;
+			try
+			{
+				var output = new StringBuilder();
+				Runner r = InProcess(output);
+				AppData2 apdat = AppData2.getInstance();
+				apdat.save_.ints[16] = AppData2.FORMID_TITLE;
+				UnityEngine.EngineHost.LoadSceneNow("Title");
+				long money = apdat.getMoney();
+				r.Run(new System.IO.StringReader("wait 150\ntap 608 341\nwait 5\ndump\n" + Tap(0) + Tap(1) + Tap(7)));
+				Assert.Contains("scene Debug", Dumps(output.ToString())[0]);
+				Assert.Equal(money + 1000000, apdat.getMoney());
+				Assert.Equal(2 * AppData2.getStaminaMax(), apdat.getStamina());
+				Assert.All(apdat.stageData_, st => Assert.Equal(StageData.STAGESTATE_CLEAR, st.state_));
+				r.Run(new System.IO.StringReader(Tap(3)));
+				Assert.Equal(money, apdat.getMoney());
+				Assert.Equal(StageData.STATE_UNFINDED, apdat.getStageData(1, 2).state_);
+				r.Run(new System.IO.StringReader(Tap(5) + "dump\n" + Tap(8) + "wait 2\ndump\n"));
+				string[] d = Dumps(output.ToString());
+				Assert.Contains("ネコを下に引っぱって", d[1]);
+				Assert.Contains("ステージ1-1 クリア", d[2]);
+				Assert.Contains("スコア 8000", d[2]);
+				Assert.Equal(money + 500, apdat.getMoney());
+			}
+			finally
+			{
+				mySystem.common.Config.DEBUG_CMD = false;
+			}
+		}
+	
+		// Pulling the cat itself (ints[25]) leaves the cat button usable: it opens the owned cats,
+		// and the one chosen becomes the player's cat.
+		[Fact]
+		public void TheCatButtonChangesThePlayersCat()
+		{
+			string dir = Play.NewDir();
+			AppData2 apdat = Save(dir);
+			apdat.newGame();
+			apdat.save_.ints[33] = 1;
+			apdat.save_.ints[25] = 1;
+			apdat.catData_[1].changeState(CatData.STATE_FINDED);
+			apdat.saveGame();
+			GameServer.Server s = Play.Server();
+			string output = Play.Run("catjump", "wait 600\ntap 20 748\nwait 60\ntap 44 900\nwait 60\ntap 320 568\nwait 30\ntap 42 900\nwait 30\ntap 180 378\nwait 60\ntap 320 568\nwait 400\ntap 10 1084\nwait 10\ndump\ntap 420 688\nwait 5\ntap 224 470\nwait 5\ndump\n", dir, Play.Url(s));
+			s.Stop();
+			string[] d = Dumps(output);
+			Assert.Contains("ネコを選んでください", d[0]);
+			Assert.Contains("トラ", d[0]);
+			Assert.DoesNotContain("ネコを選んでください", d[1]);
+			Assert.Matches("sprite Character cat_4[0-9] \\(0,1.28\\)", d[1]);
+		}
+	}
+}
