@@ -33,7 +33,7 @@ public class NetRank
 	public class RankSample
 	{
 		public const int ERR_STATE_NONE = 0;
-		/// <summary>The net high score is 0: it is not sent, the list is only fetched.</summary>
+		/// <summary>The high score is 0: it is not sent, the list is only fetched.</summary>
 		public const int ERR_STATE_SCORE_ZERO = 1;
 		/// <summary>The connection failed; getHttpErrorText() tells why.</summary>
 		public const int ERR_STATE_HTTP = 2;
@@ -59,8 +59,9 @@ public class NetRank
 			AppData ap = AppData.getInstance();
 			errState = ERR_STATE_NONE;
 			state_ = STATE_CONNECT;
-			name_ = ap.player.playerName;
-			score_ = ap.getNetHighscore();
+			// The best play score on this phone and the name that made it (updatePlayPoint).
+			name_ = ap.systemSettingString_[AppData.SYSTEMSTR_HIGHSCORE_NAME];
+			score_ = ap.getLocalHighscore();
 			if (score_ <= 0)
 			{
 				errState = ERR_STATE_SCORE_ZERO;
@@ -122,6 +123,12 @@ public class NetRank
 					{
 						errState = ERR_STATE_HTTP;
 						return false;
+					}
+					if (0 < score_)
+					{
+						// The score the net now holds.
+						AppData.getInstance().setNetHighscore(score_);
+						AppData.getInstance().saveSettingData();
 					}
 				}
 				return false;
