@@ -92,5 +92,30 @@ namespace Game.Tests
 			Assert.Contains("\"今週\"", d[2]);
 			Assert.Contains("\"合計\"", d[2]);
 		}
+
+		[Fact]
+		public void FundingAResearchPaysItsCost()
+		{
+			string d = Play.LastDump(Play.Run("park", ToMap + Soft2 + K("DownArrow") + K("Return", 20, 3) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains("\"200,000円\"", d);
+			Assert.Contains("\"研究中\"", d);
+		}
+
+		[Fact]
+		public void AFlowerCardTurnsTheWastelandIntoAFlowerFieldAndAnnouncesIt()
+		{
+			// The steward's hint and its dialog, the card list, 花畑カード; the tile under the cursor.
+			string[] d = Dumps(Play.Run("park", ToMap + Soft2 + K("Return", 20, 4) + K("Return", 60) + "wait 200\ndump\n"
+				+ K("Return", 60) + "wait 30\n" + K("Return", 20, 2) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains("\"新パネル\"", d[0]);
+			Assert.Contains("(287.3,63.8,1,1) \"花畑\"", d[1]);
+		}
+
+		[Fact]
+		public void WorkOnTheWastelandIsRefused()
+		{
+			string d = Play.LastDump(Play.Run("park", ToMap + Soft2 + K("DownArrow", 5, 2) + K("Return", 20, 4) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains("\"荒地は工事できません\"", d);
+		}
 	}
 }

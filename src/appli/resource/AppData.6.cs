@@ -485,12 +485,17 @@ namespace appli.resource
 				new MySprite[] { new MySprite(COMMON_IMG_COMMON, 0, -2, 16, 0, 16, 24) },
 			},
 		};
-		// カード使用の効果.
+		// カード使用の効果. パネルは 6 コマ目 (proUseCard の passCount 5) で変わるので、それより長い.
 		public static readonly MySprite[][][] cardEffectAnime = {
 			new MySprite[][] {
 				new MySprite[] { new MySprite(COMMON_IMG_BALLOON, -8, -8, 0, 20, 16, 16) },
 				new MySprite[] { new MySprite(COMMON_IMG_BALLOON, -12, -12, 16, 20, 24, 24) },
 				new MySprite[] { new MySprite(COMMON_IMG_BALLOON, -16, -16, 40, 20, 32, 32) },
+				new MySprite[] { new MySprite(COMMON_IMG_BALLOON, -16, -16, 40, 20, 32, 32) },
+				new MySprite[] { new MySprite(COMMON_IMG_BALLOON, -16, -16, 40, 20, 32, 32) },
+				new MySprite[] { new MySprite(COMMON_IMG_BALLOON, -16, -16, 40, 20, 32, 32) },
+				new MySprite[] { new MySprite(COMMON_IMG_BALLOON, -12, -12, 16, 20, 24, 24) },
+				new MySprite[] { new MySprite(COMMON_IMG_BALLOON, -8, -8, 0, 20, 16, 16) },
 			},
 		};
 		// 釣り人: 0 構え, 1 投げ待ち, 2 投げ, 3 当たり, 4 巻き上げ, 5 と 6 は遊び方の最後のページ.
