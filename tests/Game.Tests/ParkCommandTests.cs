@@ -50,8 +50,8 @@ namespace Game.Tests
 			string[] d = Dumps(Play.Run("park", ToPond + "dump\n" + StockAndFeed + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
 			Assert.Contains("\"釣りに行く\"", d[0]);
 			Assert.Contains("\"エサをまく\"", d[0]);
-			Assert.Contains("\"魚が増えました\"", d[1]);
-			// 20 フナ in one kind.
+			// The feeding's result (its message is the pollution one at times), then 20 フナ in one kind.
+			Assert.Contains("(239.4,297.9,1,1) \"エサをまく\"", d[1]);
 			Assert.Contains("(409.6,933.7,1,1) \"20\"", d[2]);
 		}
 
@@ -91,6 +91,15 @@ namespace Game.Tests
 			Assert.Contains("\"子供 男性\"", d[1]);
 			Assert.Contains("\"今週\"", d[2]);
 			Assert.Contains("\"合計\"", d[2]);
+		}
+
+		[Fact]
+		public void TheStewardsWelcomeTheRankingsAndTheNewsComeInTurn()
+		{
+			string[] d = Dumps(Play.Run("park", "wait 100\ntap 320 463\nwait 300\ndump\n" + K("Return", 20, 2) + "wait 250\ndump\n" + K("Return", 20, 3) + "wait 600\ndump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains("\"ようこそ自然公園へ\"", d[0]);
+			Assert.Contains("\"ついに漁師ランキングの\"", d[1]);
+			Assert.Contains("\"自然公園が開園しました\"", d[2]);
 		}
 
 		[Fact]
