@@ -110,14 +110,24 @@ namespace Game.Tests
 			Assert.Contains("\"研究中\"", d);
 		}
 
+		// The steward's hint and its dialog, the card list, 花畑カード on the tile under the cursor.
+		static readonly string FlowerCard = ToMap + Soft2 + K("Return", 20, 4) + K("Return", 60) + "wait 200\ndump\n" + K("Return", 60) + "wait 30\n" + K("Return", 20);
+
 		[Fact]
 		public void AFlowerCardTurnsTheWastelandIntoAFlowerFieldAndAnnouncesIt()
 		{
-			// The steward's hint and its dialog, the card list, 花畑カード; the tile under the cursor.
-			string[] d = Dumps(Play.Run("park", ToMap + Soft2 + K("Return", 20, 4) + K("Return", 60) + "wait 200\ndump\n"
-				+ K("Return", 60) + "wait 30\n" + K("Return", 20, 2) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			string[] d = Dumps(Play.Run("park", FlowerCard + K("Return", 20) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
 			Assert.Contains("\"新パネル\"", d[0]);
 			Assert.Contains("(287.3,63.8,1,1) \"花畑\"", d[1]);
+		}
+
+		[Fact]
+		public void WorkOnTheFlowerFieldStartsAndIsPaidFor()
+		{
+			// 行動 ▸ 作業, the steward's notice, the tile, 花の手入れ.
+			string d = Play.LastDump(Play.Run("park", FlowerCard + Soft2 + K("DownArrow", 5, 2) + K("Return", 20, 5) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains("\"299,000円\"", d);
+			Assert.Contains("\"花の手入れを開始しました\"", d);
 		}
 
 		[Fact]
