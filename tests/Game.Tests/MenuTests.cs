@@ -81,12 +81,12 @@ namespace Game.Tests
 		public void StageInfoStartUsesAHeartAndTheItemCountsThePlayAndSaves()
 		{
 			string dir = Saved(a => ItemData.data_item00_.haveNum_ = 1);
-			string output = Run(ToStage + "tap 42 900\nwait 10\ntap 431 368\nwait 10\ndump\ntap 42 900\nwait 10\ntap 172 408\nwait 5\ndump\ntap 160 378\nwait 10\n", dir);
+			string output = Run(ToStage + "tap 42 900\nwait 10\ntap 431 368\nwait 10\ndump\ntap 42 900\nwait 10\ntap 172 408\nwait 5\ndump\ntap 160 378\nwait 10\ndump\n", dir);
 			string[] dumps = output.Split("== frame");
 			Assert.DoesNotContain("スタート", dumps[1]);
 			Assert.Contains("ステージ 1-1", dumps[2]);
 			Assert.Contains("common_36 (-0.74,-0.4)", dumps[2]);
-			Assert.Contains("GameMain", output);
+			Assert.Contains("scene GameMain", output);
 			AppData2 apdat = Load(dir);
 			Assert.Equal(4, apdat.getStamina());
 			Assert.Equal(1, apdat.save_.ints[29]);

@@ -12,8 +12,8 @@ namespace Game.Tests
 		}
 
 		const string Soft2 = "tap 577 36\nwait 30\n";
-		// Title → new game → map: the steward's two pages, then the three ranking windows.
-		static readonly string ToMap = "wait 100\ntap 320 463\nwait 300\n" + K("Return", 20, 2) + "wait 250\n" + K("Return", 20, 3);
+		// Title → new game (the park's name typed) → map: the steward's two pages, then the three ranking windows.
+		static readonly string ToMap = "wait 100\ntap 320 463\nwait 10\ntype ｽｺﾔｶ自然公園\nwait 290\n" + K("Return", 20, 2) + "wait 250\n" + K("Return", 20, 3);
 		// The cursor to the pond and its command list.
 		static readonly string ToPond = ToMap + K("RightArrow", 5, 5) + K("DownArrow", 5, 5) + K("Return", 20);
 		// Change fish: add フナ, back; feed 20 (all the stock), the count-up, then go fishing.
@@ -96,8 +96,8 @@ namespace Game.Tests
 		[Fact]
 		public void TheStewardsWelcomeTheRankingsAndTheNewsComeInTurn()
 		{
-			string[] d = Dumps(Play.Run("park", "wait 100\ntap 320 463\nwait 300\ndump\n" + K("Return", 20, 2) + "wait 250\ndump\n" + K("Return", 20, 3) + "wait 600\ndump\n", Play.NewDir(), "http://127.0.0.1:1"));
-			Assert.Contains("\"ようこそ自然公園へ\"", d[0]);
+			string[] d = Dumps(Play.Run("park", "wait 100\ntap 320 463\nwait 10\ntype ｽｺﾔｶ自然公園\nwait 290\ndump\n" + K("Return", 20, 2) + "wait 250\ndump\n" + K("Return", 20, 3) + "wait 600\ndump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains("\"ようこそｽｺﾔｶ自然公園へ\"", d[0]);
 			Assert.Contains("\"ついに漁師ランキングの\"", d[1]);
 			Assert.Contains("\"自然公園が開園しました\"", d[2]);
 		}
