@@ -13,15 +13,18 @@ namespace Game.Tests
 
 		const string Soft2 = "tap 577 36\nwait 30\n";
 		// Title → new game (the park's name typed) → map: the steward's two pages, then the three ranking windows.
+		// The cursor starts on the info office (column 4 of the last row).
 		static readonly string ToMap = "wait 100\ntap 320 463\nwait 10\ntype ｽｺﾔｶ自然公園\nwait 290\n" + K("Return", 20, 2) + "wait 250\n" + K("Return", 20, 3);
-		// The cursor to the pond and its command list.
-		static readonly string ToPond = ToMap + K("RightArrow", 5, 5) + K("DownArrow", 5, 5) + K("Return", 20);
+		// The cursor to the wasteland right of the office.
+		static readonly string ToWaste = ToMap + K("RightArrow");
+		// The cursor up to the pond and its command list.
+		static readonly string ToPond = ToWaste + K("UpArrow", 5, 3) + K("Return", 20);
 		// Change fish: add フナ, back; feed 20 (all the stock), the count-up, then go fishing.
 		static readonly string StockAndFeed = K("DownArrow") + K("Return", 20, 3) + Soft2 + K("DownArrow") + K("Return", 30)
 			+ K("RightArrow", 3, 15) + K("DownArrow") + K("Return", 300) + "dump\n" + K("Return", 20, 2);
 		static readonly string GoFishing = K("UpArrow", 5, 2) + K("Return", 30);
-		// From the pond's command list: the news that comes on the map, the fishing history, then the book.
-		static readonly string HistoryAndBook = Soft2 + Soft2 + Soft2 + K("DownArrow", 5, 4) + K("Return", 20) + K("DownArrow") + K("Return", 20)
+		// From the pond's command list: the news that comes on the map (wait for it), the fishing history, then the book.
+		static readonly string HistoryAndBook = Soft2 + "wait 60\n" + Soft2 + Soft2 + K("DownArrow", 5, 4) + K("Return", 20) + K("DownArrow") + K("Return", 20)
 			+ "dump\n" + Soft2 + Soft2 + K("Return", 20) + K("DownArrow", 5, 2) + K("Return", 20) + "dump\n";
 
 		static string[] Dumps(string output)
@@ -111,7 +114,7 @@ namespace Game.Tests
 		}
 
 		// The steward's hint and its dialog, the card list, 花畑カード on the tile under the cursor.
-		static readonly string FlowerCard = ToMap + Soft2 + K("Return", 20, 4) + K("Return", 60) + "wait 200\ndump\n" + K("Return", 60) + "wait 30\n" + K("Return", 20);
+		static readonly string FlowerCard = ToWaste + Soft2 + K("Return", 20, 4) + K("Return", 60) + "wait 200\ndump\n" + K("Return", 60) + "wait 30\n" + K("Return", 20);
 
 		[Fact]
 		public void AFlowerCardTurnsTheWastelandIntoAFlowerFieldAndAnnouncesIt()
@@ -133,7 +136,7 @@ namespace Game.Tests
 		[Fact]
 		public void WorkOnTheWastelandIsRefused()
 		{
-			string d = Play.LastDump(Play.Run("park", ToMap + Soft2 + K("DownArrow", 5, 2) + K("Return", 20, 4) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			string d = Play.LastDump(Play.Run("park", ToWaste + Soft2 + K("DownArrow", 5, 2) + K("Return", 20, 4) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
 			Assert.Contains("\"荒地は工事できません\"", d);
 		}
 	}
