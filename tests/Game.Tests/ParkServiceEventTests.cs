@@ -57,5 +57,20 @@ namespace Game.Tests
 			Assert.Contains("(87.8,383,1,1) \"フナ\"", d[1]);
 			Assert.Contains("\"2種追加できます\"", d[1]);
 		}
+
+		// Month 7, week 3: the card shop comes; Return buys the focused card (20,000円), the right
+		// soft key closes it. Month 8, week 1: the steward tells of the four-monthly rankings.
+		[Fact]
+		public void TheCardShopSellsACardAndTheStewardAnnouncesTheFourMonthlyRanking()
+		{
+			string[] d = Dumps(Play.Run("park", NewGame + "wait 105\nkey Return\nkey Return\nkey Return\nwait 115\nkey Return\nwait 2850\ndump\n"
+				+ K("Return") + "dump\ntap 577 36\nwait 370\n" + string.Concat(Enumerable.Repeat("wait 20\ndump\n", 8)), Play.NewDir(), Url));
+			Assert.Contains("\"1枚 20,000円  所持金 300,000円\"", d[0]);
+			Assert.Contains("(516,377.7,1,1) \"×1\"", d[0]);
+			Assert.Contains("\"280,000円\"", d[1]);
+			Assert.Contains("(516,377.7,1,1) \"×2\"", d[1]);
+			Assert.DoesNotContain("カードショップ", d[2]);
+			Assert.Contains(d.Skip(2), x => x.Contains("\"ランキングの更新があります\""));
+		}
 	}
 }
