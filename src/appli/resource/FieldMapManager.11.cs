@@ -402,6 +402,11 @@ namespace appli.resource
 									// both test it. workTime restarts at 0.
 									work_chip.workFocus = workList_[ csr ];
 									work_chip.workTime = 0;
+									// The worker on the tile; process() ends the work when it reports done.
+									appli.objectBase.ObjectBase worker = new appli.objectBase.ObjectBase( 0 );
+									worker.workerArrayPos.setPos( work_chip.Apos.x, work_chip.Apos.y );
+									worker.workerWorkType = appli.objectBase.ObjectBase.WORKER_WORK_HAMMER;
+									workers_.Add( worker );
 
 									addStewardWindow( ap_.workList[ workList_[ csr ] ].workName + AppData.STRTBL[ AppData.STR_WO_KAISI ], false, appli.objectBase.ObjectBase.HITUJI_TALK_TYPE_OTHERS );
 

@@ -1,0 +1,44 @@
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The park's improvement works (finish, result, level-up, card), titles and the harvest list.
+	public class ParkWorkTests
+	{
+		static string K(string key, int wait = 5, int times = 1)
+		{
+			return string.Concat(Enumerable.Repeat("key " + key + "\nwait " + wait + "\n", times));
+		}
+
+		const string Soft2 = "tap 577 36\nwait 30\n";
+		static readonly string ToMap = "wait 100\ntap 320 463\nwait 10\ntype ｽｺﾔｶ自然公園\nwait 290\n" + K("Return", 20, 2) + "wait 250\n" + K("Return", 20, 3);
+		// 花畑カード on the wasteland right of the cursor, then 行動 ▸ 作業 ▸ 花の手入れ there.
+		static readonly string FlowerWork = ToMap + Soft2 + K("Return", 20, 4) + K("RightArrow", 10) + K("Return", 60) + "wait 200\n" + K("Return", 60) + "wait 30\n" + K("Return", 20)
+			+ Soft2 + K("DownArrow", 5, 2) + K("Return", 20, 5);
+
+		static string[] Dumps(string output)
+		{
+			return output.Split("== frame").Skip(1).ToArray();
+		}
+
+		[Fact]
+		public void TheWorkersFinishAndTheResultShowsTheGain()
+		{
+			string d = Play.LastDump(Play.Run("park", FlowerWork + "wait 60\ndump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains("\"花の手入れが完了\"", d);
+			// The gain (300, times a random bonus) on the 人気 row.
+			Assert.Matches("\\(550,430,1,1\\) \"\\+[0-9]+\"", d);
+		}
+
+		[Fact]
+		public void TheWorkEndRaisesThePanelsLevelAndMakesACard()
+		{
+			string[] d = Dumps(Play.Run("park", FlowerWork + "wait 60\n" + K("Return", 80) + "dump\n" + K("Return", 80) + "dump\n" + K("Return", 80) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains("\"レベルアップ\"", d[0]);
+			Assert.Contains("\"花畑2\"", d[0]);
+			Assert.Contains("\"カードが発生しました\"", d[1]);
+			Assert.Contains("(279.3,63.8,1,1) \"花畑2\"", d[2]);
+		}
+	}
+}
