@@ -40,5 +40,20 @@ namespace Game.Tests
 			Assert.Contains("\"カードが発生しました\"", d[1]);
 			Assert.Contains("(279.3,63.8,1,1) \"花畑2\"", d[2]);
 		}
+
+		[Fact]
+		public void TheFirstTitleOpensWithGuestsAndIsGainedWithItsBonus()
+		{
+			// The info office's first service (guests come for it), the news, then the title window and,
+			// at 10 guests, the title's window, its steward messages and prize.
+			string office = K("Return", 20, 7) + Soft2 + K("Return", 20) + Soft2 + Soft2 + "wait 300\n" + K("Return", 20);
+			string[] d = Dumps(Play.Run("park", ToMap + office + "wait 1000\ndump\n" + Soft2 + "wait 1200\ndump\n" + K("Return", 1)
+				+ "wait 45\ndump\nwait 30\ndump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains("\"称号\"", d[0]);
+			Assert.Contains("\"見習い園長\"", d[0]);
+			Assert.Contains("\"新しいイベントです\"", d[1]);
+			Assert.Contains("見習い園長を取得しました\"", d[2]);
+			Assert.Contains("\"100,000賞金\"", d[3]);
+		}
 	}
 }
