@@ -14,8 +14,8 @@ namespace Game.Tests
 		const string Soft2 = "tap 577 36\nwait 30\n";
 		static readonly string ToMap = "wait 100\ntap 320 463\nwait 10\ntype ｽｺﾔｶ自然公園\nwait 290\n" + K("Return", 20, 2) + "wait 250\n" + K("Return", 20, 3);
 		// 花畑カード on the wasteland right of the cursor, then 行動 ▸ 作業 ▸ 花の手入れ there.
-		static readonly string FlowerWork = ToMap + Soft2 + K("Return", 20, 4) + K("RightArrow", 10) + K("Return", 60) + "wait 200\n" + K("Return", 60) + "wait 30\n" + K("Return", 20)
-			+ Soft2 + K("DownArrow", 5, 2) + K("Return", 20, 5);
+		static readonly string Flower = ToMap + Soft2 + K("Return", 20, 4) + K("RightArrow", 10) + K("Return", 60) + "wait 200\n" + K("Return", 60) + "wait 30\n" + K("Return", 20);
+		static readonly string FlowerWork = Flower + Soft2 + K("DownArrow", 5, 2) + K("Return", 20, 5);
 
 		static string[] Dumps(string output)
 		{
@@ -54,6 +54,17 @@ namespace Game.Tests
 			Assert.Contains("\"新しいイベントです\"", d[1]);
 			Assert.Contains("見習い園長を取得しました\"", d[2]);
 			Assert.Contains("\"100,000賞金\"", d[3]);
+		}
+
+		[Fact]
+		public void TheFlowerFieldsWeeklyHarvestShowsInTheHarvestList()
+		{
+			// Three weeks after the card, the menu's 収穫 row (added once something is harvested) and its list.
+			string[] d = Dumps(Play.Run("park", Flower + "wait 600\n" + Soft2 + "dump\n" + K("DownArrow", 5, 3) + K("Return", 20) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains("(66.5,220.8,1,1) \"収穫\"", d[0]);
+			Assert.Contains("\"収穫数\"", d[1]);
+			Assert.Contains("(71.8,377.7,1,1) \"花\"", d[1]);
+			Assert.Contains("\"3個\"", d[1]);
 		}
 	}
 }
