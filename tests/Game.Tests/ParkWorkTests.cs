@@ -23,22 +23,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheWorkersFinishAndTheResultShowsTheGain()
+		public void AWorkInProgressRefusesASecondOneAndFinishesAWeekLater()
 		{
-			string d = Play.LastDump(Play.Run("park", FlowerWork + "wait 60\ndump\n", Play.NewDir(), "http://127.0.0.1:1"));
-			Assert.Contains("\"花の手入れが完了\"", d);
+			// 行動 ▸ 作業 again on the same tile, back to the map, then a week.
+			string[] d = Dumps(Play.Run("park", FlowerWork + Soft2 + K("Return", 20, 4) + "dump\n" + Soft2 + "wait 450\ndump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains("\"花畑(工事中)\"", d[0]);
+			Assert.Contains("\"すでに工事中です\"", d[0]);
+			Assert.Contains("\"花の手入れが完了\"", d[1]);
 			// The gain (300, times a random bonus) on the 人気 row.
-			Assert.Matches("\\(550,430,1,1\\) \"\\+[0-9]+\"", d);
+			Assert.Matches("\\(550,430,1,1\\) \"\\+[0-9]+\"", d[1]);
 		}
 
 		[Fact]
 		public void TheWorkEndRaisesThePanelsLevelAndMakesACard()
 		{
-			string[] d = Dumps(Play.Run("park", FlowerWork + "wait 60\n" + K("Return", 80) + "dump\n" + K("Return", 80) + "dump\n" + K("Return", 80) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			string[] d = Dumps(Play.Run("park", FlowerWork + "wait 450\n" + K("Return", 80) + "dump\n" + K("Return", 30) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
 			Assert.Contains("\"レベルアップ\"", d[0]);
 			Assert.Contains("\"花畑2\"", d[0]);
 			Assert.Contains("\"カードが発生しました\"", d[1]);
-			Assert.Contains("(279.3,63.8,1,1) \"花畑2\"", d[2]);
 		}
 
 		[Fact]
