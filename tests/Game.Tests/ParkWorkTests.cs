@@ -35,6 +35,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AWorkSavedUnfinishedFinishesAfterContinue()
+		{
+			// ｾｰﾌﾞ right after the start, then the title's continue and a week.
+			string dir = Play.NewDir();
+			Play.Run("park", FlowerWork + "tap 63 36\nwait 30\n", dir, "http://127.0.0.1:1");
+			string d = Play.LastDump(Play.Run("park", "wait 100\n" + K("DownArrow") + K("Return", 600) + "dump\n", dir, "http://127.0.0.1:1"));
+			Assert.Contains("\"花の手入れが完了\"", d);
+		}
+
+		[Fact]
 		public void TheWorkEndRaisesThePanelsLevelAndMakesACard()
 		{
 			string[] d = Dumps(Play.Run("park", FlowerWork + "wait 450\n" + K("Return", 80) + "dump\n" + K("Return", 30) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));

@@ -706,6 +706,8 @@ namespace appli.resource
             fieldMapMana.eventParadeList = MyConnection.readIntArrayFromSp(input);
             // The depth-sort list is not saved, so it starts empty here.
             fieldMapMana.ZSrotListClear();
+            // Workers are not saved either: one goes back on each chip under work.
+            fieldMapMana.setWorkers();
             return fieldMapMana;
         }
 

@@ -402,11 +402,6 @@ namespace appli.resource
 									// both test it. workTime restarts at 0.
 									work_chip.workFocus = workList_[ csr ];
 									work_chip.workTime = 0;
-									// The worker on the tile; process() ends the work when it reports done.
-									appli.objectBase.ObjectBase worker = new appli.objectBase.ObjectBase( 0 );
-									worker.workerArrayPos.setPos( work_chip.Apos.x, work_chip.Apos.y );
-									worker.workerWorkType = appli.objectBase.ObjectBase.WORKER_WORK_HAMMER;
-									workers_.Add( worker );
 
 									addStewardWindow( ap_.workList[ workList_[ csr ] ].workName + AppData.STRTBL[ AppData.STR_WO_KAISI ], false, appli.objectBase.ObjectBase.HITUJI_TALK_TYPE_OTHERS );
 
@@ -427,6 +422,7 @@ namespace appli.resource
 											cr.workFocus = work_chip.workFocus;
 										}
 									}
+									setWorkers();
 									
 									workProExeNum_ = WORK_END;
 								}
@@ -472,6 +468,25 @@ namespace appli.resource
 			}
 			
 			return false;
+		}
+
+		// A worker on every chip under work; process() ends a work when its worker reports done.
+		private void setWorkers()
+		{
+			workers_.Clear();
+			for( int i = 0; i < mapData.Length; i ++ )
+			{
+				for( int j = 0; j < mapData[ i ].Length; j ++ )
+				{
+					if( mapData[ i ][ j ].workFocus != AppData.ERR_NUM )
+					{
+						appli.objectBase.ObjectBase worker = new appli.objectBase.ObjectBase( 0 );
+						worker.workerArrayPos.setPos( mapData[ i ][ j ].Apos.x, mapData[ i ][ j ].Apos.y );
+						worker.workerWorkType = appli.objectBase.ObjectBase.WORKER_WORK_HAMMER;
+						workers_.Add( worker );
+					}
+				}
+			}
 		}
 
 		private void drawWorkSelect( mySystem.ui.Graphics g )
