@@ -1,0 +1,82 @@
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The park's improvement works (finish, result, level-up, card), titles and the harvest list.
+	public class ParkWorkTests
+	{
+		static string K(string key, int wait = 5, int times = 1)
+		{
+			return string.Concat(Enumerable.Repeat("key " + key + "\nwait " + wait + "\n", times));
+		}
+
+		const string Soft2 = "tap 577 36\nwait 30\n";
+		static readonly string ToMap = "wait 100\ntap 320 463\nwait 10\ntype ｽｺﾔｶ自然公園\nwait 290\n" + K("Return", 20, 2) + "wait 250\n" + K("Return", 20, 3);
+		// 花畑カード on the wasteland right of the cursor, then 行動 ▸ 作業 ▸ 花の手入れ there.
+		static readonly string Flower = ToMap + Soft2 + K("Return", 20, 4) + K("RightArrow", 10) + K("Return", 60) + "wait 200\n" + K("Return", 60) + "wait 30\n" + K("Return", 20);
+		static readonly string FlowerWork = Flower + Soft2 + K("DownArrow", 5, 2) + K("Return", 20, 5);
+
+		static string[] Dumps(string output)
+		{
+			return output.Split("== frame").Skip(1).ToArray();
+		}
+
+		[Fact]
+		public void AWorkInProgressRefusesASecondOneAndFinishesAWeekLater()
+		{
+			// 行動 ▸ 作業 again on the same tile, back to the map, then a week.
+			string[] d = Dumps(Play.Run("park", FlowerWork + Soft2 + K("Return", 20, 4) + "dump\n" + Soft2 + "wait 450\ndump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains("\"花畑(工事中)\"", d[0]);
+			Assert.Contains("\"すでに工事中です\"", d[0]);
+			Assert.Contains("\"花の手入れが完了\"", d[1]);
+			// The gain (300, times a random bonus) on the 人気 row.
+			Assert.Matches("\\(550,430,1,1\\) \"\\+[0-9]+\"", d[1]);
+		}
+
+		[Fact]
+		public void AWorkSavedUnfinishedFinishesAfterContinue()
+		{
+			// ｾｰﾌﾞ right after the start, then the title's continue and a week.
+			string dir = Play.NewDir();
+			Play.Run("park", FlowerWork + "tap 63 36\nwait 30\n", dir, "http://127.0.0.1:1");
+			string d = Play.LastDump(Play.Run("park", "wait 100\n" + K("DownArrow") + K("Return", 600) + "dump\n", dir, "http://127.0.0.1:1"));
+			Assert.Contains("\"花の手入れが完了\"", d);
+		}
+
+		[Fact]
+		public void TheWorkEndRaisesThePanelsLevelAndMakesACard()
+		{
+			string[] d = Dumps(Play.Run("park", FlowerWork + "wait 450\n" + K("Return", 80) + "dump\n" + K("Return", 30) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains("\"レベルアップ\"", d[0]);
+			Assert.Contains("\"花畑2\"", d[0]);
+			Assert.Contains("\"カードが発生しました\"", d[1]);
+		}
+
+		[Fact]
+		public void TheFirstTitleOpensWithGuestsAndIsGainedWithItsBonus()
+		{
+			// The info office's first service (guests come for it), the news, then the title window and,
+			// at 10 guests, the title's window, its steward messages and prize.
+			string office = K("Return", 20, 7) + Soft2 + K("Return", 20) + Soft2 + Soft2 + "wait 300\n" + K("Return", 20);
+			string[] d = Dumps(Play.Run("park", ToMap + office + "wait 1000\ndump\n" + Soft2 + "wait 1200\ndump\n" + K("Return", 1)
+				+ "wait 45\ndump\nwait 30\ndump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains("\"称号\"", d[0]);
+			Assert.Contains("\"見習い園長\"", d[0]);
+			Assert.Contains("\"新しいイベントです\"", d[1]);
+			Assert.Contains("見習い園長を取得しました\"", d[2]);
+			Assert.Contains("\"100,000賞金\"", d[3]);
+		}
+
+		[Fact]
+		public void TheFlowerFieldsWeeklyHarvestShowsInTheHarvestList()
+		{
+			// Three weeks after the card, the menu's 収穫 row (added once something is harvested) and its list.
+			string[] d = Dumps(Play.Run("park", Flower + "wait 600\n" + Soft2 + "dump\n" + K("DownArrow", 5, 3) + K("Return", 20) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains("(66.5,220.8,1,1) \"収穫\"", d[0]);
+			Assert.Contains("\"収穫数\"", d[1]);
+			Assert.Contains("(71.8,377.7,1,1) \"花\"", d[1]);
+			Assert.Contains("\"3個\"", d[1]);
+		}
+	}
+}
