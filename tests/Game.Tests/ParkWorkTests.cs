@@ -64,7 +64,7 @@ namespace Game.Tests
 			Assert.Contains("\"称号\"", d[0]);
 			Assert.Contains("\"見習い園長\"", d[0]);
 			Assert.Contains("\"新しいイベントです\"", d[1]);
-			Assert.Contains("見習い園長を取得しました\"", d[2]);
+			Assert.Contains("見習い園長」を取得しました\"", d[2]);
 			Assert.Contains("\"100,000賞金\"", d[3]);
 		}
 
