@@ -12,10 +12,7 @@ namespace Host
 		{
 			EngineHost.Scenes[scene] = () =>
 			{
-				var cam = new GameObject("Main Camera", typeof(Camera), typeof(GameCanvas));
-				cam.tag = "MainCamera";
-				cam.transform.position = new Vector3(0, 0, -10);
-				cam.AddComponent<CameraManager>().BaseScreenWidth = 320;
+				MainCamera(typeof(GameCanvas));
 				new GameObject("FormManager", typeof(FormManager2));
 				new GameObject(formName, form);
 			};

@@ -19,9 +19,12 @@ namespace Host
 			return r;
 		}
 
-		static GameObject MainCamera()
+		// The camera, with the scene's other camera components before CameraManager, whose Start
+		// sets the view last.
+		static GameObject MainCamera(params Type[] components)
 		{
 			var cam = new GameObject("Main Camera", typeof(Camera));
+			foreach (Type t in components) cam.AddComponent(t);
 			cam.tag = "MainCamera";
 			cam.transform.position = new Vector3(0, 0, -10);
 			cam.AddComponent<CameraManager>().BaseScreenWidth = 320;

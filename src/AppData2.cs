@@ -312,7 +312,7 @@ public class AppData2 {
 	// リザルト
 	//-------------------------------------------
 	public bool resultClear_;
-	public int resultScore_, resultCoin_, resultRank_, resultCombo_, resultTime_;
+	public int resultScore_, resultCoin_, resultCombo_;
 
 	// ゲーム終了時: プレイヤーのネコの成績を覚える。ライバルがゴールしたとき (ints[21]) はクリアではない
 	public void setResultData( bool clear ) {
@@ -321,9 +321,9 @@ public class AppData2 {
 		setResultScore( clear, cat.score_[ 0 ], cat.gameValue_[ Character.GAMEVALUE_COIN ], clear ? 1 : 0, cat.gameValue_[ Character.GAMEVALUE_COMBO_MAX ], save_.ints[ 19 ] );
 	}
 
-	// 成績を覚える (ゲームはクリア時に2回呼ぶので、記録はリザルト画面が recordResult で1回だけ行う)
+	// 成績を覚える (ゲームはクリア時に2回呼ぶので、記録はリザルト画面が recordResult で1回だけ行う; 順位とプレイ時間は記録しない)
 	public void setResultScore( bool clear, int score, int coin, int rank, int combo, int time ) {
-		resultClear_ = clear; resultScore_ = score; resultCoin_ = coin; resultRank_ = rank; resultCombo_ = combo; resultTime_ = time;
+		resultClear_ = clear; resultScore_ = score; resultCoin_ = coin; resultCombo_ = combo;
 	}
 
 	// 成績を記録: ステージの最高記録と星、クリアで次のステージ(エリアの最後なら次のエリア)を開く、プレイ記録 (ints[26..28])、獲得コイン

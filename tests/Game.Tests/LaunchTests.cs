@@ -1,4 +1,3 @@
-using Host;
 using Xunit;
 
 namespace Game.Tests
@@ -18,11 +17,7 @@ namespace Game.Tests
 			s.Stop();
 			Assert.Contains("scene Title", Play.LastDump(first));
 			Assert.Contains("scene Title", Play.LastDump(second));
-			new Runner(dir);
-			AppData2 apdat = AppData2.getInstance();
-			apdat.init();
-			apdat.loadGame();
-			Assert.Equal(2, apdat.save_.ints[0]);
+			Assert.Equal(2, Play.Load(dir).save_.ints[0]);
 		}
 
 		// A newer version, maintenance and no server each stop the launch with their dialog.

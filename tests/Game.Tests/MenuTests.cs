@@ -2,6 +2,8 @@ using System;
 using Host;
 using Xunit;
 
+using static Game.Tests.Play;
+
 namespace Game.Tests
 {
 	// The cat-jump menus: terms, areas, stages, stage info, hearts, settings, manual, record, quit,
@@ -11,15 +13,6 @@ namespace Game.Tests
 		const string Title = "wait 1500\n";										// the launch reaches the title
 		const string ToArea = Title + "tap 20 748\nwait 60\n";					// terms already accepted
 		const string ToStage = ToArea + "tap 44 900\nwait 60\ntap 600 1000\nwait 10\n";	// area 1, close the advice
-
-		static AppData2 Load(string dir)
-		{
-			new Runner(dir);
-			AppData2 apdat = AppData2.getInstance();
-			apdat.init();
-			apdat.loadGame();
-			return apdat;
-		}
 
 		// A save made by the game's own code: terms accepted, then the change given.
 		static string Saved(Action<AppData2> change)

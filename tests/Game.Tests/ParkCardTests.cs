@@ -1,17 +1,14 @@
 using System.Linq;
 using Xunit;
 
+using static Game.Tests.Play;
+
 namespace Game.Tests
 {
 	// The park's cards other than the flower card: connect, disconnect, destroy, river; the lake and the
 	// big river made by connecting four fishing areas; a card on a chip it can't apply to.
 	public class ParkCardTests
 	{
-		static string K(string key, int wait = 5, int times = 1)
-		{
-			return string.Concat(Enumerable.Repeat("key " + key + "\nwait " + wait + "\n", times));
-		}
-
 		const string D = "dump\n";
 		// New game → map, the opening news closed. The cursor is on the info office (4,8); the pond is (5..6,5..6).
 		static readonly string Start = "wait 100\ntap 320 463\nwait 10\ntype ｽｺﾔｶ自然公園\nwait 290\n" + K("Return", 20, 2)
@@ -28,11 +25,6 @@ namespace Game.Tests
 		static string Connect(string from, string to)
 		{
 			return Card(2) + from + K("Return", 20) + to + K("Return", 20) + "wait 200\n";
-		}
-
-		static string[] Dumps(string output)
-		{
-			return output.Split("== frame").Skip(1).ToArray();
 		}
 
 		[Fact]

@@ -1,16 +1,13 @@
 using System.Linq;
 using Xunit;
 
+using static Game.Tests.Play;
+
 namespace Game.Tests
 {
 	// The park's map commands, info menus, fishing and net ranking, from a new game.
 	public class ParkCommandTests
 	{
-		static string K(string key, int wait = 5, int times = 1)
-		{
-			return string.Concat(Enumerable.Repeat("key " + key + "\nwait " + wait + "\n", times));
-		}
-
 		const string Soft2 = "tap 577 36\nwait 30\n";
 		// Title → new game (the park's name typed) → map: the steward's two pages, then the three ranking windows.
 		// The cursor starts on the info office (column 4 of the last row).
@@ -26,11 +23,6 @@ namespace Game.Tests
 		// From the pond's command list: the news that comes on the map (wait for it), the fishing history, then the book.
 		static readonly string HistoryAndBook = Soft2 + "wait 60\n" + Soft2 + Soft2 + K("DownArrow", 5, 4) + K("Return", 20) + K("DownArrow") + K("Return", 20)
 			+ "dump\n" + Soft2 + Soft2 + K("Return", 20) + K("DownArrow", 5, 2) + K("Return", 20) + "dump\n";
-
-		static string[] Dumps(string output)
-		{
-			return output.Split("== frame").Skip(1).ToArray();
-		}
 
 		[Fact]
 		public void NetRankingFromTheTitleShowsTheScoreSentOrTheErrorText()

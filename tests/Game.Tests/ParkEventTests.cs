@@ -1,16 +1,13 @@
 using System.Linq;
 using Xunit;
 
+using static Game.Tests.Play;
+
 namespace Game.Tests
 {
 	// The park's gear window, unlock announcements and play score, from a new game.
 	public class ParkEventTests
 	{
-		static string K(string key, int wait = 5, int times = 1)
-		{
-			return string.Concat(Enumerable.Repeat("key " + key + "\nwait " + wait + "\n", times));
-		}
-
 		const string Soft2 = "tap 577 36\nwait 30\n";
 		// Title → new game → map, the cursor on the info office.
 		static readonly string ToMap = "wait 100\ntap 320 463\nwait 10\ntype ｽｺﾔｶ自然公園\nwait 290\n" + K("Return", 20, 2) + "wait 250\n" + K("Return", 20, 3);
@@ -18,11 +15,6 @@ namespace Game.Tests
 		static readonly string ToFishing = ToMap + K("RightArrow") + K("UpArrow", 5, 3) + K("Return", 20) + K("DownArrow") + K("Return", 20, 3) + Soft2
 			+ K("DownArrow") + K("Return", 30) + K("RightArrow", 3, 15) + K("DownArrow") + K("Return", 300) + K("Return", 20, 2) + K("UpArrow", 5, 2) + K("Return", 30);
 		static readonly string Catch = "key Return\nwait 150\n" + string.Concat(Enumerable.Repeat("key Return\ntap 577 36\n", 100)) + "wait 10\n";
-
-		static string[] Dumps(string output)
-		{
-			return output.Split("== frame").Skip(1).ToArray();
-		}
 
 		// 情報 ▸ 釣り ▸ 道具: the held gear of each kind with its level; with one item of a kind held,
 		// right keeps it; select sets it and closes the window.

@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using Xunit;
 
+using static Game.Tests.Play;
+
 namespace Game.Tests
 {
 	// The park: a new game with name entry, the map's time loop, its cursor and camera, save and
@@ -19,11 +21,6 @@ namespace Game.Tests
 		const string SetService = "wait 5\nkey Return\nwait 5\nkey Return\nwait 3\nkey Return\nwait 3\nkey Return\nwait 3\nkey Return\nwait 3\nkey Return\nwait 3\nkey Return\nwait 3\ntap 575 35\nwait 3\ntap 575 35\n";
 		// The top bar's week digit, cut from the digit row of the menu picture (week 1 at u 0.2, week 3 at 0.3).
 		const string Week = "gui texture (220.8,10.6,26.6,31.9) (256x256 texture) uv=";
-
-		static string[] Dumps(string output)
-		{
-			return output.Split("== frame").Skip(1).ToArray();
-		}
 
 		static string Line(string dump, string part)
 		{

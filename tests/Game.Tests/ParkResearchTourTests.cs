@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using Xunit;
 
+using static Game.Tests.Play;
+
 namespace Game.Tests
 {
 	// The park's research to its end and its bonus (tours), then a tour: refused for money, made,
@@ -9,11 +11,6 @@ namespace Game.Tests
 	public class ParkResearchTourTests
 	{
 		const string Url = "http://127.0.0.1:8760";
-
-		static string K(string key, int wait = 5, int times = 1)
-		{
-			return string.Concat(Enumerable.Repeat("key " + key + "\nwait " + wait + "\n", times));
-		}
 
 		const string Soft2 = "tap 577 36\nwait 30\n";
 		static readonly string ToMap = "wait 100\ntap 320 463\nwait 10\ntype ｽｺﾔｶ自然公園\nwait 290\n" + K("Return", 20, 2) + "wait 250\n" + K("Return", 20, 3);

@@ -1,6 +1,8 @@
 using System.Linq;
 using Xunit;
 
+using static Game.Tests.Play;
+
 namespace Game.Tests
 {
 	// The park's info-office services, hotel dishes, fish slots and events, from a new game.
@@ -9,16 +11,6 @@ namespace Game.Tests
 		const string Url = "http://127.0.0.1:8781";
 		// Title: Start, the park's name typed, the welcome talk's two pages.
 		const string NewGame = "wait 10\nkey Return\ntype 森の公園\nwait 5\nkey Return\nkey Return\nwait 5\n";
-
-		static string K(string key, int wait = 5, int times = 1)
-		{
-			return string.Concat(Enumerable.Repeat("key " + key + "\nwait " + wait + "\n", times));
-		}
-
-		static string[] Dumps(string output)
-		{
-			return output.Split("== frame").Skip(1).ToArray();
-		}
 
 		// The cursor starts on the info office: select it, page its warning, choose the service
 		// command, add: the list holds the service open from the start; taking it sets it.

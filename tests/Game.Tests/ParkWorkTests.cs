@@ -1,26 +1,18 @@
 using System.Linq;
 using Xunit;
 
+using static Game.Tests.Play;
+
 namespace Game.Tests
 {
 	// The park's improvement works (finish, result, level-up, card), titles and the harvest list.
 	public class ParkWorkTests
 	{
-		static string K(string key, int wait = 5, int times = 1)
-		{
-			return string.Concat(Enumerable.Repeat("key " + key + "\nwait " + wait + "\n", times));
-		}
-
 		const string Soft2 = "tap 577 36\nwait 30\n";
 		static readonly string ToMap = "wait 100\ntap 320 463\nwait 10\ntype ｽｺﾔｶ自然公園\nwait 290\n" + K("Return", 20, 2) + "wait 250\n" + K("Return", 20, 3);
 		// 花畑カード on the wasteland right of the cursor, then 行動 ▸ 作業 ▸ 花の手入れ there.
 		static readonly string Flower = ToMap + Soft2 + K("Return", 20, 4) + K("RightArrow", 10) + K("Return", 60) + "wait 200\n" + K("Return", 60) + "wait 30\n" + K("Return", 20);
 		static readonly string FlowerWork = Flower + Soft2 + K("DownArrow", 5, 2) + K("Return", 20, 5);
-
-		static string[] Dumps(string output)
-		{
-			return output.Split("== frame").Skip(1).ToArray();
-		}
 
 		[Fact]
 		public void AWorkInProgressRefusesASecondOneAndFinishesAWeekLater()

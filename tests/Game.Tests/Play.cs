@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 
@@ -49,6 +50,28 @@ namespace Game.Tests
 		public static string Url(GameServer.Server s)
 		{
 			return "http://127.0.0.1:" + s.Port;
+		}
+
+		// A key pressed `times` times, each followed by `wait` frames.
+		public static string K(string key, int wait = 5, int times = 1)
+		{
+			return string.Concat(Enumerable.Repeat("key " + key + "\nwait " + wait + "\n", times));
+		}
+
+		// The screen dumps of a run, in order.
+		public static string[] Dumps(string output)
+		{
+			return output.Split("== frame").Skip(1).ToArray();
+		}
+
+		// The cat-jump save in dir, read by the game's own code in this process.
+		public static AppData2 Load(string dir)
+		{
+			new Host.Runner(dir);
+			AppData2 apdat = AppData2.getInstance();
+			apdat.init();
+			apdat.loadGame();
+			return apdat;
 		}
 
 		// The last screen dump of a run.

@@ -5,6 +5,8 @@ using System.Text.RegularExpressions;
 using Host;
 using Xunit;
 
+using static Game.Tests.Play;
+
 namespace Game.Tests
 {
 	// The cat-jump play stage from the start program: stage 1-1 started from its info window,
@@ -20,22 +22,12 @@ namespace Game.Tests
 		// A full pull straight down, released at the top of the jump before (a combo jump).
 		static string Climb(int n) { return string.Concat(Enumerable.Repeat("down 320 600\ndrag 320 400\nup 320 400\nwait 47\n", n)); }
 
-		static string[] Dumps(string output) { return output.Split("== frame").Skip(1).ToArray(); }
 
 		// The player's cat (images below 160; the rivals show 160 and 161).
 		static (float x, float y) Cat(string dump)
 		{
 			Match m = Regex.Matches(dump, @"sprite Character cat_(\d+) \(([-\d.]+),([-\d.]+)\)").First(c => int.Parse(c.Groups[1].Value) < 160);
 			return (float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[3].Value, CultureInfo.InvariantCulture));
-		}
-
-		static AppData2 Save(string dir)
-		{
-			new Runner(dir);
-			AppData2 apdat = AppData2.getInstance();
-			apdat.init();
-			apdat.loadGame();
-			return apdat;
 		}
 
 		// The start program in this process, on a new save, with its output kept.
@@ -75,7 +67,7 @@ namespace Game.Tests
 			Assert.Contains("ステージ1-1 ゲームオーバー", result);
 			int score = int.Parse(Regex.Match(result, "スコア (\\d+)").Groups[1].Value);
 			Assert.True(score > 0);
-			AppData2 apdat = Save(dir);
+			AppData2 apdat = Load(dir);
 			Assert.Equal(score, apdat.save_.ints[26]);
 			Assert.Equal(0, apdat.save_.ints[20]);
 			Assert.False(apdat.getStageData(1, 1).isClear_);
@@ -93,7 +85,7 @@ namespace Game.Tests
 			Assert.Contains("sprite GameClear game_106", d[0]);
 			Assert.Contains("ステージ1-1 クリア", d[1]);
 			Assert.Contains("scene Stage", d[2]);
-			AppData2 apdat = Save(dir);
+			AppData2 apdat = Load(dir);
 			StageData stage = apdat.getStageData(1, 1);
 			Assert.True(stage.isClear_);
 			Assert.Equal(6, stage.starNum_);
@@ -114,7 +106,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("\"ポーズ\"", d[1]);
 			Assert.Contains("sprite GameStart_season", d[1]);
 			Assert.Equal((0f, 1.28f), Cat(d[1]));
-			Assert.Equal(AppData2.getStaminaMax() - 1, Save(dir).getStamina());
+			Assert.Equal(AppData2.getStaminaMax() - 1, Load(dir).getStamina());
 		}
 	
 		// The result of a clear of the last stage (4-9), as the round's end leaves it: 次へ opens the
@@ -187,7 +179,7 @@ namespace Game.Tests
 		public void TheCatButtonChangesThePlayersCat()
 		{
 			string dir = Play.NewDir();
-			AppData2 apdat = Save(dir);
+			AppData2 apdat = Load(dir);
 			apdat.newGame();
 			apdat.save_.ints[33] = 1;
 			apdat.save_.ints[25] = 1;

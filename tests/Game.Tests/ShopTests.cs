@@ -3,6 +3,8 @@ using Host;
 using Prime31;
 using Xunit;
 
+using static Game.Tests.Play;
+
 namespace Game.Tests
 {
 	// The cat-jump shop (area screen → shop button): coins, real money through the billing
@@ -16,15 +18,6 @@ namespace Game.Tests
 		const string ToShop = "wait 800\ntap 20 748\nwait 60\ntap 326 324\nwait 60\n";
 		// The first row, then the confirm window's coin button.
 		const string BuyFirstRowWithCoins = "tap 56 820\nwait 30\ntap 40 300\nwait 30\ndump\n";
-
-		static AppData2 Load(string dir)
-		{
-			new Runner(dir);
-			AppData2 apdat = AppData2.getInstance();
-			apdat.init();
-			apdat.loadGame();
-			return apdat;
-		}
 
 		// After the restart the cat shows as sold out, a tap on it gives the sold-out notice, and the
 		// back button returns to the area screen.
