@@ -63,6 +63,16 @@ namespace Game.Tests
 			Assert.Contains("(287.3,63.8,1,1) \"荒地\"", d);
 		}
 
+		// Destroying the info office gives back an info office card, which takes the destroy card's row.
+		[Fact]
+		public void ADestroyCardOnTheInfoOfficeGivesBackAnOfficeCard()
+		{
+			string s = Start + Card(5, true) + K("Return", 20) + "wait 80\n" + D + "wait 100\ntap 577 36\nwait 30\n" + K("Return", 20) + D;
+			string[] d = Dumps(Play.Run("park", s, Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains("\"案内所を補給しました\"", d[0]);
+			Assert.Contains("(71.8,590.5,1,1) \"案内所カード\"", d[1]);
+		}
+
 		[Fact]
 		public void AFlowerCardOnTheInfoOfficeIsRefusedAndKept()
 		{

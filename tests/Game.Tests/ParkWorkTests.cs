@@ -5,7 +5,7 @@ using static Game.Tests.Play;
 
 namespace Game.Tests
 {
-	// The park's improvement works (finish, result, level-up, card), titles and the harvest list.
+	// The park's improvement works (finish, result, level-up, card), titles, guest events and the harvest list.
 	public class ParkWorkTests
 	{
 		const string Soft2 = "tap 577 36\nwait 30\n";
@@ -45,19 +45,30 @@ namespace Game.Tests
 			Assert.Contains("\"カードが発生しました\"", d[1]);
 		}
 
+		// The info office's first service (guests come for it), then the news.
+		static readonly string Office = ToMap + K("Return", 20, 7) + Soft2 + K("Return", 20) + Soft2 + Soft2 + "wait 300\n" + K("Return", 20);
+
 		[Fact]
 		public void TheFirstTitleOpensWithGuestsAndIsGainedWithItsBonus()
 		{
-			// The info office's first service (guests come for it), the news, then the title window and,
-			// at 10 guests, the title's window, its steward messages and prize.
-			string office = K("Return", 20, 7) + Soft2 + K("Return", 20) + Soft2 + Soft2 + "wait 300\n" + K("Return", 20);
-			string[] d = Dumps(Play.Run("park", ToMap + office + "wait 1000\ndump\n" + Soft2 + "wait 1200\ndump\n" + K("Return", 1)
+			// The title window and, at 10 guests, the title's window, its steward messages and prize.
+			string[] d = Dumps(Play.Run("park", Office + "wait 1000\ndump\n" + Soft2 + "wait 1200\ndump\n" + K("Return", 1)
 				+ "wait 45\ndump\nwait 30\ndump\n", Play.NewDir(), "http://127.0.0.1:1"));
 			Assert.Contains("\"称号\"", d[0]);
 			Assert.Contains("\"見習い園長\"", d[0]);
 			Assert.Contains("\"新しいイベントです\"", d[1]);
 			Assert.Contains("見習い園長」を取得しました\"", d[2]);
 			Assert.Contains("\"100,000賞金\"", d[3]);
+		}
+
+		// Guests keep coming; when the boy fans level up, the guest event for them (guest.txt) opens its talk.
+		// Each round the cursor, off the office, closes a window, opens and closes the menu.
+		[Fact]
+		public void ALevelUpOfTheBoyFansBringsTheirGuestEvent()
+		{
+			string round = "wait 300\ndump\n" + K("Return") + "tap 577 36\nwait 5\n" + K("LeftArrow");
+			string[] d = Dumps(Play.Run("park", Office + K("LeftArrow", 10, 2) + K("DownArrow", 10) + string.Concat(Enumerable.Repeat(round, 80)), Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains(d, x => x.Contains("\"カメラマン\"") && x.Contains("\"ありがとう、いい写真が撮\""));
 		}
 
 		[Fact]
