@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Xunit;
 
 using static Game.Tests.Play;
@@ -26,7 +25,7 @@ namespace Game.Tests
 			+ "dump\n" + K("Return", 20) + "dump\n" + K("Return", 20) + K("Return", 20) + "dump\n" + Soft2 + Soft2 + K("Return", 20) + "dump\n";
 
 		static readonly Lazy<string[]> D = new Lazy<string[]>(() =>
-			Play.Run("park", ToMap + Research + Tour + Details, Play.NewDir(), Url).Split("== frame").Skip(1).ToArray());
+			Dumps(Play.Run("park", ToMap + Research + Tour + Details, Play.NewDir(), Url)));
 
 		[Fact]
 		public void AResearchPaidToItsEndLevelsUpAndItsBonusOpensTourMaking()
