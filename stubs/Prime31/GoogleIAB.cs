@@ -1,4 +1,4 @@
-// Stand-in for the Prime31 Google IAB plugin (billing), not the real plugin: a store where billing is not supported on this machine and nothing was bought.
+// Stand-in for the Prime31 Google IAB plugin (billing), not the real plugin: a store where billing is supported and nothing is paid.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,14 +8,22 @@ using UnityEngine;
 namespace Prime31
 {
 	// Every request is answered at once (callers subscribe in OnEnable before they call init in
-	// Start): init with "billing not supported", the rest with their failed event. Only a test's own
-	// call to testPurchaseSucceeds makes a purchase succeed; nothing in the game or the host calls it.
+	// Start): init with "billing supported"; queryInventory with what the store holds owned and the
+	// details of the products it sells; purchaseProduct with its failed event, as for a purchase the
+	// user did not pay (response -1005, user cancelled): nothing is bought. Only a test's own call to
+	// testPurchaseSucceeds makes a purchase succeed; nothing in the game or the host calls it.
 	// The product it bought is owned until consumed, so its consume succeeds.
 	public static class GoogleIAB
 	{
-		// The store's response code for "billing unavailable".
-		const int BillingUnavailable = 3;
-		const string NotSupported = "billing is not supported on this device (response: 3:Billing Unavailable)";
+		// The store's response for a purchase the user did not pay (IabHelper: user cancelled).
+		const int UserCancelled = -1005;
+		const string NotPaid = "User canceled. (response: -1005:User cancelled)";
+
+		// The store console's products: product id, title, price (those of Master/BillingData.txt).
+		static readonly string[][] products_ = new string[][]
+		{
+			new string[] { "catjump.heart", "充実ハート", "¥120" },
+		};
 
 		static bool logging_;
 		static int testOrders_;
@@ -25,7 +33,7 @@ namespace Prime31
 		public static void init(string publicKey)
 		{
 			log("init");
-			GoogleIABManager.raiseBillingNotSupported(NotSupported);
+			GoogleIABManager.raiseBillingSupported();
 		}
 
 		public static void enableLogging(bool shouldEnable)
@@ -41,7 +49,19 @@ namespace Prime31
 		public static void queryInventory(string[] skus)
 		{
 			log("queryInventory " + string.Join(",", skus ?? new string[0]));
-			GoogleIABManager.raiseQueryInventoryFailed("inventory query failed: " + NotSupported);
+			List<GoogleSkuInfo> details = new List<GoogleSkuInfo>();
+			foreach (string[] product in products_)
+			{
+				if (skus != null && Array.IndexOf(skus, product[0]) >= 0)
+				{
+					Dictionary<string,object> dic = new Dictionary<string,object>();
+					dic["productId"] = product[0];
+					dic["title"] = product[1];
+					dic["price"] = product[2];
+					details.Add(new GoogleSkuInfo(dic));
+				}
+			}
+			GoogleIABManager.raiseQueryInventorySucceeded(new List<GooglePurchase>(owned_.Values), details);
 		}
 
 		public static bool areSubscriptionsSupported()
@@ -52,7 +72,7 @@ namespace Prime31
 		public static void purchaseProduct(string sku, string developerPayload = "")
 		{
 			log("purchaseProduct " + sku);
-			GoogleIABManager.raisePurchaseFailed("purchase of " + sku + " failed: " + NotSupported, BillingUnavailable);
+			GoogleIABManager.raisePurchaseFailed(NotPaid, UserCancelled);
 		}
 
 		public static void consumeProduct(string sku)
@@ -65,7 +85,7 @@ namespace Prime31
 				GoogleIABManager.raiseConsumePurchaseSucceeded(purchase);
 				return;
 			}
-			GoogleIABManager.raiseConsumePurchaseFailed("consume of " + sku + " failed: not owned; " + NotSupported);
+			GoogleIABManager.raiseConsumePurchaseFailed("consume of " + sku + " failed: not owned (response: 8:Item not owned)");
 		}
 
 		public static void consumeProducts(string[] skus)
@@ -113,8 +133,8 @@ namespace Prime31
 		public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 		public static event Action<string> consumePurchaseFailedEvent;
 
-		internal static void raiseBillingNotSupported(string error) { billingNotSupportedEvent?.Invoke(error); }
-		internal static void raiseQueryInventoryFailed(string error) { queryInventoryFailedEvent?.Invoke(error); }
+		internal static void raiseBillingSupported() { billingSupportedEvent?.Invoke(); }
+		internal static void raiseQueryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) { queryInventorySucceededEvent?.Invoke(purchases, skus); }
 		internal static void raisePurchaseSucceeded(GooglePurchase purchase) { purchaseSucceededEvent?.Invoke(purchase); }
 		internal static void raisePurchaseFailed(string error, int response) { purchaseFailedEvent?.Invoke(error, response); }
 		internal static void raiseConsumePurchaseSucceeded(GooglePurchase purchase) { consumePurchaseSucceededEvent?.Invoke(purchase); }

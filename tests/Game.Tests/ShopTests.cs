@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text.RegularExpressions;
 using Host;
 using Prime31;
@@ -57,19 +58,42 @@ namespace Game.Tests
 			Assert.Equal(10, Load(dir).getMoney());
 		}
 
-		// The heart (row 4 of the item tab) for real money: the parental notice first, then its OK
-		// finds billing unsupported and shows the connection error; nothing is granted.
+		// The heart (row 4 of the item tab) for real money: the list shows the store's price (120),
+		// the parental notice comes first, then its OK buys at the store, which answers unpaid (user
+		// cancelled): no window, no heart, the failure kept in the save.
 		[Fact]
-		public void RealMoneyShowsTheParentalNoticeThenFailsUnpaid()
+		public void RealMoneyShowsTheStorePriceThenFailsUnpaid()
 		{
 			GameServer.Server s = Play.Server();
 			string dir = Play.NewDir();
-			string output = Play.Run("catjump", ToShopFirst + "tap 320 932\nwait 10\ntap 56 478\nwait 30\ntap 380 440\nwait 30\ndump\ntap 280 560\nwait 30\ndump\n", dir, Play.Url(s));
+			string[] dumps = Play.Dumps(Play.Run("catjump", ToShopFirst + "tap 320 932\nwait 10\ndump\ntap 56 478\nwait 30\ntap 380 440\nwait 30\ndump\ntap 280 560\nwait 30\ndump\n", dir, Play.Url(s)));
 			s.Stop();
-			string notice = output.Substring(0, output.LastIndexOf("== frame"));
-			Assert.Contains("保護者の方に", notice.Substring(notice.LastIndexOf("== frame")));
-			Assert.Contains("通信エラーが発生しました", Play.LastDump(output));
-			Assert.Equal(0, Load(dir).itemData_[7].haveNum_);
+			Assert.Matches("common_221 \\S+\nsprite NumberObj2 common_222 \\S+\nsprite NumberObj2 common_220", dumps[0]);
+			Assert.Contains("保護者の方に", dumps[1]);
+			Assert.DoesNotContain("メッセージ", dumps[2]);
+			AppData2 apdat = Load(dir);
+			Assert.Equal(0, apdat.itemData_[7].haveNum_);
+			Assert.Equal(MyGoogleIABEventListener.IABHELPER_USER_CANCELLED, apdat.save_.ints[SaveData2.SAVES_PURCHASEFAIL]);
+		}
+
+		// A purchase the store still holds (the test's own, made while no game listened) is found when
+		// the shop opens: recorded with its order and, the heart being consumable, consumed.
+		[Fact]
+		public void AnOwnedPurchaseIsRecordedAndConsumedWhenTheShopOpens()
+		{
+			GameServer.Server s = Play.Server();
+			string dir = Play.NewDir();
+			new Runner(dir);
+			GooglePurchase purchase = GoogleIAB.testPurchaseSucceeds("catjump.heart");
+			mySystem.common.Config.URL_SP = Play.Url(s) + "/sp?app=1";
+			mySystem.common.Config.URL_VERSIONUP = Play.Url(s) + "/versionup?app=1";
+			mySystem.common.Config.URL_MAINTENANCE = Play.Url(s) + "/maintenance?app=1";
+			Runner r = Games.Start("catjump", dir);
+			r.Output = null;
+			r.Run(new StringReader(ToShopFirst));
+			s.Stop();
+			Assert.Contains(r.Log, l => l.StartsWith("consumePurchaseSucceededEvent"));
+			Assert.Equal(purchase.orderId, Load(dir).billingData_[0].orderId_);
 		}
 
 		// The store reports a purchase (the test's own call) to the listener of the Boot scene: the
