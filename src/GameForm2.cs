@@ -4,7 +4,8 @@ using UnityEngine;
  * ゲーム画面のフォーム
  * シーン：ゲーム（moveScene(1)）
  * While it is the top of AppData2's touch stack the round runs; a window pushed over it (the
- * pause menu, advice) stops GameManager, GameCamera, UI, Effect and Enemy.
+ * pause menu, advice) stops GameManager, GameCamera, UI, Effect and Enemy, and the physics
+ * (Time.timeScale 0), so the cats keep their place and speed until the round runs again.
  */
 public class GameForm2 : MyFormBase2 {
 	[HideInInspector]
@@ -40,8 +41,14 @@ public class GameForm2 : MyFormBase2 {
 		getInstance();
 	}
 
+	// ポーズ中に画面を移っても、次の画面の時間は止めない
+	void OnDestroy() {
+		Time.timeScale = 1;
+	}
+
 	// ネコ選択画面で選んだネコは、ゲームにタッチが戻ったときにプレイヤーのネコになる
 	void Update() {
+		Time.timeScale = isTopForm() ? 1 : 0;
 		if (catId_ >= 0 && isTopForm()) {
 			if (apdat_.getSelectCatData().id_ != catId_) {
 				Character.getUserCat().setCatData(apdat_.getSelectCatData().id_);

@@ -106,7 +106,20 @@ namespace Game.Tests
 			Assert.DoesNotContain("\"ポーズ\"", d[1]);
 			Assert.Contains("sprite GameStart_season", d[1]);
 			Assert.Equal((0f, 1.28f), Cat(d[1]));
-			Assert.Equal(AppData2.getStaminaMax() - 1, Load(dir).getStamina());
+			Assert.Equal(4, Load(dir).getStamina());
+		}
+	
+		// Pause mid-jump: the cat stays where it is under the pause window; 戻る lets the jump go on
+		// onto the block, as without the pause.
+		[Fact]
+		public void PauseHoldsTheJumpingCatAndBackLetsTheJumpGoOn()
+		{
+			GameServer.Server s = Play.Server();
+			string[] d = Dumps(Play.Run("catjump", ToPlay + Main + Jump + "wait 8\ntap 620 1084\nwait 10\ndump\nwait 50\ndump\ntap 320 477\nwait 70\ndump\n", Play.NewDir(), Play.Url(s)));
+			s.Stop();
+			Assert.True(Cat(d[0]).y > 1.6f);
+			Assert.Equal(Cat(d[0]), Cat(d[1]));
+			Assert.Equal((0.44f, 2.41f), Cat(d[2]));
 		}
 	
 		// The result of a clear of the last stage (4-9), as the round's end leaves it: 次へ opens the
