@@ -514,7 +514,9 @@ public class Character : MonoBehaviour {
 			touchPos_world_ = new Vector2(wp.x, wp.y);
 			if(isInput)
 			{
-				isTouchDown = Input.GetMouseButtonDown(0);
+				// ボタン（ポーズ、チェンジ）の上で押したときは、ボタンが受け取るので引っ張らない
+				Collider2D button = Physics2D.OverlapPoint(touchPos_world_);
+				isTouchDown = Input.GetMouseButtonDown(0) && (button == null || button.GetComponent<SpriteButton>() == null);
 				isTouchStay = Input.GetMouseButton(0);
 				isTouchUp = Input.GetMouseButtonUp(0);
 			}

@@ -186,8 +186,8 @@ namespace Game.Tests
 			}
 		}
 	
-		// Pulling the cat itself (ints[25]) leaves the cat button usable: it opens the owned cats,
-		// and the one chosen becomes the player's cat.
+		// In the default control (pull anywhere, ints[25] 0) a press on the cat button starts no
+		// pull: the button opens the owned cats, and the one chosen becomes the player's cat.
 		[Fact]
 		public void TheCatButtonChangesThePlayersCat()
 		{
@@ -195,7 +195,6 @@ namespace Game.Tests
 			AppData2 apdat = Load(dir);
 			apdat.newGame();
 			apdat.save_.ints[33] = 1;
-			apdat.save_.ints[25] = 1;
 			apdat.catData_[1].changeState(CatData.STATE_FINDED);
 			apdat.saveGame();
 			GameServer.Server s = Play.Server();
