@@ -326,7 +326,7 @@ public class AppData2 {
 		resultClear_ = clear; resultScore_ = score; resultCoin_ = coin; resultCombo_ = combo;
 	}
 
-	// 成績を記録: ステージの最高記録と星、クリアで次のステージ(エリアの最後なら次のエリア)を開く、プレイ記録 (ints[26..28])、獲得コイン
+	// 成績を記録: ステージの最高記録と星、クリアで次のステージ(エリアの最後なら次のエリア)を開く、☆3で残機+1、プレイ記録 (ints[26..28])、獲得コイン
 	// 戻り値: 最後のステージをクリアした
 	public bool recordResult() {
 		bool last = false;
@@ -336,6 +336,10 @@ public class AppData2 {
 		stage.getCoinNumMax_ = Math.Max( stage.getCoinNumMax_, resultCoin_ );
 		if( resultClear_ ){
 			stage.starNum_ = Math.Max( stage.starNum_, getStarNumFromScore() );
+			// ☆3つで次のステージの残機(ints[20])が1つ増える
+			if( getStarNumFromScore() == 6 ){
+				save_.ints[ 20 ]++;
+			}
 			stage.isClear_ = true;
 			stage.changeState( StageData.STAGESTATE_CLEAR );
 			int areaNo = stage.getAreaData().areaNo_;

@@ -149,6 +149,21 @@ namespace Game.Tests
 			Assert.Equal(money + 12, apdat.getMoney());
 		}
 	
+		// A clear of stage 1-1 with three full stars on its result: one more try (ints[20]) for the next stage.
+		[Fact]
+		public void ThreeStarsOnTheResultGiveOneMoreTry()
+		{
+			Runner r = InProcess(new StringBuilder());
+			AppData2 apdat = AppData2.getInstance();
+			apdat.save_.ints[16] = AppData2.FORMID_RESULT;
+			apdat.setResultScore(true, 6000, 0, 1, 0, 100);
+			UnityEngine.EngineHost.LoadSceneNow("Result");
+			r.Run(new System.IO.StringReader("wait 2\n"));
+			apdat.loadGame();
+			Assert.Equal(6, apdat.getStageData(1, 1).starNum_);
+			Assert.Equal(2, apdat.save_.ints[20]);
+		}
+	
 		static string Tap(int button) { return "tap 20 " + (878 - 64 * button) + "\nwait 3\n"; }
 
 		// With Config.DEBUG_CMD on, the title's debug button opens the debug menu; its buttons
