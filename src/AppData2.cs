@@ -380,8 +380,9 @@ public class AppData2 {
 		return getMoney() >= price;
 	}
 
+	// 充実ハートを買った数だけ最大数が増える
 	public static int getStaminaMax() {
-		return STAMINA_MAX;
+		return STAMINA_MAX + ItemData.data_item03_.haveNum_;
 	}
 
 	public int getStamina() {

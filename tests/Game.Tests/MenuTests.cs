@@ -111,6 +111,16 @@ namespace Game.Tests
 			Assert.Equal(0, Load(none).save_.ints[29]);
 		}
 
+		// 25 充実ハート bought: the header shows 30 hearts, and the shop's heart is sold out.
+		[Fact]
+		public void BoughtHeartsRaiseTheMaximumToTheSoldOutThirty()
+		{
+			string dir = Saved(a => ItemData.data_item03_.haveNum_ = 25);
+			string[] dumps = Run(ToArea + "dump\ntap 326 324\nwait 60\ntap 320 932\nwait 10\ndump\n", dir).Split("== frame");
+			Assert.Equal(30, dumps[1].Split("common_11 ").Length + dumps[1].Split("common_13 ").Length - 2);
+			Assert.Contains("売り切れました", dumps[2]);
+		}
+
 		// Settings (vibration, BGM, SE off, saved on close), the manual's scroll, then Escape quits.
 		[Fact]
 		public void SettingsAreSavedTheManualScrollsAndEscapeQuits()
