@@ -106,7 +106,20 @@ namespace Game.Tests
 			Assert.DoesNotContain("\"ポーズ\"", d[1]);
 			Assert.Contains("sprite GameStart_season", d[1]);
 			Assert.Equal((0f, 1.28f), Cat(d[1]));
-			Assert.Equal(AppData2.getStaminaMax() - 1, Load(dir).getStamina());
+			Assert.Equal(4, Load(dir).getStamina());
+		}
+	
+		// Pause mid-jump: the cat stays where it is under the pause window; 戻る lets the jump go on
+		// onto the block, as without the pause.
+		[Fact]
+		public void PauseHoldsTheJumpingCatAndBackLetsTheJumpGoOn()
+		{
+			GameServer.Server s = Play.Server();
+			string[] d = Dumps(Play.Run("catjump", ToPlay + Main + Jump + "wait 8\ntap 620 1084\nwait 10\ndump\nwait 50\ndump\ntap 320 477\nwait 70\ndump\n", Play.NewDir(), Play.Url(s)));
+			s.Stop();
+			Assert.True(Cat(d[0]).y > 1.6f);
+			Assert.Equal(Cat(d[0]), Cat(d[1]));
+			Assert.Equal((0.44f, 2.41f), Cat(d[2]));
 		}
 	
 		// The result of a clear of the last stage (4-9), as the round's end leaves it: 次へ opens the
@@ -134,6 +147,21 @@ namespace Game.Tests
 			Assert.True(apdat.getStageData(4, 9).isClear_);
 			Assert.Equal(1, apdat.save_.ints[37]);
 			Assert.Equal(money + 12, apdat.getMoney());
+		}
+	
+		// A clear of stage 1-1 with three full stars on its result: one more try (ints[20]) for the next stage.
+		[Fact]
+		public void ThreeStarsOnTheResultGiveOneMoreTry()
+		{
+			Runner r = InProcess(new StringBuilder());
+			AppData2 apdat = AppData2.getInstance();
+			apdat.save_.ints[16] = AppData2.FORMID_RESULT;
+			apdat.setResultScore(true, 6000, 0, 1, 0, 100);
+			UnityEngine.EngineHost.LoadSceneNow("Result");
+			r.Run(new System.IO.StringReader("wait 2\n"));
+			apdat.loadGame();
+			Assert.Equal(6, apdat.getStageData(1, 1).starNum_);
+			Assert.Equal(2, apdat.save_.ints[20]);
 		}
 	
 		static string Tap(int button) { return "tap 20 " + (878 - 64 * button) + "\nwait 3\n"; }
@@ -173,8 +201,8 @@ namespace Game.Tests
 			}
 		}
 	
-		// Pulling the cat itself (ints[25]) leaves the cat button usable: it opens the owned cats,
-		// and the one chosen becomes the player's cat.
+		// In the default control (pull anywhere, ints[25] 0) a press on the cat button starts no
+		// pull: the button opens the owned cats, and the one chosen becomes the player's cat.
 		[Fact]
 		public void TheCatButtonChangesThePlayersCat()
 		{
@@ -182,7 +210,6 @@ namespace Game.Tests
 			AppData2 apdat = Load(dir);
 			apdat.newGame();
 			apdat.save_.ints[33] = 1;
-			apdat.save_.ints[25] = 1;
 			apdat.catData_[1].changeState(CatData.STATE_FINDED);
 			apdat.saveGame();
 			GameServer.Server s = Play.Server();
