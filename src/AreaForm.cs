@@ -65,10 +65,10 @@ public class AreaForm : MyFormBase2 {
 			}
 			// The area tutorial window opens only when the player owns at least two cats.
 			if( cntHave >= 2 ){
-				SubForm2 subForm2 = SubForm2._Instantiate( SubForm2.WINID_AREATUTORIAL );
-				subForm2.catData_ = apdat_.getSelectCatData();
-				subForm2.createWindow();
-				SubForm2.push( subForm2.gameObject, gameObject );
+				SubForm2 SubForm2 = SubForm2._Instantiate( SubForm2.WINID_AREATUTORIAL );
+				SubForm2.catData_ = apdat_.getSelectCatData();
+				SubForm2.createWindow();
+				SubForm2.push( SubForm2.gameObject, gameObject );
 			}
 		}
 

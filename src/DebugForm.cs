@@ -171,21 +171,21 @@ public class DebugForm : MyFormBase2 {
 
 	public void proc_method5(){
 
-		SubForm2 subForm2 = SubForm2._Instantiate( SubForm2.WINID_ADVICE );
+		SubForm2 SubForm2 = SubForm2._Instantiate( SubForm2.WINID_ADVICE );
 
 		// value1_ indexes adviceData_ directly and must be within its length.
-		subForm2.adviceData_ = apdat_.adviceData_[ value1_ ];
-		subForm2.createWindow();
-		SubForm2.push( subForm2.gameObject, gameObject );
+		SubForm2.adviceData_ = apdat_.adviceData_[ value1_ ];
+		SubForm2.createWindow();
+		SubForm2.push( SubForm2.gameObject, gameObject );
 
 	}
 
 	public void proc_method6(){
 
-		SubForm2 subForm2 = SubForm2._Instantiate( SubForm2.WINID_BUYLIST );
+		SubForm2 SubForm2 = SubForm2._Instantiate( SubForm2.WINID_BUYLIST );
 
-		subForm2.createWindow();
-		SubForm2.push( subForm2.gameObject, gameObject );
+		SubForm2.createWindow();
+		SubForm2.push( SubForm2.gameObject, gameObject );
 
 	}
 

@@ -60,10 +60,10 @@ public class EndingForm : MyFormBase2 {
 		}
 
 		
-		SubForm2 subForm2 = SubForm2._Instantiate( SubForm2.WINID_ADVICE );
-		subForm2.adviceData_ = adviceData;
-		subForm2.createWindow();
-		SubForm2.push( subForm2.gameObject, gameObject );
+		SubForm2 SubForm2 = SubForm2._Instantiate( SubForm2.WINID_ADVICE );
+		SubForm2.adviceData_ = adviceData;
+		SubForm2.createWindow();
+		SubForm2.push( SubForm2.gameObject, gameObject );
 		
 
 	}

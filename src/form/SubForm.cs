@@ -467,13 +467,13 @@ namespace form
 		}
 		
 		protected static readonly int CONFIG_QUALITY		= 0;
-		public static readonly int CONFIG_SPEED		= 1;
-		public static readonly int CONFIG_BGM			= 2;
-		public static readonly int CONFIG_SE			= 3;
+		protected static readonly int CONFIG_SPEED		= 1;
+		protected static readonly int CONFIG_BGM			= 2;
+		protected static readonly int CONFIG_SE			= 3;
 		protected static readonly int CONFIG_CURRENCY		= 4;
 		protected static readonly int CONFIG_ORIENTATION	= 5;
 		
-		public static readonly string[] CONFIG_NAMES = new string[] { 
+		protected static readonly string[] CONFIG_NAMES = new string[] { 
 			"画面",		// CONFIG_QUALITY
 			"ｽﾋﾟｰﾄﾞ",	// CONFIG_SPEED
 			"BGM",		// CONFIG_BGM
@@ -486,7 +486,7 @@ namespace form
 		/// BGM and SE have no names because they are set by level (CONFIG_VALUE_MAX 6), while the
 		/// other settings have two choices.
 		/// </summary>
-		public static readonly string[][] CONFIG_VALUE_NAMES = new string[][]{
+		protected static readonly string[][] CONFIG_VALUE_NAMES = new string[][]{
 			new string[] { "描画優先", "速度優先", },	// CONFIG_QUALITY
 			new string[] { "高速", "普通" },	        // CONFIG_SPEED
 			new string[0],	                            // CONFIG_BGM
@@ -495,9 +495,9 @@ namespace form
 			new string[] { "自動", "固定" },               // CONFIG_ORIENTATION
 
 		};
-		public static readonly int[] CONFIG_VALUES = new int[] {393216, 458752, 524288, 589824, 655360, 720896};
+		protected static readonly int[] CONFIG_VALUES = new int[] {393216, 458752, 524288, 589824, 655360, 720896};
 		
-		public static readonly bool[] CONFIG_VALUE_REVERSE = new bool[] { true, true, false, false, false, false };
+		protected static readonly bool[] CONFIG_VALUE_REVERSE = new bool[] { true, true, false, false, false, false };
 		protected static readonly int[] CONFIG_VALUE_MAX = new int[] { 2, 2, 6, 6, 2, 2 };
 
 		public int value1_ = 0;

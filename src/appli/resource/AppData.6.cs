@@ -91,6 +91,15 @@ namespace appli.resource
 		public const int SETTING_VIB = 3;
 		public const int SETTING_END = 4;
 
+		// 設定画面の行は SETTING_* の順 (スピード, BGM, 効果音, バイブ), 値はその設定のタッチ種別 (getTouchValue)
+		private const int CONFIG_SPEED = SETTING_SPEED;
+		private const int CONFIG_BGM = SETTING_BGM_VOLUME;
+		private const int CONFIG_SE = SETTING_SE_VOLUME;
+		private static readonly string[] CONFIG_NAMES = { "スピード", "BGM", "効果音", "バイブ" };
+		private static readonly string[][] CONFIG_VALUE_NAMES = { new string[] { "高速", "普通" }, new string[0], new string[0], new string[] { "ON", "OFF" } };
+		private static readonly int[] CONFIG_VALUES = { 0x70000, 0x80000, 0x90000, 0xC0000 };
+		private static readonly bool[] CONFIG_VALUE_REVERSE = { true, false, false, false };
+
 		// サポート送信の状態.
 		public const int SENDSTATE_WAIT = 0;
 		public const int SENDSTATE_CONNECTING = 1;

@@ -298,5 +298,24 @@ namespace appli.resource
 				arrayPos_.setPos(cell[0], cell[1]);
 			}
 		}
+
+		// A worker on every chip under work; process() ends a work when its worker reports done.
+		private void setWorkers()
+		{
+			workers_.Clear();
+			for (int i = 0; i < mapData.Length; i++)
+			{
+				for (int j = 0; j < mapData[i].Length; j++)
+				{
+					if (mapData[i][j].workFocus != AppData.ERR_NUM)
+					{
+						appli.objectBase.ObjectBase worker = new appli.objectBase.ObjectBase(0);
+						worker.workerArrayPos.setPos(mapData[i][j].Apos.x, mapData[i][j].Apos.y);
+						worker.workerWorkType = appli.objectBase.ObjectBase.WORKER_WORK_HAMMER;
+						workers_.Add(worker);
+					}
+				}
+			}
+		}
 	}
 }
