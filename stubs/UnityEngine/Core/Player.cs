@@ -157,7 +157,8 @@ namespace UnityEngine
 		}
 
 		// A folder of art (a sliced sheet) or sound is shipped as a list of the names the code picks:
-		// <path>.list, one name a line; a sound's line adds its length in seconds after a tab.
+		// <path>.list, one name a line; a sound's line adds its length in seconds after a tab. A
+		// folder without one is named by its own image list, <path>/img.txt, that the game reads too.
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
 			return List(path).Select(e => (T)Placeholder(typeof(T), e)).ToArray();
@@ -166,6 +167,7 @@ namespace UnityEngine
 		static IEnumerable<string[]> List(string path)
 		{
 			string f = Path.Combine(EngineHost.ResourcesRoot, (path ?? "") + ".list");
+			if (!File.Exists(f)) f = Path.Combine(EngineHost.ResourcesRoot, path ?? "", "img.txt");
 			if (!File.Exists(f)) return new string[0][];
 			return File.ReadAllLines(f).Where(l => l.Trim().Length > 0).Select(l => l.Trim().Split('\t'));
 		}
