@@ -67,7 +67,6 @@ namespace appli.resource
 
 		// unLockState: OFF で開放済み
 		public const int UNLOCK_STATE_OFF = 0;
-		public const int UNLOCK_STATE_ON = 1;
 
 		// 停車場 (vehicleStopType)
 		public const int VEHICLE_STOP_TYPE_NONE = 0;

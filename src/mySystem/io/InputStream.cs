@@ -8,11 +8,6 @@ namespace mySystem.io
 	{
 		public BinaryReader reader_;
 
-		public InputStream(Stream stream)
-		{
-			reader_ = new BinaryReader(stream);
-		}
-
 		/// <summary>Fills b as far as the stream goes; returns the count, or -1 at the end.</summary>
 		public int read(byte[] b)
 		{

@@ -40,7 +40,6 @@ namespace mySystem.surface
 			height_ = h;
 		}
 
-		public void setWidth(int w) { width_ = w; }
 		public void setHeight(int h) { height_ = h; }
 
 		public void setLocation(int x, int y)

@@ -1,10 +1,8 @@
 namespace mySystem.ui
 {
-	// A loaded media (image or sound): use() before playing or drawing, unuse() to let it go.
+	// A loaded media (image or sound): use() before playing or drawing.
 	public interface MediaResource
 	{
 		void use();
-
-		void unuse();
 	}
 }

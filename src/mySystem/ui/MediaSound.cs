@@ -1,8 +1,7 @@
 namespace mySystem.ui
 {
-	// A sound media, as MediaManager.getSound returns it; getSound gives the engine's clip.
+	// A sound media, as MediaManager.getSound returns it.
 	public interface MediaSound : MediaResource
 	{
-		object getSound();
 	}
 }

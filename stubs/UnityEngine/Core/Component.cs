@@ -48,21 +48,13 @@ namespace UnityEngine
 					EngineHost.Call(this, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled { get { return enabled_ && gameObject.activeInHierarchy; } }
 	}
 
+	// The game's coroutines only yield null: each step runs one to its next yield.
 	public class Coroutine
 	{
-		internal readonly Stack<IEnumerator> stack_ = new Stack<IEnumerator>();
-		internal float waitUntil_;
-	}
-
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal readonly float seconds_;
-		public WaitForSeconds(float seconds) { seconds_ = seconds; }
+		internal readonly IEnumerator routine_;
+		internal Coroutine(IEnumerator routine) { routine_ = routine; }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -71,13 +63,9 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			Coroutine c = new Coroutine();
-			c.stack_.Push(routine);
-			if (EngineHost.StepCoroutine(c)) coroutines_.Add(c);
+			Coroutine c = new Coroutine(routine);
+			if (c.routine_.MoveNext()) coroutines_.Add(c);
 			return c;
 		}
-		public void StopAllCoroutines() { coroutines_.Clear(); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

@@ -1,7 +1,6 @@
 // Unity engine stand-in: what the Unity player does each frame, driven by the host program.
 // Not a Unity API: the host calls Step() once a frame, and fills the scene and prefab tables.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -41,7 +40,6 @@ namespace UnityEngine
 			Random.rng = new System.Random(0);
 		}
 
-		public static IEnumerable<GameObject> AllObjects() { return objects_.Where(g => !g.destroyed_); }
 		public static IEnumerable<GameObject> AllActive() { return objects_.Where(g => !g.destroyed_ && g.activeInHierarchy).ToArray(); }
 
 		public static void LoadScene(string name) { pendingScene_ = name; }
@@ -136,7 +134,7 @@ namespace UnityEngine
 			Each("Update");
 			foreach (MonoBehaviour b in Running())
 				foreach (Coroutine c in b.coroutines_.ToArray())
-					if (Time.time >= c.waitUntil_ && !StepCoroutine(c)) b.coroutines_.Remove(c);
+					if (!c.routine_.MoveNext()) b.coroutines_.Remove(c);
 			Each("LateUpdate");
 			GuiLog.Clear();
 			Each("OnGUI");
@@ -145,19 +143,6 @@ namespace UnityEngine
 			if (pendingScene_ != null) { string s = pendingScene_; pendingScene_ = null; LoadSceneNow(s); }
 			Time.Advance();
 			Input.EndFrame();
-		}
-
-		internal static bool StepCoroutine(Coroutine c)
-		{
-			while (c.stack_.Count > 0)
-			{
-				IEnumerator e = c.stack_.Peek();
-				if (!e.MoveNext()) { c.stack_.Pop(); continue; }
-				if (e.Current is IEnumerator inner) { c.stack_.Push(inner); continue; }
-				if (e.Current is WaitForSeconds w) c.waitUntil_ = Time.time + w.seconds_;
-				return true;
-			}
-			return false;
 		}
 
 		internal static void DestroyNow(Object o)

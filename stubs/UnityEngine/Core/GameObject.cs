@@ -28,7 +28,6 @@ namespace UnityEngine
 			foreach (Type t in components) AddComponent(t);
 		}
 
-		public bool activeSelf { get { return activeSelf_; } }
 		public bool activeInHierarchy { get { return activeSelf_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
@@ -113,8 +112,6 @@ namespace UnityEngine
 			return EngineHost.AllActive().FirstOrDefault(g => g.name == name);
 		}
 		public static GameObject FindGameObjectWithTag(string tag) { return EngineHost.AllActive().FirstOrDefault(g => g.tag == tag); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return EngineHost.AllActive().Where(g => g.tag == tag).ToArray(); }
 
 		// Deep copy of this object and its children, the way Instantiate copies a prefab.
 		internal GameObject CloneInto(Transform parent)

@@ -46,7 +46,6 @@ namespace UnityEngine
 			if (ReferenceEquals(obj, null)) return;
 			EngineHost.destroyQueue_.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
 		}
-		public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1f;
 		public static float deltaTime { get { return Step * timeScale; } }
 		public static float fixedDeltaTime { get { return Step * timeScale; } }
-		public static float unscaledTime { get { return frameCount * Step; } }
 		public static float realtimeSinceStartup { get { return frameCount * Step; } }
 		internal static void Advance() { frameCount++; time += deltaTime; }
 		internal static void Reset() { frameCount = 0; time = 0; timeScale = 1f; }
@@ -117,8 +116,6 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 		public static void Quit() { EngineHost.QuitRequested = true; Debug.Log("Application.Quit"); }
 		public static void CaptureScreenshot(string filename) { Debug.Log("CaptureScreenshot " + filename); }
-		public static void LoadLevel(string name) { EngineHost.LoadScene(name); }
-		public static string loadedLevelName { get { return EngineHost.ActiveScene; } }
 	}
 
 	public static class Debug
