@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1f;
 		public static float deltaTime { get { return Step * timeScale; } }
 		public static float fixedDeltaTime { get { return Step * timeScale; } }
-		public static float unscaledTime { get { return frameCount * Step; } }
 		public static float realtimeSinceStartup { get { return frameCount * Step; } }
 		internal static void Advance() { frameCount++; time += deltaTime; }
 		internal static void Reset() { frameCount = 0; time = 0; timeScale = 1f; }
@@ -117,8 +116,6 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 		public static void Quit() { EngineHost.QuitRequested = true; Debug.Log("Application.Quit"); }
 		public static void CaptureScreenshot(string filename) { Debug.Log("CaptureScreenshot " + filename); }
-		public static void LoadLevel(string name) { EngineHost.LoadScene(name); }
-		public static string loadedLevelName { get { return EngineHost.ActiveScene; } }
 	}
 
 	public static class Debug
@@ -157,7 +154,8 @@ namespace UnityEngine
 		}
 
 		// A folder of art (a sliced sheet) or sound is shipped as a list of the names the code picks:
-		// <path>.list, one name a line; a sound's line adds its length in seconds after a tab.
+		// <path>.list, one name a line; a sound's line adds its length in seconds after a tab. A
+		// folder without one is named by its own image list, <path>/img.txt, that the game reads too.
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
 			return List(path).Select(e => (T)Placeholder(typeof(T), e)).ToArray();
@@ -166,6 +164,7 @@ namespace UnityEngine
 		static IEnumerable<string[]> List(string path)
 		{
 			string f = Path.Combine(EngineHost.ResourcesRoot, (path ?? "") + ".list");
+			if (!File.Exists(f)) f = Path.Combine(EngineHost.ResourcesRoot, path ?? "", "img.txt");
 			if (!File.Exists(f)) return new string[0][];
 			return File.ReadAllLines(f).Where(l => l.Trim().Length > 0).Select(l => l.Trim().Split('\t'));
 		}
