@@ -100,7 +100,6 @@ public class Character : MonoBehaviour {
 	private const int SCORE_COMBO = 500;			// コンボ1つあたりの得点
 	private const int SCORE_MAX = 99999999;		// 表示8桁
 	private const int DAMAGE_TIME = 60;			// 敵に当たった後の無敵フレーム
-	private const int DAMAGE_COIN = 3;				// 敵に当たったとき落とすコイン
 	private const int DAMAGE_COIN_THROW = 30;		// GameManager.chCoinThrow のとき落とすコイン
 
 	//===========================================================
@@ -130,7 +129,7 @@ public class Character : MonoBehaviour {
 	[HideInInspector] public int[] gameValue_;
 	[HideInInspector] public float[] gameValueF_;
 	[HideInInspector] public int[] score_;		// 0:得点 1:登った最高の段 2:表示中の得点
-	[HideInInspector] public int[] onigiri_;		// 0:おにぎりメーター(0～1000) 1:おにぎりダッシュの残りフレーム
+	[HideInInspector] public int[] onigiri_;		// 0:おにぎりメーター(0～1000) 1:スーパー・ネコジャンプのチャージ（フレーム）
 
 	[HideInInspector] public bool isTouchDown_;
 	[HideInInspector] public Vector2 touchPos_world_;
@@ -151,15 +150,15 @@ public class Character : MonoBehaviour {
 	private float mass_;
 	private float gravityScale_;
 	private float tightRate_;
-	private int tightTime_;
+	private int tightTime_;			// カラスに当たったとき落とすコインの最低数（しっかり度）
 	private float speedRate_;
+	private int chargeTime_;
 
 	private bool isInitPos_;
 	private bool isGround_;
 	private bool isGroundOld_;
 	private bool isReachGoal_;
 	private bool isComboMiss_;
-	private int slideCnt_;
 	private int damageCnt_;
 	private int direct_;			// 0:左向き 1:右向き
 	private float fallVy_;			// 着地直前の縦速度
@@ -209,7 +208,6 @@ public class Character : MonoBehaviour {
 		isGroundOld_ = true;
 		isReachGoal_ = false;
 		isComboMiss_ = false;
-		slideCnt_ = 0;
 		damageCnt_ = 0;
 		direct_ = 1;
 		fallVy_ = 0;
@@ -327,7 +325,7 @@ public class Character : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Takes the cat's mass, gravity, landing slide and speed from its CatData.
+	/// Takes the cat's mass, gravity, coin keeping, speed and charge time from its CatData.
 	/// </summary>
 	public void setCatData(int catId)
 	{
@@ -358,6 +356,7 @@ public class Character : MonoBehaviour {
 			tightRate_ = CatData.PARAM_TIGHT_DATA_RATE[1];
 			tightTime_ = CatData.PARAM_TIGHT_DATA_MINVALUE[1];
 			speedRate_ = CatData.PARAM_SPEED_DATA[1];
+			chargeTime_ = CatData.PARAM_CHARGE_DATA[1];
 		}
 		else
 		{
@@ -366,6 +365,7 @@ public class Character : MonoBehaviour {
 			tightRate_ = catData.getGameParam(CatData.PARAM_TIGHT);
 			tightTime_ = (int)catData.getGameParam(CatData.PARAM_TIGHT, true);
 			speedRate_ = catData.getGameParam(CatData.PARAM_SPEED, true);
+			chargeTime_ = (int)catData.getGameParam(CatData.PARAM_SPEED);
 		}
 		rigidbody2D.mass = mass_;
 		rigidbody2D.gravityScale = gravityScale_;
@@ -417,9 +417,21 @@ public class Character : MonoBehaviour {
 		return onigiri_[0] >= ONIGIRI_METER_MAX;
 	}
 
+	/// <summary>
+	/// The charge time of the super jump (frames): the cat's charge, or with マタタビ that of a cat
+	/// with the best charge.
+	/// </summary>
 	public int getOnigiriDashTime()
 	{
-		return ONIGIRI_DASH_TIME;
+		return isUseItem(0) ? CatData.PARAM_CHARGE_DATA[2] : chargeTime_;
+	}
+
+	/// <summary>
+	/// The player uses the stage info's item index (ItemData.data_item00_..02_) in this stage.
+	/// </summary>
+	private bool isUseItem(int index)
+	{
+		return isUserCat() && apdat_.save_.ints[11 + index] == 1;
 	}
 
 	public static bool chRectHitRect(Vector3 pos1, float width1, float height1, Vector3 pos2, float width2, float height2)
@@ -554,19 +566,16 @@ public class Character : MonoBehaviour {
 			}
 			if(isGround_ && state_ == STATE_NORMAL)
 			{
-				// 着地後のすべり
-				if(slideCnt_ > 0)
-				{
-					slideCnt_--;
-				}
-				else
-				{
-					rigidbody2D.velocity = new Vector2(0, rigidbody2D.velocity.y);
-				}
+				rigidbody2D.velocity = new Vector2(0, rigidbody2D.velocity.y);
 			}
 		}
 		else if(state_ == STATE_PULL)
 		{
+			// おにぎりゲージが満タンなら、押さえている間スーパー・ネコジャンプをチャージ
+			if(isOnigiriAura())
+			{
+				onigiri_[1] = UtilGame.clampMax(onigiri_[1] + 1, getOnigiriDashTime());
+			}
 			if(isUserCat())
 			{
 				Vector2 pull = (touchPos_world_ - new Vector2(pullFirstPos_.x, pullFirstPos_.y)) / PULL_MAX_LEN;
@@ -595,7 +604,7 @@ public class Character : MonoBehaviour {
 			}
 			else if(isTouchUp || (isUserCat() && !isTouchStay) || (!isGround_ && stateCnt_ >= PULL_AIR_TIME))
 			{
-				if(pull_.magnitude < PULL_MIN_RATE)
+				if(pull_.magnitude < PULL_MIN_RATE && onigiri_[1] < getOnigiriDashTime())
 				{
 					endPull();
 				}
@@ -607,16 +616,14 @@ public class Character : MonoBehaviour {
 		}
 		else if(state_ == STATE_ONIGIRI_DASH)
 		{
-			onigiri_[1]--;
 			rigidbody2D.velocity = new Vector2(0, ONIGIRI_DASH_VY);
 			// クリアなどで通常プレイが終わったらダッシュも終わる
-			if(onigiri_[1] <= 0 || gm.state_ != GameManager.STATE_MAIN)
+			if(stateCnt_ >= ONIGIRI_DASH_TIME || gm.state_ != GameManager.STATE_MAIN)
 			{
 				if(gm.state_ != GameManager.STATE_MAIN)
 				{
 					rigidbody2D.velocity = Vector2.zero;
 				}
-				onigiri_[1] = 0;
 				changeState(STATE_NORMAL);
 			}
 		}
@@ -714,6 +721,7 @@ public class Character : MonoBehaviour {
 	{
 		// ジャンプせずにやめたら、まだ一度もジャンプしていなければ待機に戻る
 		changeState(gameValue_[GAMEVALUE_PLAYING] == 1 ? STATE_NORMAL : STATE_WAIT);
+		onigiri_[1] = 0;
 		if(isUserCat())
 		{
 			dispPullTouch(false);
@@ -723,7 +731,7 @@ public class Character : MonoBehaviour {
 	/// <summary>
 	/// Launches the cat opposite to the pull (dx, dy, each -1..1). The pull is a push on a body of
 	/// the cat's mass, so light cats go faster; the cat's speed scales the sideways part. With a
-	/// full onigiri meter the jump becomes an onigiri dash instead.
+	/// full onigiri meter charged for the charge time the jump becomes an onigiri dash instead.
 	/// </summary>
 	private void jamp(float dx, float dy)
 	{
@@ -741,12 +749,12 @@ public class Character : MonoBehaviour {
 		gameValueF_[GAMEVALUEF_JAMPSTART_PY] = transform.position.y;
 		isGround_ = false;
 		isComboMiss_ = false;
-		slideCnt_ = 0;
 
-		if(isOnigiriAura())
+		bool isCharged = onigiri_[1] >= getOnigiriDashTime();
+		onigiri_[1] = 0;
+		if(isOnigiriAura() && isCharged)
 		{
 			onigiri_[0] = 0;
-			onigiri_[1] = getOnigiriDashTime();
 			changeState(STATE_ONIGIRI_DASH);
 			rigidbody2D.velocity = new Vector2(0, ONIGIRI_DASH_VY);
 			return;
@@ -806,7 +814,7 @@ public class Character : MonoBehaviour {
 		line2.SetPosition(0, new Vector3(transform.position.x, transform.position.y, z));
 		line2.SetPosition(1, new Vector3(transform.position.x - pull_.x * PULL_MAX_LEN, transform.position.y - pull_.y * PULL_MAX_LEN, z));
 
-		if(pull_.magnitude >= PULL_MIN_RATE && !isOnigiriAura())
+		if(pull_.magnitude >= PULL_MIN_RATE && onigiri_[1] < getOnigiriDashTime())
 		{
 			float power = JAMP_POWER[GameManager.getInstance().chCharacterJamp2 ? 1 : 0] / mass_;
 			CalJamp.setJumpLine(transform.position, new Vector2(-pull_.x * power * speedRate_, -pull_.y * power), gravityScale_);
@@ -900,7 +908,6 @@ public class Character : MonoBehaviour {
 					{
 						blockMana.setBreakBlock(block, this);
 						block.delete();
-						blockList[i] = null;
 						if(isUserCat())
 						{
 							addScore(Item2.SCORE_BLOCK_BROKEN);
@@ -910,6 +917,24 @@ public class Character : MonoBehaviour {
 				}
 				if(isFallOut)
 				{
+					continue;
+				}
+				// 通り抜けられないブロックに下から当たると止まる。ネコ缶があるか3コンボ目なら壊す
+				if(block.type_ == Block.TYPE_METALBLOCK && isRise && block.transform.position.y > transform.position.y && chRectHitRect(transform.position, imgW_, imgH_, block.transform.position, block.imgW_, block.imgH_))
+				{
+					if(isUseItem(1) || gameValue_[GAMEVALUE_COMBO] >= 3)
+					{
+						blockMana.setBreakBlock(block, this);
+						block.delete();
+						if(isUserCat())
+						{
+							addScore(Item2.SCORE_BLOCK_BROKEN);
+						}
+					}
+					else
+					{
+						v = new Vector2(v.x, 0);
+					}
 					continue;
 				}
 				float top = block.transform.position.y + block.imgH_ / 2;
@@ -1018,9 +1043,7 @@ public class Character : MonoBehaviour {
 			v = new Vector2(v.x, v.y < 0 ? 0 : v.y);
 			if(!isGroundOld_)
 			{
-				// すべりは着地したときの横の速さの一部だけ、数フレーム
-				v = new Vector2(v.x * tightRate_, v.y);
-				slideCnt_ = tightTime_;
+				v = new Vector2(0, v.y);
 				gameValue_[GAMEVALUE_COMBO] = 0;
 				isComboMiss_ = false;
 				transform.rotation = Quaternion.Euler(0, 0, 0);
@@ -1072,7 +1095,10 @@ public class Character : MonoBehaviour {
 		{
 			return;
 		}
-		int coinNum = GameManager.getInstance().chCoinThrow ? DAMAGE_COIN_THROW : UtilGame.clampMax(DAMAGE_COIN, gameValue_[GAMEVALUE_COIN]);
+		// しっかり度の割合（少なくとも最低数）だけ落とす。がま口があればしっかり度が最高のネコと同じ
+		float rate = isUseItem(2) ? CatData.PARAM_TIGHT_DATA_RATE[2] : tightRate_;
+		int minValue = isUseItem(2) ? CatData.PARAM_TIGHT_DATA_MINVALUE[2] : tightTime_;
+		int coinNum = GameManager.getInstance().chCoinThrow ? DAMAGE_COIN_THROW : UtilGame.clampMax(UtilGame.clampMin((int)(gameValue_[GAMEVALUE_COIN] * rate), minValue), gameValue_[GAMEVALUE_COIN]);
 		addCoin(-coinNum);
 		for(int i = 0 ; i < coinNum ; i++)
 		{

@@ -41,6 +41,76 @@ namespace Game.Tests
 			return r;
 		}
 
+		// Stage 1-1 in this process at its normal play, with no crows.
+		static Runner InRound()
+		{
+			Runner r = InProcess(new StringBuilder());
+			UnityEngine.EngineHost.LoadSceneNow("GameMain");
+			r.Run(new System.IO.StringReader("wait 400\n"));
+			foreach (Enemy e in EnemyManager.getInstance().enemyList_.ToArray())
+			{
+				e.delete();
+			}
+			EnemyManager.getInstance().updateCollisionList_ = true;
+			return r;
+		}
+
+		// ネコ缶 (the stage info's second item, ints[12]) breaks a block the cat can't pass (the
+		// metal one) as the cat's jump hits it from below.
+		[Fact]
+		public void TheCanItemBreaksABlockTheCatCannotPass()
+		{
+			Runner r = InRound();
+			AppData2.getInstance().save_.ints[12] = 1;
+			Character cat = Character.getUserCat();
+			Block block = BlockManager.getInstance().createBlock(Block.TYPE_METALBLOCK, 0, 0);
+			block.transform.position = cat.transform.position + new UnityEngine.Vector3(0, 0.6f, 0);
+			BlockManager.getInstance().createCollisionList();
+			r.Run(new System.IO.StringReader(Climb(1)));
+			Assert.DoesNotContain(block, BlockManager.getInstance().blockList_);
+		}
+
+		// A crow hit drops the cat's しっかり度 rate of its coins, at least its minimum: トラ (50: 10%,
+		// at least 5) drops 10 of 100; with がま口 (ints[13]) as the best cat (5%, at least 2), 4 of 90.
+		[Fact]
+		public void ACrowHitDropsTheCatsTightRateOfItsCoinsAndFewerWithThePurse()
+		{
+			Runner r = InRound();
+			Character cat = Character.getUserCat();
+			cat.gameValue_[Character.GAMEVALUE_COIN] = 100;
+			for (int i = 0; i < 2; i++)
+			{
+				EnemyManager enemies = EnemyManager.getInstance();
+				enemies.createEnemy(0, 0, 0);
+				enemies.enemyList_[0].transform.position = cat.transform.position + new UnityEngine.Vector3(0, 0.5f, 0);
+				enemies.updateCollisionList_ = true;
+				r.Run(new System.IO.StringReader(Climb(1)));
+				enemies.enemyList_[0].delete();
+				enemies.updateCollisionList_ = true;
+				r.Run(new System.IO.StringReader("wait 120\n"));
+				Assert.Equal(i == 0 ? 90 : 86, cat.gameValue_[Character.GAMEVALUE_COIN]);
+				AppData2.getInstance().save_.ints[13] = 1;
+			}
+		}
+
+		// With the onigiri gauge full, holding anywhere charges for the cat's charge time (トラ, 50:
+		// 64 frames), which the pull gauge shows; not yet charged, letting go does nothing. With
+		// マタタビ (ints[11]) it charges as the best cat (32 frames) and letting go fires the super jump.
+		[Fact]
+		public void HoldingWithAFullGaugeChargesForTheCatsChargeTimeThenFiresTheSuperJump()
+		{
+			Runner r = InRound();
+			Character cat = Character.getUserCat();
+			cat.onigiri_[0] = 1000;
+			r.Run(new System.IO.StringReader("down 100 300\nwait 39\n"));
+			Assert.Equal(0.5263158f * 39 / 64, UnityEngine.GameObject.Find("OnigiriMeterPull").transform.localScale.x, 3);
+			r.Run(new System.IO.StringReader("up 100 300\nwait 5\n"));
+			Assert.Equal(1.28f, cat.transform.position.y, 2);
+			AppData2.getInstance().save_.ints[11] = 1;
+			r.Run(new System.IO.StringReader("down 100 300\nwait 39\nup 100 300\nwait 5\n"));
+			Assert.True(cat.transform.position.y > 1.5f);
+		}
+
 		[Fact]
 		public void APullAndReleaseJumpsTheCatOntoABlockAndAShortPullDoesNot()
 		{
