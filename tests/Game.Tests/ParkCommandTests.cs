@@ -98,6 +98,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void MoveInTheActionMenuGivesTheMapBack()
+		{
+			// 行動 ▸ 移動, then the cursor to the wasteland right of the office.
+			string d = Play.LastDump(Play.Run("park", ToMap + Soft2 + K("DownArrow", 5, 2) + K("Return", 20) + K("DownArrow") + K("Return", 20) + K("RightArrow") + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains("\"荒地\"", d);
+		}
+
+		[Fact]
 		public void FundingAResearchPaysItsCost()
 		{
 			string d = Play.LastDump(Play.Run("park", ToMap + Soft2 + K("DownArrow") + K("Return", 20, 3) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));

@@ -899,6 +899,9 @@ namespace appli.resource {
 						if (ret == AppData.MENU_RETURN_STATE_CLOSE) {
 							proExeNum_=PRO_MAP_SELECT;
 						}
+						if (ret == AppData.MENU_RETURN_STATE_MAP) {
+							proExeNum_=PRO_MAP_SELECT;
+						}
 						if (ret == AppData.MENU_RETURN_STATE_WORK) {
 							updateOffscreenMapFlag=true;
 							proExeNum_=PRO_WORK_SELECT;
