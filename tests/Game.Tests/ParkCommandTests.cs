@@ -106,6 +106,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TapsOnTheMenuRowsAndOnASettingSetTheirValues()
+		{
+			// ｼｽﾃﾑ in the map's menu and 設定 in its list (a first tap focuses the row, a second opens it), then バイブ's ON.
+			const string taps = "tap 98 798\nwait 10\ntap 98 798\nwait 20\ntap 298 748\nwait 10\ntap 298 748\nwait 20\ntap 310 583\nwait 10\ndump\n";
+			string d = Play.LastDump(Play.Run("park", ToMap + Soft2 + taps, Play.NewDir(), "http://127.0.0.1:1"));
+			// The row's explanation (バイブ focused) and ON lit.
+			Assert.Contains("\"使うか選びます\"", d);
+			Assert.Contains("quad (250,542.6,143.6,37.7) color=#9FBDFFFF", d);
+		}
+
+		[Fact]
 		public void FundingAResearchPaysItsCost()
 		{
 			string d = Play.LastDump(Play.Run("park", ToMap + Soft2 + K("DownArrow") + K("Return", 20, 3) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
