@@ -40,10 +40,11 @@ namespace Host
 			EngineHost.LoadSceneNow("Boot");
 		}
 
-		// The park game's scene holds its application object.
+		// The park game's scene holds its camera, whose MyCamera draws the frame rate and the toasts,
+		// and its application object.
 		static void Park()
 		{
-			EngineHost.Scenes["Park"] = () => new GameObject("FormMain", typeof(form.FormMain));
+			EngineHost.Scenes["Park"] = () => { new GameObject("Main Camera", typeof(Camera), typeof(MyCamera)).tag = "MainCamera"; new GameObject("FormMain", typeof(form.FormMain)); };
 			EngineHost.LoadSceneNow("Park");
 		}
 	}

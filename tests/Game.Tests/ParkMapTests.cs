@@ -63,6 +63,13 @@ namespace Game.Tests
 			}
 		}
 
+		// The park camera's script (MyCamera, which also draws the toasts) draws the frame rate of the last second.
+		[Fact]
+		public void TheParkCameraDrawsTheFrameRate()
+		{
+			Assert.Contains("gui label (3,1,100,20) \"61.0\"", Play.LastDump(Play.Run("park", "wait 70\ndump\n", Play.NewDir(), Url)));
+		}
+
 		// Saved in the third week with visitors on the map and a car at the stop.
 		[Fact]
 		public void SaveFromTheMapsSoftKeyAndContinueAfterARestart()
