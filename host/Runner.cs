@@ -35,6 +35,18 @@ namespace Host
 		public void Drag(float x, float y) { Input.MoveMouse(new Vector3(x, y, 0)); Frames(1); }
 		public void Up(float x, float y) { Input.ReleaseMouse(new Vector3(x, y, 0)); Frames(1); }
 		public void Tap(float x, float y) { Down(x, y); Up(x, y); Frames(1); }
+		// Two fingers level about x,y, `from` pixels apart, move to `to` apart over ten frames and lift.
+		public void Pinch(float x, float y, float from, float to)
+		{
+			for (int i = 0; i <= 10; i++)
+			{
+				float h = (from + (to - from) * i / 10) / 2;
+				if (i == 0) { Input.PressMouse(new Vector3(x - h, y, 0)); Input.PressTouch(1, new Vector3(x + h, y, 0)); }
+				else { Input.MoveMouse(new Vector3(x - h, y, 0)); Input.MoveTouch(1, new Vector3(x + h, y, 0)); }
+				Frames(1);
+			}
+			Input.ReleaseMouse(new Vector3(x - to / 2, y, 0)); Input.ReleaseTouch(1, new Vector3(x + to / 2, y, 0)); Frames(1);
+		}
 		// Held for frames frames. On Android the player hands Escape (the Back key) to the app's key handler too.
 		public void Key(string name, int frames = 1)
 		{
@@ -63,6 +75,7 @@ namespace Host
 				case "down": Down(f(1), f(2)); break;
 				case "drag": Drag(f(1), f(2)); break;
 				case "up": Up(f(1), f(2)); break;
+				case "pinch": Pinch(f(1), f(2), f(3), f(4)); break;
 				case "key": Key(w[1], w.Length > 2 ? int.Parse(w[2]) : 1); break;
 				case "wait": Frames(w.Length > 1 ? int.Parse(w[1]) : 1); break;
 				case "dump": Output?.Invoke(Dump()); break;

@@ -68,7 +68,7 @@ namespace form
 			return apdat_.menuState != AppData.MENU_WINDOW_OPEN && apdat_.menuState != AppData.MENU_MAIN_SELECT;
 		}
 
-		// マップの範囲 (drawMap が登録する 17) のタッチをカメラへ: 押す, 動かす, はなす, クリック
+		// マップの範囲 (drawMap が登録する 17) のタッチをカメラへ: 押す, 動かす, はなす, クリック, 二本指の開閉 (ズーム)
 		public override bool onTouchEvent(TouchEvent e)
 		{
 			if (e.component.id != 17)
@@ -82,6 +82,7 @@ namespace form
 				case TouchEvent.TYPE_DRAGGED: type = TouchComponent.POINTER_DRAG; break;
 				case TouchEvent.TYPE_RELEASED: type = TouchComponent.POINTER_UP; break;
 				case TouchEvent.TYPE_CLICKED: type = TouchComponent.POINTER_CLICK; break;
+				case TouchEvent.TYPE_PINCH: type = TouchComponent.PINCH_VALUE_CHANGE; break;
 				default: return false;
 			}
 			apdat_.fieldMapMana.onTouchCamera(type, e.component.value, e);

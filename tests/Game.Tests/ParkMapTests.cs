@@ -63,6 +63,17 @@ namespace Game.Tests
 			}
 		}
 
+		// Two fingers on the map spread 200 pixels apart: a tile is drawn half as large again.
+		[Fact]
+		public void TwoFingersSpreadingZoomTheMapIn()
+		{
+			string[] d = Dumps(Play.Run("park", NewGame + "wait 20\ndump\npinch 320 600 100 300\nwait 20\ndump\n", Play.NewDir(), Url));
+			const string tile = "212.8,106.4) (64x64 texture)", zoomed = "319.2,159.6) (64x64 texture)";
+			Assert.Contains(tile, d[0]);
+			Assert.Contains(zoomed, d[1]);
+			Assert.DoesNotContain(tile, d[1]);
+		}
+
 		// The park camera's script (MyCamera, which also draws the toasts) draws the frame rate of the last second.
 		[Fact]
 		public void TheParkCameraDrawsTheFrameRate()

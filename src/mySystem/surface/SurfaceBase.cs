@@ -262,6 +262,18 @@ namespace mySystem.surface
 			}
 		}
 
+		/// <summary>Two fingers moved d screen pixels apart (together if negative): PINCH to the component the touch is on.</summary>
+		public void touchPinch(int d)
+		{
+			if (capture_ == null || d == 0)
+			{
+				return;
+			}
+			TouchEvent ev = new TouchEvent(TouchEvent.TYPE_PINCH, capture_, lastX_, lastY_, 0, 0);
+			ev.pinch = d * 100 / scaleRatio_;
+			onTouchEvent(ev);
+		}
+
 		public void touchUp(int px, int py)
 		{
 			touchMove(px, py);

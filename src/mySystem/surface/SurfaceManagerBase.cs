@@ -47,7 +47,8 @@ namespace mySystem.surface
 		/// <summary>
 		/// Hands the mouse (the first finger) to the surfaces: a press goes to the top surface
 		/// with an area under it (else the top one under it at all), moves and the release to
-		/// that same surface.
+		/// that same surface. With a second finger down, the change of the two fingers' distance
+		/// goes to that surface first, as a pinch.
 		/// </summary>
 		public void doEvents()
 		{
@@ -56,6 +57,13 @@ namespace mySystem.surface
 			for (int i = 0; i < surfaceList_.Count; i++)
 			{
 				surfaceList_[i].checkTouchComponent();
+			}
+			if (Input.touchCount == 2 && touchSurface_ != null)
+			{
+				UnityEngine.Touch a = Input.GetTouch(0);
+				UnityEngine.Touch b = Input.GetTouch(1);
+				float before = ((a.position - a.deltaPosition) - (b.position - b.deltaPosition)).magnitude;
+				touchSurface_.touchPinch((int)((a.position - b.position).magnitude - before));
 			}
 			if (Input.GetMouseButtonDown(0))
 			{

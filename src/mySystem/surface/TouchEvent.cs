@@ -21,6 +21,8 @@ namespace mySystem.surface
 		public const int TYPE_TOUCH_LONG_TAP = 16;
 		/// <summary>The finger moved while down on a component that drags.</summary>
 		public const int TYPE_DRAGGED = 17;
+		/// <summary>A second finger is down and the two moved apart or together (pinch).</summary>
+		public const int TYPE_PINCH = 18;
 
 		public const int TYPE_TOUCH_DOWN = TYPE_PRESSED;
 		public const int TYPE_TOUCH_UP = TYPE_RELEASED;

@@ -52,26 +52,30 @@ namespace UnityEngine
 			if (button_[0]) SetTouch(pos, TouchPhase.Moved, (Vector2)(pos - last));
 		}
 		public static void ReleaseMouse(Vector3 pos) { mousePosition = pos; button_[0] = false; buttonUp_[0] = true; SetTouch(pos, TouchPhase.Ended); }
+		// Another finger than the first (which the mouse follows): a touch only, as a phone reports it.
+		public static void PressTouch(int finger, Vector3 pos) { SetTouch(pos, TouchPhase.Began, default(Vector2), finger); }
+		public static void MoveTouch(int finger, Vector3 pos) { SetTouch(pos, TouchPhase.Moved, (Vector2)pos - touches_.Find(t => t.fingerId == finger).position, finger); }
+		public static void ReleaseTouch(int finger, Vector3 pos) { SetTouch(pos, TouchPhase.Ended, default(Vector2), finger); }
 		public static void PressKey(KeyCode k) { held_.Add(k); down_.Add(k); }
 		public static void ReleaseKey(KeyCode k) { if (held_.Remove(k)) up_.Add(k); }
 
-		static void SetTouch(Vector3 pos, TouchPhase phase, Vector2 delta = default(Vector2))
+		static void SetTouch(Vector3 pos, TouchPhase phase, Vector2 delta = default(Vector2), int finger = 0)
 		{
-			touches_.Clear();
 			Touch t = new Touch();
-			t.position = pos; t.phase = phase; t.deltaPosition = delta; t.fingerId = 0; t.tapCount = 1;
-			touches_.Add(t);
+			t.position = pos; t.phase = phase; t.deltaPosition = delta; t.fingerId = finger; t.tapCount = 1;
+			int i = touches_.FindIndex(o => o.fingerId == finger);
+			if (i < 0) touches_.Add(t); else touches_[i] = t;
 		}
 
 		internal static void EndFrame()
 		{
 			down_.Clear(); up_.Clear();
 			for (int i = 0; i < 3; i++) buttonDown_[i] = buttonUp_[i] = false;
-			if (touches_.Count > 0)
+			touches_.RemoveAll(t => t.phase == TouchPhase.Ended);
+			for (int i = 0; i < touches_.Count; i++)
 			{
-				Touch t = touches_[0];
-				if (t.phase == TouchPhase.Ended) touches_.Clear();
-				else { t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; touches_[0] = t; }
+				Touch t = touches_[i];
+				t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; touches_[i] = t;
 			}
 		}
 		internal static void Reset() { EndFrame(); TouchScreenKeyboard.Reset(); held_.Clear(); touches_.Clear(); button_[0] = button_[1] = button_[2] = false; }
