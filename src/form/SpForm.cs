@@ -256,14 +256,14 @@ namespace form
 					{
 						this.changeState(STATE_SEND);
 					}
-					this.th_ = new System.Threading.Thread(this.run);
+					this.th_ = new System.Threading.Thread(this.run_daishizen);
 					this.th_.Start();
 				}
 				else if (this.state_ == STATE_SEND || this.state_ == STATE_RECV)
 				{
 					if (this.cw.result_ == 0)
 					{
-						this.th_ = new System.Threading.Thread(this.run);
+						this.th_ = new System.Threading.Thread(this.run_daishizen);
 						this.th_.Start();
 					}
 					else
@@ -339,7 +339,7 @@ namespace form
 								this.taskMax_ = 0;
 								this.recvDataId_ = dl_file;
 								this.changeState(STATE_RECV);
-								this.th_ = new Thread(this.run);
+								this.th_ = new Thread(this.run_daishizen);
 								this.th_.Start();
 							}
 							return true;

@@ -81,6 +81,20 @@ namespace Game.Tests
 			Assert.Contains("\"スタート\"", dumps[4]);
 		}
 
+		// With a park saved, the "all data" row sends the park's system store: its last record is the save slot.
+		[Fact]
+		public void TheSupportScreenSendsTheParksSave()
+		{
+			GameServer.Server s = Play.Server();
+			string dir = Play.NewDir();
+			Play.Run("park", SystemMenu.Substring(0, SystemMenu.IndexOf("tap")) + "tap 60 35\nwait 5\n", dir, Play.Url(s));
+			Play.Run("park", "wait 100\n" + Hold + "tap 114 221\nwait 2\nkey Return\nwait 2\nkey Return\nwait 3000\n", dir, Play.Url(s));
+			byte[] saved = Saved(s);
+			s.Stop();
+			byte[] slot = System.IO.File.ReadAllBytes(System.IO.Path.Combine(dir, "RecordStore", appli.resource.AppData.RS_SYSTEM, appli.resource.AppData.RSSYS_SAVE1 + ".rec"));
+			Assert.Equal(slot, saved[^slot.Length..]);
+		}
+
 		// A park saved from the map's left soft key. Then # held 30 frames and 0 do nothing; held
 		// more than 40, 0 opens the upload screen, and select sends the save slot with the log.
 		[Fact]
