@@ -131,6 +131,14 @@ namespace Game.Tests
 			Assert.Contains("gui gl quad (250,542.6,143.6,37.7) color=#9FBDFFFF", again);
 		}
 
+		// Vibration turned on in the settings confirms with a short vibration.
+		[Fact]
+		public void TurningVibrationOnVibrates()
+		{
+			string output = Play.Run("park", Settings + "key DownArrow\nkey DownArrow\nkey DownArrow\nkey RightArrow\nwait 2\n", Play.NewDir(), "http://127.0.0.1:1");
+			Assert.Contains("Handheld.Vibrate", output);
+		}
+
 		// Help opens on page 1 inside its window; left wraps to the last page, the about page; Back leaves.
 		[Fact]
 		public void HelpPagesWrapToTheAboutPageAndBackLeaves()

@@ -379,11 +379,15 @@ namespace mySystem.ui
 		}
 
 		/// <summary>
-		/// Vibrates for time (tenths of a second) when vibration is on (setUseVib). The engine
-		/// stand-in has no vibrator, so there is nothing to do.
+		/// Vibrates when vibration is on (setUseVib); the engine's vibration has one length, so time
+		/// (tenths of a second) is not used.
 		/// </summary>
 		public void VibStart(int time)
 		{
+			if (useVib_)
+			{
+				UnityEngine.Handheld.Vibrate();
+			}
 		}
 
 		/// <summary>Set: the player chose to quit, and the application ends (IApplication.terminate).</summary>

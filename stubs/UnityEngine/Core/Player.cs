@@ -1,4 +1,4 @@
-// Unity engine stand-in: time, input, screen, application, debug log, resources and scene loading.
+// Unity engine stand-in: time, input, screen, application, vibration, debug log, resources and scene loading.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -119,6 +119,12 @@ namespace UnityEngine
 		public static void CaptureScreenshot(string filename) { Debug.Log("CaptureScreenshot " + filename); }
 		public static void LoadLevel(string name) { EngineHost.LoadScene(name); }
 		public static string loadedLevelName { get { return EngineHost.ActiveScene; } }
+	}
+
+	// No vibrator: the call is logged.
+	public static class Handheld
+	{
+		public static void Vibrate() { Debug.Log("Handheld.Vibrate"); }
 	}
 
 	public static class Debug
