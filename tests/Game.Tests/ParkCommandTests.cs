@@ -50,6 +50,14 @@ namespace Game.Tests
 			Assert.Contains("(409.6,933.7,1,1) \"20\"", d[2]);
 		}
 
+		// The place name at the top right of the fishing screen, beside what to press.
+		[Fact]
+		public void TheFishingScreenShowsItsPlaceName()
+		{
+			string d = Play.LastDump(Play.Run("park", ToPond + K("Return", 30) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains("(595.8,10.6,1,1) \"池\"", d);
+		}
+
 		[Fact]
 		public void ACaughtFishShowsInTheHistoryAndTheBook()
 		{
@@ -114,6 +122,9 @@ namespace Game.Tests
 			string[] d = Dumps(Play.Run("park", FlowerCard + K("Return", 20) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
 			Assert.Contains("\"新パネル\"", d[0]);
 			Assert.Contains("(287.3,63.8,1,1) \"花畑\"", d[1]);
+			// With the flower field, its work opens: a second line says so.
+			Assert.Contains("\"「花畑」が誕生しました\"", d[0]);
+			Assert.Contains("\"新しい工事ができます\"", d[0]);
 		}
 
 		[Fact]

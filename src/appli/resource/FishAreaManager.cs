@@ -297,7 +297,7 @@ namespace appli.resource
 			MyCanvas.unuseCamera();
 
 			gc_.setColor(g, MyCanvas.DEFAULT_COLOR_BLACK);
-			gc_.drawString(g, areaName_, 4, 4);
+			gc_.drawString(g, areaName_, view.getGameWidth() - 4, 16, MyCanvas.ANCHOR_RIGHT);
 			if (state_ == FISHING_READY)
 			{
 				gc_.drawString(g, "決定で投げる", 4, 20);
