@@ -1,4 +1,4 @@
-// Unity engine stand-in: time, input, screen, application, debug log, resources and scene loading.
+// Unity engine stand-in: time, input, screen, application, vibration, debug log, resources and scene loading.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -120,6 +120,12 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 		public static void Quit() { EngineHost.QuitRequested = true; Debug.Log("Application.Quit"); }
 		public static void CaptureScreenshot(string filename) { Debug.Log("CaptureScreenshot " + filename); }
+	}
+
+	// No vibrator: the call is logged.
+	public static class Handheld
+	{
+		public static void Vibrate() { Debug.Log("Handheld.Vibrate"); }
 	}
 
 	public static class Debug
