@@ -61,6 +61,20 @@ namespace Game.Tests
 			Assert.Contains("\"100,000賞金\"", d[3]);
 		}
 
+		// 塩焼き set at the inn (four Ups from the office): the office's guests lodge there after their
+		// stay and pay for it, on the inn's window (年間来客数) and in this year's money table (宿泊).
+		[Fact]
+		public void TheOfficesGuestsLodgeAtTheInnAndPayForItsDishes()
+		{
+			string dish = K("UpArrow", 5, 4) + K("Return", 20, 4) + K("Return", 20, 3) + Soft2 + Soft2;
+			string money = Soft2 + K("DownArrow", 5, 3) + K("Return", 20) + K("DownArrow", 5, 2) + K("Return", 20) + K("RightArrow", 10, 2);
+			string[] d = Dumps(Play.Run("park", Office + dish + "wait 1500\n" + K("Return", 20, 2) + "dump\n" + Soft2 + money + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			Assert.Contains("\"年間来客数\"", d[0]);
+			Assert.Matches("\"[1-9][0-9]*人\"", d[0]);
+			Assert.Contains("\"今年\"", d[1]);
+			Assert.Matches("\"宿泊\".*\n.*\"[1-9][0-9,]*円\"", d[1]);
+		}
+
 		// Guests keep coming; when the boy fans level up, the guest event for them (guest.txt) opens its talk.
 		// Each round the cursor, off the office, closes a window, opens and closes the menu.
 		[Fact]

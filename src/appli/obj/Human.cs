@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using appli.objectBase;
 using appli.resource;
 using mySystem.io;
@@ -9,8 +10,9 @@ namespace appli.obj
 {
 	/// <summary>
 	/// A visitor. It gets off a vehicle at a stop, walks to the tile it came for (a tour or an
-	/// info office), pays and takes a place there (paradeNum), and when its stay is over walks back
-	/// to the stop and waits for a vehicle of its kind to take it home.
+	/// info office), pays and takes a place there (paradeNum), and when its stay is over lodges a
+	/// day at an inn with a dish set, if there is one, then walks back to the stop and waits for a
+	/// vehicle of its kind to take it home.
 	/// </summary>
 	public class Human
 	{
@@ -26,7 +28,7 @@ namespace appli.obj
 
 		// 4096ths of a pixel walked per step.
 		private const int WALK_SPEED = 4096;
-		// Steps a visitor stays at an info office. One day.
+		// Steps a visitor stays at an info office or an inn. One day.
 		private static readonly int STAY_TIME = FieldMapManager.TimeDayWidth;
 		// Places at a stay tile are lined up PARADE_ROW to a row.
 		private const int PARADE_ROW = 4;
@@ -154,15 +156,17 @@ namespace appli.obj
 
 		/// <summary>
 		/// At the stay tile: takes the first free place there, pays, and is counted as a guest of
-		/// the year and of the info office or tour. A tile that no longer has a tour or an office
-		/// sends it straight home.
+		/// the year and of the info office or tour; at an inn it pays for the dishes set there (the
+		/// inn's 料金) and is counted as the inn's guest. A tile that no longer has a tour, an
+		/// office or an inn with a dish sends it straight home.
 		/// </summary>
 		private void arrive(FieldMapManager mapMana)
 		{
 			AppData ap = AppData.getInstance();
 			MapChip2 chip = mapMana.getMapChip(stayPos_.x, stayPos_.y);
 			bool office = chip != null && chip.defType == MapChip2.DEF_TYPE_INFO_OFFICE;
-			if (chip == null || (!office && chip.tourFlag != AppData.YES))
+			bool inn = chip != null && chip.defType == MapChip2.DEF_TYPE_HOTEL && 0 < chip.setHotelInfo.Count;
+			if (chip == null || (!office && !inn && chip.tourFlag != AppData.YES))
 			{
 				scriptState_ = SCR_GO_HOME;
 				return;
@@ -178,6 +182,20 @@ namespace appli.obj
 				}
 			}
 			mapMana.setStayTable(stayPos_.x, stayPos_.y, paradeNum, this);
+			if (inn)
+			{
+				int price = 0;
+				for (int i = 0; i < chip.setHotelInfo.Count; i++)
+				{
+					price += ap.hotelList[((int[])chip.setHotelInfo[i])[0]].price;
+				}
+				ap.player.haveMoney += price;
+				ap.player.moneyTableAdd[Player.TABLE_HOTEL][Player.TABLE_MONEY_IN] += price;
+				chip.hotelComeGuest++;
+				stayTime_ = STAY_TIME;
+				scriptState_ = SCR_STAY;
+				return;
+			}
 
 			ap.player.stateList[Player.STATE_GUEST_YEAR]++;
 			ap.player.haveMoney += price_;
@@ -204,8 +222,10 @@ namespace appli.obj
 		}
 
 		/// <summary>
-		/// Ends the stay: frees its place and walks back to its stop. A visitor that had stayed
-		/// leaves a fan point for its kind (human ids 0-3 are the HUMAN_TYPE_* kinds) and sex.
+		/// Ends the stay: frees its place and walks back to its stop, or, after a stay at a tour or
+		/// an office, to an inn to lodge (the tour is ended before its visitors are sent off). A
+		/// visitor that had stayed there leaves a fan point for its kind (human ids 0-3 are the
+		/// HUMAN_TYPE_* kinds) and sex.
 		/// </summary>
 		public void goHome(FieldMapManager mapMana)
 		{
@@ -213,16 +233,45 @@ namespace appli.obj
 			{
 				return;
 			}
-			if (scriptState_ == SCR_STAY)
+			Vector2D inn = null;
+			MapChip2 chip = mapMana.getMapChip(stayPos_.x, stayPos_.y);
+			if (scriptState_ == SCR_STAY && (chip == null || chip.defType != MapChip2.DEF_TYPE_HOTEL))
 			{
 				ObjectBase fun = new ObjectBase(ObjectBase.OBJ_TYPE_NONE);
 				fun.funHumanType_ = humanId_ % FieldMapManager.HUMAN_TYPE_ALL_NUM;
 				fun.funHumanSex_ = sex_;
 				mapMana.funExpAddNum.Add(fun);
+				inn = findInn(mapMana);
 			}
 			mapMana.setStayTable(this, stayPos_.x, stayPos_.y, paradeNum, null);
 			paradeNum = AppData.ERR_NUM;
 			scriptState_ = SCR_GO_HOME;
+			if (inn != null)
+			{
+				stayPos_ = inn;
+				scriptState_ = SCR_GO_STAY;
+			}
+		}
+
+		/// <summary>The cell of an inn with a dish set, one of them at random; null when there is none.</summary>
+		private static Vector2D findInn(FieldMapManager mapMana)
+		{
+			List<Vector2D> inns = new List<Vector2D>();
+			for (int y = 0; y < mapMana.mapData.Length; y++)
+			{
+				for (int x = 0; x < mapMana.mapData[y].Length; x++)
+				{
+					if (mapMana.mapData[y][x].defType == MapChip2.DEF_TYPE_HOTEL && 0 < mapMana.mapData[y][x].setHotelInfo.Count)
+					{
+						inns.Add(new Vector2D(x, y));
+					}
+				}
+			}
+			if (inns.Count == 0)
+			{
+				return null;
+			}
+			return inns[MyCanvas.getInstance().getRandInt(inns.Count)];
 		}
 
 		/// <summary>
