@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The cat-jump launch (BootForm2 and SpForm's server checks) and the title's start button.
+	// The cat-jump launch (BootForm2 and SpForm's server checks).
 	public class LaunchTests
 	{
 		const string ToTitle = "wait 1500\ndump\n";
@@ -36,16 +36,6 @@ namespace Game.Tests
 			Assert.Contains("メンテナンス中です", maintenance);
 			Assert.Contains("通信エラーが発生しました", none);
 			Assert.Contains("scene Boot", none);
-		}
-
-		[Fact]
-		public void TheTitlesStartButtonOpensTheTermsOfUseWindow()
-		{
-			GameServer.Server s = Play.Server();
-			string dump = Play.LastDump(Play.Run("catjump", "wait 1500\ntap 20 748\nwait 30\ndump\n", Play.NewDir(), Play.Url(s)));
-			s.Stop();
-			Assert.Contains("利用規約", dump);
-			Assert.Contains("\"遊ぶ\"", dump);
 		}
 	}
 }

@@ -33,12 +33,16 @@ namespace Game.Tests
 			return output;
 		}
 
+		// The title's start button opens the terms of use window; accepting them saves and opens the
+		// areas, and a restart skips them.
 		[Fact]
 		public void AcceptingTheTermsSavesAndOpensTheAreasAndARestartSkipsThem()
 		{
 			string dir = Play.NewDir();
-			string first = Run(Title + "tap 20 748\nwait 30\ntap 400 500\ntap 160 500\nwait 60\ndump\n", dir);
+			string first = Run(Title + "tap 20 748\nwait 30\ndump\ntap 400 500\ntap 160 500\nwait 60\ndump\n", dir);
 			string again = Play.LastDump(Run(ToArea + "dump\n", dir));
+			Assert.Contains("利用規約", Dumps(first)[0]);
+			Assert.Contains("\"遊ぶ\"", Dumps(first)[0]);
 			Assert.Contains("OpenURL http://127.0.0.1:", first);
 			Assert.Contains("/site/terms", first);
 			Assert.Contains("scene Area", Play.LastDump(first));

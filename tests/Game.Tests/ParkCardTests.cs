@@ -11,14 +11,13 @@ namespace Game.Tests
 	{
 		const string D = "dump\n";
 		// New game → map, the opening news closed. The cursor is on the info office (4,8); the pond is (5..6,5..6).
-		static readonly string Start = "wait 100\ntap 320 463\nwait 10\ntype ｽｺﾔｶ自然公園\nwait 290\n" + K("Return", 20, 2)
-			+ "wait 250\n" + K("Return", 20, 3) + "wait 100\n" + K("Return", 20);
+		static readonly string Start = ToMap + "wait 100\n" + K("Return", 20);
 
 		// Menu ▸ ｶｰﾄﾞ (the steward's two pages the first time), the n-th card held.
 		// Held at a new game: 花畑 0, 池 1, 道 2 (×3), 川 3 (×4), 切断 4, 破壊 5; a card used up leaves the list.
 		static string Card(int n, bool first = false)
 		{
-			return "tap 577 36\nwait 30\n" + K("Return", 20, first ? 3 : 1) + K("DownArrow", 5, n) + K("Return", 20);
+			return Soft2 + K("Return", 20, first ? 3 : 1) + K("DownArrow", 5, n) + K("Return", 20);
 		}
 
 		// A connect card: the chip under the cursor after the moves, then the neighbour after the second moves.
@@ -67,7 +66,7 @@ namespace Game.Tests
 		[Fact]
 		public void ADestroyCardOnTheInfoOfficeGivesBackAnOfficeCard()
 		{
-			string s = Start + Card(5, true) + K("Return", 20) + "wait 80\n" + D + "wait 100\ntap 577 36\nwait 30\n" + K("Return", 20) + D;
+			string s = Start + Card(5, true) + K("Return", 20) + "wait 80\n" + D + "wait 100\n" + Soft2 + K("Return", 20) + D;
 			string[] d = Dumps(Play.Run("park", s, Play.NewDir(), "http://127.0.0.1:1"));
 			Assert.Contains("\"案内所を補給しました\"", d[0]);
 			Assert.Contains("(71.8,590.5,1,1) \"案内所カード\"", d[1]);
@@ -76,7 +75,7 @@ namespace Game.Tests
 		[Fact]
 		public void AFlowerCardOnTheInfoOfficeIsRefusedAndKept()
 		{
-			string s = Start + Card(0, true) + K("Return", 20) + D + "tap 577 36\nwait 30\n" + "tap 577 36\nwait 30\n" + K("Return", 20) + D;
+			string s = Start + Card(0, true) + K("Return", 20) + D + Soft2 + Soft2 + K("Return", 20) + D;
 			string[] d = Dumps(Play.Run("park", s, Play.NewDir(), "http://127.0.0.1:1"));
 			Assert.Contains("\"このパネルは使えません\"", d[0]);
 			Assert.Contains("(271.3,63,1,1) \"案内所\"", d[0]);

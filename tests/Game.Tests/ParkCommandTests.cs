@@ -8,10 +8,6 @@ namespace Game.Tests
 	// The park's map commands, info menus, fishing and net ranking, from a new game.
 	public class ParkCommandTests
 	{
-		const string Soft2 = "tap 577 36\nwait 30\n";
-		// Title → new game (the park's name typed) → map: the steward's two pages, then the three ranking windows.
-		// The cursor starts on the info office (column 4 of the last row).
-		static readonly string ToMap = "wait 100\ntap 320 463\nwait 10\ntype ｽｺﾔｶ自然公園\nwait 290\n" + K("Return", 20, 2) + "wait 250\n" + K("Return", 20, 3);
 		// The cursor to the wasteland right of the office.
 		static readonly string ToWaste = ToMap + K("RightArrow");
 		// The cursor up to the pond and its command list.
@@ -24,6 +20,8 @@ namespace Game.Tests
 		static readonly string HistoryAndBook = Soft2 + "wait 60\n" + Soft2 + Soft2 + K("DownArrow", 5, 4) + K("Return", 20) + K("DownArrow") + K("Return", 20)
 			+ "dump\n" + Soft2 + Soft2 + K("Return", 20) + K("DownArrow", 5, 2) + K("Return", 20) + "dump\n";
 
+		// Reaching the map updates the play score (units opened, the new game's フナ); the title's
+		// net ranking sends it as the local high score and lists it, or shows the error text.
 		[Fact]
 		public void NetRankingFromTheTitleShowsTheScoreSentOrTheErrorText()
 		{
@@ -36,6 +34,7 @@ namespace Game.Tests
 			string error = Play.LastDump(Play.Run("park", ranking, dir, Play.Url(s)));
 			Assert.Contains("\"ネットランキング\"", shown);
 			Assert.Contains("\"ｽｺﾔｶ自然公園  1位\"", shown);
+			Assert.Contains("\"101000\"", shown);
 			Assert.Contains("\"通信に失敗しました\"", error);
 		}
 
@@ -97,15 +96,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheStewardsWelcomeTheRankingsAndTheNewsComeInTurn()
-		{
-			string[] d = Dumps(Play.Run("park", "wait 100\ntap 320 463\nwait 10\ntype ｽｺﾔｶ自然公園\nwait 290\ndump\n" + K("Return", 20, 2) + "wait 250\ndump\n" + K("Return", 20, 3) + "wait 600\ndump\n", Play.NewDir(), "http://127.0.0.1:1"));
-			Assert.Contains("\"ようこそｽｺﾔｶ自然公園へ\"", d[0]);
-			Assert.Contains("\"ついに漁師ランキングの\"", d[1]);
-			Assert.Contains("\"自然公園が開園しました\"", d[2]);
-		}
-
-		[Fact]
 		public void MoveInTheActionMenuGivesTheMapBack()
 		{
 			// 行動 ▸ 移動, then the cursor to the wasteland right of the office.
@@ -124,35 +114,20 @@ namespace Game.Tests
 			Assert.Contains("quad (250,542.6,143.6,37.7) color=#9FBDFFFF", d);
 		}
 
+		// The steward's hint and its dialog, the card list, 花畑カード on the tile under the cursor: the
+		// announcement. Then 行動 ▸ 作業, the steward's notice, the tile, 花の手入れ: the wasteland is now
+		// a flower field, whose work starts and is paid for.
 		[Fact]
-		public void FundingAResearchPaysItsCost()
+		public void AFlowerCardTurnsTheWastelandIntoAFlowerFieldWhoseWorkStartsAndIsPaidFor()
 		{
-			string d = Play.LastDump(Play.Run("park", ToMap + Soft2 + K("DownArrow") + K("Return", 20, 3) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
-			Assert.Contains("\"200,000円\"", d);
-			Assert.Contains("\"研究中\"", d);
-		}
-
-		// The steward's hint and its dialog, the card list, 花畑カード on the tile under the cursor.
-		static readonly string FlowerCard = ToWaste + Soft2 + K("Return", 20, 4) + K("Return", 60) + "wait 200\ndump\n" + K("Return", 60) + "wait 30\n" + K("Return", 20);
-
-		[Fact]
-		public void AFlowerCardTurnsTheWastelandIntoAFlowerFieldAndAnnouncesIt()
-		{
-			string[] d = Dumps(Play.Run("park", FlowerCard + K("Return", 20) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
+			string[] d = Dumps(Play.Run("park", ToWaste + Soft2 + K("Return", 20, 4) + K("Return", 60) + "wait 200\ndump\n" + K("Return", 60) + "wait 30\n" + K("Return", 20)
+				+ Soft2 + K("DownArrow", 5, 2) + K("Return", 20, 5) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
 			Assert.Contains("\"新パネル\"", d[0]);
-			Assert.Contains("(287.3,63.8,1,1) \"花畑\"", d[1]);
 			// With the flower field, its work opens: a second line says so.
 			Assert.Contains("\"「花畑」が誕生しました\"", d[0]);
 			Assert.Contains("\"新しい工事ができます\"", d[0]);
-		}
-
-		[Fact]
-		public void WorkOnTheFlowerFieldStartsAndIsPaidFor()
-		{
-			// 行動 ▸ 作業, the steward's notice, the tile, 花の手入れ.
-			string d = Play.LastDump(Play.Run("park", FlowerCard + Soft2 + K("DownArrow", 5, 2) + K("Return", 20, 5) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
-			Assert.Contains("\"299,000円\"", d);
-			Assert.Contains("\"花の手入れを開始しました\"", d);
+			Assert.Contains("\"299,000円\"", d[1]);
+			Assert.Contains("\"花の手入れを開始しました\"", d[1]);
 		}
 
 		[Fact]

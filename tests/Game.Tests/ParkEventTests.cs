@@ -5,12 +5,9 @@ using static Game.Tests.Play;
 
 namespace Game.Tests
 {
-	// The park's gear window, unlock announcements and play score, from a new game.
+	// The park's gear window and unlock announcements, from a new game.
 	public class ParkEventTests
 	{
-		const string Soft2 = "tap 577 36\nwait 30\n";
-		// Title → new game → map, the cursor on the info office.
-		static readonly string ToMap = "wait 100\ntap 320 463\nwait 10\ntype ｽｺﾔｶ自然公園\nwait 290\n" + K("Return", 20, 2) + "wait 250\n" + K("Return", 20, 3);
 		// The pond: stock フナ, feed 20, go fishing; a catch leaves the pond's command list on 釣りに行く.
 		static readonly string ToFishing = ToMap + K("RightArrow") + K("UpArrow", 5, 3) + K("Return", 20) + K("DownArrow") + K("Return", 20, 3) + Soft2
 			+ K("DownArrow") + K("Return", 30) + K("RightArrow", 3, 15) + K("DownArrow") + K("Return", 300) + K("Return", 20, 2) + K("UpArrow", 5, 2) + K("Return", 30);
@@ -40,20 +37,6 @@ namespace Game.Tests
 			Assert.True(0 < service && service < dish, "service " + service + " dish " + dish);
 			Assert.Contains("\"新サービス\"", d[service]);
 			Assert.Contains("\"新料理\"", d[dish]);
-		}
-
-		// Reaching the map updates the play score (units opened, the new game's フナ); the title's
-		// net ranking sends it as the local high score and lists it.
-		[Fact]
-		public void ThePlayScoreOfANewParkIsSentToTheNetRanking()
-		{
-			GameServer.Server s = Play.Server();
-			string dir = Play.NewDir();
-			Play.Run("park", ToMap, dir, Play.Url(s));
-			string d = Play.LastDump(Play.Run("park", "wait 100\ntap 110 77\nwait 600\ndump\n", dir, Play.Url(s)));
-			s.Stop();
-			Assert.Contains("\"ｽｺﾔｶ自然公園\"", d);
-			Assert.Contains("\"101000\"", d);
 		}
 	}
 }

@@ -11,14 +11,13 @@ namespace Game.Tests
 	public class ParkMapTests
 	{
 		const string Url = "http://127.0.0.1:8749";
-		// Title: Start opens the keyboard on the park's name; the name typed is decided. Then the
-		// welcome talk's two pages.
-		const string NewGame = "wait 10\nkey Return\ntype 森の公園\nwait 5\nkey Return\nkey Return\n";
 		// Hour 100 of the first week: three ranking windows; the next week: the news.
 		const string ToWeek3 = "wait 105\nkey Return\nkey Return\nkey Return\nwait 115\nkey Return\nwait 215\n";
 		// The cursor starts on the info office: select it, page its warning talk, choose the service
-		// command, add a service, take the first one, and back twice (the right soft key).
-		const string SetService = "wait 5\nkey Return\nwait 5\nkey Return\nwait 3\nkey Return\nwait 3\nkey Return\nwait 3\nkey Return\nwait 3\nkey Return\nwait 3\nkey Return\nwait 3\ntap 575 35\nwait 3\ntap 575 35\n";
+		// command, add a service (the list); take the first one, and back twice (the right soft key).
+		const string Services = "wait 5\nkey Return\nwait 5\nkey Return\nwait 3\nkey Return\nwait 3\nkey Return\nwait 3\nkey Return\nwait 3\nkey Return\nwait 3\n";
+		const string Take = "key Return\nwait 3\n", Back = "tap 575 35\nwait 3\ntap 575 35\n";
+		const string SetService = Services + Take + Back;
 		// The top bar's week digit, cut from the digit row of the menu picture (week 1 at u 0.2, week 3 at 0.3).
 		const string Week = "gui texture (220.8,10.6,26.6,31.9) (256x256 texture) uv=";
 
@@ -36,17 +35,24 @@ namespace Game.Tests
 			Assert.Contains("\"300,000円\"", d[1]);
 		}
 
+		// The office's service list holds the service open from the start; taking it sets it. Then
+		// the weeks run and visitors come for it.
 		[Fact]
 		public void MapTimeRunsWeeksAndACarBringsVisitorsWhoPay()
 		{
-			string[] d = Dumps(Play.Run("park", NewGame + SetService + "dump\nwait 100\ndump\nkey Return\nkey Return\nkey Return\nwait 115\ndump\nkey Return\nwait 250\ndump\n", Play.NewDir(), Url));
-			Assert.Contains(Week + "(0.2,", d[0]);
-			Assert.Contains("\"300,000円\"", d[0]);
-			Assert.Contains("200位以内にﾗﾝｸｲﾝしました", d[1]);
-			Assert.Contains("自然公園が開園しました", d[2]);
-			Assert.Contains(Week + "(0.3,", d[3]);
+			string[] d = Dumps(Play.Run("park", NewGame + Services + "dump\n" + Take + "dump\n" + Back + "dump\nwait 100\ndump\nkey Return\nkey Return\nkey Return\nwait 115\ndump\nkey Return\nwait 250\ndump\n", Play.NewDir(), Url));
+			Assert.Contains("\"釣り教室\"", d[0]);
+			Assert.DoesNotContain("\"花の案内\"", d[0]);
+			Assert.Contains("\"現在のサービス\"", d[1]);
+			Assert.Contains("(87.8,383,1,1) \"釣り教室\"", d[1]);
+			Assert.Contains("\"1種追加できます\"", d[1]);
+			Assert.Contains(Week + "(0.2,", d[2]);
+			Assert.Contains("\"300,000円\"", d[2]);
+			Assert.Contains("200位以内にﾗﾝｸｲﾝしました", d[3]);
+			Assert.Contains("自然公園が開園しました", d[4]);
+			Assert.Contains(Week + "(0.3,", d[5]);
 			// Four visitors at the service's 3,000 each.
-			Assert.Contains("\"312,000円\"", d[3]);
+			Assert.Contains("\"312,000円\"", d[5]);
 		}
 
 		[Fact]

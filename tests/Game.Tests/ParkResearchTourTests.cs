@@ -11,10 +11,9 @@ namespace Game.Tests
 	{
 		const string Url = "http://127.0.0.1:8760";
 
-		const string Soft2 = "tap 577 36\nwait 30\n";
-		static readonly string ToMap = "wait 100\ntap 320 463\nwait 10\ntype ｽｺﾔｶ自然公園\nwait 290\n" + K("Return", 20, 2) + "wait 250\n" + K("Return", 20, 3);
-		// 研究 ▸ 水質調査 funded (100,000円), the news of week 2, then ten weeks to its end.
-		static readonly string Research = Soft2 + K("DownArrow") + K("Return", 20, 3) + "tap 577 36\nwait 200\n" + K("Return", 20) + "wait 2100\n";
+		// 研究 ▸ 水質調査 funded (100,000円: the money and the research's state shown), the news of
+		// week 2, then ten weeks to its end.
+		static readonly string Research = Soft2 + K("DownArrow") + K("Return", 20, 3) + "dump\ntap 577 36\nwait 200\n" + K("Return", 20) + "wait 2100\n";
 		// The end window; the bonus opens tour making. The pond (right, up twice), 散歩ツアー for
 		// six months (300,000円: too dear), then three months (150,000円) and 決定.
 		static readonly string Tour = "dump\n" + K("Return", 20) + "dump\n" + K("RightArrow") + K("UpArrow", 5, 2) + K("Return", 20)
@@ -31,16 +30,18 @@ namespace Game.Tests
 		public void AResearchPaidToItsEndLevelsUpAndItsBonusOpensTourMaking()
 		{
 			string[] d = D.Value;
-			Assert.Contains("\"新しいイベントです\"", d[0]);
-			Assert.Contains("\"ツアーを選んでください\"", d[1]);
-			Assert.Contains("\"水質調査 Lv1\"", d[8]);
-			Assert.Contains("\"費用 600,000円\"", d[8]);
+			Assert.Contains("\"200,000円\"", d[0]);
+			Assert.Contains("\"研究中\"", d[0]);
+			Assert.Contains("\"新しいイベントです\"", d[1]);
+			Assert.Contains("\"ツアーを選んでください\"", d[2]);
+			Assert.Contains("\"水質調査 Lv1\"", d[9]);
+			Assert.Contains("\"費用 600,000円\"", d[9]);
 		}
 
 		[Fact]
 		public void ATourDearerThanTheMoneyIsRefused()
 		{
-			string d = D.Value[2];
+			string d = D.Value[3];
 			Assert.Contains("\"6ヶ月\"", d);
 			Assert.Contains("\"300,000円\"", d);
 			Assert.Contains("\"お金が足りません\"", d);
@@ -50,7 +51,7 @@ namespace Game.Tests
 		[Fact]
 		public void ATourForThreeMonthsOnThePondIsPaidAndOpens()
 		{
-			string d = D.Value[3];
+			string d = D.Value[4];
 			Assert.Contains("\"50,000円\"", d);
 			Assert.Contains("\"「散歩ツアー」が開催され\"", d);
 		}
@@ -59,18 +60,18 @@ namespace Game.Tests
 		public void TheToursDetailsShowItAndEndingItFreesThePond()
 		{
 			string[] d = D.Value;
-			Assert.Contains("\"散歩ツアー\"", d[4]);
-			Assert.Contains("\"ツアーを終了して閉じる\"", d[4]);
-			Assert.Contains("\"釣りに行く\"", d[7]);
-			Assert.DoesNotContain("\"ツアーを終了して閉じる\"", d[7]);
+			Assert.Contains("\"散歩ツアー\"", d[5]);
+			Assert.Contains("\"ツアーを終了して閉じる\"", d[5]);
+			Assert.Contains("\"釣りに行く\"", d[8]);
+			Assert.DoesNotContain("\"ツアーを終了して閉じる\"", d[8]);
 		}
 
 		[Fact]
 		public void TheTourTheResearchAllowsIsAnnouncedOnceItsFishIsCaught()
 		{
 			string[] d = D.Value;
-			Assert.Contains("\"フナを1匹釣ると\"", d[5]);
-			Assert.Contains("\"新しいツアー釣りツアーが\"", d[6]);
+			Assert.Contains("\"フナを1匹釣ると\"", d[6]);
+			Assert.Contains("\"新しいツアー釣りツアーが\"", d[7]);
 		}
 	}
 }

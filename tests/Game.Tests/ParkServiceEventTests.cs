@@ -5,26 +5,10 @@ using static Game.Tests.Play;
 
 namespace Game.Tests
 {
-	// The park's info-office services, hotel dishes, fish slots and events, from a new game.
+	// The park's hotel dishes, fish slots and events, from a new game.
 	public class ParkServiceEventTests
 	{
 		const string Url = "http://127.0.0.1:8781";
-		// Title: Start, the park's name typed, the welcome talk's two pages.
-		const string NewGame = "wait 10\nkey Return\ntype 森の公園\nwait 5\nkey Return\nkey Return\nwait 5\n";
-
-		// The cursor starts on the info office: select it, page its warning, choose the service
-		// command, add: the list holds the service open from the start; taking it sets it.
-		[Fact]
-		public void TheInfoOfficeOffersItsOpenServiceAndSetsIt()
-		{
-			string[] d = Dumps(Play.Run("park", NewGame + K("Return", 5, 6) + "dump\n" + K("Return") + "dump\n", Play.NewDir(), Url));
-			Assert.Contains("\"釣り教室\"", d[0]);
-			Assert.DoesNotContain("\"花の案内\"", d[0]);
-			Assert.Contains("\"現在のサービス\"", d[1]);
-			Assert.Contains("(87.8,383,1,1) \"釣り教室\"", d[1]);
-			Assert.Contains("\"1種追加できます\"", d[1]);
-		}
-
 		// The inn four cells up: its dish command lists the dishes open for its kind (the one open
 		// from the start, not the one needing a caught fish); taking it sets it.
 		[Fact]

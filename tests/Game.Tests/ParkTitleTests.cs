@@ -14,7 +14,7 @@ namespace Game.Tests
 
 		// A new park (name entry, the welcome talk), then the map's menu (its right soft key) and its
 		// last row, the system menu: save, settings, help, net ranking, quit.
-		const string SystemMenu = "wait 10\nkey Return\ntype 森の公園\nwait 5\nkey Return\nkey Return\nwait 5\n"
+		const string SystemMenu = Play.NewGame + "wait 5\n"
 			+ "tap 590 25\nwait 5\nkey DownArrow\nkey DownArrow\nkey DownArrow\nkey DownArrow\nkey DownArrow\nkey Return\nwait 5\n";
 		const string Settings = SystemMenu + "key DownArrow\nkey Return\nwait 5\n";
 

@@ -52,6 +52,15 @@ namespace Game.Tests
 			return "http://127.0.0.1:" + s.Port;
 		}
 
+		// The park title's Start: the keyboard on the park's name, the name typed is decided; then the
+		// welcome talk's two pages.
+		public const string NewGame = "wait 10\nkey Return\ntype 森の公園\nwait 5\nkey Return\nkey Return\n";
+		// The park title's new game tapped (the name typed) → map: the steward's two pages, then the three
+		// ranking windows. The cursor starts on the info office (column 4 of the last row).
+		public static readonly string ToMap = "wait 100\ntap 320 463\nwait 10\ntype ｽｺﾔｶ自然公園\nwait 290\n" + K("Return", 20, 2) + "wait 250\n" + K("Return", 20, 3);
+		// The park's right soft key (the map's menu, or back).
+		public const string Soft2 = "tap 577 36\nwait 30\n";
+
 		// A key pressed `times` times, each followed by `wait` frames.
 		public static string K(string key, int wait = 5, int times = 1)
 		{
