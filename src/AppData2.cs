@@ -135,15 +135,51 @@ public class AppData2 {
 		}
 		initialized_ = true;
 
-		areaData_ = loadMaster<AreaData>( "Master/AreaData", s => new AreaData( s ) );
-		stageData_ = loadMaster<StageData>( "Master/StageData", s => new StageData( s ) );
-		catData_ = loadMaster<CatData>( "Master/CatData", s => new CatData( s ) );
-		itemData_ = loadMaster<ItemData>( "Master/ItemData", s => new ItemData( s ) );
-		adviceData_ = loadMaster<AdviceData>( "Master/AdviceData", s => new AdviceData( s ) );
-		baseBillingData_ = loadMaster<BaseBillingData>( "Master/BaseBillingData", s => new BaseBillingData( s ) );
-		billingData_ = loadMaster<BillingData>( "Master/BillingData", s => new BillingData( s ) );
-		stageBackGroundData_ = loadMaster<StageBackGroundData>( "Master/StageBackGroundData", s => new StageBackGroundData( s ) );
-		mapchipData_ = loadMaster<MapchipData>( "Master/MapchipData", s => new MapchipData( s ) );
+		string[] rows = loadRows( "Master/AreaData" );
+		areaData_ = new AreaData[ rows.Length ];
+		for( int i = 0; i < rows.Length; i++ ){
+			areaData_[ i ] = new AreaData( rows[ i ] );
+		}
+		rows = loadRows( "Master/StageData" );
+		stageData_ = new StageData[ rows.Length ];
+		for( int i = 0; i < rows.Length; i++ ){
+			stageData_[ i ] = new StageData( rows[ i ] );
+		}
+		rows = loadRows( "Master/CatData" );
+		catData_ = new CatData[ rows.Length ];
+		for( int i = 0; i < rows.Length; i++ ){
+			catData_[ i ] = new CatData( rows[ i ] );
+		}
+		rows = loadRows( "Master/ItemData" );
+		itemData_ = new ItemData[ rows.Length ];
+		for( int i = 0; i < rows.Length; i++ ){
+			itemData_[ i ] = new ItemData( rows[ i ] );
+		}
+		rows = loadRows( "Master/AdviceData" );
+		adviceData_ = new AdviceData[ rows.Length ];
+		for( int i = 0; i < rows.Length; i++ ){
+			adviceData_[ i ] = new AdviceData( rows[ i ] );
+		}
+		rows = loadRows( "Master/BaseBillingData" );
+		baseBillingData_ = new BaseBillingData[ rows.Length ];
+		for( int i = 0; i < rows.Length; i++ ){
+			baseBillingData_[ i ] = new BaseBillingData( rows[ i ] );
+		}
+		rows = loadRows( "Master/BillingData" );
+		billingData_ = new BillingData[ rows.Length ];
+		for( int i = 0; i < rows.Length; i++ ){
+			billingData_[ i ] = new BillingData( rows[ i ] );
+		}
+		rows = loadRows( "Master/StageBackGroundData" );
+		stageBackGroundData_ = new StageBackGroundData[ rows.Length ];
+		for( int i = 0; i < rows.Length; i++ ){
+			stageBackGroundData_[ i ] = new StageBackGroundData( rows[ i ] );
+		}
+		rows = loadRows( "Master/MapchipData" );
+		mapchipData_ = new MapchipData[ rows.Length ];
+		for( int i = 0; i < rows.Length; i++ ){
+			mapchipData_[ i ] = new MapchipData( rows[ i ] );
+		}
 		CatData.setting();
 		ItemData.setting();
 		AdviceData.setting();
@@ -164,14 +200,16 @@ public class AppData2 {
 		newGame();
 	}
 
-	// 1行1データのタブ区切りテキスト。空行と#で始まる行は読まない
-	private static T[] loadMaster<T>( string path, Func<string, T> create ) {
-		List<T> list = new List<T>();
+	// 1行1データのタブ区切りテキストの行。空行と#で始まる行は読まない
+	private static string[] loadRows( string path ) {
+		List<string> list = new List<string>();
 		TextAsset ta = (TextAsset)Resources.Load( path );
 		foreach( string line in ta.text.Split( '\n' ) ){
 			string row = line.TrimEnd( '\r' );
-			if( row.Trim().Length == 0 || row.StartsWith( "#" ) ) continue;
-			list.Add( create( row ) );
+			if( row.Trim().Length == 0 || row.StartsWith( "#" ) ){
+				continue;
+			}
+			list.Add( row );
 		}
 		return list.ToArray();
 	}
@@ -186,13 +224,27 @@ public class AppData2 {
 		userData_ = UserData.getInstance();
 		userData_.init();
 		save_.lngs[ 0 ] = now();
-		foreach( AreaData d in areaData_ ) d.newGame();
-		foreach( StageData d in stageData_ ) d.newGame();
-		foreach( CatData d in catData_ ) d.newGame();
-		foreach( ItemData d in itemData_ ) d.newGame();
-		foreach( AdviceData d in adviceData_ ) d.newGame();
-		foreach( BaseBillingData d in baseBillingData_ ) d.newGame();
-		foreach( BillingData d in billingData_ ) d.newGame();
+		foreach( AreaData d in areaData_ ){
+			d.newGame();
+		}
+		foreach( StageData d in stageData_ ){
+			d.newGame();
+		}
+		foreach( CatData d in catData_ ){
+			d.newGame();
+		}
+		foreach( ItemData d in itemData_ ){
+			d.newGame();
+		}
+		foreach( AdviceData d in adviceData_ ){
+			d.newGame();
+		}
+		foreach( BaseBillingData d in baseBillingData_ ){
+			d.newGame();
+		}
+		foreach( BillingData d in billingData_ ){
+			d.newGame();
+		}
 	}
 
 	private string savePath() {

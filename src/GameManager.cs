@@ -26,7 +26,16 @@ public class GameManager : MonoBehaviour
 		public const int STATE_GAMECLEAR_P03_INPUTFINISH = 16;
 		public const int STATE_GAMECLEAR_P04_NON_PROC = 17;
 		// GameCamera's names, ints as state_ is: the clear camera move is P005, its wait P01; PAUSE, END, CLEAR match no state
-		public static class STATE { public const int MAIN = STATE_MAIN, CLEAR_EFFECT_INIT = STATE_GAMECLEAR_P005_CAMERAMOVE, CLEAR_EFFECT_WAIT_METALMON = STATE_GAMECLEAR_P005_CAMERAMOVE, CLEAR_EFFECT_WAIT = STATE_GAMECLEAR_P01_WAIT, PAUSE = -1, END = -1, CLEAR = -1; }
+		public static class STATE
+		{
+			public const int MAIN = STATE_MAIN;
+			public const int CLEAR_EFFECT_INIT = STATE_GAMECLEAR_P005_CAMERAMOVE;
+			public const int CLEAR_EFFECT_WAIT_METALMON = STATE_GAMECLEAR_P005_CAMERAMOVE;
+			public const int CLEAR_EFFECT_WAIT = STATE_GAMECLEAR_P01_WAIT;
+			public const int PAUSE = -1;
+			public const int END = -1;
+			public const int CLEAR = -1;
+		}
 		
 		/// <summary>
 		/// Indexes into gameValueF_. GAMEVALUEF_MAX must stay one past the last index, because init

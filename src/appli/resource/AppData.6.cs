@@ -702,7 +702,7 @@ namespace appli.resource
 			return humanImgMana_[id];
 		}
 
-		// 左右の矢印 (動きは drawLRMoveArrow と同じ表).
+		// 左右の矢印 (動きの表を付けて, 表を取る smallLRMoveArrow で描く).
 		public static void smallLRMoveArrow(Graphics g, int imgType, int type, int x, int y, int w, bool move) {
 			int[] posi = { 0, 0, 1, 1, 2, 1, 1, 0 };
 			smallLRMoveArrow(g, imgType, type, x, y, w, posi, move);

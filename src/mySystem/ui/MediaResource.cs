@@ -1,8 +1,8 @@
 namespace mySystem.ui
 {
-	// A loaded media (image or sound): use() before playing or drawing.
-	public interface MediaResource
-	{
-		void use();
-	}
+    // A loaded media (image or sound): use() before playing or drawing.
+    public interface MediaResource
+    {
+        void use();
+    }
 }

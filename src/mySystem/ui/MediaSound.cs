@@ -1,7 +1,7 @@
 namespace mySystem.ui
 {
-	// A sound media, as MediaManager.getSound returns it.
-	public interface MediaSound : MediaResource
-	{
-	}
+    // A sound media, as MediaManager.getSound returns it.
+    public interface MediaSound : MediaResource
+    {
+    }
 }
