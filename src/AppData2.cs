@@ -18,7 +18,6 @@ public class AppData2 {
 	public const int FORMID_RESULT = 2;
 	public const int FORMID_SHOP = 3;
 	public const int FORMID_STAGE = 4;
-	public const int FORMID_SUB = 5;
 	public const int FORMID_TITLE = 6;
 	public const int FORMID_BOOT = 7;
 	public const int FORMID_DEBUG = 8;

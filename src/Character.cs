@@ -34,12 +34,10 @@ public class Character : MonoBehaviour {
 	private const int GAMEVALUE_COMBO = 3;			// 空中ジャンプの連続数（Effect.init_combo が表示）
 	public const int GAMEVALUE_COMBO_MAX = 4;		// 最大コンボ
 	private const int GAMEVALUE_PLAYING = 5;			// 1:一度ジャンプした（AIの記録、Blockの接触カウントが使う）
-	private const int GAMEVALUE_BLOCKSTAY = 6;		// ブロックと接触していたフレーム数（Block が数える）
 	private const int GAMEVALUE_GAMEOVER = 10;		// 1:ゲームオーバー中（GameManager が立てる）
 	public const int GAMEVALUE_COIN = 11;			// 取ったコイン
 	private const int GAMEVALUE_GROUNDCNT = 12;		// 着地しているフレーム数
 	private const int GAMEVALUE_LEFTSIDE = 14;		// 1:スタート時プレイヤーより左（GameManager が立てる）
-	private const int GAMEVALUE_GAMEOVERNUM = 15;	// ゲームオーバーで終えた回数（GameManager が数える）
 	private const int GAMEVALUE_MAX = 16;
 
 	private const int GAMEVALUEF_FALLBASE_PY = 0;	// 落下ゲームオーバーの基準の高さ（最後に着地した高さ）

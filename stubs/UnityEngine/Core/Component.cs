@@ -1,5 +1,4 @@
 // Unity engine stand-in: Component, Behaviour and MonoBehaviour (with coroutines).
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -11,27 +10,19 @@ namespace UnityEngine
 		internal bool awoken_, started_;
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject?.name; } set { if (gameObject != null) gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-		public bool CompareTag(string t) { return gameObject.CompareTag(t); }
 
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Rigidbody2D rigidbody2D { get { return gameObject.rigidbody2D; } }
 		public Collider2D collider2D { get { return gameObject.collider2D; } }
 		public GUIText guiText { get { return gameObject.guiText; } }
 		public GUITexture guiTexture { get { return gameObject.guiTexture; } }
-		public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
 		public Camera camera { get { return gameObject.camera; } }
 
 		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component

@@ -131,7 +131,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { EngineHost.LogSink("" + message); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { EngineHost.LogSink("[warning] " + message); }
 		public static void LogError(object message) { EngineHost.LogSink("[error] " + message); }
 	}

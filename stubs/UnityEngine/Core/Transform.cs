@@ -35,7 +35,6 @@ namespace UnityEngine
 			get { return parent_ == null ? localRotation : parent_.rotation * localRotation; }
 			set { localRotation = parent_ == null ? value : Quaternion.Inverse(parent_.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
 		public Vector3 position
 		{

@@ -7,6 +7,5 @@ namespace UnityEngine
 		public Rigidbody2D rigidbody { get; internal set; }
 		// Like Unity: the body's object when the collider has one.
 		public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; } }
-		public Transform transform { get { return gameObject.transform; } }
 	}
 }

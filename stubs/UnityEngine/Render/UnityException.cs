@@ -7,7 +7,5 @@ namespace UnityEngine
 	public class UnityException : Exception
 	{
 		public UnityException() : base("A Unity runtime error occurred!") { }
-
-		public UnityException(string message) : base(message) { }
 	}
 }

@@ -11,20 +11,11 @@ namespace android.view
 
 		private readonly int action_;
 		private readonly int code_;
-		private readonly int repeat_;
 
 		public KeyEvent(int action, int code)
 		{
 			action_ = action;
 			code_ = code;
-		}
-
-		// repeat: how many times the held key has repeated (0 for the first event).
-		public KeyEvent(long downTime, long eventTime, int action, int code, int repeat)
-		{
-			action_ = action;
-			code_ = code;
-			repeat_ = repeat;
 		}
 
 		public int getAction()
@@ -37,9 +28,10 @@ namespace android.view
 			return code_;
 		}
 
+		// How many times the held key has repeated: the start program sends each press once.
 		public int getRepeatCount()
 		{
-			return repeat_;
+			return 0;
 		}
 	}
 }
