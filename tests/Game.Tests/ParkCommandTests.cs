@@ -114,22 +114,6 @@ namespace Game.Tests
 			Assert.Contains("quad (250,542.6,143.6,37.7) color=#9FBDFFFF", d);
 		}
 
-		// The steward's hint and its dialog, the card list, 花畑カード on the tile under the cursor: the
-		// announcement. Then 行動 ▸ 作業, the steward's notice, the tile, 花の手入れ: the wasteland is now
-		// a flower field, whose work starts and is paid for.
-		[Fact]
-		public void AFlowerCardTurnsTheWastelandIntoAFlowerFieldWhoseWorkStartsAndIsPaidFor()
-		{
-			string[] d = Dumps(Play.Run("park", ToWaste + Soft2 + K("Return", 20, 4) + K("Return", 60) + "wait 200\ndump\n" + K("Return", 60) + "wait 30\n" + K("Return", 20)
-				+ Soft2 + K("DownArrow", 5, 2) + K("Return", 20, 5) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
-			Assert.Contains("\"新パネル\"", d[0]);
-			// With the flower field, its work opens: a second line says so.
-			Assert.Contains("\"「花畑」が誕生しました\"", d[0]);
-			Assert.Contains("\"新しい工事ができます\"", d[0]);
-			Assert.Contains("\"299,000円\"", d[1]);
-			Assert.Contains("\"花の手入れを開始しました\"", d[1]);
-		}
-
 		[Fact]
 		public void WorkOnTheWastelandIsRefused()
 		{

@@ -8,22 +8,27 @@ namespace Game.Tests
 	// The park's improvement works (finish, result, level-up, card), titles, guest events and the harvest list.
 	public class ParkWorkTests
 	{
-		const string Soft2 = "tap 577 36\nwait 30\n";
-		static readonly string ToMap = "wait 100\ntap 320 463\nwait 10\ntype ｽｺﾔｶ自然公園\nwait 290\n" + K("Return", 20, 2) + "wait 250\n" + K("Return", 20, 3);
-		// 花畑カード on the wasteland right of the cursor, then 行動 ▸ 作業 ▸ 花の手入れ there.
-		static readonly string Flower = ToMap + Soft2 + K("Return", 20, 4) + K("RightArrow", 10) + K("Return", 60) + "wait 200\n" + K("Return", 60) + "wait 30\n" + K("Return", 20);
-		static readonly string FlowerWork = Flower + Soft2 + K("DownArrow", 5, 2) + K("Return", 20, 5);
+		// 花畑カード on the wasteland right of the cursor (dump: the new panel's announcement), then
+		// 行動 ▸ 作業 ▸ 花の手入れ there (dump: the work started and paid for).
+		static readonly string Flower = ToMap + Soft2 + K("Return", 20, 4) + K("RightArrow", 10) + K("Return", 60) + "wait 200\ndump\n" + K("Return", 60) + "wait 30\n" + K("Return", 20);
+		static readonly string FlowerWork = Flower + Soft2 + K("DownArrow", 5, 2) + K("Return", 20, 5) + "dump\n";
 
 		[Fact]
-		public void AWorkInProgressRefusesASecondOneAndFinishesAWeekLater()
+		public void AFlowerFieldsWorkStartsRefusesASecondOneAndFinishesAWeekLater()
 		{
 			// 行動 ▸ 作業 again on the same tile, back to the map, then a week.
 			string[] d = Dumps(Play.Run("park", FlowerWork + Soft2 + K("Return", 20, 4) + "dump\n" + Soft2 + "wait 450\ndump\n", Play.NewDir(), "http://127.0.0.1:1"));
-			Assert.Contains("\"花畑(工事中)\"", d[0]);
-			Assert.Contains("\"すでに工事中です\"", d[0]);
-			Assert.Contains("\"花の手入れが完了\"", d[1]);
+			Assert.Contains("\"新パネル\"", d[0]);
+			// With the flower field, its work opens: a second line says so.
+			Assert.Contains("\"「花畑」が誕生しました\"", d[0]);
+			Assert.Contains("\"新しい工事ができます\"", d[0]);
+			Assert.Contains("\"299,000円\"", d[1]);
+			Assert.Contains("\"花の手入れを開始しました\"", d[1]);
+			Assert.Contains("\"花畑(工事中)\"", d[2]);
+			Assert.Contains("\"すでに工事中です\"", d[2]);
+			Assert.Contains("\"花の手入れが完了\"", d[3]);
 			// The gain (300, times a random bonus) on the 人気 row.
-			Assert.Matches("\\(550,430,1,1\\) \"\\+[0-9]+\"", d[1]);
+			Assert.Matches("\\(550,430,1,1\\) \"\\+[0-9]+\"", d[3]);
 		}
 
 		[Fact]
@@ -40,9 +45,9 @@ namespace Game.Tests
 		public void TheWorkEndRaisesThePanelsLevelAndMakesACard()
 		{
 			string[] d = Dumps(Play.Run("park", FlowerWork + "wait 450\n" + K("Return", 80) + "dump\n" + K("Return", 30) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
-			Assert.Contains("\"レベルアップ\"", d[0]);
-			Assert.Contains("\"花畑2\"", d[0]);
-			Assert.Contains("\"カードが発生しました\"", d[1]);
+			Assert.Contains("\"レベルアップ\"", d[2]);
+			Assert.Contains("\"花畑2\"", d[2]);
+			Assert.Contains("\"カードが発生しました\"", d[3]);
 		}
 
 		// The info office's first service (guests come for it), then the news.
@@ -90,10 +95,10 @@ namespace Game.Tests
 		{
 			// Three weeks after the card, the menu's 収穫 row (added once something is harvested) and its list.
 			string[] d = Dumps(Play.Run("park", Flower + "wait 600\n" + Soft2 + "dump\n" + K("DownArrow", 5, 3) + K("Return", 20) + "dump\n", Play.NewDir(), "http://127.0.0.1:1"));
-			Assert.Contains("(66.5,220.8,1,1) \"収穫\"", d[0]);
-			Assert.Contains("\"収穫数\"", d[1]);
-			Assert.Contains("(71.8,377.7,1,1) \"花\"", d[1]);
-			Assert.Contains("\"3個\"", d[1]);
+			Assert.Contains("(66.5,220.8,1,1) \"収穫\"", d[1]);
+			Assert.Contains("\"収穫数\"", d[2]);
+			Assert.Contains("(71.8,377.7,1,1) \"花\"", d[2]);
+			Assert.Contains("\"3個\"", d[2]);
 		}
 	}
 }
