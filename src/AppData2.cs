@@ -271,13 +271,27 @@ public class AppData2 {
 				StreamUtil2.writeInt( bw, SAVE_VERSION );
 				save_.toByteArray( bw );
 				userData_.serialize( bw );
-				foreach( AreaData d in areaData_ ) d.serialize( bw );
-				foreach( StageData d in stageData_ ) d.serialize( bw );
-				foreach( CatData d in catData_ ) d.serialize( bw );
-				foreach( ItemData d in itemData_ ) d.serialize( bw );
-				foreach( AdviceData d in adviceData_ ) d.serialize( bw );
-				foreach( BaseBillingData d in baseBillingData_ ) d.serialize( bw );
-				foreach( BillingData d in billingData_ ) d.serialize( bw );
+				foreach( AreaData d in areaData_ ){
+					d.serialize( bw );
+				}
+				foreach( StageData d in stageData_ ){
+					d.serialize( bw );
+				}
+				foreach( CatData d in catData_ ){
+					d.serialize( bw );
+				}
+				foreach( ItemData d in itemData_ ){
+					d.serialize( bw );
+				}
+				foreach( AdviceData d in adviceData_ ){
+					d.serialize( bw );
+				}
+				foreach( BaseBillingData d in baseBillingData_ ){
+					d.serialize( bw );
+				}
+				foreach( BillingData d in billingData_ ){
+					d.serialize( bw );
+				}
 				bw.Flush();
 				return ms.ToArray();
 			}
@@ -296,13 +310,27 @@ public class AppData2 {
 			StreamUtil2.readInt( br );
 			save_.load( br );
 			userData_.deserialize( br );
-			foreach( AreaData d in areaData_ ) d.deserialize( br );
-			foreach( StageData d in stageData_ ) d.deserialize( br );
-			foreach( CatData d in catData_ ) d.deserialize( br );
-			foreach( ItemData d in itemData_ ) d.deserialize( br );
-			foreach( AdviceData d in adviceData_ ) d.deserialize( br );
-			foreach( BaseBillingData d in baseBillingData_ ) d.deserialize( br );
-			foreach( BillingData d in billingData_ ) d.deserialize( br );
+			foreach( AreaData d in areaData_ ){
+				d.deserialize( br );
+			}
+			foreach( StageData d in stageData_ ){
+				d.deserialize( br );
+			}
+			foreach( CatData d in catData_ ){
+				d.deserialize( br );
+			}
+			foreach( ItemData d in itemData_ ){
+				d.deserialize( br );
+			}
+			foreach( AdviceData d in adviceData_ ){
+				d.deserialize( br );
+			}
+			foreach( BaseBillingData d in baseBillingData_ ){
+				d.deserialize( br );
+			}
+			foreach( BillingData d in billingData_ ){
+				d.deserialize( br );
+			}
 		}
 	}
 
@@ -536,13 +564,22 @@ public class AppData2 {
 	}
 
 	public MyFormBase2 getTopForm() {
-		touchForms_.RemoveAll( f => f == null );
+		for( int i = touchForms_.Count - 1; i >= 0; i-- ){
+			if( touchForms_[ i ] == null ){
+				touchForms_.RemoveAt( i );
+			}
+		}
 		return touchForms_.Count == 0 ? null : touchForms_[ touchForms_.Count - 1 ];
 	}
 
 	// ゲーム画面のフォームがあるか
 	public bool isExistMainForm() {
-		return touchForms_.Exists( f => f != null && f.formId_ == FORMID_GAME );
+		foreach( MyFormBase2 f in touchForms_ ){
+			if( f != null && f.formId_ == FORMID_GAME ){
+				return true;
+			}
+		}
+		return false;
 	}
 
 	public void pushConnectErrorDialog() {
