@@ -494,9 +494,12 @@ public class Block : MonoBehaviour
 				
 				// 自分のindexを見つける
 				int myIndex = blockManager.collision_blockList_high_.Count-1;
-				// Unlike the horizontal case, a null entry is not skipped while searching for this
+				// As in the horizontal case, a null entry is skipped while searching for this
 				// block's own index.
 				for (int i=0; i<blockManager.collision_blockList_high_.Count; i++) {
+					if (blockManager.collision_blockList_high_[i] == null) {
+						continue;
+					}
 					if( id_ == blockManager.collision_blockList_high_[i].id_ ) {
 						myIndex = i;
 						break;
