@@ -110,7 +110,10 @@ public class GameCanvas : MonoBehaviour
 
 	public static GameCanvas getInstance(bool make) {
 		if(instance_ == null && make) {
-			instance_ = new GameCanvas();
+			instance_ = (GameCanvas)FindObjectOfType(typeof(GameCanvas));
+			if(instance_ == null) {
+				instance_ = new GameObject("Main Camera", typeof(Camera)).AddComponent<GameCanvas>();
+			}
 		}
 		return instance_;
 	}
