@@ -393,10 +393,9 @@ public class AppData2 {
 	public bool resultClear_;
 	public int resultScore_, resultCoin_, resultCombo_;
 
-	// ゲーム終了時: プレイヤーのネコの成績を覚える。ライバルがゴールしたとき (ints[21]) はクリアではない
+	// ゲーム終了時: プレイヤーのネコの成績を覚える
 	public void setResultData( bool clear ) {
 		Character cat = Character.getUserCat();
-		clear = clear && save_.ints[ 21 ] == cat.id_;
 		setResultScore( clear, cat.score_[ 0 ], cat.gameValue_[ Character.GAMEVALUE_COIN ], clear ? 1 : 0, cat.gameValue_[ Character.GAMEVALUE_COMBO_MAX ], save_.ints[ 19 ] );
 	}
 

@@ -860,6 +860,7 @@ public class GameManager : MonoBehaviour
 							Character.getUserCat().gameValue_[STATE_GAMECLEAR_P02_DISPTEXT] ++;
 							apdat_.setResultData(false);
 							apdat_.moveScene(2);
+							changeState(STATE_GAMECLEAR_P04_NON_PROC);
 						}
 						}
 				}
@@ -1068,7 +1069,7 @@ public class GameManager : MonoBehaviour
 					
 						if(ch)
 						{
-								AppData2.getInstance().setResultData(true);
+								AppData2.getInstance().setResultData(Character.getUserCat().id_ == pr.id_);
 								//リザルトへ行かずホームへ
 							if(sceneNotToResult)
 							{

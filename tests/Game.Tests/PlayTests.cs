@@ -162,6 +162,23 @@ namespace Game.Tests
 			Assert.Equal(apdat.save_.ints[26], stage.highScore_);
 			Assert.Equal(StageData.STATE_FINDED, apdat.getStageData(1, 2).state_);
 		}
+
+		// The rival passing the goal first ends the round with the game-over banner; its result is
+		// no clear, so the stage stays unclear.
+		[Fact]
+		public void ARivalReachingTheGoalFirstLeavesTheStageUnclear()
+		{
+			var output = new StringBuilder();
+			Runner r = InProcess(output);
+			UnityEngine.EngineHost.LoadSceneNow("GameMain");
+			r.Run(new System.IO.StringReader("wait 400\n"));
+			Character rival = CharacterManager.getInstance().characterList_.First(c => c != Character.getUserCat());
+			rival.transform.position = new UnityEngine.Vector3(0, GameManager.getInstance().getGoalPy() + 1, 0);
+			r.Run(new System.IO.StringReader("wait 600\ndump\n"));
+			string result = Play.LastDump(output.ToString());
+			Assert.Contains("ステージ1-1 ゲームオーバー", result);
+			Assert.False(AppData2.getInstance().getStageData(1, 1).isClear_);
+		}
 	
 		// Pause (top right), リトライ, ＯＫ: the round starts again from the start floor, no heart spent.
 		[Fact]
