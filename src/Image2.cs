@@ -143,7 +143,7 @@ public class Image2 {
   {
     if(optimizeAccess_ != null) {
       byte a = optimizeAccess_[(by * optimizeWidthNum_ + bx) * optimizePass_ + passIndex];
-      if(a != -1) {
+      if(a != 0xFF) {
         return getOptimize((a & 128) == 0 ? 0 : 1, a & 127);
       }
     } else if(optimizeAccessL_ != null) {
@@ -176,7 +176,7 @@ public class Image2 {
     int o = index * OPT_END;
     int[] ret = getOptimize_result;
     if(type == 0) {
-      ret[OPT_REF]  = optimize_[o + OPT_REF];
+      ret[OPT_REF]  = (sbyte)optimize_[o + OPT_REF];
       ret[OPT_X]    = optimize_[o + OPT_X] & 255;
       ret[OPT_Y]    = optimize_[o + OPT_Y] & 255;
       ret[OPT_SRCX] = optimize_[o + OPT_SRCX] & 255;
@@ -202,7 +202,7 @@ public class Image2 {
   public int[] getOptimizeSeb(int index) {
     int o = index * OPTSEB_END;
     int[] ret = getOptimizeSeb_result;
-    if(optimizeSeb_[o] != -1) {
+    if(optimizeSeb_[o] != 0xFF) {
       ret[OPTSEB_U] = optimizeSeb_[o + OPTSEB_U] & 255;
       ret[OPTSEB_V] = optimizeSeb_[o + OPTSEB_V] & 255;
       ret[OPTSEB_W] = optimizeSeb_[o + OPTSEB_W] & 255;
@@ -312,11 +312,11 @@ public class Image2 {
 
     // Clamps the color count so the copy stays inside both palettes, e.g. 10 palette colors at
     // offset 4 leave 6. A null info leaves the image unchanged.
-    if(imageOffset + colors > palette.Length / 3) {
-      colors = palette.Length / 3 - imageOffset;
+    if(paletteOffset + colors > palette.Length / 3) {
+      colors = palette.Length / 3 - paletteOffset;
     }
-    if(paletteOffset + colors > info[1]) {
-      colors = info[1] - paletteOffset;
+    if(imageOffset + colors > info[1]) {
+      colors = info[1] - imageOffset;
     }
     // The image is changed in place and is also returned.
     Array.Copy(palette, paletteOffset * 3, image, info[0] + imageOffset * 3, colors * 3);
