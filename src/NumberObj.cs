@@ -103,7 +103,7 @@ public class NumberObj : MonoBehaviour
 		setNumber( spriteId, pos, number, digitMax, padding, anchor, isDispZero, 0 );
 	}
 	/// <summary>
-	/// Every call creates digitMax new digit sprites under this object and adds them to
+	/// Every call replaces the digit sprites under this object with digitMax new ones in
 	/// numberObjList_. getNumberList walks that list but scales by digitMax_, so the two must
 	/// match.
 	/// </summary>
@@ -125,6 +125,14 @@ public class NumberObj : MonoBehaviour
 		isDispZero_ = isDispZero;
 		isAllPoint_ = false;
 		type_ = type;
+		for( int i = numberObjList_.Count - 1 ; i >= 0; --i ){
+			Destroy( numberObjList_[i] );
+		}
+		numberObjList_.Clear();
+		if( markObj_ != null ){
+			Destroy( markObj_ );
+			markObj_ = null;
+		}
 		for( int i = 0 ; i < digitMax; ++i )
 		{
 			// 数字オブジェクトの生成
