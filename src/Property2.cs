@@ -151,7 +151,7 @@ public class Property2 {
 			for (int i = 0; i < size; i++) {
 				// Each nested property is loaded over a copy of the one already present, so fields
 				// absent from the stream keep their previous contents.
-				Property2 tmp = new Property2(pros[i]);
+				Property2 tmp = new Property2(i < pros.GetLength(0) ? pros[i] : null);
 				tmp.load(StreamUtil2.read(br, true));
 				if (0 <= i && i < pros.GetLength(0)) {
 					pros[i] = tmp;
