@@ -218,6 +218,7 @@ public class ResourceManager2 {
     seb_pathes = null;
 
     for(int i=0; i<list_[RES_SOUND].GetLength(0); ) {
+      if(!checkFileEffective(list_[RES_SOUND][i])) { i++; loadCnt_++; continue; }
       string name = getFileName(list_[RES_SOUND][i]);
       string[] names = StringUtil2.split(name, ",");
       name = names[0];
