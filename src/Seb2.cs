@@ -367,10 +367,6 @@ public class Seb2 {
 		// when the next key is reached.
 		sprite[SP_REVERS_U] = sp1[SP_REVERS_U];
 		sprite[SP_REVERS_V] = sp1[SP_REVERS_V];
-		sprite[SP_U] = sp1[SP_U];
-		sprite[SP_V] = sp1[SP_V];
-		sprite[SP_W] = sp1[SP_W];
-		sprite[SP_H] = sp1[SP_H];
 		sprite[SP_BLEND] = sp1[SP_BLEND];
 		sprite[SP_COLOR] = sp1[SP_COLOR];
 
@@ -488,10 +484,6 @@ public class Seb2 {
 		sprite[SP_TRANS_Y] = sp1[SP_TRANS_Y] + (sp2[SP_TRANS_Y] - sp1[SP_TRANS_Y]) * 4096 / frame1 * frame2 / 4096;
 		sprite[SP_REVERS_U] = sp1[SP_REVERS_U];
 		sprite[SP_REVERS_V] = sp1[SP_REVERS_V];
-		sprite[SP_U] = sp1[SP_U];
-		sprite[SP_V] = sp1[SP_V];
-		sprite[SP_W] = sp1[SP_W];
-		sprite[SP_H] = sp1[SP_H];
 		sprite[SP_BLEND] = sp1[SP_BLEND];
 		sprite[SP_COLOR] = sp1[SP_COLOR];
 
@@ -525,9 +517,9 @@ public class Seb2 {
 		} else {
 			// In the compact form texture and offsets are signed bytes, while u, v, w and h are
 			// masked to 0-255.
-			sprite[SP_TEX_ID] = spriteBuffer_[offset + SPBUF_TEX];
-			sprite[SP_TRANS_X] = spriteBuffer_[offset + SPBUF_X];
-			sprite[SP_TRANS_Y] = spriteBuffer_[offset + SPBUF_Y];
+			sprite[SP_TEX_ID] = (sbyte)spriteBuffer_[offset + SPBUF_TEX];
+			sprite[SP_TRANS_X] = (sbyte)spriteBuffer_[offset + SPBUF_X];
+			sprite[SP_TRANS_Y] = (sbyte)spriteBuffer_[offset + SPBUF_Y];
 			sprite[SP_U] = spriteBuffer_[offset + SPBUF_U] & 0xff;
 			sprite[SP_V] = spriteBuffer_[offset + SPBUF_V] & 0xff;
 			sprite[SP_W] = spriteBuffer_[offset + SPBUF_W] & 0xff;
