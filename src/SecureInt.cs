@@ -55,8 +55,14 @@ public class SecureInt : SecureNumber {
 				dstArray[i] = new SecureInt();
 			}
 		}
-		for (int i = 0; i < length; i++) {
-			dstArray[dstIndex + i].set(srcArray[srcIndex + i]);
+		if (srcArray == dstArray && srcIndex < dstIndex) {
+			for (int i = length - 1; i >= 0; i--) {
+				dstArray[dstIndex + i].set(srcArray[srcIndex + i]);
+			}
+		} else {
+			for (int i = 0; i < length; i++) {
+				dstArray[dstIndex + i].set(srcArray[srcIndex + i]);
+			}
 		}
 	}
 
