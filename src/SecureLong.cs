@@ -81,6 +81,14 @@ public class SecureLong : SecureNumber
 				dstArray[i] = new SecureLong();
 			}
 		}
+		if (srcArray == dstArray && srcIndex < dstIndex)
+		{
+			for (int i = length - 1; i >= 0; i--)
+			{
+				dstArray[dstIndex + i].set(srcArray[srcIndex + i]);
+			}
+			return;
+		}
 		for (int i = 0; i < length; i++)
 		{
 			dstArray[dstIndex + i].set(srcArray[srcIndex + i]);
