@@ -74,7 +74,7 @@ public class EndingForm : MyFormBase2 {
 		bool move = false;
 		// The screen moves on when the ending sound finishes, after a frame cap, or on a tap once
 		// 300 frames have passed.
-		if( ending_se_ != null && ending_se_.clip != null && ending_se_.time >= ending_se_.clip.length ){
+		if( ending_se_ != null && ending_se_.clip != null && ( !ending_se_.isPlaying || ending_se_.time >= ending_se_.clip.length ) ){
 			move = true;
 		}
 

@@ -89,7 +89,7 @@ public class SoundManager2 : SingletonMonoBehaviour<SoundManager2>
 		void Update()
 		{  
 				// ジングルの再生が終わったらBGMの音量を戻す
-				if ( jingle_ != null && jingle_.clip != null && jingle_.time >= jingle_.clip.length ) {
+				if ( jingle_ != null && jingle_.clip != null && ( !jingle_.isPlaying || jingle_.time >= jingle_.clip.length ) ) {
 						setJingle( null, null );
 				}  
 		}
