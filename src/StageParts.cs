@@ -58,7 +58,7 @@ public class StageParts : MonoBehaviour
 			
 		//右端
 		public float getRightWallX(){
-			// The right wall sits 0.1 beyond half the width, so the two walls are not symmetric.
-			return (gameWidth_ / 2.0f) + 0.1f;
+			// The right wall sits at half the width, mirroring the left wall.
+			return (gameWidth_ / 2.0f);
 		}
 }
