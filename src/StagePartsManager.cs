@@ -151,7 +151,7 @@ public class StagePartsManager : MonoBehaviour {
 		//ステージパーツを削除する
 		if (stagePartsList_ != null && stagePartsList_.Count > 0) {
 			for (int i = stagePartsList_.Count - 1; i >= 0; i--) {
-				GameObject.Destroy (stagePartsList_ [i]);
+				GameObject.Destroy (stagePartsList_ [i].gameObject);
 			}
 			stagePartsList_.Clear ();
 		}
