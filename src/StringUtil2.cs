@@ -30,20 +30,25 @@ public class StringUtil2
     }
 
     /// <summary>
-    /// Replaces every occurrence, searching again from the start after each replacement.
+    /// Replaces every occurrence, searching again just after each inserted replacement.
     /// </summary>
     public static string replace(string value, string oldStr, string newStr)
     {
-
+        if (oldStr.Length == 0)
+        {
+            return value;
+        }
+        int start = 0;
         for (; ; )
         {
-            int index = value.IndexOf(oldStr);
+            int index = value.IndexOf(oldStr, start);
             if (index == -1)
             {
                 break;
             }
 
             value = value.Substring(0, index) + newStr + value.Substring(index + oldStr.Length);
+            start = index + newStr.Length;
         }
         return value;
     }
@@ -184,7 +189,7 @@ public class StringUtil2
             return null;
         }
         // Splits on '\n' only, so a '\r' before it stays at the end of the line.
-        return data.text.Split("\n"[0]);
+        return data.text.Split(new char[] { "\n"[0] }, zeroSkip ? System.StringSplitOptions.RemoveEmptyEntries : System.StringSplitOptions.None);
     }
 
     /// <summary>
