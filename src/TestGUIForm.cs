@@ -110,6 +110,8 @@ public class TestGUIForm : MyFormBase2
 
 		float para = 1.0f;
 
+		org_label_font_size = gui_skin.label.fontSize;
+		org_btn_font_size = gui_skin.button.fontSize;
 		gui_skin.label.fontSize = MANUAL_FONT_SIZE;
 		GUI.skin = gui_skin;
 
@@ -159,8 +161,8 @@ public class TestGUIForm : MyFormBase2
 		}
 		GUI.EndScrollView();
 
-		// Restores font sizes captured in org_label_font_size and org_btn_font_size; if those
-		// fields were never set they are zero.
+		// Restores font sizes captured in org_label_font_size and org_btn_font_size before the
+		// label size was overridden.
 		gui_skin.label.fontSize = org_label_font_size;
 		gui_skin.button.fontSize = org_btn_font_size;
 
