@@ -222,12 +222,16 @@ namespace appli.obj
 
 			for (int i = 0; i < eventNum.Length; i++)
 			{
-				// ERR_NUM means no fixed rank was given. In that case every ranking's number is
-				// drawn from the band of the highest tier reached in getRankList.
+				// ERR_NUM means no fixed rank was given. In that case every ranking without a fixed
+				// rank has its number drawn from the band of the highest tier reached in getRankList.
 				if (eventNum[i] == AppData.ERR_NUM)
 				{
 					for (int j = 0; j < getRankList.Length; j++)
 					{
+						if (j < eventNum.Length && eventNum[j] != AppData.ERR_NUM)
+						{
+							continue;
+						}
 						var work = getRankList[j];
 						if (work[Ranking.COM_RANK_IN_1] == AppData.YES)
 						{
