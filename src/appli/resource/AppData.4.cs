@@ -632,12 +632,13 @@ namespace appli.resource
             }
             catch (System.Exception)
             {
-                // Any failure outside the per-chunk retry loop returns false, so the next call
-                // starts again from the current state.
+                // Any failure outside the per-chunk retry loop returns false unless the user
+                // declines the retry, so the next call starts again from the current state.
                 mySystem.ui.Dialog errorDialog = new mySystem.ui.Dialog(mySystem.ui.Dialog.DIALOG_YESNO, STRTBL[STR_ERROR]);
                 errorDialog.setText(STRTBL[STR_ERROR_RETRY]);
                 if (errorDialog.show() == mySystem.ui.Dialog.BUTTON_NO)
                 {
+                    return true;
                 }
             }
             return false;
