@@ -269,10 +269,10 @@ namespace appli.resource
 									checkCount++;
 								}
 							}
-							// A parent is chosen only when the group has none: the first chip
+							// A parent is chosen unless the group has exactly one: the first chip
 							// found becomes the parent and the rest are cleared. A group that
-							// already has a parent keeps it.
-							if( checkCount <= 0 ){
+							// already has a single parent keeps it.
+							if( checkCount != 1 ){
 								for( int i= 0; i< resConnect.Count; i++ ){
 									MapChip2 sChip = ((MapChip2)resConnect[i]);
 									
