@@ -73,11 +73,11 @@ namespace appli.resource
                         // Depth is taken from the chip's foot, 14 pixels below its position, so it
                         // compares with the foot-based depth of vehicles and people.
                         int baseY = mapData[i][j].pos.y + 14;
-                        // Row and column are packed into one id using mapData.Length as the
-                        // divisor. The decode in the draw switch must use the same divisor. For
-                        // example, with a length of 10, row 2 and column 3 give 23, which unpacks
-                        // back to 2 and 3.
-                        int id = i * mapData.Length + j;
+                        // Row and column are packed into one id using the row length
+                        // mapData[0].Length as the divisor. The decode in the draw switch must use
+                        // the same divisor. For example, with a row length of 10, row 2 and column
+                        // 3 give 23, which unpacks back to 2 and 3.
+                        int id = i * mapData[0].Length + j;
                         insertGameObject(1, id, mapData[i][j].pos.x, MapChip2.CHIP_SIZE_W, baseY, chipH, false);
                     }
                 }
@@ -148,8 +148,8 @@ namespace appli.resource
                     human.draw(g);
                     break;
                 case 1:
-                    int chipID = obj[GOBJP_ID] / mapData.Length;
-                    int chipID2 = obj[GOBJP_ID] - chipID * mapData.Length;
+                    int chipID = obj[GOBJP_ID] / mapData[0].Length;
+                    int chipID2 = obj[GOBJP_ID] - chipID * mapData[0].Length;
                     mapData[chipID][chipID2].draw(g, AppData.ANGLE_TOP);
                     break;
                 case 2:
