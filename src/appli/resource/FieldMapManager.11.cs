@@ -312,7 +312,7 @@ namespace appli.resource
 							{
 								// add counts only the accepted entries, so they end up contiguous
 								// at the front.
-								workList_[ add ] = i;
+								workList_[ add ] = ii;
 								if( AppData.DEBUG_PRINT ) System.Console.WriteLine( add + ":" + i );
 								
 								add ++;
