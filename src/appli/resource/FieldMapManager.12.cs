@@ -461,16 +461,21 @@ namespace appli.resource
                 this.gc_.drawString(g, "費用", 0x1c, 0x4b);
                 this.gc_.drawString(g, "消費", 0x1c, 90);
                 this.gc_.drawString(g, "客層", 0x1c, 0x69);
-                // tourState uses the same affordability tests as canOpen in proCreateTour. Keep
-                // the two in step, or the confirm button can be shown while SELECT does nothing,
-                // or the reverse.
+                // tourState and tourBlocked together use the same tests as canOpen in
+                // proCreateTour. Keep them in step, or the confirm button can be shown while
+                // SELECT does nothing, or the reverse.
                 int tourState = TOUR_ALL_OK;
+                bool tourBlocked = false;
                 for (int j = 0; j < this.ap_.tourList[this.tourSelectList_[this.tourSelectFocus_]].openScript.Length; j++)
                 {
                     int[] script = this.ap_.tourList[this.tourSelectList_[this.tourSelectFocus_]].openScript[j];
                     if (script[0] < 0)
                     {
                         continue;
+                    }
+                    if ((PanelData.harvestTypeList[script[0]] == PanelData.HARVEST_TYPE_SIGHTSEEING) && ((script[1] * this.tourOpenTime_[this.tourOpenTimeFocus_]) > this.ap_.player.harvestList[script[0]][0]))
+                    {
+                        tourBlocked = true;
                     }
                     if (PanelData.harvestTypeList[script[0]] == PanelData.HARVEST_TYPE_FOOD)
                     {
@@ -508,6 +513,11 @@ namespace appli.resource
                 {
                     this.gc_.drawImage(g, this.ap_.getCommonImg(AppData.COMMON_IMG_HARVEST_ICON), 0x2d, 0x6d, 0x30, 0, 0x10, 0x10);
                     this.gc_.setColor(g, MyCanvas.DEFAULT_COLOR_BLACK);
+                    if (this.getMapChip().getEventType() != this.ap_.tourList[this.tourSelectList_[this.tourSelectFocus_]].openPanel[0])
+                    {
+                        this.gc_.setColor(g, MyCanvas.DEFAULT_COLOR_GRAY);
+                        tourBlocked = true;
+                    }
                     this.gc_.drawString(g, this.ap_.panelEventList[this.ap_.tourList[this.tourSelectList_[this.tourSelectFocus_]].openPanel[0]].defName + "限定ツアー", 60, 0x7a);
                 }
                 if ((this.ap_.tourList[this.tourSelectList_[this.tourSelectFocus_]].openPrice * this.tourOpenTime_[this.tourOpenTimeFocus_]) <= this.ap_.player.haveMoney)
@@ -596,14 +606,14 @@ namespace appli.resource
                 this.gc_.drawAnchorString(g, MyCanvas.commaSeparate(this.ap_.tourList[this.tourSelectList_[this.tourSelectFocus_]].guestPrice) + "円", 0x27, 140, 0x33, 0, MyCanvas.ANCHOR_RIGHT);
                 this.gc_.drawAnchorString(g, this.ap_.tourList[this.tourSelectList_[this.tourSelectFocus_]].guestPopular, 0x9a, 140, 0x26, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
                 this.gc_.setOffsetPos(windowPos[0], windowPos[1]);
-                if ((tourState == TOUR_ALL_OK) && (this.tourFocus_ == 2))
+                if ((tourState == TOUR_ALL_OK) && !tourBlocked && (this.tourFocus_ == 2))
                 {
                     this.gc_.setColor(g, MyCanvas.DEFAULT_CURSOR_COLOR);
                     int[] buttonPos = MyCanvas.getAnchorPos(0x34, 0x10, 0, ((((((windowH - 0x10) - 2) + 1) - 1) - 3) + 1) + 2 - 1 - 1, windowW, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
                     this.gc_.fillRect(g, buttonPos[0], buttonPos[1], 0x34, 0x10);
                     AppData.drawFingerSelectArrow(g, AppData.ANGLE_LEFT, true, 0x7e, 0x95);
                 }
-                if (tourState == TOUR_ALL_OK)
+                if ((tourState == TOUR_ALL_OK) && !tourBlocked)
                 {
                     this.gc_.setColor(g, MyCanvas.DEFAULT_COLOR_BLACK);
                     this.gc_.drawAnchorString(g, AppData.STRTBL[AppData.STR_KETTEI], 0, ((windowH - 3) - 2) - 3 + 2, windowW, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
@@ -629,7 +639,10 @@ namespace appli.resource
                     {
                         index = 2;
                     }
-                    this.gc_.drawAnchorString(g, shortNames[index] + "が足りません", 0, ((windowH - 3) - 2) - 3 + 2, windowW, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
+                    if (tourState != TOUR_ALL_OK)
+                    {
+                        this.gc_.drawAnchorString(g, shortNames[index] + "が足りません", 0, ((windowH - 3) - 2) - 3 + 2, windowW, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
+                    }
                 }
                 this.gc_.setOffsetPos(0, 0);
             }
