@@ -682,7 +682,7 @@ namespace appli.resource
                     }
                 }
             }
-            else if (tmpScr.badEventScript[0][0] < 0)
+            else if (tmpScr.badEventScript[0][0] >= 0)
             {
                 int rand = this.gc_.getRandInt(101);
                 // A first roll above 95 runs the bad script. Otherwise a second roll of 50 or less
