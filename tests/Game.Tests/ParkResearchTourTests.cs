@@ -73,5 +73,19 @@ namespace Game.Tests
 			Assert.Contains("\"フナを1匹釣ると\"", d[6]);
 			Assert.Contains("\"新しいツアー釣りツアーが\"", d[7]);
 		}
+
+		// A research whose end has no window to show (no end rows) still runs its bonus: tours open.
+		[Fact]
+		public void AResearchEndingWithNoWindowStillRunsItsBonus()
+		{
+			Host.Runner r = Host.Games.Start("park", Play.NewDir());
+			r.Output = null;
+			r.Run(new System.IO.StringReader(ToMap));
+			appli.resource.AppData ap = appli.resource.AppData.getInstance();
+			ap.researchList[0].endScript = new int[0][];
+			r.Run(new System.IO.StringReader(Research));
+			Assert.Equal(1, ap.player.openResearch[0][1]);
+			Assert.Equal(appli.resource.AppData.YES, ap.player.stateList[appli.obj.Player.STATE_TOUR_OPEN]);
+		}
 	}
 }

@@ -470,10 +470,14 @@ namespace appli.resource {
 							EventWindow ew=(EventWindow)_tmpList[i];
 							ap_.subEvent.Add(ew);
 						}
-						// The last queued window leads to PRO_RESEARCH_END, where the bonus
-						// scripts run for every research marked in column 5.
-						EventWindow ew2=(EventWindow)ap_.subEvent[ap_.subEvent.Count-1];
-						ew2.afterExeNum=PRO_RESEARCH_END;
+						// The last queued window, or this step when none is queued, leads to
+						// PRO_RESEARCH_END, where the bonus scripts run for every research marked in column 5.
+						if (0<ap_.subEvent.Count) {
+							EventWindow ew2=(EventWindow)ap_.subEvent[ap_.subEvent.Count-1];
+							ew2.afterExeNum=PRO_RESEARCH_END;
+						} else {
+							proExeNum_=PRO_RESEARCH_END;
+						}
 						return GO_TO_THIS;
 					}
 					
