@@ -472,7 +472,10 @@ namespace appli.resource {
                 //　上昇終了
                 if (gc_.getKeyD(MyCanvas.KEY_SELECT)) {
                     //　実際にプラスする
-                    MapChip2 mp = getMapChip(workEndArrayPos_.x, workEndArrayPos_.y);
+                    MapChip2 mp = getParentPanel(workEndArrayPos_.x, workEndArrayPos_.y);
+                    if (mp == null) {
+                        mp = getMapChip(workEndArrayPos_.x, workEndArrayPos_.y);
+                    }
 
                     // The level and the open work list are captured before the stats are added.
                     // Comparing against them afterwards is how a level-up and newly opened jobs
