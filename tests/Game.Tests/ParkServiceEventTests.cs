@@ -23,15 +23,19 @@ namespace Game.Tests
 		}
 
 		// The pond (two up, one right): a pond's change-fish screen has three kinds' slots; a kind
-		// added takes one.
+		// added takes one and adds its share to the pond's 人気, 環境 and 知名度; taken out again
+		// (its slot, はい), it frees the slot and takes its share back.
 		[Fact]
 		public void APondStocksUpToThreeKindsOfFish()
 		{
 			string[] d = Dumps(Play.Run("park", NewGame + K("UpArrow", 5, 2) + K("RightArrow") + K("Return", 10) + K("DownArrow") + K("Return", 10)
-				+ "dump\n" + K("Return", 10, 2) + "dump\n", Play.NewDir(), Url));
+				+ "dump\n" + K("Return", 10, 2) + "dump\n" + K("Return", 10) + K("LeftArrow") + K("Return", 10) + "dump\n", Play.NewDir(), Url));
 			Assert.Contains("\"3種追加できます\"", d[0]);
 			Assert.Contains("(87.8,383,1,1) \"フナ\"", d[1]);
 			Assert.Contains("\"2種追加できます\"", d[1]);
+			Assert.Contains("(188.9,845.9,1,1) \"1\"", d[1]);
+			Assert.Contains("\"3種追加できます\"", d[2]);
+			Assert.Contains("(188.9,845.9,1,1) \"0\"", d[2]);
 		}
 
 		// Month 7, week 3: the card shop comes; Return buys the focused card (20,000円), the right

@@ -811,10 +811,11 @@ namespace appli.resource
 
                                     Fish nowFish = ap_.defFishData[changeParam[MapChip2.SET_FISH_INFO_FISH_ID]];
                                     // Removing a species takes back its per-fish parameters
-                                    // multiplied by its current count.
-                                    selectPanel_.defParamSightseeing -= nowFish.addParamSightseeing * changeParam[MapChip2.SET_FISH_INFO_FISH_NUM];
-                                    selectPanel_.defParamNature -= nowFish.addParamNature * changeParam[MapChip2.SET_FISH_INFO_FISH_NUM];
-                                    selectPanel_.defPramaPopular -= nowFish.addPramaPopular * changeParam[MapChip2.SET_FISH_INFO_FISH_NUM];
+                                    // multiplied by its current count, plus the one share
+                                    // applied at placement.
+                                    selectPanel_.defParamSightseeing -= nowFish.addParamSightseeing * (changeParam[MapChip2.SET_FISH_INFO_FISH_NUM] + 1);
+                                    selectPanel_.defParamNature -= nowFish.addParamNature * (changeParam[MapChip2.SET_FISH_INFO_FISH_NUM] + 1);
+                                    selectPanel_.defPramaPopular -= nowFish.addPramaPopular * (changeParam[MapChip2.SET_FISH_INFO_FISH_NUM] + 1);
 
                                     selectPanel_.setFishInfo.RemoveAt(fishChangeFocus_);
  
