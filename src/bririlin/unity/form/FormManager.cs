@@ -310,7 +310,7 @@ namespace bririlin.unity.form {
 				if(surfaceManager != null) {
 					surfaceManager.doEvents();
 				}
-				if(!pause_) {
+				if(!pause_ && formStack_.Count > 0) {
 					// Resets the continuous-update count on every form below the top, so only the
 					// top form counts consecutive updates.
 					for(int index = 0; index < formStack_.Count - 1; index++) {
@@ -392,8 +392,8 @@ namespace bririlin.unity.form {
 				}
 				// After drawing, the top form goes back to MODE_PREUPDATE unless it is
 				// initialising or finishing, so the next frame runs preUpdate and update again.
-				FormBase currentForm = (FormBase)formStack_.Last();
-				if(currentForm.formProcMode_ != MODE_INIT && currentForm.formProcMode_ != MODE_FINISH) {
+				FormBase currentForm = getTopForm();
+				if(currentForm != null && currentForm.formProcMode_ != MODE_INIT && currentForm.formProcMode_ != MODE_FINISH) {
 					currentForm.formProcMode_ = MODE_PREUPDATE;
 				}
 				// drawSkip() lasts for one frame only.
