@@ -530,6 +530,11 @@ namespace form
 							}
 						} catch (System.Exception)
 						{
+							Dialog dlgErr = new Dialog(Dialog.DIALOG_ERROR, "エラー");
+							dlgErr.setText("エラーが発生しました");
+							dlgErr.show();
+							this.changeState(STATE_MAIN);
+							return true;
 						}
 						Dialog dlg2 = new Dialog(Dialog.DIALOG_INFO, "完了");
 						dlg2.setText("受信完了しました。" + ((!isExit) ? string.Empty : "\nｱﾌﾟﾘを終了します"));
@@ -1138,6 +1143,7 @@ namespace form
 			{
 				if (this.succeed_)
 				{
+					bool restored = false;
 					try
 					{
 						if (7 <= this.recv_.Length && this.recv_[0] == 0x73 && this.recv_[1] == 0x61 && this.recv_[2] == 0x76 && this.recv_[3] == 0x65)
@@ -1164,6 +1170,7 @@ namespace form
 								AppData2.Log("SpForm.cs update_sendSaveData() ch3 errorLine = " + appData.save_.ints[(int)AppData2.Save.DEBUG_3]);
 							}
 							bais.close();
+							restored = true;
 						}
 						else
 						{
@@ -1173,14 +1180,18 @@ namespace form
 							}
 							else
 							{
-								this.pushDialog("xxxxx");
+								this.pushDialog("データに互換性がありません");
 							}
 						}
 					}
 					catch (System.Exception)
 					{
+						this.pushDialog("エラーが発生しました");
 					}
-					this.pushDialog("受信完了しました");
+					if (restored)
+					{
+						this.pushDialog("受信完了しました");
+					}
 				}
 				else
 				{

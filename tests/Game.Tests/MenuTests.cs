@@ -166,5 +166,28 @@ namespace Game.Tests
 			Assert.Equal(money, AppData2.getInstance().getMoney());
 			Assert.Equal(money, Load(other).getMoney());
 		}
+
+		// Data on the server that is no save: the receive says it doesn't fit and not that it is done.
+		[Fact]
+		public void ReceivingDataThatIsNoSaveSaysItDoesNotFit()
+		{
+			GameServer.Server s = Play.Server();
+			using (var http = new System.Net.Http.HttpClient())
+			{
+				http.PostAsync(Play.Url(s) + "/sp?file=save&index=0&date=(1)", new System.Net.Http.ByteArrayContent(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 })).Result.Dispose();
+			}
+			mySystem.common.Config.URL_SP = Play.Url(s) + "/sp?app=1";
+			mySystem.common.Config.URL_VERSIONUP = Play.Url(s) + "/versionup?app=1";
+			mySystem.common.Config.URL_MAINTENANCE = Play.Url(s) + "/maintenance?app=1";
+			Runner r = Games.Start("catjump", Play.NewDir());
+			r.Output = null;
+			r.Frames(1500);
+			form.SpForm.getInstance().proc_sendSaveData(false);
+			r.Frames(600);
+			string received = r.Dump();
+			s.Stop();
+			Assert.Contains("データに互換性がありません", received);
+			Assert.DoesNotContain("受信完了しました", received);
+		}
 	}
 }
