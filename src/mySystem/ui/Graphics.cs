@@ -353,8 +353,8 @@ namespace mySystem.ui
                                 GL.Viewport(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height));
                                 GL.Begin(GL.QUADS);
                                 GL.Color(shapeInfo.color);
-                                drawY = (((Screen.height - (drawY * (float)infoScale) / 100f) - (float)((shapeInfo.h * (float)infoScale) / 100f)));
-                                float left = drawX;
+                                drawY = (((Screen.height - (drawY * (float)infoScale) / 100f - (float)groupY) - (float)((shapeInfo.h * (float)infoScale) / 100f)));
+                                float left = drawX + (float)groupX;
                                 float bottom = drawY - 0.5f;
                                 GL.Vertex3(left, bottom, 0f);
                                 GL.Vertex3(left, bottom + shapeH, 0f);
@@ -624,11 +624,14 @@ namespace mySystem.ui
 
         public void drawScaledImage(Image image, float dx, float dy, float width, float height, int sx, int sy, int swidth, int sheight)
         {
-            // With Config.PRINT off, a null image is queued with no message and then fails later
-            // in OnGUI.
-            if (Config.PRINT && image == null)
+            // With Config.PRINT off, a null image is skipped with no message.
+            if (image == null)
             {
-                Log.println("[drawImage] image=null");
+                if (Config.PRINT)
+                {
+                    Log.println("[drawImage] image=null");
+                }
+                return;
             }
             else if (image != null && image.getImage() == null)
             {
@@ -788,8 +791,10 @@ namespace mySystem.ui
         /// <param name="h">矩形の高さ</param>
         public void clearRect(int x, int y, int w, int h)
         {
+            Color savedColor = color_;
             setColor(WHITE);
             fillRect(x, y, w, h);
+            color_ = savedColor;
         }
 
         protected int width_;
