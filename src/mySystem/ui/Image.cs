@@ -44,8 +44,8 @@ namespace mySystem.ui
 
         public static Image load(InputStream input, bool rgb)
         {
-            // Reads the whole underlying stream in one go, sized by its total length, so the
-            // stream must be at its start.
+            // Reads the whole underlying stream from its start, sized by its total length.
+            input.reader_.BaseStream.Position = 0;
             byte[] data = new byte[input.reader_.BaseStream.Length];
             input.read(data);
             // The rgb flag is not passed on here, and load(byte[], bool) ignores it as well.
