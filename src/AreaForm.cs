@@ -239,7 +239,7 @@ public class AreaForm : MyFormBase2 {
 			// Closed areas get their button collider turned off so they cannot be tapped, and a
 			// question mark is shown instead of the area icon.
 			if( areaData.state_ == AreaData.AREASTATE_CLOSE ){
-				( (Collider2D)obj.collider2D ).enabled = false;
+				obj.collider2D.enabled = false;
 			}
             
 			if( areaData.state_ == AreaData.AREASTATE_CLOSE ){

@@ -37,22 +37,22 @@ public class BitUtil2 : MonoBehaviour {
 
 	// v の bit を ON する
 	public static int on(byte v, byte bit) {
-		return (byte)(v |= bit);
+		return (v |= bit);
 	}
 
 	// v の bit を OFF する
 	public static byte off(byte v, byte bit) {
-		return (byte)(v = (byte)(v & ~bit));
+		return (v = (byte)(v & ~bit));
 	}
 
 	// v の bit を ON する
 	public static short on(short v, short bit) {
-		return (short)(v |= bit);
+		return (v |= bit);
 	}
 
 	// v の bit を OFF する
 	public static short off(short v, short bit) {
-		return (short)(v = (short)(v & ~bit));
+		return (v = (short)(v & ~bit));
 	}
 
 	// byte(high) と byte(low) から int を作る
@@ -87,7 +87,7 @@ public class BitUtil2 : MonoBehaviour {
 	public static long join(int high, int low) {
 		// Masking with a uint constant widens each half without sign extension, so a negative low
 		// half leaves the high half intact.
-		return ((long)(high & 0xFFFFFFFF) << 32 | (long)(low & 0xFFFFFFFF));
+		return ((high & 0xFFFFFFFF) << 32 | (low & 0xFFFFFFFF));
 	}
 
 	// int(value) から int(high) と int(low) を得る

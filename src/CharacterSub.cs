@@ -67,7 +67,7 @@ public class CharacterSub : MonoBehaviour {
 		}
 		
 		fukidashi_[0] = 1;
-		fukidashi_[1] = (int)fukidashiId;
+		fukidashi_[1] = fukidashiId;
 		
 		// Picks a random sprite index from the list for this bubble type.
 		fukidashi_[2] = Character.FUKIDASHI_DATA[fukidashiId][Random.Range(0, Character.FUKIDASHI_DATA[fukidashiId].GetLength(0))];

@@ -1013,7 +1013,7 @@ public class GameManager : MonoBehaviour
 						}
 					
 							////入力可能フレーム
-							time = (int)(ANIME_GAMECLEAR_FIRSTTIME + 40);
+							time = ANIME_GAMECLEAR_FIRSTTIME + 40;
 							time2 = time + 120;
 					}
 					else

@@ -143,7 +143,7 @@ public class ItemManager : MonoBehaviour
 		
 		public void deleteObject(Item2 item){
 			for(int i = itemList_.Count - 1;i >= 0;i--){
-				Item2 target = (Item2)itemList_[i];
+				Item2 target = itemList_[i];
 				if(target.id_ == item.id_){
 					//削除
 					itemList_.RemoveAt(i);
@@ -304,7 +304,7 @@ public class ItemManager : MonoBehaviour
 				
 				for(int j=0;j<posList.Count;j++){
 					
-					Vector3 initpos = (Vector3)posList[j];
+					Vector3 initpos = posList[j];
 					//なんの映像を映すか
 					int[] address_ = StagePartsManager.getAddress(initpos);
 					// Each coin is checked on its own, so shapes crossing the side bounds lose
@@ -365,7 +365,7 @@ public class ItemManager : MonoBehaviour
 			
 			for(int j=0;j<posList.Count;j++){
 				
-				Vector3 initpos = (Vector3)posList[j];
+				Vector3 initpos = posList[j];
 				//なんの映像を映すか
 				int[] address_ = StagePartsManager.getAddress(initpos);
 				if(address_[0] < BlockManager.blockBaseAddressX_[0] || address_[0] > BlockManager.blockBaseAddressX_[1]-1){

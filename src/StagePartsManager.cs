@@ -780,7 +780,7 @@ public class StagePartsManager : MonoBehaviour {
 				float len1 = UtilGame.rateConvert (imax, 0, 100, ROUTELINE_LEN_DIFFICULT_MIN[1], ROUTELINE_LEN_DIFFICULT_MAX[1]);
 
 				float sikitiTargetLine_len = UnityEngine.Random.Range(len0,len1);
-				routePos = new Vector3(priPos.x + sikitiTargetLine_len * (float)Mathf.Cos(sikitiRad), priPos.y + sikitiTargetLine_len * (float)Mathf.Sin(sikitiRad), priPos.z);//座標
+				routePos = new Vector3(priPos.x + sikitiTargetLine_len * Mathf.Cos(sikitiRad), priPos.y + sikitiTargetLine_len * Mathf.Sin(sikitiRad), priPos.z);//座標
 
 				int[] address = getAddress(routePos);
 

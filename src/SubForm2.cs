@@ -625,7 +625,7 @@ public class SubForm2 : MyFormBase2
 			// Holding the Menu key saves a screenshot each frame, named with the current time in
 			// milliseconds.
 			if( Input.GetKey( KeyCode.Menu ) ){
-				Application.CaptureScreenshot( ((long)java.lang.System.currentTimeMillis())+".png");
+				Application.CaptureScreenshot( java.lang.System.currentTimeMillis()+".png");
 			}
 			else if( Input.GetMouseButtonDown(0) ){
 				pop();
@@ -761,7 +761,7 @@ public class SubForm2 : MyFormBase2
 			float noteBtmMargin = 18;
 			float charUpsideDown = 4;
 			AdviceData adviceData = adviceData_;
-			int adviceImg = (int)adviceData.imgIndex_;
+			int adviceImg = adviceData.imgIndex_;
 			Sprite sprite = apdat_.resAdvice_.img[adviceImg];
 			// Height is the image height plus the top margins and 18 per line, plus 4 per gap
 			// between lines. For example, an image 100 high with 4 lines gives 100 + 24 + 72 + 12
@@ -985,7 +985,7 @@ public class SubForm2 : MyFormBase2
 				}
 			}
 			
-			getDrawObjSprite( gameObject, new Vector3( leftTopPos.x + ch5, leftTopPos.y + ch6, leftTopPos.z ), new Vector3( scale_x, scale_y, 1 ), apdat_.resGUI_.img[(int)windowType*9 + ch1], ref objList_ );
+			getDrawObjSprite( gameObject, new Vector3( leftTopPos.x + ch5, leftTopPos.y + ch6, leftTopPos.z ), new Vector3( scale_x, scale_y, 1 ), apdat_.resGUI_.img[windowType*9 + ch1], ref objList_ );
 		}
 	}
 	
@@ -1584,7 +1584,7 @@ public class SubForm2 : MyFormBase2
 				int img1 = isOn && ch6==0 || !isOn && ch6==1? 15: 14;
 				GameObject imgObj = getDrawObjSpriteButton( SPRITEBUTTON_ID_Config2_BUTTON, gameObject, new Vector3( btnX, btnY, drawZ - MANUAL_SPACE_H ), new Vector3( 1*bkBtmRight_height_scale, 1*bkBtmRight_height_scale, 1 ), apdat_.resCom_.img[img1], gameObject, "proc_pushButton_value"+(btnId+1), ref objList_ );
 				imgObj.renderer.enabled = true;
-				int str1_colorId = isOn && ch6==0 || !isOn && ch6==1? (int)TEXTCOLORID_DEFAULT: (int)TEXTCOLORID_GRAY;
+				int str1_colorId = isOn && ch6==0 || !isOn && ch6==1? TEXTCOLORID_DEFAULT: TEXTCOLORID_GRAY;
 				getDrawObjText( gameObject, str1, new Vector3( btnX + 0.2f*bkBtmRight_height_scale, btnY-0.08f*bkBtmRight_height_scale, drawZ-0.3f ), (int)(16*bkBtmRight_height_scale), TextAnchor.UpperCenter, getTextColor(str1_colorId), ref objList_ );
 			}
 		}
@@ -1743,7 +1743,7 @@ public class SubForm2 : MyFormBase2
 		float ch6 = 0;//描画位置
 		float ch7 = 0;
 		
-		CatData catData2 = (CatData)catDataList_[value1_];
+		CatData catData2 = catDataList_[value1_];
 		
 		ch5 = leftTopPos.x + width/2/100;
 		ch6 = drawY + -0.16f;
@@ -1833,7 +1833,7 @@ public class SubForm2 : MyFormBase2
 		float ch6 = 0;//描画位置
 		float ch7 = 0;
 		
-		CatData catData2 = (CatData)apdat_.catData_[0];
+		CatData catData2 = apdat_.catData_[0];
 		
 		ch5 = leftTopPos.x + width/2/100;
 		ch6 = drawY - 0.14f;
@@ -1871,7 +1871,7 @@ public class SubForm2 : MyFormBase2
 		ch_pos_x = ch_pos_x - ch_pos_x_space * (neko_num - 1) / 2.0f;
 		for(int ch8=0;ch8<neko_num;ch8++ ){
 			float ch_pos_x2 = ch_pos_x + ch_pos_x_space * ch8;
-			iconSprite = apdat_.resCat_.img[40*(int)catDataList[ch8].imgIndex_];
+			iconSprite = apdat_.resCat_.img[40*catDataList[ch8].imgIndex_];
 			getDrawObjSprite( gameObject, new Vector3( ch_pos_x2, ch_pos_y, drawZ-0.2f ), new Vector3( 1, 1, 1 ), iconSprite, ref objList_ );
 		}
 		
@@ -1954,7 +1954,7 @@ public class SubForm2 : MyFormBase2
 		float noteUpperMargin = 0.18f;//メモ上端余白
 		
 		AdviceData adviceData = adviceData_;
-		Sprite sprite = apdat_.resAdvice_.img[(int)adviceData.imgIndex_];
+		Sprite sprite = apdat_.resAdvice_.img[adviceData.imgIndex_];
 		
 		float ch_noteHeight = sprite.texture.height / 100.0f;
 		
@@ -1964,7 +1964,7 @@ public class SubForm2 : MyFormBase2
 		ch5 = drawX + width/2/100 - 1.94f*bkBtmRight_height_scale/2;
 		ch6 = drawY - noteUpperMargin*bkBtmRight_height_scale;
 		
-		getDrawObjSprite( gameObject, new Vector3( ch5, ch6, drawZ-MANUAL_SPACE_H ), new Vector3( 1 * bkBtmRight_height_scale, 1 * bkBtmRight_height_scale, 1.0f * bkBtmRight_height_scale ), apdat_.resAdvice_.img[(int)adviceData.imgIndex_], ref objList_ );
+		getDrawObjSprite( gameObject, new Vector3( ch5, ch6, drawZ-MANUAL_SPACE_H ), new Vector3( 1 * bkBtmRight_height_scale, 1 * bkBtmRight_height_scale, 1.0f * bkBtmRight_height_scale ), apdat_.resAdvice_.img[adviceData.imgIndex_], ref objList_ );
 		
 		
 		ch5 = drawX + width/2/100;
@@ -2130,7 +2130,7 @@ public class SubForm2 : MyFormBase2
 					float ch_pos_x = drawX + width/2/100 - ( ch_pos_x_space * (neko_num-1) ) / 2.0f;
 					for(int ch12=0;ch12<neko_num;ch12++ ){
 						float ch_pos_x2 = ch_pos_x + ch_pos_x_space * ch12;
-						iconSprite = apdat_.resCat_.img[40*(int)catDataList[ch12].imgIndex_];
+						iconSprite = apdat_.resCat_.img[40*catDataList[ch12].imgIndex_];
 						getDrawObjSprite( gameObject, new Vector3( ch_pos_x2, textY, drawZ-0.2f ), new Vector3( 1, 1, 1 ), iconSprite, ref objList_ );
 					}
 				}
@@ -2224,7 +2224,7 @@ public class SubForm2 : MyFormBase2
    			ch6 += ch_vec3.y;
 			Sprite iconSprite = null;
 			if( ch8 == 0 ){
-				iconSprite = apdat_.resCat_.img[40*(int)apdat_.catData_[0].imgIndex_];
+				iconSprite = apdat_.resCat_.img[40*apdat_.catData_[0].imgIndex_];
 			}
 			else if( ch8 == 1 ){
 				iconSprite = apdat_.resCom_.img[12];
