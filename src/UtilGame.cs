@@ -88,9 +88,9 @@ public class UtilGame : MonoBehaviour
 		// Each channel is clamped to 0..255 before scaling to 0..1, so out-of-range values
 		// saturate.
 		float norm_r = rateConvert( r , 0 , 255 , 0 , 1 , true );
-		float norm_b = rateConvert( g , 0 , 255 , 0 , 1 , true );
-		float norm_g = rateConvert( b , 0 , 255 , 0 , 1 , true );
-		ret_col = new Color( norm_r , norm_b , norm_g );
+		float norm_g = rateConvert( g , 0 , 255 , 0 , 1 , true );
+		float norm_b = rateConvert( b , 0 , 255 , 0 , 1 , true );
+		ret_col = new Color( norm_r , norm_g , norm_b );
 		
 		return( ret_col );
 	}
