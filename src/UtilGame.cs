@@ -59,8 +59,7 @@ public class UtilGame : MonoBehaviour
 		} else {
 			float x = frame / length;
 			float frame_factor = Mathf.Sin( x * Mathf.PI );
-			float temp = v0 + (v1 - v0) * ( x + edging/100 / Mathf.PI * frame_factor );
-			ret = temp;
+			ret = v0 + (v1 - v0) * ( x + edging/100 / Mathf.PI * frame_factor );
 			// Large edging can push past either end, so the result is clamped between v0 and v1 in
 			// whichever direction they run.
 			if( v0 < v1 ) {
