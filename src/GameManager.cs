@@ -859,7 +859,7 @@ public class GameManager : MonoBehaviour
 						{
 							Character.getUserCat().gameValue_[STATE_GAMECLEAR_P02_DISPTEXT] ++;
 							apdat_.setResultData(false);
-							apdat_.moveScene(2);
+							apdat_.moveScene(AppData2.FORMID_RESULT);
 							changeState(STATE_GAMECLEAR_P04_NON_PROC);
 						}
 						}
@@ -1073,11 +1073,11 @@ public class GameManager : MonoBehaviour
 								//リザルトへ行かずホームへ
 							if(sceneNotToResult)
 							{
-								apdat_.moveScene(4);
+								apdat_.moveScene(AppData2.FORMID_STAGE);
 							}
 							else
 							{
-								apdat_.moveScene(2);
+								apdat_.moveScene(AppData2.FORMID_RESULT);
 							}
 								changeState(STATE_GAMECLEAR_P04_NON_PROC);
 						}

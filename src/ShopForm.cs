@@ -86,7 +86,7 @@ public class ShopForm : MyFormBase2 {
 	// Use this for initialization
 	public void init()
 	{
-		setFormId(3);
+		setFormId(AppData2.FORMID_SHOP);
 		apdat_ = AppData2.getInstance();
 		apdat_.chExistSoundManager();
 		apdat_.push_touchForm(this);

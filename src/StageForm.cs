@@ -30,7 +30,7 @@ public class StageForm : MyFormBase2 {
 	public int frame_;
     // Use this for initialization
     public void init() {
-        setFormId(4);
+        setFormId(AppData2.FORMID_STAGE);
 		apdat_ = AppData2.getInstance();
 		apdat_. chExistSoundManager();
 		apdat_. push_touchForm(this);
@@ -187,7 +187,7 @@ public class StageForm : MyFormBase2 {
     public void push_Button_50_back()
     {
         Debug.Log("TitleForm.cs push_Button_50_back() ch1");
-        apdat_.moveScene( 0 );
+        apdat_.moveScene( AppData2.FORMID_AREA );
 		SoundManager2. Instance. PlaySE(50);
     }
 

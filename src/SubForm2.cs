@@ -604,7 +604,7 @@ public class SubForm2 : MyFormBase2
 			// The note leaves to scene 6 on a tap or after 480 frames.
 			if( Input.GetMouseButtonDown(0) || frame_ >= 480 ){
 				
-				apdat_.moveScene( 6 );
+				apdat_.moveScene( AppData2.FORMID_TITLE );
 			}
 		}
 		else if( type_ == TYPE_BILLING_RETURN ){
@@ -2406,7 +2406,7 @@ public class SubForm2 : MyFormBase2
 			apdat_.saveGame();
 			
 			
-			apdat_.moveScene(1);
+			apdat_.moveScene(AppData2.FORMID_GAME);
 		}
 		else if( type_ == TYPE_SHOP_CONFIRM ){
 			// The confirm window is popped first; proc_buy may then push a sold-out or no-coins
@@ -2423,7 +2423,7 @@ public class SubForm2 : MyFormBase2
 		}
 		else if( type_ == TYPE_DIALOG2_SELECT_AREA ){
 			
-			apdat_.moveSceneNotFade( 0 );
+			apdat_.moveSceneNotFade( AppData2.FORMID_AREA );
 		}
 		else if( type_ == TYPE_DIALOG2_RETRY ){
 			
@@ -2442,11 +2442,11 @@ public class SubForm2 : MyFormBase2
 		}
 		else if( type_ == TYPE_DIALOG2_RETURN_STAGE ){
 			
-			apdat_.moveSceneNotFade( 4 );
+			apdat_.moveSceneNotFade( AppData2.FORMID_STAGE );
 		}
 		else if( type_ == TYPE_DIALOG2_HEART0_MOVESHOP ){
 			
-			apdat_.moveScene( 3 );
+			apdat_.moveScene( AppData2.FORMID_SHOP );
 		}
 		else if( type_ == TYPE_CAT_NAME_FIRST ){
 			
