@@ -1688,7 +1688,7 @@ public class SubForm2 : MyFormBase2
 		
 		Vector3 ch_vec1;
 		ch_vec1 = new Vector3();
-		iconSprite = apdat_.resCat_.img[40*catData2.id_];
+		iconSprite = apdat_.resCat_.img[ResourceCat.TAB*catData2.id_];
 		ch_vec1 = new Vector3( 0.24f, 0 - 0.1f, 0 );
 		
 		getDrawObjSprite( gameObject, new Vector3( ch5 + 0.22f+ch_vec1.x-0.14f, ch6-0.32f+ch_vec1.y+MANUAL_SPACE_H, drawZ-0.2f ), new Vector3( 1, 1, 1 ), iconSprite, ref objList_ );
@@ -1767,7 +1767,7 @@ public class SubForm2 : MyFormBase2
 		
 		Vector3 ch_vec1;
 		ch_vec1 = new Vector3();
-		iconSprite = apdat_.resCat_.img[40*catData2.id_];
+		iconSprite = apdat_.resCat_.img[ResourceCat.TAB*catData2.id_];
 		ch_vec1 = new Vector3( 0.24f, 0 - 0.1f, 0 );
 		
 		getDrawObjSprite( gameObject, new Vector3( ch5 + 0.22f+ch_vec1.x-0.14f, ch6-0.32f+ch_vec1.y+MANUAL_SPACE_H, drawZ-0.2f ), new Vector3( 1, 1, 1 ), iconSprite, ref objList_ );
@@ -1851,7 +1851,7 @@ public class SubForm2 : MyFormBase2
 		
 		Vector3 ch_vec1;
 		ch_vec1 = new Vector3();
-		iconSprite = apdat_.resCat_.img[40*catData2.id_];
+		iconSprite = apdat_.resCat_.img[ResourceCat.TAB*catData2.id_];
 		ch_vec1 = new Vector3( 0.24f, 0 - 0.1f, 0 );
 		
 		float ch_pos_x = ch5 + 0.22f+ch_vec1.x-0.14f;
@@ -1871,7 +1871,7 @@ public class SubForm2 : MyFormBase2
 		ch_pos_x = ch_pos_x - ch_pos_x_space * (neko_num - 1) / 2.0f;
 		for(int ch8=0;ch8<neko_num;ch8++ ){
 			float ch_pos_x2 = ch_pos_x + ch_pos_x_space * ch8;
-			iconSprite = apdat_.resCat_.img[40*catDataList[ch8].imgIndex_];
+			iconSprite = apdat_.resCat_.img[ResourceCat.TAB*catDataList[ch8].imgIndex_];
 			getDrawObjSprite( gameObject, new Vector3( ch_pos_x2, ch_pos_y, drawZ-0.2f ), new Vector3( 1, 1, 1 ), iconSprite, ref objList_ );
 		}
 		
@@ -2130,7 +2130,7 @@ public class SubForm2 : MyFormBase2
 					float ch_pos_x = drawX + width/2/100 - ( ch_pos_x_space * (neko_num-1) ) / 2.0f;
 					for(int ch12=0;ch12<neko_num;ch12++ ){
 						float ch_pos_x2 = ch_pos_x + ch_pos_x_space * ch12;
-						iconSprite = apdat_.resCat_.img[40*catDataList[ch12].imgIndex_];
+						iconSprite = apdat_.resCat_.img[ResourceCat.TAB*catDataList[ch12].imgIndex_];
 						getDrawObjSprite( gameObject, new Vector3( ch_pos_x2, textY, drawZ-0.2f ), new Vector3( 1, 1, 1 ), iconSprite, ref objList_ );
 					}
 				}
@@ -2224,7 +2224,7 @@ public class SubForm2 : MyFormBase2
    			ch6 += ch_vec3.y;
 			Sprite iconSprite = null;
 			if( ch8 == 0 ){
-				iconSprite = apdat_.resCat_.img[40*apdat_.catData_[0].imgIndex_];
+				iconSprite = apdat_.resCat_.img[ResourceCat.TAB*apdat_.catData_[0].imgIndex_];
 			}
 			else if( ch8 == 1 ){
 				iconSprite = apdat_.resCom_.img[12];
