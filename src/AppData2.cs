@@ -217,7 +217,7 @@ public class AppData2 {
 	public void newGame() {
 		save_ = new Property2( defSaveP_, defSaveI_, defSaveL_, defSaveS_, defSaveB_ );
 		save_.ints[ 17 ] = -1;
-		save_.ints[ 22 ] = save_.ints[ 23 ] = save_.ints[ 24 ] = 1;		// 振動、BGM、SE
+		save_.ints[ 22 ] = save_.ints[ SaveData2.SAVES_BGM_VOLUME ] = save_.ints[ SaveData2.SAVES_SE_VOLUME ] = 1;		// 振動、BGM、SE
 		save_.ints[ 20 ] = 1;
 		save_.ints[ 14 ] = CatData.data_initCatData_ == null ? 0 : CatData.data_initCatData_.id_;
 		userData_ = UserData.getInstance();
@@ -527,8 +527,8 @@ public class AppData2 {
 	// 画面移動とタッチフォーム
 	//-------------------------------------------
 	public void moveScene( int formId ) {
-		save_.ints[ 17 ] = save_.ints[ 16 ];
-		save_.ints[ 16 ] = formId;
+		save_.ints[ 17 ] = save_.ints[ SaveData2.SEND_FORM ];
+		save_.ints[ SaveData2.SEND_FORM ] = formId;
 		for( int i = touchForms_.Count - 1; i >= 0; i-- ){
 			if( touchForms_[ i ] != null ){
 				touchForms_[ i ].SendMessage( "dispose", SendMessageOptions.DontRequireReceiver );

@@ -56,7 +56,7 @@ public class BootForm2 : MyFormBase2 {
 		// Slot 17 is read elsewhere as the previous screen; -1 means none. Slot 16 is the current
 		// screen, and the state waits below check it.
 		apdat_.save_.ints[17] = -1;
-		apdat_.save_.ints[16] = AppData2.FORMID_BOOT;
+		apdat_.save_.ints[SaveData2.SEND_FORM] = AppData2.FORMID_BOOT;
 		// Slot 0 is the launch count. Zero means first launch, so the billing data is reset before
 		// the count is incremented and saved.
 		if( apdat_.save_.ints[0] == 0 ){
@@ -121,7 +121,7 @@ public class BootForm2 : MyFormBase2 {
 			// バージョンアップ確認のリクエスト結果待ち
 
 			// スプラッシュ画面の処理待ち
-			if( apdat_.save_ != null	&&	apdat_.save_.ints[16] == formId_	&&	form.SpForm.getInstance().update_sendSaveData() ){
+			if( apdat_.save_ != null	&&	apdat_.save_.ints[SaveData2.SEND_FORM] == formId_	&&	form.SpForm.getInstance().update_sendSaveData() ){
 				changeState( STATE_WAIT_MENTENANCE );
 			}
 		}
@@ -129,7 +129,7 @@ public class BootForm2 : MyFormBase2 {
 			// バージョンアップはないとき
 
 			// スプラッシュ画面の処理待ち
-			if( apdat_.save_ != null	&&	apdat_.save_.ints[16] == formId_	&&	form.SpForm.getInstance().update_sendSaveData() ){
+			if( apdat_.save_ != null	&&	apdat_.save_.ints[SaveData2.SEND_FORM] == formId_	&&	form.SpForm.getInstance().update_sendSaveData() ){
 				changeState( STATE_WAIT_ADMOB );
 			}
 		}

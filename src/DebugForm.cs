@@ -159,7 +159,7 @@ public class DebugForm : MyFormBase2 {
 		apdat_.save_ = new Property2( AppData2.defSaveP_, AppData2.defSaveI_, AppData2.defSaveL_, AppData2.defSaveS_, AppData2.defSaveB_ );
 
 		apdat_.save_.ints[17] = -1;
-		apdat_.save_.ints[16] = FORMID_DEBUG;
+		apdat_.save_.ints[SaveData2.SEND_FORM] = FORMID_DEBUG;
 
 		apdat_.saveGame();
 	}

@@ -13,7 +13,7 @@ public class FormManager2 : MyFormBase2 {
 
 		// Dispatches by the screen id saved in slot 16. Any other id leaves this scene with no
 		// form initialised.
-		int formId = apdat_.save_.ints[ 16 ];
+		int formId = apdat_.save_.ints[ SaveData2.SEND_FORM ];
 		if( formId == AppData2.FORMID_TITLE ){
 			// タイトル画面
             

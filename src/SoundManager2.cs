@@ -129,11 +129,11 @@ public class SoundManager2 : SingletonMonoBehaviour<SoundManager2>
 				if(audio_source == null || audio_source[audioIndex] == null )
 						return;
 				//前回プレイ時に0，1で保存された時の対応用
-				if(AppData2.getInstance().save_.ints[ 23 ] == 1
+				if(AppData2.getInstance().save_.ints[ SaveData2.SAVES_BGM_VOLUME ] == 1
 				   && bgm_vol==0){
 						SetBGMVolume(VOL_INIT_BGM);
 				}
-				if(AppData2.getInstance().save_.ints[ 23 ] == 1
+				if(AppData2.getInstance().save_.ints[ SaveData2.SAVES_BGM_VOLUME ] == 1
 				   && bgm2_vol==0){
 						SetBGM2Volume(VOL_INIT_BGM2);
 				}		
