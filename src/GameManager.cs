@@ -658,8 +658,8 @@ public class GameManager : MonoBehaviour
 										}
 										else if(i == ANIME_START_3_2)
 										{
-										float sixy = UtilGame.rateConvert(t, 0, ANIME_GAMESTART[i] - ANIME_GAMESTART[i-1], 2, 1);
-										obj_GameStart_logo_.transform.localScale = new Vector3(sixy, sixy, 1);
+										float scale = UtilGame.rateConvert(t, 0, ANIME_GAMESTART[i] - ANIME_GAMESTART[i-1], 2, 1);
+										obj_GameStart_logo_.transform.localScale = new Vector3(scale, scale, 1);
 											
 										float a = UtilGame.rateConvert(t, 0, ANIME_GAMESTART[i] - ANIME_GAMESTART[i-1], 0, 1);
 											obj_GameStart_logo_.GetComponent<SpriteRenderer>().color=new Color(1,1,1,a);
@@ -937,12 +937,12 @@ public class GameManager : MonoBehaviour
 						// Slot 21 holds the winner id. The clear banner is shown only when the
 						// winner is the player; otherwise a rival won and the game-over banner
 						// shows.
-						Character pr = CharacterManager.getInstance().getCharacter(apdat_.save_.ints[21]);
-						if(Character.getUserCat().id_ == pr.id_)
+						Character winner = CharacterManager.getInstance().getCharacter(apdat_.save_.ints[21]);
+						if(Character.getUserCat().id_ == winner.id_)
 						{
 							obj_GameClear_.renderer.enabled = true;
 						
-							int sorNo = 0;
+							int clearImgNo = 0;
 							int rNo = Random.Range(0, 2);
 							
 							apdat_.setResultData(true);
@@ -952,14 +952,14 @@ public class GameManager : MonoBehaviour
 							// Score banner image: 106 for a six-star score, 107 for anything else.
 							if(starNum == 6)
 							{
-								sorNo = 106;
+								clearImgNo = 106;
 							}
 							else
 							{
-								sorNo = 107;
+								clearImgNo = 107;
 							}
 							
-							obj_GameClear_.GetComponent<SpriteRenderer>().sprite = apdat_.resGame_.img[sorNo];
+							obj_GameClear_.GetComponent<SpriteRenderer>().sprite = apdat_.resGame_.img[clearImgNo];
 							
 							obj_GameClear_.transform.position = new Vector3(Camera.main.transform.position.x+ANIME_GAMESTART_OFFPOS.x, Camera.main.transform.position.y+ANIME_GAMESTART_OFFPOS.y, -5f);
 							SingletonMonoBehaviour<SoundManager2>.Instance.PlaySE_JINGLE(80);
@@ -976,10 +976,10 @@ public class GameManager : MonoBehaviour
 							//===========================================================
 							// 入力待ち
 							//===========================================================
-					Character pr = CharacterManager.getInstance().getCharacter(apdat_.save_.ints[21]);
+					Character winner = CharacterManager.getInstance().getCharacter(apdat_.save_.ints[21]);
 						int time = 0;
 						int time2 = 0;
-					if(Character.getUserCat().id_ == pr.id_)
+					if(Character.getUserCat().id_ == winner.id_)
 					{
 							float sw = ANIME_GAMECLEAR_SCALE[0];
 							// The banner grows linearly from 0 to 0.75 over 40 frames. After that
@@ -1069,7 +1069,7 @@ public class GameManager : MonoBehaviour
 					
 						if(ch)
 						{
-								AppData2.getInstance().setResultData(Character.getUserCat().id_ == pr.id_);
+								AppData2.getInstance().setResultData(Character.getUserCat().id_ == winner.id_);
 								//リザルトへ行かずホームへ
 							if(sceneNotToResult)
 							{
