@@ -3301,10 +3301,10 @@ public class SubForm2 : MyFormBase2
 		gui_skin.label.fontSize = (int)(MANUAL_FONT_SIZE*unitX);
 		
 		
-		float abc = 200;
-		float rect_w = abc+12;
+		float wndWidth = 200;
+		float rect_w = wndWidth+12;
 		
-		float rect2_w = abc+12-22;
+		float rect2_w = wndWidth+12-22;
 		rect_w *= unitX;
 		rect2_w *= unitX;
 		
@@ -3401,10 +3401,10 @@ public class SubForm2 : MyFormBase2
 		gui_skin.label.fontSize = (int)(MANUAL_FONT_SIZE*unitX);
 		
 		
-		float abc = 200;
-		float rect_w = abc+12;
+		float wndWidth = 200;
+		float rect_w = wndWidth+12;
 		
-		float rect2_w = abc+12-22;
+		float rect2_w = wndWidth+12-22;
 		rect_w *= unitX;
 		rect2_w *= unitX;
 		
