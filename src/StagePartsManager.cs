@@ -718,12 +718,12 @@ public class StagePartsManager : MonoBehaviour {
 			Vector3 routePos = new Vector3();
 			int difficult = getDifficult();
 			//候補は１０
-			int rector = 10;
+			int candidateNum = 10;
 
 			// Up to ten attempts to find a point inside the horizontal block range. If every
 			// attempt falls outside that range, the tenth candidate is kept anyway, because the
 			// loop ends without a successful break.
-			for (int i = 0; i < rector; i++) {
+			for (int i = 0; i < candidateNum; i++) {
 
 				//角度設定
 				//裏豆の方向を無視して作成するかどうか
@@ -733,7 +733,7 @@ public class StagePartsManager : MonoBehaviour {
 					// In random mode the last attempt is forced straight up (90 degrees), which
 					// keeps x unchanged so that candidate stays in range as long as the previous
 					// point did.
-					sikiti = (i == rector-1) ? 90 : value0to180;
+					sikiti = (i == candidateNum-1) ? 90 : value0to180;
 				} else {
 					//裏豆の方向に向かってルート豆を作成する
 					Vector3 toWardGuidePoint = new Vector3 ();
@@ -889,16 +889,16 @@ public class StagePartsManager : MonoBehaviour {
 			routePosList.Add (checkRoutePosList [j]);
 			
 			if (routePosList.Count >= 2) {
-				Vector3 pri = routePosList [routePosList.Count - 1];
-				Vector3 nex = routePosList [routePosList.Count - 2];
+				Vector3 lineStart = routePosList [routePosList.Count - 1];
+				Vector3 lineEnd = routePosList [routePosList.Count - 2];
 				
 				//確認用
 				//ルート豆の間に線を生成する
 				if (LOCAL_DEVELOP) {
 					var gobj = (GameObject)Instantiate (Resources.Load ("Prefabs/game/Route_line"));
 					gobj.GetComponent<LineRenderer>().renderer.enabled = true;
-					gobj.GetComponent<LineRenderer>().SetPosition (0, pri);//開始点
-					gobj.GetComponent<LineRenderer>().SetPosition (1, nex);//終了点
+					gobj.GetComponent<LineRenderer>().SetPosition (0, lineStart);//開始点
+					gobj.GetComponent<LineRenderer>().SetPosition (1, lineEnd);//終了点
 					routePosRenderList.Add (gobj);
 				}
 			}
