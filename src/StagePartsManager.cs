@@ -135,8 +135,8 @@ public class StagePartsManager : MonoBehaviour {
 			SpriteList_ = new List<Sprite>();
 			//ブロックスプライトのリスト
 			for (int i = 0; i < STAGE_FILENAME.GetLength (0); i++) {
-				Sprite spriteArray = Resources.Load<Sprite> (STAGE_FILENAME [i]);// ブロックのスプライト
-				SpriteList_.Add(spriteArray);
+				Sprite sprite = Resources.Load<Sprite> (STAGE_FILENAME [i]);// ブロックのスプライト
+				SpriteList_.Add(sprite);
 			}
 
 		//アイテムの確率を設定する
