@@ -63,7 +63,7 @@ public class CharacterPrinces : MonoBehaviour {
 		if(state_ == STATE_NORMAL)
 		{
 			// Hops only while the game state is 5; the wait counter keeps running meanwhile.
-			if(GameManager.getInstance().state_ != 5)
+			if(GameManager.getInstance().state_ != GameManager.STATE_MAIN)
 			{
 				return;
 			}

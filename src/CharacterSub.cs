@@ -102,7 +102,7 @@ public class CharacterSub : MonoBehaviour {
 		jamp_[JAMPP_CNT] = 0;
 		// Wait is 40..239 frames, as Random.Range excludes the integer upper bound.
 		jamp_[JAMPP_TIMEARY1] = Random.Range(JAMP_WAIT[0], JAMP_WAIT[1]);					//ジャンプ開始時間
-		if(type_ == TYPE_PRINCESS && GameManager.getInstance().state_ != 5)
+		if(type_ == TYPE_PRINCESS && GameManager.getInstance().state_ != GameManager.STATE_MAIN)
 		{
 			// The princess type waits a quarter as long outside game state 5, such as 160 frames
 			// becoming 40.

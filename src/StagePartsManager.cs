@@ -195,7 +195,7 @@ public class StagePartsManager : MonoBehaviour {
 		//キャラクターはじめのﾁｪｯｸをおこなうかどうか
 		GameManager gm = GameManager.getInstance ();
 		gm.chCharacterJamp2 = true;
-		if (gm.state_ == 5) {
+		if (gm.state_ == GameManager.STATE_MAIN) {
 			//オブジェクト作成チェック
 			chCreateStageParts();
 			//オブジェクト削除チェック

@@ -588,7 +588,7 @@ public class UI : MonoBehaviour
 	public void pushPauseBotton() {
 
 		// 通常ゲーム中以外は押せない
-		if( GameManager.getInstance().state_ != 5 ){
+		if( GameManager.getInstance().state_ != GameManager.STATE_MAIN ){
 			return;
 		}
 
