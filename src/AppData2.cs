@@ -583,7 +583,7 @@ public class AppData2 {
 
 	public void pushConnectErrorDialog() {
 		MyFormBase2 topForm = getTopForm();
-		SubForm2 subf = SubForm2._Instantiate( 3 );
+		SubForm2 subf = SubForm2._Instantiate( SubForm2.TYPE_DIALOG );
 		subf.text_ = "通信エラーが発生しました\n通信環境の良い所で\n再度お試しください";
 		subf.createWindow();
 		SubForm2.push( subf.gameObject, topForm == null ? null : topForm.gameObject );

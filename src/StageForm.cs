@@ -88,10 +88,10 @@ public class StageForm : MyFormBase2 {
              && !BitUtil2. check( apdat_.save_.ints[32], 4 )
              && apdat_.getStamina() == 0 ) {
 			apdat_.save_.ints[32] = BitUtil2. on( apdat_.save_.ints[32], 4 );
-			SubForm2 subform1 = SubForm2. _Instantiate( 3 );
+			SubForm2 subform1 = SubForm2. _Instantiate( SubForm2.TYPE_DIALOG );
 			subform1.text_ = "  今回のみハート\n全回復のサービス！";
 			subform1.createWindow();
-			subform1.procId_ = 97;
+			subform1.procId_ = SubForm2.PROCID_RECOVERHEART;
 			SubForm2. push( subform1.gameObject, AppData2.getInstance().getTopForm().gameObject );
             // Returning skips the counter refresh for this frame; it runs on the next call.
             return;
@@ -179,7 +179,7 @@ public class StageForm : MyFormBase2 {
         {
             return;
         }
-        SubForm2 subform1 = SubForm2._Instantiate(1);    // ステージ概要
+        SubForm2 subform1 = SubForm2._Instantiate(SubForm2.TYPE_STAGE_INFO);    // ステージ概要
         subform1.createWindow();
         SubForm2.push(subform1.gameObject, gameObject);
     }
@@ -194,7 +194,7 @@ public class StageForm : MyFormBase2 {
     public void push_Button_51_shop()
     {
         Debug.Log("TitleForm.cs push_Button_51_shop() ch1");
-        SubForm2 subform1 = SubForm2._Instantiate(20);
+        SubForm2 subform1 = SubForm2._Instantiate(SubForm2.TYPE_PLAYRECORD);
         subform1.createWindow();
         SubForm2.push(subform1.gameObject, gameObject);
 		SoundManager2. Instance. PlaySE(50);

@@ -593,7 +593,7 @@ public class UI : MonoBehaviour
 		}
 
 		// ハンバーガーボタンはポーズ画面（ゲームループを止める）を表示するだけ
-		SubForm2 form = SubForm2._Instantiate( 14 );
+		SubForm2 form = SubForm2._Instantiate( SubForm2.TYPE_MAIN_PAUSE );
 		form.createWindow();
 
 		// 前画面から受け継いだ情報を格納できるように情報を渡している
