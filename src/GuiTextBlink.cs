@@ -7,7 +7,7 @@ public class GuiTextBlink : MonoBehaviour {
   float m_time;       // 経過時間
   GUIText gui_text;
   bool b_display = true;
-  string orz_text = string.Empty;
+  string org_text = string.Empty;
   
   // Use this for initialization
   void Start () {
@@ -17,7 +17,7 @@ public class GuiTextBlink : MonoBehaviour {
 
 	gui_text = this.GetComponent<GUIText>();
 	// The text is captured once at Start; later changes are overwritten by the next visible phase.
-	orz_text = gui_text.text;
+	org_text = gui_text.text;
  
   }
 
@@ -33,7 +33,7 @@ public class GuiTextBlink : MonoBehaviour {
 		b_display = b_display ? false : true;
 
 		if( b_display == true ) {
-			gui_text.text = orz_text;
+			gui_text.text = org_text;
 		} else {
 			gui_text.text = string.Empty;
 		}
