@@ -206,9 +206,9 @@ public class DebugForm : MyFormBase2 {
 
 		// Fixed sample values passed to setResultScore in order, so the result screen can be
 		// opened without playing.
-		int[] A = new int[] { 8000, 500, 1, 10, 324 };
+		int[] sampleResult = new int[] { 8000, 500, 1, 10, 324 };
 
-		apdat_.setResultScore( true, A[0], A[1], A[2], A[3], A[4] );
+		apdat_.setResultScore( true, sampleResult[0], sampleResult[1], sampleResult[2], sampleResult[3], sampleResult[4] );
 		apdat_.moveScene( AppData2.FORMID_RESULT );
 	}
 
