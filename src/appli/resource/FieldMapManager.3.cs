@@ -481,7 +481,7 @@ namespace appli.resource {
                     // Comparing against them afterwards is how a level-up and newly opened jobs
                     // are detected.
                     int orgLv = mp.getLv();
-                    int[] sa = getOpenWorkList();
+                    int[] orgOpenWorkList = getOpenWorkList();
 
                     //　プラスする前の生成点数を算出
                     int orgWorkPoint = 0;
@@ -522,15 +522,15 @@ namespace appli.resource {
                     if (orgLv != mp.getLv()) {
 
                         //　新開放ワークがあるかチェックしておく
-                        int[] gym = getOpenWorkList();
+                        int[] newOpenWorkList = getOpenWorkList();
                         workEndNewOpenWork_ = AppData.NO;
-                        for (int j = 0; j < gym.Length; j++) {
+                        for (int j = 0; j < newOpenWorkList.Length; j++) {
                             // The open work lists from before and after are compared position by
                             // position. Any changed entry means a newly opened job.
-                            if (sa[j] != gym[j]) {
+                            if (orgOpenWorkList[j] != newOpenWorkList[j]) {
                                 if (AppData.DEBUG_PRINT) {
-                                    System.Console.WriteLine("old=" + sa[j]);
-                                    System.Console.WriteLine("new=" + gym[j]);
+                                    System.Console.WriteLine("old=" + orgOpenWorkList[j]);
+                                    System.Console.WriteLine("new=" + newOpenWorkList[j]);
                                 }
                                 workEndNewOpenWork_ = AppData.YES;
                             }
