@@ -90,10 +90,10 @@ namespace appli.obj
 		public static Item[][] load(string[] data)
 		{
 			//仮変数
-			List<object>[] _work = new List<object>[TYPE_ALL_NUM];
-			for (int q = 0; q < _work.Length; q++)
+			List<object>[] itemsByType = new List<object>[TYPE_ALL_NUM];
+			for (int q = 0; q < itemsByType.Length; q++)
 			{
-				_work[q] = new List<object>();
+				itemsByType[q] = new List<object>();
 			}
 
 			for (int i = 0; i < data.Length; i++)
@@ -118,19 +118,19 @@ namespace appli.obj
 
 				// Rows keep their file order within a type. That position is the index that
 				// Player.stateList and Player.itemList use for the item.
-				_work[Type].Add(Data);
+				itemsByType[Type].Add(Data);
 			}
 
 			//アイテムタイプで配列数を変更
-			Item[][] _retArray = new Item[_work.Length][];
+			Item[][] _retArray = new Item[itemsByType.Length][];
 			// Every type gets an array, so a type with no rows gets an empty array, never null.
 			// Empty input gives four empty arrays.
 			for (int i = 0; i < _retArray.Length; i++)
 			{
-				_retArray[i] = new Item[_work[i].Count];
+				_retArray[i] = new Item[itemsByType[i].Count];
 				for (int j = 0; j < _retArray[i].Length; j++)
 				{
-					_retArray[i][j] = (Item)(_work[i][j]);
+					_retArray[i][j] = (Item)(itemsByType[i][j]);
 				}
 			}
 

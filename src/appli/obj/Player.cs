@@ -209,13 +209,13 @@ namespace appli.obj
 			{
 				// Every row is shuffled using the width of row 0, so all rows are assumed to be as
 				// wide as rankinStrList.
-				var _work = mc.getRangeRandArray(0, rankinList[0].Length - 1);
+				var shuffled = mc.getRangeRandArray(0, rankinList[0].Length - 1);
 				for (int j = 0; j < rankinList[i].Length; j++)
 				{
 					// Skips any shuffled value that would fall outside this row.
-					if (_work[j] < rankinList[i].Length)
+					if (shuffled[j] < rankinList[i].Length)
 					{
-						rankinList[i][_work[j]] = j;
+						rankinList[i][shuffled[j]] = j;
 					}
 				}
 			}
