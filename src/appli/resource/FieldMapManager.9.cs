@@ -289,8 +289,8 @@ namespace appli.resource {
 							// Upkeep is cost times percent over 100, then truncated to a multiple
 							// of 100. For example, cost 12345 at rank 4 gives 12345*120/100 =
 							// 14814, which becomes 14800.
-							int drachma = ( this.ap_.officeList[setting_place[0]].cost * bonus_rank );
-							int mem_money = ( drachma / 100 );
+							int cost_by_rank = ( this.ap_.officeList[setting_place[0]].cost * bonus_rank );
+							int mem_money = ( cost_by_rank / 100 );
 							mem_money /= 100;
 							mem_money *= 100;
 							num13 += mem_money;
@@ -416,8 +416,8 @@ namespace appli.resource {
 						}
 
 						if ( ( this.selectPanel_.defType == MapChip2.DEF_TYPE_GROUND ) ) {
-							int ore_value = 0;
-							int xtal_value = 0;
+							int food_value = 0;
+							int work_value = 0;
 
 							// A harvest entry counts only if its list id is non-negative and its
 							// unlock level minus one is at most the panel level. Food-type rates
@@ -433,10 +433,10 @@ namespace appli.resource {
 										.harvestTypeList[this.ap_.panelEventList[this.selectPanel_.getEventType()].harvestList[number]];
 
 									if ( ( harvest_type_now == appli.script.PanelData.HARVEST_TYPE_FOOD ) ) {
-										ore_value += this.ap_.panelEventList[this.selectPanel_.getEventType()].harvestRate[number];
+										food_value += this.ap_.panelEventList[this.selectPanel_.getEventType()].harvestRate[number];
 									}
 									if ( ( harvest_type_now == appli.script.PanelData.HARVEST_TYPE_WORK ) ) {
-										xtal_value += this.ap_.panelEventList[this.selectPanel_.getEventType()].harvestRate[number];
+										work_value += this.ap_.panelEventList[this.selectPanel_.getEventType()].harvestRate[number];
 									}
 								}
 							}
@@ -450,9 +450,9 @@ namespace appli.resource {
 							this.gc_.setOffsetPos( 20, 0 );
 							this.gc_.setColor( g, MyCanvas.DEFAULT_COLOR_BLACK );
 							this.gc_.drawImage( g, this.ap_.getCommonImg( AppData.COMMON_IMG_HARVEST_ICON ), 61, ( text_w - 14 ) + ypos_ofst + 1, 32, 0, 16, 16 );
-							this.gc_.drawAnchorString( g, string.Empty + ore_value, 76, text_w + ypos_ofst, 24, 0, MyCanvas.ANCHOR_RIGHT );
+							this.gc_.drawAnchorString( g, string.Empty + food_value, 76, text_w + ypos_ofst, 24, 0, MyCanvas.ANCHOR_RIGHT );
 							this.gc_.drawImage( g, this.ap_.getCommonImg( AppData.COMMON_IMG_HARVEST_ICON ), 136, ( text_w - 14 ) + ypos_ofst + 1, 0, 0, 16, 16 );
-							this.gc_.drawAnchorString( g, string.Empty + xtal_value, 151, text_w + ypos_ofst, 24, 0, MyCanvas.ANCHOR_RIGHT );
+							this.gc_.drawAnchorString( g, string.Empty + work_value, 151, text_w + ypos_ofst, 24, 0, MyCanvas.ANCHOR_RIGHT );
 							this.gc_.setColor( g, 50, 131, 174 );
 							this.gc_.drawString( g, AppData.STRTBL[AppData.STR_KO], 103, text_w );
 							this.gc_.drawString( g, AppData.STRTBL[AppData.STR_KO], 178, text_w );
@@ -605,12 +605,12 @@ namespace appli.resource {
 							if ( ( ( 1 < i2 ) && ( 0 < i2 ) ) ) {
 								pg += "  " + ( this.officePageFocus_ + 1 ) + "/" + i2;
 							}
-							int pp77 = 228;
-							int pp78 = 182;
+							int window_w = 228;
+							int window_h = 182;
 							int[] pc = AppData.drawWindow(
 							   g,
 							   -1,
-							  pg, pp77, pp78,
+							  pg, window_w, window_h,
 							   1, null
 							);
 							this.gc_.setOffsetPos( pc[0], pc[1] );
@@ -621,7 +621,7 @@ namespace appli.resource {
 								   AppData.ARROW_TYPE_M,
 								   AppData.MOVE_LR_ARROW_LR,
 								   20, 6,
-								   ( pp77 - 40 ),
+								   ( window_w - 40 ),
 								   true
 								);
 							}
@@ -701,7 +701,7 @@ namespace appli.resource {
 							//サービスが無い時の表示の仕方
 							else {
 								this.gc_.setColor( g, MyCanvas.DEFAULT_COLOR_BLACK );
-								this.gc_.drawAnchorString( g, AppData.STRTBL[AppData.STR_NO_ADD_SERVICE], 0, 61, pp77, 0, MyCanvas.ANCHOR_WIDTH_CENTER );
+								this.gc_.drawAnchorString( g, AppData.STRTBL[AppData.STR_NO_ADD_SERVICE], 0, 61, window_w, 0, MyCanvas.ANCHOR_WIDTH_CENTER );
 							}
 
 							this.gc_.setOffsetPos( 0, 0 );
@@ -932,34 +932,34 @@ namespace appli.resource {
 							this.gc_.drawString( g, "現在の料理", 26, 37 );
 							this.gc_.drawString( g, AppData.STRTBL[AppData.STR_RYOUKIN], 175, 37 );
 
-							int baka = 0;
+							int setMax = 0;
 							if ( ( this.selectPanel_.chipType == 18 ) ) {
-								baka = MapChip2.SET_HOTEL_LV_1_MAX;
+								setMax = MapChip2.SET_HOTEL_LV_1_MAX;
 							}
 							if ( ( this.selectPanel_.chipType == 19 ) ) {
-								baka = MapChip2.SET_HOTEL_LV_2_MAX;
+								setMax = MapChip2.SET_HOTEL_LV_2_MAX;
 							}
 							if ( ( this.selectPanel_.chipType == 20 ) ) {
-								baka = MapChip2.SET_HOTEL_LV_3_MAX;
+								setMax = MapChip2.SET_HOTEL_LV_3_MAX;
 							}
 							bool flag2 = false;
-							if ( ( this.selectPanel_.setHotelInfo.Count < baka ) ) {
+							if ( ( this.selectPanel_.setHotelInfo.Count < setMax ) ) {
 								flag2 = true;
 							}
 							if ( ( flag2 == true ) ) {
 								this.gc_.setColor( g, MyCanvas.DEFAULT_COLOR_BLACK );
 								this.gc_.drawAnchorString(
-								   g, string.Empty + ( baka - this.selectPanel_.setHotelInfo.Count ) + AppData.STRTBL[AppData.STR_SYU_TUIKA_KANOU],
+								   g, string.Empty + ( setMax - this.selectPanel_.setHotelInfo.Count ) + AppData.STRTBL[AppData.STR_SYU_TUIKA_KANOU],
 								   144, 178,
 								   69,
 								   0, MyCanvas.ANCHOR_RIGHT
 								);
 							}
 
-							if ( ( this.selectPanel_.setHotelInfo.Count + 1 ) < baka ) {
-								baka = ( this.selectPanel_.setHotelInfo.Count + 1 );
+							if ( ( this.selectPanel_.setHotelInfo.Count + 1 ) < setMax ) {
+								setMax = ( this.selectPanel_.setHotelInfo.Count + 1 );
 							}
-							for ( int i = 0; ( i < baka ); i++ ) {
+							for ( int i = 0; ( i < setMax ); i++ ) {
 								if ( ( i < this.selectPanel_.setHotelInfo.Count ) ) {
 									this.gc_.setColor( g, MyCanvas.DEFAULT_COLOR_BLACK );
 									int[] setting_place = (int[])this.selectPanel_.setHotelInfo[i];
@@ -1009,11 +1009,11 @@ namespace appli.resource {
 							if ( ( ( 1 < i2 ) && ( 0 < i2 ) ) ) {
 								pg += "  " + ( this.hotelPageFocus_ + 1 ) + "/" + i2;
 							}
-							int pp77 = 228;
-							int pp78 = 182;
+							int window_w = 228;
+							int window_h = 182;
 							int[] pos = AppData.drawWindow( g,
 							   -1,
-							   pg, pp77, pp78,
+							   pg, window_w, window_h,
 							   1,
 							   null
 							);
@@ -1024,7 +1024,7 @@ namespace appli.resource {
 								   AppData.ARROW_TYPE_M,
 								   AppData.MOVE_LR_ARROW_LR,
 								   20, 6,
-								   ( pp77 - 40 ),
+								   ( window_w - 40 ),
 								   true
 								);
 							}
@@ -1076,7 +1076,7 @@ namespace appli.resource {
 							//サービスが無い時の表示の仕方
 							else {
 								this.gc_.setColor( g, MyCanvas.DEFAULT_COLOR_BLACK );
-								this.gc_.drawAnchorString( g, AppData.STRTBL[AppData.STR_NO_ADD_COOK], 0, 61, pp77, 0, MyCanvas.ANCHOR_WIDTH_CENTER );
+								this.gc_.drawAnchorString( g, AppData.STRTBL[AppData.STR_NO_ADD_COOK], 0, 61, window_w, 0, MyCanvas.ANCHOR_WIDTH_CENTER );
 							}
 
 							this.gc_.setOffsetPos( 0, 0 );
@@ -1300,12 +1300,12 @@ namespace appli.resource {
 						//エサまき終わり
 						else if ( ( this.addFoodExeNum_ == ADD_FOOD_RESULT ) ||
 						   ( this.addFoodExeNum_ == ADD_FOOD_RESULT_END ) ) {
-							int pp31 = 231;
-							int pp32 = 198;
+							int window_w = 231;
+							int window_h = 198;
 							int[] pos = AppData.drawWindow( g,
 								-1,
 								AppData.STRTBL[AppData.STR_SAKANA_INC_DETAIL],
-								pp31, pp32,
+								window_w, window_h,
 								1,
 								null
 							);
