@@ -577,11 +577,11 @@ namespace appli.resource {
 						// minus upkeep and is not added here, since income was already added when
 						// it was earned.
 						ap_.player.haveMoney-=allCost;
-						int mana=incomeAll-allCost;
-						if (mana<0) {
-							addStewardWindow(MyCanvas.commaSeparate(mana)+"円の赤字でした",false,ObjectBase.HITUJI_TALK_TYPE_OTHERS);
+						int balance=incomeAll-allCost;
+						if (balance<0) {
+							addStewardWindow(MyCanvas.commaSeparate(balance)+"円の赤字でした",false,ObjectBase.HITUJI_TALK_TYPE_OTHERS);
 						} else {
-							addStewardWindow(MyCanvas.commaSeparate(mana)+"円の黒字でした",false,ObjectBase.HITUJI_TALK_TYPE_OTHERS);
+							addStewardWindow(MyCanvas.commaSeparate(balance)+"円の黒字でした",false,ObjectBase.HITUJI_TALK_TYPE_OTHERS);
 						}
 					}
 					
