@@ -630,21 +630,21 @@ namespace form
 					bool valid = data.Length > 2;
 					int id = int.Parse(data[0]);
 					string str = data[1];
-					int aw = windowRect[MyFormBase.WNDRET_BOX_LEFT] + 10;
-					int ah = windowRect[MyFormBase.WNDRET_BOX_RIGHT] - windowRect[MyFormBase.WNDRET_BOX_LEFT] - 20;
-					int ah2 = 0;
+					int rowLeft = windowRect[MyFormBase.WNDRET_BOX_LEFT] + 10;
+					int rowWidth = windowRect[MyFormBase.WNDRET_BOX_RIGHT] - windowRect[MyFormBase.WNDRET_BOX_LEFT] - 20;
+					int secondLineH = 0;
 					if (id >= 0)
 					{
-						ah2 = 16;
+						secondLineH = 16;
 					}
 					if (this.select_ == i)
 					{
 						g.setColor(200, 200, 255);
-						g.fillRect(aw - 6, y - 2, ah + 12, ah2 + 16);
+						g.fillRect(rowLeft - 6, y - 2, rowWidth + 12, secondLineH + 16);
 					}
 					// The touch id packs 0x20000 (131072) in the high half with the row index in
 					// the low half; get/setTouchValue mask to the high half to recognise it.
-					appli.surface.GameView.addTouch(g, 3, aw - 6, y - 2, ah + 12, 16, 131072 | i, mySystem.surface.TouchOption.create().margin(0, 0, 10, ah2 + 10));
+					appli.surface.GameView.addTouch(g, 3, rowLeft - 6, y - 2, rowWidth + 12, 16, 131072 | i, mySystem.surface.TouchOption.create().margin(0, 0, 10, secondLineH + 10));
 					if (valid)
 					{
 						g.setColor(30, 30, 30);
@@ -669,9 +669,9 @@ namespace form
 					}
 					if (id >= 0)
 					{
-						int az = aw + 20 + 60;
-						int ba = windowRect[MyFormBase.WNDRET_BOX_RIGHT] - 10 - 24;
-						g.drawString(((!valid) ? string.Empty : data[3]), az + (ba - az) / 2, y, mySystem.ui.Graphics.ANCHOR_CENTER);
+						int nameLeft = rowLeft + 20 + 60;
+						int nameRight = windowRect[MyFormBase.WNDRET_BOX_RIGHT] - 10 - 24;
+						g.drawString(((!valid) ? string.Empty : data[3]), nameLeft + (nameRight - nameLeft) / 2, y, mySystem.ui.Graphics.ANCHOR_CENTER);
 					}
 					if (id >= 0)
 					{
