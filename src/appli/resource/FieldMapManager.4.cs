@@ -194,9 +194,9 @@ namespace appli.resource{
                             }
                             // Drops the tour entries stored at this panel's position.
                             for (int i = 0; i < this.tourList.Count; i++) {
-                                int[] array = (int[])tourList[i];
-                                if (array[FieldMapManager.TOUR_INFO_POS_X] == p.Apos.x && array[FieldMapManager.TOUR_INFO_POS_Y] == p.Apos.y) {
-                                    tourList.Remove(array);
+                                int[] tourInfo = (int[])tourList[i];
+                                if (tourInfo[FieldMapManager.TOUR_INFO_POS_X] == p.Apos.x && tourInfo[FieldMapManager.TOUR_INFO_POS_Y] == p.Apos.y) {
+                                    tourList.Remove(tourInfo);
                                 }
                             }
                             // Clears the chip's tour state so it no longer counts as hosting a
@@ -221,63 +221,63 @@ namespace appli.resource{
 		}
 
         private void drawTourDetails(Graphics g) {
-            int num = 231;
-            int num2 = 155;
+            int windowWidth = 231;
+            int windowHeight = 155;
             MapChip2 mapChip = getParentPanel(arrayPos_.x, arrayPos_.y);
             if (mapChip == null) {
                 mapChip = getMapChip(arrayPos_.x, arrayPos_.y);
             }
             // Expects tourList to hold an entry for this panel. If several match, the last one is
             // used.
-            int[] array = null;
+            int[] tourInfo = null;
             for (int i = 0; i < tourList.Count; i++) {
-                int[] array2 = (int[])tourList[i];
-                if (array2[TOUR_INFO_POS_X] == mapChip.Apos.x && array2[TOUR_INFO_POS_Y] == mapChip.Apos.y) {
-                    array = array2;
+                int[] entry = (int[])tourList[i];
+                if (entry[TOUR_INFO_POS_X] == mapChip.Apos.x && entry[TOUR_INFO_POS_Y] == mapChip.Apos.y) {
+                    tourInfo = entry;
                 }
             }
-            int[] positionArray = AppData.drawWindow(g, AppData.WINDOW_TYPE_NORMAL, ap_.tourList[array[TOUR_INFO_ID]].name, num, num2, 1, null);
+            int[] positionArray = AppData.drawWindow(g, AppData.WINDOW_TYPE_NORMAL, ap_.tourList[tourInfo[TOUR_INFO_ID]].name, windowWidth, windowHeight, 1, null);
             gc_.setOffsetPos(positionArray[0], positionArray[1]);
             mapChip.draw(g, 15, 43);
-            string[] array3 = MyCanvas.split(AppData.STRTBL[AppData.STR_TOUR_DETAILS], ",");
+            string[] labels = MyCanvas.split(AppData.STRTBL[AppData.STR_TOUR_DETAILS], ",");
             // The four values follow the order of the comma-separated labels in STR_TOUR_DETAILS,
             // so that string must split into no more than four labels.
-            string[] array4 = new string[]{ string.Empty + mapChip.defParamSightseeing, string.Empty + mapChip.defParamNature, string.Empty + mapChip.defPramaPopular, string.Empty + MyCanvas.commaSeparate(array[TOUR_INFO_PRICE]) + AppData.STRTBL[AppData.STR_YEN] };
-            for (int i = 0; i < array3.Length; i++) {
+            string[] values = new string[]{ string.Empty + mapChip.defParamSightseeing, string.Empty + mapChip.defParamNature, string.Empty + mapChip.defPramaPopular, string.Empty + MyCanvas.commaSeparate(tourInfo[TOUR_INFO_PRICE]) + AppData.STRTBL[AppData.STR_YEN] };
+            for (int i = 0; i < labels.Length; i++) {
                 gc_.setColor(g, MyCanvas.DEFAULT_COLOR_BLUE);
-                gc_.drawAnchorString(g, array3[i], 112, 43 + i * 16, 38, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
+                gc_.drawAnchorString(g, labels[i], 112, 43 + i * 16, 38, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
                 gc_.setColor(g, MyCanvas.DEFAULT_COLOR_BLACK);
-                gc_.drawAnchorString(g, array4[i], 160, 43 + i * 16, 64, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
+                gc_.drawAnchorString(g, values[i], 160, 43 + i * 16, 64, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
             }
             gc_.setColor(g, MyCanvas.DEFAULT_COLOR_BLUE);
             gc_.drawString(g, AppData.STRTBL[AppData.STR_SYUURYOU_BI], 58, 111);
             gc_.drawString(g, AppData.STRTBL[AppData.STR_RAIKYAKUSU], 58, 126);
             gc_.setColor(g, MyCanvas.DEFAULT_COLOR_BLACK);
-            int num3 = array[TOUR_OPEN_TIME];
+            int openTime = tourInfo[TOUR_OPEN_TIME];
             // TOUR_OPEN_TIME counts weeks, with 4 weeks a month and 12 months a year (48 weeks a
             // year), shown 1-based. For example, 53 gives year 2, month 2, week 2.
-            int num4 = num3 / 48 + 1;
-            int num5 = num3 / 4 - num3 / 48 * 12 + 1;
-            int num6 = num3 % 4 + 1;
-            gc_.drawAnchorString(g, string.Concat(new object[]{ num4, AppData.STRTBL[AppData.STR_YEAR], num5, AppData.STRTBL[AppData.STR_MONTH], num6, AppData.STRTBL[AppData.STR_WEEK] }), 113, 110, 78, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
-            gc_.drawAnchorString(g, MyCanvas.commaSeparate(array[TOUR_INFO_GUEST]) + "人", 113, 126, 78, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
+            int year = openTime / 48 + 1;
+            int month = openTime / 4 - openTime / 48 * 12 + 1;
+            int week = openTime % 4 + 1;
+            gc_.drawAnchorString(g, string.Concat(new object[]{ year, AppData.STRTBL[AppData.STR_YEAR], month, AppData.STRTBL[AppData.STR_MONTH], week, AppData.STRTBL[AppData.STR_WEEK] }), 113, 110, 78, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
+            gc_.drawAnchorString(g, MyCanvas.commaSeparate(tourInfo[TOUR_INFO_GUEST]) + "人", 113, 126, 78, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
             gc_.setColor(g, MyCanvas.DEFAULT_CURSOR_COLOR);
             if (proTourDetailsFocus_ == AppData.YES) {
                 // The highlight moves 48 pixels per focus step, the same spacing as the touch
                 // areas below. The end-tour highlight is sized to its label text.
-                gc_.fillRect(g, 77 + proTourDetailsFocus_ * 48 - 20 + 3 + 4, num2 - 16 - 2 + 1, 4 + gc_.getFont().stringWidth(AppData.STRTBL[AppData.STR_TOUR_SYUURYOU]) + 4, 14);
+                gc_.fillRect(g, 77 + proTourDetailsFocus_ * 48 - 20 + 3 + 4, windowHeight - 16 - 2 + 1, 4 + gc_.getFont().stringWidth(AppData.STRTBL[AppData.STR_TOUR_SYUURYOU]) + 4, 14);
             } else {
-                gc_.fillRect(g, 77 + proTourDetailsFocus_ * 48 - 2 - 2, num2 - 16 - 2 + 1, 40, 14);
+                gc_.fillRect(g, 77 + proTourDetailsFocus_ * 48 - 2 - 2, windowHeight - 16 - 2 + 1, 40, 14);
             }
-            for (int num7 = 0; num7 < 2; num7++) {
+            for (int button = 0; button < 2; button++) {
                 // Touch areas are in screen coordinates, so the draw offset is added. Each
                 // button's id is 131072 plus its index.
-                int num8 = 77 + num7 * 48 - 20 + 3 + 4 + 8 + MyCanvas.drawOffsetPos_x;
-                int num9 = num2 - 16 - 2 + 1 + MyCanvas.drawOffsetPos_y;
-                GameView.addTouch(g, 2, num8, num9, 38, 14, 131072 + num7);
+                int touchX = 77 + button * 48 - 20 + 3 + 4 + 8 + MyCanvas.drawOffsetPos_x;
+                int touchY = windowHeight - 16 - 2 + 1 + MyCanvas.drawOffsetPos_y;
+                GameView.addTouch(g, 2, touchX, touchY, 38, 14, 131072 + button);
             }
             gc_.setColor(g, MyCanvas.DEFAULT_COLOR_BLACK);
-            gc_.drawAnchorString(g, AppData.STRTBL[AppData.STR_TOUR_SYUURYOU_TOZIRU], 0, num2 - 3 - 2, num, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
+            gc_.drawAnchorString(g, AppData.STRTBL[AppData.STR_TOUR_SYUURYOU_TOZIRU], 0, windowHeight - 3 - 2, windowWidth, 0, MyCanvas.ANCHOR_WIDTH_CENTER);
             gc_.setOffsetPos(0, 0);
         }
     }
