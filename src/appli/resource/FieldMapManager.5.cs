@@ -205,8 +205,8 @@ namespace appli.resource
 								// target: the sum of absolute x and y offsets must be exactly 1,
 								// so diagonal or distant tiles are silently ignored and the player
 								// stays in this stage.
-								int num3 = Math.Abs(this.arrayPos_.x - (int)this.useCardArrayPos_.x);
-								int num4 = Math.Abs(this.arrayPos_.y - (int)this.useCardArrayPos_.y);
+								int num3 = Math.Abs(this.arrayPos_.x - this.useCardArrayPos_.x);
+								int num4 = Math.Abs(this.arrayPos_.y - this.useCardArrayPos_.y);
 								int num5 = Math.Abs(num3 + num4);
 								if (num5 == 1)
 								{
@@ -214,7 +214,7 @@ namespace appli.resource
 									this.searchConnectChip(list3, this.getMapChip(this.arrayPos_.x, this.arrayPos_.y).connectID, this.arrayPos_.x, this.arrayPos_.y);
 									this.initSearchFlag();
 									List<object> list4 = new List<object>();
-									this.searchConnectChip(list4, this.getMapChip((int)this.useCardArrayPos_.x, (int)this.useCardArrayPos_.y).connectID, (int)this.useCardArrayPos_.x, (int)this.useCardArrayPos_.y);
+									this.searchConnectChip(list4, this.getMapChip(this.useCardArrayPos_.x, this.useCardArrayPos_.y).connectID, this.useCardArrayPos_.x, this.useCardArrayPos_.y);
 									this.initSearchFlag();
 									List<object> list5 = new List<object>();
 									this.searchConnectChip(list5, this.getMapChip().connectID, this.arrayPos_.x, this.arrayPos_.y);
@@ -289,8 +289,8 @@ namespace appli.resource
 						if (this.useCardArrayPos_ != null)
 						{
 							List<object> list6 = new List<object>();
-							MapChip2 mapChip3 = this.getMapChip((int)this.useCardArrayPos_.x, (int)this.useCardArrayPos_.y);
-							this.searchConnectChip(list6, mapChip3.connectID, (int)this.useCardArrayPos_.x, (int)this.useCardArrayPos_.y);
+							MapChip2 mapChip3 = this.getMapChip(this.useCardArrayPos_.x, this.useCardArrayPos_.y);
+							this.searchConnectChip(list6, mapChip3.connectID, this.useCardArrayPos_.x, this.useCardArrayPos_.y);
 							this.initSearchFlag();
 							if (0 < list6.Count)
 							{
@@ -346,7 +346,7 @@ namespace appli.resource
 						this.ap_.sndManager.playSe(AppData.SE_CARD_EFFECT, false);
 						this.useCardExeNum_ = FieldMapManager.USE_CARD_CARD_DROP;
 					}
-					MyCanvas.centerCamera(this.curCamera_, this.curDrawPos_, (int)MyCanvas.DISPLAY_AREA_WIDTH, (int)MyCanvas.DISPLAY_AREA_HEIGHT, 100, 1);
+					MyCanvas.centerCamera(this.curCamera_, this.curDrawPos_, MyCanvas.DISPLAY_AREA_WIDTH, MyCanvas.DISPLAY_AREA_HEIGHT, 100, 1);
 				}
 				if (this.useCardExeNum_ == FieldMapManager.USE_CARD_CARD_DROP)
 				{
@@ -405,7 +405,7 @@ namespace appli.resource
 							this.updateOffscreenMapFlag = true;
 							this.cardChangeCheck_ = true;
 							this.cursorInvisibleCount_ = 2000;
-							MapChip2 mapChip6 = this.getMapChip((int)this.useCardArrayPos_.x, (int)this.useCardArrayPos_.y);
+							MapChip2 mapChip6 = this.getMapChip(this.useCardArrayPos_.x, this.useCardArrayPos_.y);
 							if (this.ap_.cardList[this.ap_.player.useCardTypeFocus_].defType != CardList.TYPE_CONNECT && this.ap_.cardList[this.ap_.player.useCardTypeFocus_].defType != CardList.TYPE_UN_CONNECT)
 							{
 								int num8 = AppData.ERR_NUM;
@@ -435,7 +435,7 @@ namespace appli.resource
 									if (this.ap_.cardList[this.ap_.player.useCardTypeFocus_].defType == CardList.TYPE_DESTROY)
 									{
 										num8 = this.ap_.cardList[this.ap_.player.useCardTypeFocus_].changeAfter;
-										MapChip2 mapChip7 = this.getMapChip((int)this.useCardArrayPos_.x, (int)this.useCardArrayPos_.y);
+										MapChip2 mapChip7 = this.getMapChip(this.useCardArrayPos_.x, this.useCardArrayPos_.y);
 										// After clearing the destroyed tile's group, any tile that
 										// no longer has a same-group neighbour is also made
 										// ungrouped, so a group reduced to one tile does not keep
@@ -520,7 +520,7 @@ namespace appli.resource
 							else if (this.ap_.cardList[this.ap_.player.useCardTypeFocus_].defType == CardList.TYPE_CONNECT)
 							{
 								List<object> list7 = new List<object>();
-								this.searchConnectChip(list7, mapChip6.connectID, (int)this.useCardArrayPos_.x, (int)this.useCardArrayPos_.y);
+								this.searchConnectChip(list7, mapChip6.connectID, this.useCardArrayPos_.x, this.useCardArrayPos_.y);
 								this.initSearchFlag();
 								MapChip2 mapChip8 = this.getMapChip();
 								// Linking rules: two ungrouped tiles get a fresh ID taken from the
@@ -561,7 +561,7 @@ namespace appli.resource
 							}
 							else if (this.ap_.cardList[this.ap_.player.useCardTypeFocus_].defType == CardList.TYPE_UN_CONNECT)
 							{
-								MapChip2 mapChip10 = this.getMapChip((int)this.useCardArrayPos_.x, (int)this.useCardArrayPos_.y);
+								MapChip2 mapChip10 = this.getMapChip(this.useCardArrayPos_.x, this.useCardArrayPos_.y);
 								mapChip10.connectID = -1;
 								// Same cleanup as for the destroy card: tiles left without a
 								// same-group neighbour lose their group ID.
@@ -705,7 +705,7 @@ namespace appli.resource
 							string text = "「" + this.ap_.panelEventList[changeList.changeTargetType].defName + "」に";
 							for (int num30 = 0; num30 < changeList.changeScript.Length; num30++)
 							{
-								text = text + this.ap_.cardList[(int)changeList.changeScript[num30][ChangeList.EFFECT_TYPE]].name + "を";
+								text = text + this.ap_.cardList[changeList.changeScript[num30][ChangeList.EFFECT_TYPE]].name + "を";
 								text = text + changeList.changeScript[num30][ChangeList.EFFECT_NUM] + "枚使ったところ…\n\\@";
 							}
 							text = text + this.ap_.panelEventList[changeList.changeAfter].defName + "に変化しました";
