@@ -80,9 +80,9 @@ namespace appli.resource
                         // far right sends RIGHT, and a drag bar between them sets the value
                         // directly. The drag bar has max priority so it wins over the overlapping
                         // row touch.
-                        GameView.addTouch(g, 0x15, num10, y - 6, (num5 + 20) - num10, 0x18, 0x20000 | index, TouchOption.create().extendValues((int)(0x10000 | GameView.KEYID_LEFT)));
-                        GameView.addTouch(g, 20, num6 - 20, y - 6, 240, 0x18, 0x20000 | index, TouchOption.create().extendValues((int)(0x10000 | GameView.KEYID_RIGHT)));
-                        GameView.addTouch(g, 0x13, num5 + 0x19, y - 6, ((num6 - num5) - 0x19) - 0x19, 0x18, CONFIG_VALUES[index], TouchOption.drag((g.getOriginX() + num5) + 0x19, g.getOriginY(), ((num6 - num5) - 0x19) - 0x19, 0, 6, 0).flag(TouchOption.FLAG_MAX_PRIORITY).extendValues((int)(0x20000 | index)));
+                        GameView.addTouch(g, 0x15, num10, y - 6, (num5 + 20) - num10, 0x18, 0x20000 | index, TouchOption.create().extendValues(0x10000 | GameView.KEYID_LEFT));
+                        GameView.addTouch(g, 20, num6 - 20, y - 6, 240, 0x18, 0x20000 | index, TouchOption.create().extendValues(0x10000 | GameView.KEYID_RIGHT));
+                        GameView.addTouch(g, 0x13, num5 + 0x19, y - 6, ((num6 - num5) - 0x19) - 0x19, 0x18, CONFIG_VALUES[index], TouchOption.drag((g.getOriginX() + num5) + 0x19, g.getOriginY(), ((num6 - num5) - 0x19) - 0x19, 0, 6, 0).flag(TouchOption.FLAG_MAX_PRIORITY).extendValues(0x20000 | index));
                     }
                     else
                     {
@@ -149,8 +149,8 @@ namespace appli.resource
                         }
                         // The left and right arrows bob outward by 0–3 pixels over a 20-frame
                         // loop: (loopCounter_ % 20) / 5.
-                        g.drawImage(ap_.getCommonImg(COMMON_IMG_COMMON), (float)((num5 - 7) - (((this.loopCounter_ % 20) / 5))), (float)(y + 2), (float)0x80, (float)0x32, (float)4f, (float)8f);
-                        g.drawImage(ap_.getCommonImg(COMMON_IMG_COMMON), (float)(num6 + (((this.loopCounter_ % 20) / 5))), (float)(y + 2), (float)0x7c, (float)0x32, (float)4f, (float)8f);
+                        g.drawImage(ap_.getCommonImg(COMMON_IMG_COMMON), (float)((num5 - 7) - (((this.loopCounter_ % 20) / 5))), (float)(y + 2), (float)0x80, (float)0x32, 4f, 8f);
+                        g.drawImage(ap_.getCommonImg(COMMON_IMG_COMMON), (float)(num6 + (((this.loopCounter_ % 20) / 5))), (float)(y + 2), (float)0x7c, (float)0x32, 4f, 8f);
                     }
                     index++;
                     y += 0x18;
