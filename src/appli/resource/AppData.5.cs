@@ -78,13 +78,13 @@ namespace appli.resource
 			type &= unchecked((int)0xFFFF0000);
 			switch (type)
 			{
-			case unchecked((int)0x20000): return select_;
-			case unchecked((int)0x40000): return scrollValue_;
-			case unchecked((int)0x10000): return 0;
-			case unchecked((int)0x70000): return systemSettingInfo_[SYSTEM_GAME_SPEED];
-			case unchecked((int)0x80000): return systemSettingInfo_[SYSTEM_BGM_VOLUME];
-			case unchecked((int)0x90000): return systemSettingInfo_[SYSTEM_SE_VOLUME];
-			case unchecked((int)0xC0000): return systemSettingInfo_[SYSTEM_USE_VIB];
+			case 0x20000: return select_;
+			case 0x40000: return scrollValue_;
+			case 0x10000: return 0;
+			case 0x70000: return systemSettingInfo_[SYSTEM_GAME_SPEED];
+			case 0x80000: return systemSettingInfo_[SYSTEM_BGM_VOLUME];
+			case 0x90000: return systemSettingInfo_[SYSTEM_SE_VOLUME];
+			case 0xC0000: return systemSettingInfo_[SYSTEM_USE_VIB];
 			// Types not handled here go to the game form.
 			default:
 				return ((MyFormBase)ap_.frmGame_).getTouchValue(type, index);
@@ -95,26 +95,26 @@ namespace appli.resource
 			type &= unchecked((int)0xFFFF0000);
 			switch (type)
 			{
-			case unchecked((int)0x20000):
+			case 0x20000:
 				select_ = value;
 				break;
-			case unchecked((int)0x40000):
+			case 0x40000:
 				scrollValue_ = value;
 				break;
-			case unchecked((int)0x10000):
+			case 0x10000:
 				// The value is a bit position, not a key mask.
 				gc_.keyClick(1 << value);
 				break;
-			case unchecked((int)0x70000):
+			case 0x70000:
 				systemSettingInfo_[SYSTEM_GAME_SPEED] = value;
 				break;
-			case unchecked((int)0x80000):
+			case 0x80000:
 				systemSettingInfo_[SYSTEM_BGM_VOLUME] = value;
 				break;
-			case unchecked((int)0x90000):
+			case 0x90000:
 				systemSettingInfo_[SYSTEM_SE_VOLUME] = value;
 				break;
-			case unchecked((int)0xC0000):
+			case 0xC0000:
 				systemSettingInfo_[SYSTEM_USE_VIB] = value;
 				break;
 			default:
