@@ -321,7 +321,7 @@ namespace mySystem.ui
                                 continue;
                             }
                             GUI.color = imageInfo.color;
-                            GUI.DrawTextureWithTexCoords(new Rect(((float)drawX * (float)infoScale) / 100f, ((float)drawY * (float)infoScale) / 100f, destW, destH), texture, new Rect(uvX, uvY, uvW, uvH), true);
+                            GUI.DrawTextureWithTexCoords(new Rect((drawX * (float)infoScale) / 100f, (drawY * (float)infoScale) / 100f, destW, destH), texture, new Rect(uvX, uvY, uvW, uvH), true);
                             
                         }
                         else if (info.type == DrawingInfo.TYPE_STRING)
@@ -332,7 +332,7 @@ namespace mySystem.ui
                             // A 1x1 rect is used because the default GUIStyle does not clip or
                             // wrap, so the text still spills out at full width from the top-left
                             // corner.
-                            GUI.Label(new Rect(((float)drawX * (float)infoScale) / 100f, ((float)drawY * (float)infoScale) / 100f, 1f, 1f), stringInfo.str, style);
+                            GUI.Label(new Rect((drawX * (float)infoScale) / 100f, (drawY * (float)infoScale) / 100f, 1f, 1f), stringInfo.str, style);
                         }
                         else if (info.type == DrawingInfo.TYPE_SHAPE)
                         {
@@ -353,7 +353,7 @@ namespace mySystem.ui
                                 GL.Viewport(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height));
                                 GL.Begin(GL.QUADS);
                                 GL.Color(shapeInfo.color);
-                                drawY = (((Screen.height - (drawY * (float)infoScale) / 100f - (float)groupY) - (float)((shapeInfo.h * (float)infoScale) / 100f)));
+                                drawY = (((Screen.height - (drawY * (float)infoScale) / 100f - (float)groupY) - ((shapeInfo.h * (float)infoScale) / 100f)));
                                 float left = drawX + (float)groupX;
                                 float bottom = drawY - 0.5f;
                                 GL.Vertex3(left, bottom, 0f);
@@ -368,7 +368,7 @@ namespace mySystem.ui
                                 drawY = (drawY * (float)infoScale) / 100f;
                                 // shapeH and shapeW hold dy and dx here, so the texture is rotated
                                 // to the slope of the line and stretched to its length.
-                                float angle = (float)(((float)Math.Atan2((double)shapeH, (double)shapeW)) * 180f) / 3.1415927f;
+                                float angle = (((float)Math.Atan2((double)shapeH, (double)shapeW)) * 180f) / 3.1415927f;
                                 GUIUtility.RotateAroundPivot(angle, new Vector2(drawX, drawY));
                                 GUI.DrawTexture(new Rect(drawX, drawY, (float)Math.Sqrt(shapeW * shapeW + shapeH * shapeH), 1f), lineTexture_);
                                 // Resets the rotation so the following records are not drawn
@@ -415,12 +415,12 @@ namespace mySystem.ui
             // Save the current GUI matrix, since we're going to make changes to it.
             Matrix4x4 savedMatrix = GUI.matrix;
             // Generate the angle of the line
-            float angle = Mathf.Atan2((float)(pointB.y - pointA.y), (float)(pointB.x - pointA.x)) * 180f / 3.1415927f;
+            float angle = Mathf.Atan2(pointB.y - pointA.y, pointB.x - pointA.x) * 180f / 3.1415927f;
             float length = (pointA - pointB).magnitude;
             // Rotate around pointA
             GUIUtility.RotateAroundPivot(angle, pointA);
             // Draw the line in the simplest way possible, a 1x1 image scaled up
-            GUI.DrawTexture(new Rect((float)pointA.x, (float)pointA.y, (float)length, (float)width), shapeTexture_);
+            GUI.DrawTexture(new Rect(pointA.x, pointA.y, length, width), shapeTexture_);
             // Restore the default matrix
             GUI.matrix = savedMatrix;
             GUI.color = savedColor;
@@ -493,7 +493,7 @@ namespace mySystem.ui
             }
             else if ((anchor & Graphics.ANCHOR_RIGHT) != 0)
             {
-                x -= (float)font_.stringWidthF(str);
+                x -= font_.stringWidthF(str);
             }
             if ((anchor & Graphics.ANCHOR_MIDDLE) != 0)
             {
@@ -690,7 +690,7 @@ namespace mySystem.ui
 
         public static int getColorOfRGB(int r, int g, int b)
         {
-            return (int)0xFF << 24 | r << 16 | g << 8 | b;
+            return 0xFF << 24 | r << 16 | g << 8 | b;
         }
 
         public void setPixel(int x, int y)
