@@ -368,7 +368,7 @@ namespace mySystem.ui
                                 drawY = (drawY * (float)infoScale) / 100f;
                                 // shapeH and shapeW hold dy and dx here, so the texture is rotated
                                 // to the slope of the line and stretched to its length.
-                                float angle = (((float)Math.Atan2((double)shapeH, (double)shapeW)) * 180f) / 3.1415927f;
+                                float angle = (((float)Math.Atan2((double)shapeH, (double)shapeW)) * 180f) / Mathf.PI;
                                 GUIUtility.RotateAroundPivot(angle, new Vector2(drawX, drawY));
                                 GUI.DrawTexture(new Rect(drawX, drawY, (float)Math.Sqrt(shapeW * shapeW + shapeH * shapeH), 1f), lineTexture_);
                                 // Resets the rotation so the following records are not drawn
@@ -415,7 +415,7 @@ namespace mySystem.ui
             // Save the current GUI matrix, since we're going to make changes to it.
             Matrix4x4 savedMatrix = GUI.matrix;
             // Generate the angle of the line
-            float angle = Mathf.Atan2(pointB.y - pointA.y, pointB.x - pointA.x) * 180f / 3.1415927f;
+            float angle = Mathf.Atan2(pointB.y - pointA.y, pointB.x - pointA.x) * 180f / Mathf.PI;
             float length = (pointA - pointB).magnitude;
             // Rotate around pointA
             GUIUtility.RotateAroundPivot(angle, pointA);
