@@ -191,8 +191,7 @@ namespace form
 
 		public static SubForm makeDialog(string text)
 		{
-			var ret = makeDialog(text, string.Empty);
-			return ret;
+			return makeDialog(text, string.Empty);
 		}
 
 		public static SubForm makeDialog(string text, string buttons, int defaultSelect)

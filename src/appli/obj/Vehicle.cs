@@ -107,14 +107,12 @@ namespace appli.obj
 		private int[] Apos;
 		public int getObjHeight()
 		{
-			int objHeight = vehicleDrawInfo[drawInfoType_][0].h;
-			return objHeight;
+			return vehicleDrawInfo[drawInfoType_][0].h;
 		}
 		
 		public int getObjWidth()
 		{
-			int objWidth = vehicleDrawInfo[drawInfoType_][0].w;
-			return objWidth;
+			return vehicleDrawInfo[drawInfoType_][0].w;
 		}
 
 		//コンストラクタ

@@ -11,8 +11,7 @@ namespace mySystem.ui
 
         public static Image createImage(int w, int h)
         {
-            Image image = new Image();
-            return image;
+            return new Image();
         }
 
         private Texture2D image_;
