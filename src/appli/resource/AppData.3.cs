@@ -400,8 +400,7 @@ namespace appli.resource
                 {
                     if (this.inProFocus_ == YES)
                     {
-                        IApplication currentApp = IApplication.getCurrentApp();
-                        currentApp.launch(IApplication.LAUNCH_BROWSER, new string[] { NetRank.siteURL });
+                        IApplication.getCurrentApp().launch(IApplication.LAUNCH_BROWSER, new string[] { NetRank.siteURL });
                     }
                     this.inProExeNum_ = IN_PROCESS_END;
                 }

@@ -28,8 +28,7 @@ namespace appli.resource
 
 		public bool isTopForm(FormBase formBase)
 		{
-			FormManager f = FormManager.getInstance();
-			return object.ReferenceEquals(formBase, f.getTopForm());
+			return object.ReferenceEquals(formBase, FormManager.getInstance().getTopForm());
 		}
 
 		public static int clamp(int val, int min, int max)

@@ -44,8 +44,7 @@ namespace appli.surface
 			else
 				instance_.wide_ = app.getWidth () < app.getHeight ();
 
-			MyCanvas c = MyCanvas.getInstance ();
-			c.setSurfaceManager (instance_);
+			MyCanvas.getInstance ().setSurfaceManager (instance_);
 
 			JarInflater ji = null;
 			// Any load error is swallowed, so the surfaces are still registered below with

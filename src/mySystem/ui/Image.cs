@@ -97,8 +97,7 @@ namespace mySystem.ui
 
         public Graphics getGraphics()
         {
-            GameObject go = new GameObject("Graphics");
-            return go.AddComponent<Graphics>();
+            return new GameObject("Graphics").AddComponent<Graphics>();
         }
 
         public void unuse()

@@ -55,8 +55,7 @@ namespace bririlin.unity.form
 			if(!checkUsable()) return;
 			leftSoftLabel_ = left;
 			rightSoftLabel_ = right;
-			MyCanvas canvas = MyCanvas.getInstance();
-			canvas.setSoftLabel(left, right);
+			MyCanvas.getInstance().setSoftLabel(left, right);
 		}
 
 		public string getLeftSoftLabel(){ return leftSoftLabel_; }
