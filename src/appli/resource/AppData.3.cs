@@ -26,16 +26,16 @@ namespace appli.resource
                 String[] strArray4 = MyCanvas.split(STRTBL[STR_SETTEING_VIB], ",");
                 int width = 210;
                 int height = 0xaf;
-                int[] numArray = drawWindow(g, WINDOW_TYPE_NORMAL, STRTBL[STR_SETTEI], width, height, 2, null);
-                int x = (numArray[0] + 10) + 3;
-                int y = (numArray[1] + 10) + 0x19;
-                int num5 = x + 0x41;
-                int num6 = width;
+                int[] windowPos = drawWindow(g, WINDOW_TYPE_NORMAL, STRTBL[STR_SETTEI], width, height, 2, null);
+                int x = (windowPos[0] + 10) + 3;
+                int y = (windowPos[1] + 10) + 0x19;
+                int valueX = x + 0x41;
+                int valueRight = width;
                 // The vertical offset is set relative to the first row. The window offset is
                 // restored before the explanation text and reset to zero at the end, so later
                 // drawing is not shifted.
                 gc_.setOffsetPos(MyCanvas.drawOffsetPos_x, (y + 0x41) - 0x6b);
-                int num7 = 0x57;
+                int explY = 0x57;
                 int index = 0;
                 while (index < CONFIG_NAMES.Length)
                 {
@@ -58,10 +58,10 @@ namespace appli.resource
                             g.fillRect((float)(x - 1), (float)(y - 1), 56f, 14f);
                         }
                     }
-                    int num10 = x + 30;
+                    int labelRight = x + 30;
                     // This row-wide touch area starts 120 pixels left of x, so a tap anywhere in
                     // the label area selects the row (value 0x20000 | index).
-                    GameView.addTouch(g, 6, -120, y - 6, 120 + num10, 0x18, 0x20000 | index);
+                    GameView.addTouch(g, 6, -120, y - 6, 120 + labelRight, 0x18, 0x20000 | index);
                     g.setColor(30, 30, 30);
                     g.drawString(CONFIG_NAMES[index], (float)x, (float)y);
                     int touchValue = this.getTouchValue(CONFIG_VALUES[index], 0);
@@ -75,14 +75,14 @@ namespace appli.resource
                     if ((index == CONFIG_BGM) || (index == CONFIG_SE))
                     {
                         g.setColor(Graphics.getColorOfRGB(30, 30, 30));
-                        g.drawString((long)touchValue, (float)(num5 - 12), (float)y, Graphics.ANCHOR_RIGHT);
+                        g.drawString((long)touchValue, (float)(valueX - 12), (float)y, Graphics.ANCHOR_RIGHT);
                         // Volume rows get three touch areas: left of the number sends LEFT, the
                         // far right sends RIGHT, and a drag bar between them sets the value
                         // directly. The drag bar has max priority so it wins over the overlapping
                         // row touch.
-                        GameView.addTouch(g, 0x15, num10, y - 6, (num5 + 20) - num10, 0x18, 0x20000 | index, TouchOption.create().extendValues(0x10000 | GameView.KEYID_LEFT));
-                        GameView.addTouch(g, 20, num6 - 20, y - 6, 240, 0x18, 0x20000 | index, TouchOption.create().extendValues(0x10000 | GameView.KEYID_RIGHT));
-                        GameView.addTouch(g, 0x13, num5 + 0x19, y - 6, ((num6 - num5) - 0x19) - 0x19, 0x18, CONFIG_VALUES[index], TouchOption.drag((g.getOriginX() + num5) + 0x19, g.getOriginY(), ((num6 - num5) - 0x19) - 0x19, 0, 6, 0).flag(TouchOption.FLAG_MAX_PRIORITY).extendValues(0x20000 | index));
+                        GameView.addTouch(g, 0x15, labelRight, y - 6, (valueX + 20) - labelRight, 0x18, 0x20000 | index, TouchOption.create().extendValues(0x10000 | GameView.KEYID_LEFT));
+                        GameView.addTouch(g, 20, valueRight - 20, y - 6, 240, 0x18, 0x20000 | index, TouchOption.create().extendValues(0x10000 | GameView.KEYID_RIGHT));
+                        GameView.addTouch(g, 0x13, valueX + 0x19, y - 6, ((valueRight - valueX) - 0x19) - 0x19, 0x18, CONFIG_VALUES[index], TouchOption.drag((g.getOriginX() + valueX) + 0x19, g.getOriginY(), ((valueRight - valueX) - 0x19) - 0x19, 0, 6, 0).flag(TouchOption.FLAG_MAX_PRIORITY).extendValues(0x20000 | index));
                     }
                     else
                     {
@@ -94,21 +94,21 @@ namespace appli.resource
                             {
                                 flag = true;
                             }
-                            // Choices are spread evenly between num5 and the window width, with
+                            // Choices are spread evenly between valueX and the window width, with
                             // the division count never below 2. A single-choice option is
                             // therefore laid out as if there were two slots.
-                            int[] numArray6 = this.getEvenlyDivisionArea(num5, num6, 2, index2, clampMin(CONFIG_VALUE_NAMES[index].Length, 2));
+                            int[] slot = this.getEvenlyDivisionArea(valueX, valueRight, 2, index2, clampMin(CONFIG_VALUE_NAMES[index].Length, 2));
                             if (flag)
                             {
                                 // With three choices each slot is narrower, so the highlight
                                 // shrinks from 48 to 24 pixels.
-                                int num15 = 0x30;
+                                int highlightW = 0x30;
                                 if (CONFIG_VALUE_NAMES[index].Length == 3)
                                 {
-                                    num15 = 0x18;
+                                    highlightW = 0x18;
                                 }
                                 g.setColor(0x9f, 0xbd, 0xff);
-                                g.fillRect((float)(((numArray6[0] + ((numArray6[1] - numArray6[0]) / 2)) - ((num15 + 4) / 2)) - 1), (float)(y - 1), (float)((num15 + 4) + 2), 14f);
+                                g.fillRect((float)(((slot[0] + ((slot[1] - slot[0]) / 2)) - ((highlightW + 4) / 2)) - 1), (float)(y - 1), (float)((highlightW + 4) + 2), 14f);
                             }
                             g.setColor(30, 30, 30);
                             // The first speed choice is greyed while SYSTEM_GAME_SPEED is 0. The
@@ -118,65 +118,65 @@ namespace appli.resource
                             {
                                 g.setColor(0x80, 0x80, 0x80);
                             }
-                            g.drawString(CONFIG_VALUE_NAMES[index][index2], numArray6[0] + ((numArray6[1] - numArray6[0]) / 2), y, Graphics.ANCHOR_CENTER);
+                            g.drawString(CONFIG_VALUE_NAMES[index][index2], slot[0] + ((slot[1] - slot[0]) / 2), y, Graphics.ANCHOR_CENTER);
                             if (((index != CONFIG_SPEED) || (index2 != 0)) || (this.systemSettingInfo_[SYSTEM_ENDING_ALREADY] != 0))
                             {
                                 // The touch value stores the stored-order index, flipped back for
                                 // reversed options, so a tap writes the same value the display
                                 // reads.
-                                int num17 = index2;
+                                int storedIndex = index2;
                                 if (CONFIG_VALUE_REVERSE[index])
                                 {
-                                    num17 = (num17 + 1) % 2;
+                                    storedIndex = (storedIndex + 1) % 2;
                                 }
                                 // The first and last choices get extended touch areas, reaching
                                 // back to the label and out to the right edge, so taps near the
                                 // row ends still hit a choice.
                                 if (index2 == 0)
                                 {
-                                    GameView.addTouch(g, 6, num10, y - 6, (numArray6[1] + 2) - num10, 0x18, this.tv(CONFIG_VALUES[index], num17), TouchOption.create().extendValues(0x20000 | index));
+                                    GameView.addTouch(g, 6, labelRight, y - 6, (slot[1] + 2) - labelRight, 0x18, this.tv(CONFIG_VALUES[index], storedIndex), TouchOption.create().extendValues(0x20000 | index));
                                 }
                                 else if (index2 == (CONFIG_VALUE_NAMES[index].Length - 1))
                                 {
-                                    GameView.addTouch(g, 6, numArray6[0] - 2, y - 6, 240, 0x18, this.tv(CONFIG_VALUES[index], num17), TouchOption.create().extendValues(0x20000 | index));
+                                    GameView.addTouch(g, 6, slot[0] - 2, y - 6, 240, 0x18, this.tv(CONFIG_VALUES[index], storedIndex), TouchOption.create().extendValues(0x20000 | index));
                                 }
                                 else
                                 {
-                                    GameView.addTouch(g, 6, numArray6[0] - 2, y - 6, ((numArray6[1] - numArray6[0]) + 2) + 2, 0x18, this.tv(CONFIG_VALUES[index], num17), TouchOption.create().extendValues(0x20000 | index));
+                                    GameView.addTouch(g, 6, slot[0] - 2, y - 6, ((slot[1] - slot[0]) + 2) + 2, 0x18, this.tv(CONFIG_VALUES[index], storedIndex), TouchOption.create().extendValues(0x20000 | index));
                                 }
                             }
                             index2++;
                         }
                         // The left and right arrows bob outward by 0–3 pixels over a 20-frame
                         // loop: (loopCounter_ % 20) / 5.
-                        g.drawImage(ap_.getCommonImg(COMMON_IMG_COMMON), (float)((num5 - 7) - (((this.loopCounter_ % 20) / 5))), (float)(y + 2), (float)0x80, (float)0x32, 4f, 8f);
-                        g.drawImage(ap_.getCommonImg(COMMON_IMG_COMMON), (float)(num6 + (((this.loopCounter_ % 20) / 5))), (float)(y + 2), (float)0x7c, (float)0x32, 4f, 8f);
+                        g.drawImage(ap_.getCommonImg(COMMON_IMG_COMMON), (float)((valueX - 7) - (((this.loopCounter_ % 20) / 5))), (float)(y + 2), (float)0x80, (float)0x32, 4f, 8f);
+                        g.drawImage(ap_.getCommonImg(COMMON_IMG_COMMON), (float)(valueRight + (((this.loopCounter_ % 20) / 5))), (float)(y + 2), (float)0x7c, (float)0x32, 4f, 8f);
                     }
                     index++;
                     y += 0x18;
                 }
-                gc_.setOffsetPos(numArray[0], numArray[1]);
-                num7 = 0x95;
+                gc_.setOffsetPos(windowPos[0], windowPos[1]);
+                explY = 0x95;
                 if (this.inProFocus_ == SETTING_SPEED)
                 {
-                    gc_.drawString(g, STRTBL[STR_SETTING_GAMESPEED_EXPL1], 0x12, num7);
+                    gc_.drawString(g, STRTBL[STR_SETTING_GAMESPEED_EXPL1], 0x12, explY);
                     g.setColor(Graphics.getColorOfRGB(200, 0, 0));
                     // The second speed explanation line is shown only until the ending has been
                     // reached, matching the locked first speed choice.
                     if (this.systemSettingInfo_[SYSTEM_ENDING_ALREADY] == 0)
                     {
-                        gc_.drawString(g, STRTBL[STR_SETTING_GAMESPEED_EXPL2], 0x12, num7 + 0x12);
+                        gc_.drawString(g, STRTBL[STR_SETTING_GAMESPEED_EXPL2], 0x12, explY + 0x12);
                     }
                 }
                 else if (this.inProFocus_ == SETTING_VIB)
                 {
-                    gc_.drawString(g, STRTBL[STR_SETTING_VIB_EXPL1], 0x12, num7);
-                    gc_.drawString(g, STRTBL[STR_SETTING_VIB_EXPL2], 0x12, num7 + 0x12);
+                    gc_.drawString(g, STRTBL[STR_SETTING_VIB_EXPL1], 0x12, explY);
+                    gc_.drawString(g, STRTBL[STR_SETTING_VIB_EXPL2], 0x12, explY + 0x12);
                 }
                 else
                 {
-                    gc_.drawString(g, STRTBL[STR_SETTING_VOL_EXPL1], 0x12, num7);
-                    gc_.drawString(g, STRTBL[STR_SETTING_VOL_EXPL2], 0x12, num7 + 0x12);
+                    gc_.drawString(g, STRTBL[STR_SETTING_VOL_EXPL1], 0x12, explY);
+                    gc_.drawString(g, STRTBL[STR_SETTING_VOL_EXPL2], 0x12, explY + 0x12);
                 }
                 gc_.setOffsetPos(0, 0);
             }
