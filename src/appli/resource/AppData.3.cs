@@ -652,21 +652,21 @@ namespace appli.resource
                                 if (0 < length)
                                 {
                                     this.fishPictureBook_ = new int[length][];
-                                    int num10 = 0;
-                                    while (num10 < this.fishPictureBook_.Length)
+                                    int entry = 0;
+                                    while (entry < this.fishPictureBook_.Length)
                                     {
-                                        this.fishPictureBook_[num10] = new int[3];
-                                        num10++;
+                                        this.fishPictureBook_[entry] = new int[3];
+                                        entry++;
                                     }
-                                    int num11 = 0;
+                                    int filled = 0;
                                     for (int k = 0; k < ap_.player.fishPictureBook.Length; k++)
                                     {
                                         if (ap_.player.fishPictureBook[k][Player.FISHING_NUM] != 0)
                                         {
-                                            this.fishPictureBook_[num11][Player.FISHING_NUM] = ap_.player.fishPictureBook[k][Player.FISHING_NUM];
-                                            this.fishPictureBook_[num11][Player.FISHING_MAX_SIZE] = ap_.player.fishPictureBook[k][Player.FISHING_MAX_SIZE];
-                                            this.fishPictureBook_[num11][2] = k;
-                                            num11++;
+                                            this.fishPictureBook_[filled][Player.FISHING_NUM] = ap_.player.fishPictureBook[k][Player.FISHING_NUM];
+                                            this.fishPictureBook_[filled][Player.FISHING_MAX_SIZE] = ap_.player.fishPictureBook[k][Player.FISHING_MAX_SIZE];
+                                            this.fishPictureBook_[filled][2] = k;
+                                            filled++;
                                         }
                                     }
                                 }
@@ -721,17 +721,17 @@ namespace appli.resource
                     }
                     // Only non-null history entries count. Both focus indices follow that count,
                     // not the slot positions.
-                    int num6 = 0;
-                    int num7 = 0;
-                    while (num7 < ap_.player.fishHistory.Length)
+                    int historyCount = 0;
+                    int slot = 0;
+                    while (slot < ap_.player.fishHistory.Length)
                     {
-                        if (ap_.player.fishHistory[num7] != null)
+                        if (ap_.player.fishHistory[slot] != null)
                         {
-                            num6++;
+                            historyCount++;
                         }
-                        num7++;
+                        slot++;
                     }
-                    if (0 < num6)
+                    if (0 < historyCount)
                     {
                         if (gc_.getKeyDtoA(MyCanvas.KEY_UP))
                         {
@@ -739,16 +739,16 @@ namespace appli.resource
                             // scrolls the window when the focus goes above it. Wrapping to the
                             // last entry shows the final 3. Example with 5 entries: focus 4 gives
                             // a window starting at 2.
-                            this.fishHistoryFocus_ = ((this.fishHistoryFocus_ - 1) + num6) % num6;
-                            if (2 < num6)
+                            this.fishHistoryFocus_ = ((this.fishHistoryFocus_ - 1) + historyCount) % historyCount;
+                            if (2 < historyCount)
                             {
                                 if (this.fishHistoryFocus_ < this.fishHistoryWorkFocus_)
                                 {
                                     this.fishHistoryWorkFocus_--;
                                 }
-                                if (this.fishHistoryFocus_ == (num6 - 1))
+                                if (this.fishHistoryFocus_ == (historyCount - 1))
                                 {
-                                    this.fishHistoryWorkFocus_ = num6 - 3;
+                                    this.fishHistoryWorkFocus_ = historyCount - 3;
                                 }
                             }
                             if (this.fishHistoryFocus_ == 0)
@@ -758,10 +758,10 @@ namespace appli.resource
                         }
                         if (gc_.getKeyDtoA(MyCanvas.KEY_DOWN))
                         {
-                            this.fishHistoryFocus_ = (this.fishHistoryFocus_ + 1) % num6;
+                            this.fishHistoryFocus_ = (this.fishHistoryFocus_ + 1) % historyCount;
                             // Moving down scrolls once the focus passes the last visible row
                             // (start + 2). Wrapping to 0 resets the window to the top.
-                            if (((2 < num6) && (this.fishHistoryWorkFocus_ + (3 - 1)) < this.fishHistoryFocus_))
+                            if (((2 < historyCount) && (this.fishHistoryWorkFocus_ + (3 - 1)) < this.fishHistoryFocus_))
                             {
                                 this.fishHistoryWorkFocus_++;
                             }
@@ -784,10 +784,10 @@ namespace appli.resource
                         // The page count is the number of caught fish divided by 6, rounded up.
                         // For example, 13 fish give 3 pages. The row focus always cycles through 6
                         // rows, even on a short last page.
-                        int num8 = this.fishPictureBook_.Length / 6;
-                        if (0 < (this.fishPictureBook_.Length - (num8 * 6)))
+                        int pageCount = this.fishPictureBook_.Length / 6;
+                        if (0 < (this.fishPictureBook_.Length - (pageCount * 6)))
                         {
-                            num8++;
+                            pageCount++;
                         }
                         if (gc_.getKeyDtoA(MyCanvas.KEY_UP))
                         {
@@ -797,15 +797,15 @@ namespace appli.resource
                         {
                             this.pictureBookFocus_ = (this.pictureBookFocus_ + 1) % 6;
                         }
-                        if (0 < num8)
+                        if (0 < pageCount)
                         {
                             if (gc_.getKeyDtoA(MyCanvas.KEY_LEFT))
                             {
-                                this.pictureBookPageFocus_ = ((this.pictureBookPageFocus_ - 1) + num8) % num8;
+                                this.pictureBookPageFocus_ = ((this.pictureBookPageFocus_ - 1) + pageCount) % pageCount;
                             }
                             if (gc_.getKeyDtoA(MyCanvas.KEY_RIGHT))
                             {
-                                this.pictureBookPageFocus_ = (this.pictureBookPageFocus_ + 1) % num8;
+                                this.pictureBookPageFocus_ = (this.pictureBookPageFocus_ + 1) % pageCount;
                             }
                         }
                     }
