@@ -17,7 +17,7 @@ namespace appli.resource
 		/// </summary>
 		private int proUseCard()
 		{
-			int num = FieldMapManager.USE_CARD_RETURN_STATE_THIS;
+			int result = FieldMapManager.USE_CARD_RETURN_STATE_THIS;
 			try
 			{
 				// Set-up stage: resets per-use state and records the current number of info
@@ -81,12 +81,12 @@ namespace appli.resource
 								// linked tile, not just the selected one.
 								this.searchConnectChip(list, this.getMapChip().connectID, this.arrayPos_.x, this.arrayPos_.y);
 								this.initSearchFlag();
-								int num2 = 0;
+								int tourCount = 0;
 								for (int i = 0; i < list.Count; i++)
 								{
 									if (((MapChip2)list[i]).tourFlag == AppData.YES)
 									{
-										num2++;
+										tourCount++;
 									}
 								}
 								this.deleteStewardWindow(ObjectBase.HITUJI_TALK_TYPE_USE_CARD);
@@ -97,7 +97,7 @@ namespace appli.resource
 									this.addStewardWindow(AppData.STRTBL[AppData.STR_KOUZITYU_NOUSE], true, ObjectBase.HITUJI_TALK_TYPE_USE_CARD);
 									return FieldMapManager.USE_CARD_RETURN_STATE_THIS;
 								}
-								if (num2 != 0 || mapChip.tourFlag == AppData.YES)
+								if (tourCount != 0 || mapChip.tourFlag == AppData.YES)
 								{
 									this.addStewardWindow(AppData.STRTBL[AppData.STR_TOURPLACE_NOUSE], true, ObjectBase.HITUJI_TALK_TYPE_USE_CARD);
 									return FieldMapManager.USE_CARD_RETURN_STATE_THIS;
@@ -205,10 +205,10 @@ namespace appli.resource
 								// target: the sum of absolute x and y offsets must be exactly 1,
 								// so diagonal or distant tiles are silently ignored and the player
 								// stays in this stage.
-								int num3 = Math.Abs(this.arrayPos_.x - this.useCardArrayPos_.x);
-								int num4 = Math.Abs(this.arrayPos_.y - this.useCardArrayPos_.y);
-								int num5 = Math.Abs(num3 + num4);
-								if (num5 == 1)
+								int dx = Math.Abs(this.arrayPos_.x - this.useCardArrayPos_.x);
+								int dy = Math.Abs(this.arrayPos_.y - this.useCardArrayPos_.y);
+								int distance = Math.Abs(dx + dy);
+								if (distance == 1)
 								{
 									List<object> list3 = new List<object>();
 									this.searchConnectChip(list3, this.getMapChip(this.arrayPos_.x, this.arrayPos_.y).connectID, this.arrayPos_.x, this.arrayPos_.y);
@@ -219,12 +219,12 @@ namespace appli.resource
 									List<object> list5 = new List<object>();
 									this.searchConnectChip(list5, this.getMapChip().connectID, this.arrayPos_.x, this.arrayPos_.y);
 									this.initSearchFlag();
-									int num6 = 0;
+									int tourCount = 0;
 									for (int j = 0; j < list5.Count; j++)
 									{
 										if (((MapChip2)list5[j]).tourFlag == AppData.YES)
 										{
-											num6++;
+											tourCount++;
 										}
 									}
 									if (mapChip2.workFocus != AppData.ERR_NUM)
@@ -232,7 +232,7 @@ namespace appli.resource
 										this.addStewardWindow(AppData.STRTBL[AppData.STR_KOUZITYU_NOUSE], true, ObjectBase.HITUJI_TALK_TYPE_USE_CARD);
 										return FieldMapManager.USE_CARD_RETURN_STATE_THIS;
 									}
-									if (num6 != 0 || mapChip2.tourFlag == AppData.YES)
+									if (tourCount != 0 || mapChip2.tourFlag == AppData.YES)
 									{
 										this.addStewardWindow(AppData.STRTBL[AppData.STR_TOURPLACE_NOUSE], true, ObjectBase.HITUJI_TALK_TYPE_USE_CARD);
 										return FieldMapManager.USE_CARD_RETURN_STATE_THIS;
@@ -248,12 +248,12 @@ namespace appli.resource
 										// an isolated source tile joined to a target group of 3
 										// gives 3 + 1 = 4, which is allowed; a target group of 4
 										// is refused.
-										int num7 = list4.Count;
-										if (num7 <= 0)
+										int sourceCount = list4.Count;
+										if (sourceCount <= 0)
 										{
-											num7 = 1;
+											sourceCount = 1;
 										}
-										if (list3.Count + num7 <= 4)
+										if (list3.Count + sourceCount <= 4)
 										{
 											this.useCardNearPos_.x = (int)((double)this.arrayPos_.x * MapChip2.STEP_X - (double)this.arrayPos_.y * MapChip2.STEP_X);
 											this.useCardNearPos_.y = (int)((double)this.arrayPos_.y * MapChip2.STEP_Y + (double)this.arrayPos_.x * MapChip2.STEP_Y);
@@ -408,20 +408,20 @@ namespace appli.resource
 							MapChip2 mapChip6 = this.getMapChip(this.useCardArrayPos_.x, this.useCardArrayPos_.y);
 							if (this.ap_.cardList[this.ap_.player.useCardTypeFocus_].defType != CardList.TYPE_CONNECT && this.ap_.cardList[this.ap_.player.useCardTypeFocus_].defType != CardList.TYPE_UN_CONNECT)
 							{
-								int num8 = AppData.ERR_NUM;
+								int newChipType = AppData.ERR_NUM;
 								mapChip6.cardAddInfo[this.ap_.player.useCardTypeFocus_]++;
 								bool flag = false;
 								// The first card-type change rule that matches the tile wins; its
 								// index is kept so the end stage can describe the transformation.
-								for (int num9 = 0; num9 < this.ap_.changeList.Length; num9++)
+								for (int changeIndex = 0; changeIndex < this.ap_.changeList.Length; changeIndex++)
 								{
-									if (this.ap_.changeList[num9].changeType == ChangeList.CHANGE_TYPE_CARD)
+									if (this.ap_.changeList[changeIndex].changeType == ChangeList.CHANGE_TYPE_CARD)
 									{
-										num8 = mapChip6.changeCheck(this.ap_.changeList[num9]);
-										if (num8 != AppData.ERR_NUM)
+										newChipType = mapChip6.changeCheck(this.ap_.changeList[changeIndex]);
+										if (newChipType != AppData.ERR_NUM)
 										{
 											this.cardChangeType_ = FieldMapManager.CARD_CHANGE_TYPE_ADD;
-											this.cardChangeScrNum_ = num9;
+											this.cardChangeScrNum_ = changeIndex;
 											flag = true;
 											break;
 										}
@@ -430,11 +430,11 @@ namespace appli.resource
 								// When no change rule matched, only a destroy card or a tile with
 								// chipType 0 or 1 falls back to the card's plain changeAfter
 								// result; any other tile stays as it is.
-								if (num8 == AppData.ERR_NUM)
+								if (newChipType == AppData.ERR_NUM)
 								{
 									if (this.ap_.cardList[this.ap_.player.useCardTypeFocus_].defType == CardList.TYPE_DESTROY)
 									{
-										num8 = this.ap_.cardList[this.ap_.player.useCardTypeFocus_].changeAfter;
+										newChipType = this.ap_.cardList[this.ap_.player.useCardTypeFocus_].changeAfter;
 										MapChip2 mapChip7 = this.getMapChip(this.useCardArrayPos_.x, this.useCardArrayPos_.y);
 										// After clearing the destroyed tile's group, any tile that
 										// no longer has a same-group neighbour is also made
@@ -442,24 +442,24 @@ namespace appli.resource
 										// a dangling ID. This single pass does not split a group
 										// whose remaining tiles are still adjacent to each other.
 										mapChip7.connectID = -1;
-										for (int num10 = 0; num10 < this.mapData.Length; num10++)
+										for (int y = 0; y < this.mapData.Length; y++)
 										{
-											for (int num11 = 0; num11 < this.mapData[num10].Length; num11++)
+											for (int x = 0; x < this.mapData[y].Length; x++)
 											{
-												if (this.mapData[num10][num11].connectID != -1)
+												if (this.mapData[y][x].connectID != -1)
 												{
-													MapChip2[] angleChip = this.getAngleChip(num11, num10);
-													int num12 = 0;
-													for (int num13 = 0; num13 < angleChip.Length; num13++)
+													MapChip2[] angleChip = this.getAngleChip(x, y);
+													int sameCount = 0;
+													for (int angle = 0; angle < angleChip.Length; angle++)
 													{
-														if (angleChip[num13] != null && angleChip[num13].connectID != -1 && angleChip[num13].connectID == this.mapData[num10][num11].connectID)
+														if (angleChip[angle] != null && angleChip[angle].connectID != -1 && angleChip[angle].connectID == this.mapData[y][x].connectID)
 														{
-															num12++;
+															sameCount++;
 														}
 													}
-													if (num12 == 0)
+													if (sameCount == 0)
 													{
-														this.mapData[num10][num11].connectID = -1;
+														this.mapData[y][x].connectID = -1;
 													}
 												}
 											}
@@ -468,12 +468,12 @@ namespace appli.resource
 									}
 									if (mapChip6.chipType == 0 || mapChip6.chipType == 1)
 									{
-										num8 = this.ap_.cardList[this.ap_.player.useCardTypeFocus_].changeAfter;
+										newChipType = this.ap_.cardList[this.ap_.player.useCardTypeFocus_].changeAfter;
 									}
 								}
 								// Nothing is rebuilt if the result equals the current chipType;
 								// the player instead gets the "no change" message.
-								if (num8 != AppData.ERR_NUM && mapChip6.chipType != num8)
+								if (newChipType != AppData.ERR_NUM && mapChip6.chipType != newChipType)
 								{
 									this.updateOffscreenMapFlag = true;
 									// The fishing-area override applies only to a plain card
@@ -483,16 +483,16 @@ namespace appli.resource
 										int fishingAreaType = this.ap_.cardList[this.ap_.player.useCardTypeFocus_].fishingAreaType;
 										if (fishingAreaType == 0)
 										{
-											num8 = 32;
+											newChipType = 32;
 										}
 										if (fishingAreaType == 4)
 										{
-											num8 = 33;
+											newChipType = 33;
 										}
 									}
 									// init resets the chip to the new image ID, so defType and
 									// fishingAreaType must be set again after it.
-									mapChip6.init(num8);
+									mapChip6.init(newChipType);
 									mapChip6.defType = MapChip2.getImgIDtoDefType(mapChip6.chipType);
 									mapChip6.fishingAreaType = this.ap_.cardList[this.ap_.player.useCardTypeFocus_].fishingAreaType;
 									this.checkConnectPanel(mapChip6, false);
@@ -539,9 +539,9 @@ namespace appli.resource
 								}
 								else if (0 < list7.Count)
 								{
-									for (int num14 = 0; num14 < list7.Count; num14++)
+									for (int i = 0; i < list7.Count; i++)
 									{
-										MapChip2 mapChip9 = (MapChip2)list7[num14];
+										MapChip2 mapChip9 = (MapChip2)list7[i];
 										mapChip9.connectID = mapChip8.connectID;
 									}
 								}
@@ -565,24 +565,24 @@ namespace appli.resource
 								mapChip10.connectID = -1;
 								// Same cleanup as for the destroy card: tiles left without a
 								// same-group neighbour lose their group ID.
-								for (int num15 = 0; num15 < this.mapData.Length; num15++)
+								for (int y = 0; y < this.mapData.Length; y++)
 								{
-									for (int num16 = 0; num16 < this.mapData[num15].Length; num16++)
+									for (int x = 0; x < this.mapData[y].Length; x++)
 									{
-										if (this.mapData[num15][num16].connectID != -1)
+										if (this.mapData[y][x].connectID != -1)
 										{
-											MapChip2[] angleChip2 = this.getAngleChip(num16, num15);
-											int num17 = 0;
-											for (int num18 = 0; num18 < angleChip2.Length; num18++)
+											MapChip2[] angleChip2 = this.getAngleChip(x, y);
+											int sameCount = 0;
+											for (int angle = 0; angle < angleChip2.Length; angle++)
 											{
-												if (angleChip2[num18] != null && angleChip2[num18].connectID != -1 && angleChip2[num18].connectID == this.mapData[num15][num16].connectID)
+												if (angleChip2[angle] != null && angleChip2[angle].connectID != -1 && angleChip2[angle].connectID == this.mapData[y][x].connectID)
 												{
-													num17++;
+													sameCount++;
 												}
 											}
-											if (num17 == 0)
+											if (sameCount == 0)
 											{
-												this.mapData[num15][num16].connectID = -1;
+												this.mapData[y][x].connectID = -1;
 											}
 										}
 									}
@@ -596,9 +596,9 @@ namespace appli.resource
 				{
 					// Backwards iteration so removals do not skip entries. An object is only
 					// removed if its type's own processing reports it finished.
-					for (int num19 = this.cardEffectBalloon_.Count - 1; 0 <= num19; num19--)
+					for (int i = this.cardEffectBalloon_.Count - 1; 0 <= i; i--)
 					{
-						ObjectBase objectBase11 = (ObjectBase)this.cardEffectBalloon_[num19];
+						ObjectBase objectBase11 = (ObjectBase)this.cardEffectBalloon_[i];
 						if (objectBase11.objType == ObjectBase.OBJ_TYPE_COL_ICON_ANIME && objectBase11.moveIconPro())
 						{
 							this.cardEffectBalloon_.Remove(objectBase11);
@@ -617,8 +617,8 @@ namespace appli.resource
 				{
 					// Only a "yes" answer resumes the stage saved before the dialog; any other
 					// result keeps the dialog open.
-					int num20 = this.useCardDialog.process();
-					if (num20 == EventWindow.RETURN_STATE_DIALOG_YES)
+					int dialogState = this.useCardDialog.process();
+					if (dialogState == EventWindow.RETURN_STATE_DIALOG_YES)
 					{
 						this.useCardExeNum_ = this.useCardOldExeNum_;
 						this.useCardDialog = null;
@@ -633,48 +633,48 @@ namespace appli.resource
 					{
 						this.cursorInvisibleCount_ = 2000;
 					}
-					int num21 = 0;
-					int num22 = 0;
-					for (int num23 = 0; num23 < this.mapData.Length; num23++)
+					int officeCount = 0;
+					int fishingAreaCount = 0;
+					for (int y = 0; y < this.mapData.Length; y++)
 					{
-						for (int num24 = 0; num24 < this.mapData[num23].Length; num24++)
+						for (int x = 0; x < this.mapData[y].Length; x++)
 						{
-							if (this.mapData[num23][num24].defType == MapChip2.DEF_TYPE_INFO_OFFICE)
+							if (this.mapData[y][x].defType == MapChip2.DEF_TYPE_INFO_OFFICE)
 							{
-								num21++;
+								officeCount++;
 							}
-							if (this.mapData[num23][num24].defType == MapChip2.DEF_TYPE_FISHING_AREA)
+							if (this.mapData[y][x].defType == MapChip2.DEF_TYPE_FISHING_AREA)
 							{
-								num22++;
+								fishingAreaCount++;
 							}
 						}
 					}
 					// Fewer info offices now than when the card was first selected means one was
 					// removed, so the player is given back a card whose changeAfter is 21. The
 					// count is capped at Player.CARD_MAX.
-					if (num21 < this.useCardInfoOfficeNum_)
+					if (officeCount < this.useCardInfoOfficeNum_)
 					{
-						int num25 = -1;
+						int officeCard = -1;
 						if (AppData.DEBUG_PRINT)
 						{
 							Console.WriteLine("before=" + this.useCardInfoOfficeNum_);
-							Console.WriteLine("after=" + num21);
+							Console.WriteLine("after=" + officeCount);
 						}
-						// The last card entry with changeAfter 21 wins. If none exists, num25
+						// The last card entry with changeAfter 21 wins. If none exists, officeCard
 						// stays -1 and the indexing below throws; the outer catch then swallows
 						// it.
-						for (int num26 = 0; num26 < this.ap_.cardList.Length; num26++)
+						for (int i = 0; i < this.ap_.cardList.Length; i++)
 						{
-							if (this.ap_.cardList[num26].changeAfter == 21)
+							if (this.ap_.cardList[i].changeAfter == 21)
 							{
-								num25 = num26;
+								officeCard = i;
 							}
 						}
-						this.ap_.player.cardList[num25][Player.CARD_STATE_FIND] = AppData.YES;
-						this.ap_.player.cardList[num25][Player.CARD_STATE_HAVE_NUM]++;
-						if (this.ap_.player.cardList[num25][Player.CARD_STATE_HAVE_NUM] > Player.CARD_MAX)
+						this.ap_.player.cardList[officeCard][Player.CARD_STATE_FIND] = AppData.YES;
+						this.ap_.player.cardList[officeCard][Player.CARD_STATE_HAVE_NUM]++;
+						if (this.ap_.player.cardList[officeCard][Player.CARD_STATE_HAVE_NUM] > Player.CARD_MAX)
 						{
-							this.ap_.player.cardList[num25][Player.CARD_STATE_HAVE_NUM] = Player.CARD_MAX;
+							this.ap_.player.cardList[officeCard][Player.CARD_STATE_HAVE_NUM] = Player.CARD_MAX;
 						}
 						this.ap_.exeFixedEvent(AppData.EVENT_BREAK_INFFO_OFFICE);
 						this.addStewardWindow(AppData.STRTBL[AppData.STR_ANNAIZYO_HOKYU], false, ObjectBase.HITUJI_TALK_TYPE_OTHERS);
@@ -682,15 +682,15 @@ namespace appli.resource
 					// Marks every event type present on non-road tiles, so that newly present
 					// panel types can be compared against openPanel below.
 					this.cardChangeList_ = new int[this.ap_.player.openPanel.Length];
-					for (int num27 = 0; num27 < this.cardChangeList_.Length; num27++)
+					for (int i = 0; i < this.cardChangeList_.Length; i++)
 					{
-						this.cardChangeList_[num27] = AppData.NO;
+						this.cardChangeList_[i] = AppData.NO;
 					}
-					for (int num28 = 0; num28 < this.ap_.fieldMapMana.mapData.Length; num28++)
+					for (int y = 0; y < this.ap_.fieldMapMana.mapData.Length; y++)
 					{
-						for (int num29 = 0; num29 < this.ap_.fieldMapMana.mapData[num28].Length; num29++)
+						for (int x = 0; x < this.ap_.fieldMapMana.mapData[y].Length; x++)
 						{
-							MapChip2 mapChip11 = this.ap_.fieldMapMana.mapData[num28][num29];
+							MapChip2 mapChip11 = this.ap_.fieldMapMana.mapData[y][x];
 							if (mapChip11.defType != MapChip2.DEF_TYPE_ROAD)
 							{
 								this.cardChangeList_[mapChip11.getEventType()] = AppData.YES;
@@ -703,10 +703,10 @@ namespace appli.resource
 						if (this.cardChangeType_ == FieldMapManager.CARD_CHANGE_TYPE_ADD)
 						{
 							string text = "「" + this.ap_.panelEventList[changeList.changeTargetType].defName + "」に";
-							for (int num30 = 0; num30 < changeList.changeScript.Length; num30++)
+							for (int i = 0; i < changeList.changeScript.Length; i++)
 							{
-								text = text + this.ap_.cardList[changeList.changeScript[num30][ChangeList.EFFECT_TYPE]].name + "を";
-								text = text + changeList.changeScript[num30][ChangeList.EFFECT_NUM] + "枚使ったところ…\n\\@";
+								text = text + this.ap_.cardList[changeList.changeScript[i][ChangeList.EFFECT_TYPE]].name + "を";
+								text = text + changeList.changeScript[i][ChangeList.EFFECT_NUM] + "枚使ったところ…\n\\@";
 							}
 							text = text + this.ap_.panelEventList[changeList.changeAfter].defName + "に変化しました";
 							this.ap_.subEvent.Add(EventWindow.createTalkWindow(-1, -1, string.Empty, new string[]
@@ -716,122 +716,122 @@ namespace appli.resource
 						}
 						if (this.cardChangeType_ == FieldMapManager.CARD_CHANGE_TYPE_CONNECT)
 						{
-							string text2 = this.ap_.panelEventList[changeList.changeTargetType].defName + "と";
-							for (int num31 = 0; num31 < changeList.changeScript.Length; num31++)
+							string connectText = this.ap_.panelEventList[changeList.changeTargetType].defName + "と";
+							for (int i = 0; i < changeList.changeScript.Length; i++)
 							{
-								if (num31 < changeList.changeScript.Length - 1)
+								if (i < changeList.changeScript.Length - 1)
 								{
-									text2 = text2 + this.ap_.panelEventList[changeList.changeScript[num31][ChangeList.EFFECT_TYPE]].defName + string.Empty;
-									text2 = text2 + changeList.changeScript[num31][ChangeList.EFFECT_NUM] + "つを";
+									connectText = connectText + this.ap_.panelEventList[changeList.changeScript[i][ChangeList.EFFECT_TYPE]].defName + string.Empty;
+									connectText = connectText + changeList.changeScript[i][ChangeList.EFFECT_NUM] + "つを";
 								}
 								else
 								{
-									text2 = text2 + this.ap_.panelEventList[changeList.changeScript[num31][ChangeList.EFFECT_TYPE]].defName + string.Empty;
-									text2 = text2 + changeList.changeScript[num31][ChangeList.EFFECT_NUM] + "つと";
+									connectText = connectText + this.ap_.panelEventList[changeList.changeScript[i][ChangeList.EFFECT_TYPE]].defName + string.Empty;
+									connectText = connectText + changeList.changeScript[i][ChangeList.EFFECT_NUM] + "つと";
 								}
 							}
-							text2 += "接続したところ…\n\\@";
-							text2 = text2 + "「" + this.ap_.panelEventList[changeList.changeAfter].defName + "」に変化しました";
+							connectText += "接続したところ…\n\\@";
+							connectText = connectText + "「" + this.ap_.panelEventList[changeList.changeAfter].defName + "」に変化しました";
 							this.ap_.subEvent.Add(EventWindow.createTalkWindow(-1, -1, string.Empty, new string[]
 							{
-								text2
+								connectText
 							}, "\n"));
 						}
 					}
 					if (this.waterConnectType_ != AppData.ERR_NUM)
 					{
-						string text3 = "水辺を" + this.waterConnectNum_ + "つ接続したところ…\\@";
+						string waterText = "水辺を" + this.waterConnectNum_ + "つ接続したところ…\\@";
 						if (this.waterConnectType_ == FieldMapManager.WATER_CONNECT_TYPE_RIVER)
 						{
-							text3 += "「川」";
+							waterText += "「川」";
 						}
 						if (this.waterConnectType_ == FieldMapManager.WATER_CONNECT_TYPE_BIG_RIVER)
 						{
-							text3 += "「大河」";
+							waterText += "「大河」";
 						}
 						if (this.waterConnectType_ == FieldMapManager.WATER_CONNECT_TYPE_LAKE)
 						{
-							text3 += "「湖」";
+							waterText += "「湖」";
 						}
-						text3 += "に変化しました";
+						waterText += "に変化しました";
 						this.ap_.subEvent.Add(EventWindow.createTalkWindow(-1, -1, string.Empty, new string[]
 						{
-							text3
+							waterText
 						}, "\n"));
 					}
-					string text4 = string.Empty;
-					for (int num32 = 0; num32 < this.ap_.player.openWorkType.Length; num32++)
+					string workText = string.Empty;
+					for (int workType = 0; workType < this.ap_.player.openWorkType.Length; workType++)
 					{
-						if (this.ap_.player.openWorkType[num32] == AppData.ERR_NUM)
+						if (this.ap_.player.openWorkType[workType] == AppData.ERR_NUM)
 						{
-							for (int num33 = 0; num33 < this.ap_.fieldMapMana.mapData.Length; num33++)
+							for (int y = 0; y < this.ap_.fieldMapMana.mapData.Length; y++)
 							{
-								for (int num34 = 0; num34 < this.ap_.fieldMapMana.mapData[num33].Length; num34++)
+								for (int x = 0; x < this.ap_.fieldMapMana.mapData[y].Length; x++)
 								{
 									// A work type is unlocked once any tile has the required event
 									// type and a level of at least term[1] - 1. For example,
 									// term[1] = 3 is met by a tile with level 2.
-									if (this.ap_.workList[num32].term[0] == this.ap_.fieldMapMana.mapData[num33][num34].getEventType() && this.ap_.workList[num32].term[1] - 1 <= this.ap_.fieldMapMana.mapData[num33][num34].getLv())
+									if (this.ap_.workList[workType].term[0] == this.ap_.fieldMapMana.mapData[y][x].getEventType() && this.ap_.workList[workType].term[1] - 1 <= this.ap_.fieldMapMana.mapData[y][x].getLv())
 									{
-										Console.WriteLine("term=" + (this.ap_.workList[num32].term[1] - 1));
-										Console.WriteLine("lv=" + this.ap_.fieldMapMana.mapData[num33][num34].getLv());
-										this.ap_.player.openWorkType[num32] = num32;
-										text4 = AppData.STRTBL[AppData.STR_BUILD_INC2];
+										Console.WriteLine("term=" + (this.ap_.workList[workType].term[1] - 1));
+										Console.WriteLine("lv=" + this.ap_.fieldMapMana.mapData[y][x].getLv());
+										this.ap_.player.openWorkType[workType] = workType;
+										workText = AppData.STRTBL[AppData.STR_BUILD_INC2];
 									}
 								}
 							}
 						}
 					}
-					bool flag2 = false;
-					for (int num35 = 0; num35 < this.cardChangeList_.Length; num35++)
+					bool riverOpened = false;
+					for (int panelType = 0; panelType < this.cardChangeList_.Length; panelType++)
 					{
 						// Announces each panel type that now exists on the map but had not been
 						// opened before, and marks it opened so it is announced only once.
-						if (this.ap_.player.openPanel[num35] == AppData.NO && this.cardChangeList_[num35] == AppData.YES)
+						if (this.ap_.player.openPanel[panelType] == AppData.NO && this.cardChangeList_[panelType] == AppData.YES)
 						{
-							this.ap_.player.openPanel[num35] = AppData.YES;
+							this.ap_.player.openPanel[panelType] = AppData.YES;
 							string data = string.Concat(new object[]
 							{
 								"「",
-								this.ap_.panelEventList[num35].defName,
+								this.ap_.panelEventList[panelType].defName,
 								AppData.STRTBL[AppData.STR_GA_TANZYOU],
-								text4
+								workText
 							});
 							EventWindow eventWindow = EventWindow.createEventWindow(-1, EventWindow.EVENT_TYPE_OPNE_PANEL, data, "\n");
-							eventWindow.eventOpenPanelType = num35;
+							eventWindow.eventOpenPanelType = panelType;
 							// Some panel types use a different image ID for their announcement;
 							// type 23 also triggers the first-river event below.
-							if (num35 == 22)
+							if (panelType == 22)
 							{
 								eventWindow.eventOpenPanelType = 32;
 							}
-							if (num35 == 23)
+							if (panelType == 23)
 							{
 								eventWindow.eventOpenPanelType = 34;
-								flag2 = true;
+								riverOpened = true;
 							}
-							if (num35 == 24)
+							if (panelType == 24)
 							{
 								eventWindow.eventOpenPanelType = 44;
 							}
-							if (num35 == 25)
+							if (panelType == 25)
 							{
 								eventWindow.eventOpenPanelType = 34;
 							}
-							if (num35 == 26)
+							if (panelType == 26)
 							{
 								eventWindow.eventOpenPanelType = 33;
 							}
 							this.ap_.subEvent.Add(eventWindow);
 						}
 					}
-					if (flag2 && this.ap_.checkExeEvent(AppData.EVENT_FIRST_CREATE_RIVER))
+					if (riverOpened && this.ap_.checkExeEvent(AppData.EVENT_FIRST_CREATE_RIVER))
 					{
 						this.ap_.exeFixedEvent(AppData.EVENT_FIRST_CREATE_RIVER);
 					}
-					// num22 counts fishing-area tiles after the card was applied; any such tile
+					// fishingAreaCount counts fishing-area tiles after the card was applied; any such tile
 					// triggers the lake event if it has not run yet.
-					if (0 < num22 && this.ap_.checkExeEvent(AppData.EVENT_CREATE_LAKE))
+					if (0 < fishingAreaCount && this.ap_.checkExeEvent(AppData.EVENT_CREATE_LAKE))
 					{
 						this.ap_.exeFixedEvent(AppData.EVENT_CREATE_LAKE);
 					}
@@ -843,7 +843,7 @@ namespace appli.resource
 					this.useCardConnectPos_ = null;
 					this.useCardNearPos_ = null;
 					this.useCardExeNum_ = FieldMapManager.USE_CARD_INIT;
-					num = FieldMapManager.USE_CARD_RETURN_STATE_RETURN;
+					result = FieldMapManager.USE_CARD_RETURN_STATE_RETURN;
 				}
 			}
 			catch (Exception ex)
@@ -854,7 +854,7 @@ namespace appli.resource
 					Console.WriteLine(ex.StackTrace);
 				}
 			}
-			return num;
+			return result;
 		}
 	}
 }
