@@ -259,14 +259,14 @@ namespace appli.resource {
 						this.gc_.drawString( g, AppData.STRTBL[AppData.STR_NENKAN_RAIKYAKU], 49, ( text_y + 16 ) );
 						this.gc_.drawString( g, AppData.STRTBL[AppData.STR_UPKEEP], 49, ( ( text_y + 16 ) + 16 ) );
 
-						int num = 0;
-						int num13 = 0;
+						int fee = 0;
+						int cost_num = 0;
 						int rank_num = this.ap_.player.stateList[( appli.obj.Player.STATE_CUSTOM_OFFICE )];
 						// The fee is the sum of the installed services' prices. The monthly upkeep
 						// is summed per service after the rank bonus and rounding are applied.
 						for ( int i = 0; ( i < this.selectPanel_.setInfoOffice.Count ); i++ ) {
 							int[] setting_place = (int[])this.selectPanel_.setInfoOffice[i];
-							num += this.ap_.officeList[setting_place[0]].price;
+							fee += this.ap_.officeList[setting_place[0]].price;
 
 							// The upkeep multiplier in percent depends on the office rank: 100 for
 							// rank 2 or lower, and 105, 120, 150 and 200 for ranks 3 to 6. Ranks
@@ -293,12 +293,12 @@ namespace appli.resource {
 							int mem_money = ( cost_by_rank / 100 );
 							mem_money /= 100;
 							mem_money *= 100;
-							num13 += mem_money;
+							cost_num += mem_money;
 						}
 						string[] string_w = {
-											   MyCanvas.commaSeparate(num)+AppData.STRTBL[AppData.STR_YEN],
+											   MyCanvas.commaSeparate(fee)+AppData.STRTBL[AppData.STR_YEN],
 											   MyCanvas.commaSeparate(this.selectPanel_.infoOfficeGuest)+AppData.STRTBL[AppData.STR_NIN],
-											   AppData.STRTBL[AppData.STR_MONTH_SLA_S]+MyCanvas.commaSeparate(num13)+AppData.STRTBL[AppData.STR_YEN]
+											   AppData.STRTBL[AppData.STR_MONTH_SLA_S]+MyCanvas.commaSeparate(cost_num)+AppData.STRTBL[AppData.STR_YEN]
 										   };
 						this.gc_.setColor( g, MyCanvas.DEFAULT_COLOR_BLACK );//黒色
 						for ( int n = 0; ( n < string_w.Length ); n++ ) {
@@ -318,18 +318,18 @@ namespace appli.resource {
 						this.gc_.drawString( g, AppData.STRTBL[AppData.STR_NENKAN_RAIKYAKU], 49, ( text_y + 16 ) );
 						this.gc_.drawString( g, AppData.STRTBL[AppData.STR_UPKEEP], 49, ( ( text_y + 16 ) + 16 ) );
 
-						int num = 0;	//料金
+						int fee = 0;	//料金
 						int cost_num = 0;	//維持費
 						// Hotel dishes add their raw cost with no rank bonus or rounding, unlike
 						// office services.
 						for ( int i = 0; ( i < this.selectPanel_.setHotelInfo.Count ); i++ ) {
 							int[] setting_place = (int[])this.selectPanel_.setHotelInfo[i];
-							num += this.ap_.hotelList[setting_place[0]].price;
+							fee += this.ap_.hotelList[setting_place[0]].price;
 							cost_num += this.ap_.hotelList[setting_place[0]].cost;
 						}
 
 						string[] string_w = {
-											  MyCanvas.commaSeparate(num)+AppData.STRTBL[AppData.STR_YEN],
+											  MyCanvas.commaSeparate(fee)+AppData.STRTBL[AppData.STR_YEN],
 											  MyCanvas.commaSeparate(this.selectPanel_.hotelComeGuest)+AppData.STRTBL[AppData.STR_NIN],
 											  "月/ "+MyCanvas.commaSeparate(cost_num)+AppData.STRTBL[AppData.STR_YEN]
 										  };
@@ -474,14 +474,14 @@ namespace appli.resource {
 							this.gc_.drawAnchorString( g, this.selectPanel_.setFishInfo.Count + string.Empty,
 							   84, text_w + 12, 28, 0, MyCanvas.ANCHOR_RIGHT );
 
-							int num = 0;
+							int fish_num = 0;
 							for ( int i = 0; ( i < this.selectPanel_.setFishInfo.Count ); i++ ) {
 								int[] setting_place = (int[])this.selectPanel_.setFishInfo[i];
-								num += setting_place[MapChip2.SET_FISH_INFO_FISH_NUM];
+								fish_num += setting_place[MapChip2.SET_FISH_INFO_FISH_NUM];
 							}
 
 							this.gc_.drawAnchorString(
-							   g, string.Empty + num,
+							   g, string.Empty + fish_num,
 							   138, text_w + 12,
 							   28, 0, MyCanvas.ANCHOR_RIGHT
 							);
@@ -678,11 +678,11 @@ namespace appli.resource {
 												rank_no = 200;
 											}
 										}
-										int num = ( machine_data_office.cost * rank_no ) / 100;
-										num /= 100;
-										num *= 100;
+										int cost_num = ( machine_data_office.cost * rank_no ) / 100;
+										cost_num /= 100;
+										cost_num *= 100;
 										this.gc_.drawAnchorString(
-										   g, MyCanvas.commaSeparate( num ) + AppData.STRTBL[AppData.STR_YEN],
+										   g, MyCanvas.commaSeparate( cost_num ) + AppData.STRTBL[AppData.STR_YEN],
 										   159, ( 61 + ( pageSlct_ListNum * 19 ) ),
 										   54, 0, MyCanvas.ANCHOR_RIGHT
 										);
@@ -869,7 +869,7 @@ namespace appli.resource {
 								this.gc_.fillRect( g, 17, 49 + ( this.pictureBookFocus_ * 16 ), 188, 16 );
 
 								this.gc_.setColor( g, MyCanvas.DEFAULT_COLOR_BLACK );
-								int num53 = 0;
+								int row = 0;
 								// Guide rows are 16 pixels tall, in pages of six. The icon's
 								// source x is the fish's size category times 16.
 								for ( int j = this.pictureBookPageFocus_ * 6; ( j < ( ( this.pictureBookPageFocus_ * 6 ) + 6 ) ); j++ ) {
@@ -878,30 +878,30 @@ namespace appli.resource {
 
 										this.gc_.drawImage( g, this.ap_.getCommonImg( AppData.COMMON_IMG_FISH_ICON ),
 										   17,
-										   49 + ( num53 * 16 ),
+										   49 + ( row * 16 ),
 										   ( this.ap_.defFishData[setting_place[2]].sizeCategory * 16 ),
 										   0,
 										   16,
 										   16
 										);
-										this.gc_.drawString( g, this.ap_.defFishData[setting_place[2]].name, 36, 60 + ( num53 * 16 ) + 1 + 1 );
+										this.gc_.drawString( g, this.ap_.defFishData[setting_place[2]].name, 36, 60 + ( row * 16 ) + 1 + 1 );
 										this.gc_.drawAnchorString( g, setting_place[appli.obj.Player.FISHING_NUM] + AppData.STRTBL[AppData.STR_KAI],
-										   86, 61 + ( num53 * 16 ) + 1,
+										   86, 61 + ( row * 16 ) + 1,
 										   38, 0, MyCanvas.ANCHOR_RIGHT );
 										this.gc_.drawAnchorString( g,
 										   setting_place[appli.obj.Player.FISHING_MAX_SIZE] + AppData.STRTBL[AppData.STR_CM],
-										   145, 61 + ( num53 * 16 ) + 1,
+										   145, 61 + ( row * 16 ) + 1,
 										   59,
 										   0, MyCanvas.ANCHOR_RIGHT );
 										appli.surface.GameView.addTouch(
 												g,
 												10,
 												17 + MyCanvas.drawOffsetPos_x,
-												49 + ( num53 * 16 ) + MyCanvas.drawOffsetPos_y,
+												49 + ( row * 16 ) + MyCanvas.drawOffsetPos_y,
 												188, 16,
-												( 131072 | num53 )
+												( 131072 | row )
 										 );
-										num53++;
+										row++;
 									}
 								}
 							}
@@ -1231,19 +1231,19 @@ namespace appli.resource {
 								// The result message slides by one pixel per 10 animation counts
 								// inside a 22-pixel clip. Word focus picks one of three messages:
 								// no effect, pollution with the amount, or more fish.
-								int num47 = this.addFoodEndFontAnime_ / 10;
+								int slideY = this.addFoodEndFontAnime_ / 10;
 								this.gc_.setClip( g, 12, 104, 210, 22 );
 								if ( ( this.addFoodWordFocus_ == 0 ) ) {
 									this.gc_.setColor( g, MyCanvas.DEFAULT_COLOR_BLACK );
-									this.gc_.drawAnchorString( g, AppData.STRTBL[AppData.STR_KOUKA_NASI], 0, 122 + num47, window_w, 0, MyCanvas.ANCHOR_WIDTH_CENTER );
+									this.gc_.drawAnchorString( g, AppData.STRTBL[AppData.STR_KOUKA_NASI], 0, 122 + slideY, window_w, 0, MyCanvas.ANCHOR_WIDTH_CENTER );
 								}
 								if ( ( this.addFoodWordFocus_ == 1 ) ) {
 									this.gc_.setColor( g, MyCanvas.DEFAULT_COLOR_RED );
-									this.gc_.drawAnchorString( g, AppData.STRTBL[AppData.STR_KANKYOUGA_S] + this.addFoodPollution_ + AppData.STRTBL[AppData.STR_S_AKKA], 0, 122 + num47, window_w, 0, MyCanvas.ANCHOR_WIDTH_CENTER );
+									this.gc_.drawAnchorString( g, AppData.STRTBL[AppData.STR_KANKYOUGA_S] + this.addFoodPollution_ + AppData.STRTBL[AppData.STR_S_AKKA], 0, 122 + slideY, window_w, 0, MyCanvas.ANCHOR_WIDTH_CENTER );
 								}
 								if ( ( this.addFoodWordFocus_ == 2 ) ) {
 									this.gc_.setColor( g, MyCanvas.DEFAULT_COLOR_BLUE );
-									this.gc_.drawAnchorString( g, AppData.STRTBL[AppData.STR_INC_SAKANA], 0, 122 + num47, window_w, 0, MyCanvas.ANCHOR_WIDTH_CENTER );
+									this.gc_.drawAnchorString( g, AppData.STRTBL[AppData.STR_INC_SAKANA], 0, 122 + slideY, window_w, 0, MyCanvas.ANCHOR_WIDTH_CENTER );
 								}
 
 								MyCanvas.setDefDrawArea( g );
@@ -1329,17 +1329,17 @@ namespace appli.resource {
 								this.gc_.setColor( g, MyCanvas.DEFAULT_COLOR_BLACK );
 								this.gc_.drawString( g, item.name, 45, 57 + ( 16 * i ) );
 
-								int num = this.addFoodAddFishAnime_[i] / 10;
-								int num2 = 0;
-								if ( ( num <= 0 ) ) {
-									num = 0;
-									num2 = this.addFoodAddFish_[i];
+								int slideY = this.addFoodAddFishAnime_[i] / 10;
+								int added = 0;
+								if ( ( slideY <= 0 ) ) {
+									slideY = 0;
+									added = this.addFoodAddFish_[i];
 								}
-								this.gc_.drawString( g, ( ( this.addFoodAddOrgFishNum_[i] + num2 ) ) + AppData.STRTBL[AppData.STR_HIKI], 119, 57 + ( 16 * i ) );
+								this.gc_.drawString( g, ( ( this.addFoodAddOrgFishNum_[i] + added ) ) + AppData.STRTBL[AppData.STR_HIKI], 119, 57 + ( 16 * i ) );
 								this.gc_.setClip( g, 165, 46 + ( 16 * i ), 41, 16 );
 								this.gc_.setColor( g, MyCanvas.DEFAULT_COLOR_BLUE );
 								if ( 0 < this.addFoodAddFish_[i] ) {
-									this.gc_.drawString( g, "+" + this.addFoodAddFish_[i] + AppData.STRTBL[AppData.STR_HIKI], 174, 57 + ( 16 * i ) + num );
+									this.gc_.drawString( g, "+" + this.addFoodAddFish_[i] + AppData.STRTBL[AppData.STR_HIKI], 174, 57 + ( 16 * i ) + slideY );
 								}
 								MyCanvas.setDefDrawArea( g );
 							}
