@@ -596,26 +596,26 @@ namespace appli.resource {
 							// This is the number of pages of six, rounded up; for example, 13
 							// services give 2 full pages plus 1, which is 3. The page counter and
 							// arrows appear only when there is more than one page.
-							int i = this.officeList_.Count;
-							int i2 = i / 6;
-							if ( 0 < i - ( i2 * 6 ) ) {
-								i2++;
+							int allListCount = this.officeList_.Count;
+							int pageMax = allListCount / 6;
+							if ( 0 < allListCount - ( pageMax * 6 ) ) {
+								pageMax++;
 							}
-							String pg = AppData.STRTBL[AppData.STR_SERVICE_HENKOU];
-							if ( ( ( 1 < i2 ) && ( 0 < i2 ) ) ) {
-								pg += "  " + ( this.officePageFocus_ + 1 ) + "/" + i2;
+							String title = AppData.STRTBL[AppData.STR_SERVICE_HENKOU];
+							if ( ( ( 1 < pageMax ) && ( 0 < pageMax ) ) ) {
+								title += "  " + ( this.officePageFocus_ + 1 ) + "/" + pageMax;
 							}
 							int window_w = 228;
 							int window_h = 182;
 							int[] pc = AppData.drawWindow(
 							   g,
 							   -1,
-							  pg, window_w, window_h,
+							  title, window_w, window_h,
 							   1, null
 							);
 							this.gc_.setOffsetPos( pc[0], pc[1] );
 
-							if ( ( 1 < i2 ) ) {
+							if ( ( 1 < pageMax ) ) {
 								AppData.smallLRMoveArrow(
 								   g,
 								   AppData.ARROW_TYPE_M,
@@ -1000,25 +1000,25 @@ namespace appli.resource {
 							this.gc_.setOffsetPos( 0, 0 );
 						}
 						if ( ( this.hotelProExeNum_ == HOTEL_LIST_SELECT ) ) {
-							int i = this.hotelSelectList_.Count;
-							int i2 = i / 6;
-							if ( 0 < i - ( i2 * 6 ) ) {
-								i2++;
+							int allListCount = this.hotelSelectList_.Count;
+							int pageMax = allListCount / 6;
+							if ( 0 < allListCount - ( pageMax * 6 ) ) {
+								pageMax++;
 							}
-							String pg = AppData.STRTBL[AppData.STR_COOK_HENKOU];
-							if ( ( ( 1 < i2 ) && ( 0 < i2 ) ) ) {
-								pg += "  " + ( this.hotelPageFocus_ + 1 ) + "/" + i2;
+							String title = AppData.STRTBL[AppData.STR_COOK_HENKOU];
+							if ( ( ( 1 < pageMax ) && ( 0 < pageMax ) ) ) {
+								title += "  " + ( this.hotelPageFocus_ + 1 ) + "/" + pageMax;
 							}
 							int window_w = 228;
 							int window_h = 182;
 							int[] pos = AppData.drawWindow( g,
 							   -1,
-							   pg, window_w, window_h,
+							   title, window_w, window_h,
 							   1,
 							   null
 							);
 							this.gc_.setOffsetPos( pos[0], pos[1] );
-							if ( ( 1 < i2 ) ) {
+							if ( ( 1 < pageMax ) ) {
 								AppData.smallLRMoveArrow(
 								   g,
 								   AppData.ARROW_TYPE_M,
