@@ -362,15 +362,15 @@ namespace appli.obj
 
 			// Only non-null catches are written, after their count. On load they fill slots 0 to
 			// count-1, so any gaps are closed up.
-			int hp = 0;
+			int historyCount = 0;
 			for (int i = 0; i < fishHistory.Length; i++)
 			{
 				if (fishHistory[i] != null)
 				{
-					hp++;
+					historyCount++;
 				}
 			}
-			MyConnection.writeIntToSp(output, hp);
+			MyConnection.writeIntToSp(output, historyCount);
 			for (int i = 0; i < fishHistory.Length; i++)
 			{
 				if (fishHistory[i] != null)
@@ -472,8 +472,8 @@ namespace appli.obj
 
 			// fishHistory keeps its 10 slots from _init. A saved count above 10 throws, and slots
 			// past the count keep their old contents.
-			int _work = MyConnection.readIntFromSp(input);
-			for (int i = 0; i < _work; i++)
+			int historyCount = MyConnection.readIntFromSp(input);
+			for (int i = 0; i < historyCount; i++)
 			{
 				fishHistory[i] = Fish.load(input);
 			}
@@ -515,36 +515,36 @@ namespace appli.obj
 		////////////////////
 		public int[] reflectionItemPow()
 		{
-			int _get;
+			int itemLv;
 			int[] _retArray = new int[Item.TYPE_ALL_NUM];
 			for (int i = 0; i < _retArray.Length; i++)
 			{
-				_get = getItemLv(i, stateList[i], itemList[i][stateList[i]][Item.EXP]);
-				// _get is 0 to MAX_LV-1, so this index is always within addSkilPoint.
-				int _work = fishingItemList[i][stateList[i]].addSkilPoint[_get];
+				itemLv = getItemLv(i, stateList[i], itemList[i][stateList[i]][Item.EXP]);
+				// itemLv is 0 to MAX_LV-1, so this index is always within addSkilPoint.
+				int skillPoint = fishingItemList[i][stateList[i]].addSkilPoint[itemLv];
 
 				if (i == Item.TYPE_LURE)
 				{
-					itemLure_.lureDiveLimit = _work;
+					itemLure_.lureDiveLimit = skillPoint;
 				}
 				if (i == Item.TYPE_ROD)
 				{
-					itemLure_.rodThrowPow = _work;
+					itemLure_.rodThrowPow = skillPoint;
 				}
 				if (i == Item.TYPE_REEL)
 				{
-					itemLure_.reelRisePow = _work;
+					itemLure_.reelRisePow = skillPoint;
 				}
 				if (i == Item.TYPE_LINE)
 				{
 					// The line value is scaled by 4096. For example, a skill of 3 gives 12288.
-					itemLure_.lineMaxTension = _work * 4096;
+					itemLure_.lineMaxTension = skillPoint * 4096;
 				}
 
-				if ((_get - 1) >= 0)
+				if ((itemLv - 1) >= 0)
 				{
 					// Example: addSkilPoint {10,15,22,...} at level 2 gives 22 - 15 = 7.
-					_retArray[i] = fishingItemList[i][stateList[i]].addSkilPoint[_get] - fishingItemList[i][stateList[i]].addSkilPoint[_get - 1];
+					_retArray[i] = fishingItemList[i][stateList[i]].addSkilPoint[itemLv] - fishingItemList[i][stateList[i]].addSkilPoint[itemLv - 1];
 				}
 			}
 
