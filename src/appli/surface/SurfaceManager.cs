@@ -80,9 +80,9 @@ namespace appli.surface
 			Boolean firstFrame = gpad_.getHeight () == 0;
 
 			//画面サイズ
-			bririlin.unity.ui.IApplication g = bririlin.unity.ui.IApplication.getCurrentApp ();
-			int scw = g.getWidth ();
-			int sch = g.getHeight ();
+			bririlin.unity.ui.IApplication app = bririlin.unity.ui.IApplication.getCurrentApp ();
+			int scw = app.getWidth ();
+			int sch = app.getHeight ();
 
 
 			//Canvas集鰍フ幅г搘確サイズ
@@ -90,7 +90,7 @@ namespace appli.surface
 			int cch = canvas.getHeight2 ();
 
 			//Canvas集鰍に内容が合わない場合は幅と高さを入れ替え
-			if ((!wide_ && (g.isSide () ? scw < sch : scw > sch)) || (wide_ && (g.isSide () ? scw > sch : scw < sch))) {
+			if ((!wide_ && (app.isSide () ? scw < sch : scw > sch)) || (wide_ && (app.isSide () ? scw > sch : scw < sch))) {
 				int t = scw;
 				scw = sch;
 				sch = t;
@@ -100,7 +100,7 @@ namespace appli.surface
 			}
 
 			//スケールの設定　320 基準でちょうど味の誤莉阿任覆ったス
-			int scr = g.getScaleRatio ();
+			int scr = app.getScaleRatio ();
 			// The pad scale is 240/320 of the screen scale, so a scale of 200 becomes 480 here and
 			// the pad gets 150.
 			int scr2 = 240 * scr / 100;
