@@ -484,7 +484,7 @@ namespace appli.surface
 							drawImage(g, x, y, cmp[C_TEX_ON]);
 						break;
 					default:
-						bool flag1 = true;
+						bool visible = true;
 						if(id == ID_DEBUG ||
 							id == ID_SKIP ||
 							id == ID_DIALOG ||
@@ -496,10 +496,10 @@ namespace appli.surface
 							// neither drawn nor registered for that frame.
 							if(hideDebugButton_)
 							{
-								flag1 = false;
+								visible = false;
 							}
 						}
-						if(enable && flag1)
+						if(enable && visible)
 						{
 							// The soft-key frames are drawn by draw(). The WEB button shares
 							// TEX_SOFT1_FRAME, so it is the only one of the three drawn here.
