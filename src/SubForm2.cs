@@ -2375,12 +2375,12 @@ public class SubForm2 : MyFormBase2
 			// saved or consumed.
 			if( apdat_.getStamina() == 0 ){
 				
+				pop();
 				SubForm2 dialog = SubForm2._Instantiate(SubForm2.TYPE_DIALOG2_HEART0_MOVESHOP);
 				dialog.text_ = "ハートがなくなりました。\nショップで購入しますか？";
 				dialog.createWindow();
 				push( dialog.gameObject, gameObject );
 				
-				pop();
 				return;
 			}
 			

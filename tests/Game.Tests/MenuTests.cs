@@ -115,6 +115,24 @@ namespace Game.Tests
 			Assert.Equal(0, Load(none).save_.ints[29]);
 		}
 
+		// With no hearts, start replaces the stage info by the go-to-shop dialog: the dialog, not
+		// the closed stage info, is the top of the window stack.
+		[Fact]
+		public void NoHeartsLeavesTheShopDialogOnTopOfTheWindowStack()
+		{
+			string none = Saved(a => { a.useStamina(5); a.save_.ints[32] = BitUtil2.on(0, 4); });
+			GameServer.Server s = Play.Server();
+			mySystem.common.Config.URL_SP = Play.Url(s) + "/sp?app=1";
+			mySystem.common.Config.URL_VERSIONUP = Play.Url(s) + "/versionup?app=1";
+			mySystem.common.Config.URL_MAINTENANCE = Play.Url(s) + "/maintenance?app=1";
+			Runner r = Games.Start("catjump", none);
+			r.Output = null;
+			r.Run(new System.IO.StringReader(ToStage + "tap 42 900\nwait 10\ntap 160 378\nwait 10\n"));
+			s.Stop();
+			SubForm2 top = SubForm2.SubForm2Stack_[SubForm2.SubForm2Stack_.Count - 1].GetComponent<SubForm2>();
+			Assert.Equal(SubForm2.TYPE_DIALOG2_HEART0_MOVESHOP, top.type_);
+		}
+
 		// 25 充実ハート bought: the header shows 30 hearts, and the shop's heart is sold out.
 		[Fact]
 		public void BoughtHeartsRaiseTheMaximumToTheSoldOutThirty()
