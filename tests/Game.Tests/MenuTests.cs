@@ -122,9 +122,7 @@ namespace Game.Tests
 		{
 			string none = Saved(a => { a.useStamina(5); a.save_.ints[32] = BitUtil2.on(0, 4); });
 			GameServer.Server s = Play.Server();
-			mySystem.common.Config.URL_SP = Play.Url(s) + "/sp?app=1";
-			mySystem.common.Config.URL_VERSIONUP = Play.Url(s) + "/versionup?app=1";
-			mySystem.common.Config.URL_MAINTENANCE = Play.Url(s) + "/maintenance?app=1";
+			Play.PointAt(s);
 			Runner r = Games.Start("catjump", none);
 			r.Output = null;
 			r.Run(new System.IO.StringReader(ToStage + "tap 42 900\nwait 10\ntap 160 378\nwait 10\n"));
@@ -168,9 +166,7 @@ namespace Game.Tests
 			long money = Load(dir).getMoney();
 			GameServer.Server s = Play.Server();
 			string sent = Play.LastDump(Play.Run("catjump", Title + "down 20 480\nwait 239\nup 20 480\nwait 10\ntap 140 628\nwait 30\ntap 160 500\nwait 600\ndump\n", dir, Play.Url(s)));
-			mySystem.common.Config.URL_SP = Play.Url(s) + "/sp?app=1";
-			mySystem.common.Config.URL_VERSIONUP = Play.Url(s) + "/versionup?app=1";
-			mySystem.common.Config.URL_MAINTENANCE = Play.Url(s) + "/maintenance?app=1";
+			Play.PointAt(s);
 			string other = Play.NewDir();
 			Runner r = Games.Start("catjump", other);
 			r.Output = null;
@@ -194,9 +190,7 @@ namespace Game.Tests
 			{
 				http.PostAsync(Play.Url(s) + "/sp?file=save&index=0&date=(1)", new System.Net.Http.ByteArrayContent(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 })).Result.Dispose();
 			}
-			mySystem.common.Config.URL_SP = Play.Url(s) + "/sp?app=1";
-			mySystem.common.Config.URL_VERSIONUP = Play.Url(s) + "/versionup?app=1";
-			mySystem.common.Config.URL_MAINTENANCE = Play.Url(s) + "/maintenance?app=1";
+			Play.PointAt(s);
 			Runner r = Games.Start("catjump", Play.NewDir());
 			r.Output = null;
 			r.Frames(1500);

@@ -52,6 +52,14 @@ namespace Game.Tests
 			return "http://127.0.0.1:" + s.Port;
 		}
 
+		// A game run in this process asks the given server stand-in.
+		public static void PointAt(GameServer.Server s)
+		{
+			mySystem.common.Config.URL_SP = Url(s) + "/sp?app=1";
+			mySystem.common.Config.URL_VERSIONUP = Url(s) + "/versionup?app=1";
+			mySystem.common.Config.URL_MAINTENANCE = Url(s) + "/maintenance?app=1";
+		}
+
 		// The park title's Start: the keyboard on the park's name, the name typed is decided; then the
 		// welcome talk's two pages.
 		public const string NewGame = "wait 10\nkey Return\ntype 森の公園\nwait 5\nkey Return\nkey Return\n";

@@ -85,9 +85,7 @@ namespace Game.Tests
 			string dir = Play.NewDir();
 			new Runner(dir);
 			GooglePurchase purchase = GoogleIAB.testPurchaseSucceeds("catjump.heart");
-			mySystem.common.Config.URL_SP = Play.Url(s) + "/sp?app=1";
-			mySystem.common.Config.URL_VERSIONUP = Play.Url(s) + "/versionup?app=1";
-			mySystem.common.Config.URL_MAINTENANCE = Play.Url(s) + "/maintenance?app=1";
+			Play.PointAt(s);
 			Runner r = Games.Start("catjump", dir);
 			r.Output = null;
 			r.Run(new StringReader(ToShopFirst));
